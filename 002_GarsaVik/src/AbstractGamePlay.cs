@@ -9,7 +9,7 @@ using GarsaVik.Notifications;
 using GarsaVik.SceneManager.New;
 using SFSAbstract;
 
-public abstract class AbstractGamePlay : SceneManager, IAbstractGamePlay
+public abstract class AbstractGamePlay : GarsaVik.SceneManager.New.SceneManager, IAbstractGamePlay
 {
 	public enum GameScreen
 	{
@@ -149,7 +149,7 @@ public abstract class AbstractGamePlay : SceneManager, IAbstractGamePlay
 		// Toggles the menu. isMenuExpanded picks whether the three tweens play forward or in
 		// reverse, so it must stay in step with them.
 		PlayFieldResponse appDel = SFSManager.GamePlayData as PlayFieldResponse;
-		if (Constants.AppUserPlayMode == Constants.UserPlayMode.SOCIAL) {
+		if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC) {
 			_FanMenuItem.SetActive (false);
 			_SocMenuItem.SetActive (true);
 		}
@@ -405,7 +405,7 @@ public abstract class AbstractGamePlay : SceneManager, IAbstractGamePlay
 			}
 			if( type ==  SFSResponseType.Login ) {
 				if (gamePlayInfo.UserGameId != null && gamePlayInfo.UserGameId.Length > 0) {
-					if (Constants.AppUserPlayMode == Constants.UserPlayMode.SOCIAL && !gamePlayInfo.IsGameOver ) {
+					if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC && !gamePlayInfo.IsGameOver ) {
 						StatusDialog.Show (Localization.Get ("GAMEPLAY_REJOIN_MSG"), string.Empty);
 						ResetGameState ();
 						SFSData sfsData = new SFSData ();

@@ -1,6 +1,5 @@
 using System.Text;
 using UnityEngine;
-using Json;
 
 /// <summary>
 /// Shows the account-recovery result passed in through PlayerPrefs by the previous scene.

@@ -14,7 +14,7 @@ using SFSAbstract;
 /// Scene for the player's joined games; listens to SmartFox responses so a join can be retried
 /// after a lobby login.
 /// </summary>
-public class ActiveGames : SceneManager, ISFSResponseListner
+public class ActiveGames : GarsaVik.SceneManager.New.SceneManager, ISFSResponseListner
 {
 	public GameObject _ParentGO;
 	public GameObject _ActiveGamesItemPrefab;

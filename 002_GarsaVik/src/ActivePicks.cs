@@ -15,7 +15,7 @@ using SimpleJSON;
 /// Scene listing the player's open prop picks ("PP") or side bets ("SB"), filtered by team and pick
 /// type and loaded a page at a time.
 /// </summary>
-public class ActivePicks : SceneManager
+public class ActivePicks : GarsaVik.SceneManager.New.SceneManager
 {
     public IPTextPicker _IpTextPicker;
     public IPTextPicker _IpTextPickerSB;

@@ -27,7 +27,7 @@ public class ActivePicksItem : AssetParser
         }
         // obj1 must be a GameData.ActivePickItem; any other type or null gives null here and the
         // next member access throws.
-        GameData.ActivePickItem activePickItem = obj1 as GameData.ActivePickItem;
+        GarsaVik.GameData.ActivePickItem activePickItem = obj1 as GarsaVik.GameData.ActivePickItem;
         string txt = Localization.Get("COMMON_LABEL_CANCELLED");
 
         this.activeGameItems.oddDesc.text = activePickItem.Desc;

@@ -221,7 +221,7 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 		// way; the listener hides it.
 		if (cntry.CountryCode != null)
 			StatusDialog.Show ();
-		HTTPService.HTTPResponseDelegate listener = StateListListener;
+		GarsaVik.HTTPService.HTTPResponseDelegate listener = StateListListener;
 		
 		if (!Constants.isTestLocal)
 			SendAccountFundsRequest.GetStateList (cntry.CountryCode, listener);
@@ -232,7 +232,7 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 	/// Always clears the existing state items and hides the busy dialog, whatever the response
 	/// status.
 	/// </summary>
-	void StateListListener (HTTPService.HTTPResponse response)
+	void StateListListener (GarsaVik.HTTPService.HTTPResponse response)
 	{
 		selectedState.text = "NA";
 		stateDropDown.SetActive (true);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
 using Common.Logging;
-using GarsaVik.UserInfo;
 
 public class AuthResponse 
 {
@@ -227,14 +226,14 @@ public class AuthResponse
 			{
 				PlayerPrefs.SetString("UN", authResponse.DisplayName);
 			}else{
-				JalvabexUtils.Log("authResponse.DisplayName is null", LogLevel.INFO);
+				JalvabexUtils.Log("authResponse.DisplayName is null", (int)JalvabexUtils.LogLevel.INFO);
 			}
 
 			if(authResponse.AvUrl != null && authResponse.AvUrl.Length > 0)
 			{
 				PlayerPrefs.SetString("AV", authResponse.AvUrl);
 			}else{
-				JalvabexUtils.Log("authResponse.AvUrl is null", LogLevel.INFO);
+				JalvabexUtils.Log("authResponse.AvUrl is null", (int)JalvabexUtils.LogLevel.INFO);
 			}
 		}
 		return authResponse;

@@ -105,7 +105,7 @@ public class Constants
 	/// Reads the saved mode by comparing against the enum names exactly, so case or spelling
 	/// differences in the stored string are not matched.
 	/// </summary>
-	static public LocationService.UserPlayMode AppUserPlayMode {
+	static public GarsaVik.LocationService.UserPlayMode AppUserPlayMode {
 		get {
 			// GetString returns an empty string when the key is absent, so Equals below never runs
 			// on null.

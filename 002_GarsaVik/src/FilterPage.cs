@@ -78,7 +78,7 @@ public class FilterPage : AssetParser {
 			if( null != component.TxtLabel.TxtLabel)
 				component.TxtLabel.TxtLabel.text = text;
 			// The sprite and highlight states depend on the app-wide play mode, not on the game.
-			if(Constants.AppUserPlayMode.Equals(GarsaVik.LocationService.UserPlayMode.SOCIAL)) {
+			if(Constants.AppUserPlayMode.Equals(GarsaVik.LocationService.UserPlayMode.SOC)) {
 				if( null != component.Sprite.SpriteItem)
 					component.Sprite.SpriteItem.enabled  = true;
 				if( null != component.Sprite.HighLightItem)

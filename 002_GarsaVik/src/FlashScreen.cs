@@ -13,7 +13,7 @@ using GarsaVik.Notifications;
 using System.Collections.Generic;
 using SimpleJSON;
 
-public class FlashScreen : SceneManager
+public class FlashScreen : GarsaVik.SceneManager.New.SceneManager
 {
 	public UnityEngine.AudioClip _LaunchAudioClip;
 	bool mIsResRecived;
@@ -64,9 +64,9 @@ public class FlashScreen : SceneManager
 		DeepLink.Instance.Config ();
 		GarsaVik.Notifications.PushNotification.Instance.RegisterRemoteNotification ();
 		if (UserProperty.IsClickTrackingEnabled) {
-			DataCollection.DataCollectionNotifier.Init (DataCollectionType.DataCollectionClickTracking);
+			DataCollection.DataCollectionNotifier.Init (DataCollectionType.ClickLog);
 		}else {
-			DataCollection.DataCollectionNotifier.DeInit (DataCollectionType.DataCollectionClickTracking);
+			DataCollection.DataCollectionNotifier.DeInit (DataCollectionType.ClickLog);
 		}
 
 		if (UserProperty.IsDataCollectionEnabled) {
@@ -106,9 +106,9 @@ public class FlashScreen : SceneManager
 			VersionDetails versionDetails = new VersionDetails (response.responseData);
 			UserProperty.IsClickTrackingEnabled = versionDetails.IsClickTrackingEnabled;
 			if (versionDetails.IsClickTrackingEnabled) {
-				DataCollectionNotifier.Init (DataCollectionType.DataCollectionClickTracking);
+				DataCollectionNotifier.Init (DataCollectionType.ClickLog);
 			} else {
-				DataCollectionNotifier.DeInit (DataCollectionType.DataCollectionClickTracking);
+				DataCollectionNotifier.DeInit (DataCollectionType.ClickLog);
 			}
 
 			UserProperty.IsDataCollectionEnabled = versionDetails.IsDataCollectionEnabled;

@@ -4,7 +4,6 @@ using GarsaVik.GamePlay;
 using GarsaVik.HTTPService;
 using GarsaVik.GameData;
 using SimpleJSON;
-using GarsaVik.Controllers.Shot;
 using GarsaVik.Asset;
 using System;
 using GarsaVik.Notifications;
@@ -161,7 +160,7 @@ public class GameResultsHandler : AssetParser
 			// Pages are chosen only in social mode or when there are no series results (Ge is
 			// null). In any other case the page list stays null, and Init then fails when it reads
 			// its length.
-			if(Constants.AppUserPlayMode == UserPlayMode.SOCIAL_MODE || gameResultDetailsInst.Ge == null)
+			if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC || gameResultDetailsInst.Ge == null)
 			{
 				if(gameResultHeader != null && gameResultHeader.social != null)
 					gameResultHeader.social.SetActive(true);
@@ -314,7 +313,7 @@ public class GameResultsHandler : AssetParser
 		centero.Recenter();
 
 		pageNavigationGo.GetComponent<UIGrid> ().repositionNow = true;
-		if(Constants.AppUserPlayMode == UserPlayMode.SOCIAL_MODE && coinSprite != null)
+		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC && coinSprite != null)
 		{
 			coinSprite.SetActive(true);
 		}
@@ -391,7 +390,7 @@ public class GameResultsHandler : AssetParser
 							UILabel[] potSizeLbls = tmpGrpContent.navigationGo.GetComponentsInChildren<UILabel>();
 							foreach(UILabel lbl in potSizeLbls){
 								if(lbl.CompareTag("PotSizeLbl")){
-									if(Constants.AppUserPlayMode == UserPlayMode.SOCIAL_MODE){
+									if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC){
 										lbl.text = JalvabexUtils.ConvertWesternFormat(Convert.ToDouble(grDet.Ps));
 									}else{
 										// In non-social mode the currency symbol Cs is prefixed

@@ -30,7 +30,7 @@ public class GameSearchPage : AssetParser {
 	/// In FAN mode the rebuy toggles are made inert; SetData also skips filling them in that mode.
 	/// </summary>
 	void Start() {
-		if (Constants.AppUserPlayMode == LocationService.UserPlayMode.FAN)
+		if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.FAN)
 		{
 			for( int i =0 ; i< _RebuyCount.ToggleGroupItems.Count; i++) {
 				_RebuyCount.ToggleGroupItems[i].UIToggle.gameObject.GetComponent<UIButton>().enabled = false;
@@ -127,7 +127,7 @@ public class GameSearchPage : AssetParser {
 			else
 				_PicsCount.ToggleGroupItems[i].UIToggle.Set(false);
 		}
-		if(Constants.AppUserPlayMode == LocationService.UserPlayMode.SOCIAL) {
+		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC) {
 			for(int i = 0; i < mGameSearchOptions.Rebuys.Count; i++) {
 
 				var noOfPicks = new ToggleData();

@@ -708,7 +708,7 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
         }
     }
 
-    void GamePasswordListener(AlertDialogInfo alertInfo, SFSData sfsdata = null)
+    void GamePasswordListener(AlertDialogInfo alertInfo)
     {
         // Nothing is sent if the dialog was closed or the input is empty. The busy dialog is not
         // shown in that case, so nothing needs hiding.

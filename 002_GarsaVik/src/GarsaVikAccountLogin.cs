@@ -285,7 +285,7 @@ public class GarsaVikAccountLogin : MonoBehaviour, ISFSResponseListner
 		} else {
 			PlayerPrefs.SetInt ("BE", ((int)SceneBackState.IPROSIGNUP));
 		}
-		PlayerPrefs.SetInt ("Jalvabex_Credits", ((int)SceneCreditsState.TERMS_OF_SERVICE));
+		PlayerPrefs.SetInt ("Jalvabex_Credits", ((int)CreditsType.TERMSOFSERVICE));
 		ViewController.pInstance.CurrState = GameState.CREDITS;
 	}
 
@@ -296,7 +296,7 @@ public class GarsaVikAccountLogin : MonoBehaviour, ISFSResponseListner
 		} else {
 			PlayerPrefs.SetInt ("BE", ((int)SceneBackState.IPROSIGNUP));
 		}
-		PlayerPrefs.SetInt ("Jalvabex_Credits", ((int)SceneCreditsState.PRIVACY_POLICY));
+		PlayerPrefs.SetInt ("Jalvabex_Credits", ((int)CreditsType.PRIVACYPOLICY));
 		ViewController.pInstance.CurrState = GameState.CREDITS;
     
 	}

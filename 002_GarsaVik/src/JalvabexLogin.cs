@@ -11,7 +11,6 @@ using GarsaVik.Asset;
 using GarsaVik.SceneManager;
 using GarsaVik.SceneManager.New;
 using GarsaVik.HTTPService;
-using GarsaVik.AssetManager;
 
 using GarsaVik.Auth.Request;
 
@@ -19,7 +18,7 @@ using GarsaVik.Notifications;
 
 using GarsaVik.LocationService;
 
-public class JalvabexLogin : SceneManager
+public class JalvabexLogin : GarsaVik.SceneManager.New.SceneManager
 {
     private string userNameOrEmail = string.Empty, userPwd = string.Empty;
     public GameObject _UIrootparent;
@@ -350,7 +349,7 @@ public class JalvabexLogin : SceneManager
             UIButton btn = enable.GetComponentInChildren<UIButton>();
             btn.enabled = false;
             string howtoPlayURL = string.Empty;
-            if (Constants.AppUserPlayMode == UserPlayMode.SOCCER)
+            if (Constants.AppUserPlayMode == UserPlayMode.SOC)
             {
                 howtoPlayURL = Constants.FILE_MOVIE_HOW_TO_PLAY_SOC;
             }
@@ -396,7 +395,7 @@ public class JalvabexLogin : SceneManager
         switch (response.responseStatus)
         {
             case ResponseStatus.Success:
-                JalvabexUtils.Log("success", GameState.Log);
+                JalvabexUtils.Log("success", 300);
                 AuthResponse authResponse = AuthResponse.JSONToAuthResponse(response.responseData);
                 if (authResponse != null && authResponse.GarsaVikToken != null && authResponse.GarsaVikToken.Length > 0)
                 {
@@ -421,7 +420,7 @@ public class JalvabexLogin : SceneManager
                     }
                     catch (Exception e)
                     {
-                        JalvabexUtils.Log("unable to connect SFS" + e.Message, GameState.Log);
+                        JalvabexUtils.Log("unable to connect SFS" + e.Message, 300);
                         StatusDialog.Hide();
                     }
                     UserProperty.UDID_EXTERNAL = authResponse.External_Uuid;
@@ -634,7 +633,7 @@ public class JalvabexLogin : SceneManager
             default:
                 if (response.alertinfo != null)
                     AlertDialog.Instance.Create(response.alertinfo);
-                JalvabexUtils.Log("default : " + response.responseData.ToString(), GameState.Log);
+                JalvabexUtils.Log("default : " + response.responseData.ToString(), 300);
                 break;
         }
         StatusDialog.Hide();
@@ -678,7 +677,7 @@ public class JalvabexLogin : SceneManager
         if (PlayerPrefs.HasKey("ACC_TYPE"))
         {
             string accType = PlayerPrefs.GetString("ACC_TYPE");
-            JalvabexUtils.Log("account type : " + accType, GameState.Log);
+            JalvabexUtils.Log("account type : " + accType, 300);
             if (accType.Equals("GUST"))
             {
               signUpRequest.udid = SystemInfo.deviceUniqueIdentifier; 
@@ -982,7 +981,7 @@ public class JalvabexLogin : SceneManager
         switch (response.responseStatus)
         {
             case ResponseStatus.Success:
-                JalvabexUtils.Log("success", GameState.Log);
+                JalvabexUtils.Log("success", 300);
                 Constants.isGuestUser = false;
                 AuthResponse authResponse = AuthResponse.JSONToAuthResponse(response.responseData);
                 if (authResponse != null && authResponse.GarsaVikToken != null && authResponse.GarsaVikToken.Length > 0)
@@ -1039,7 +1038,7 @@ public class JalvabexLogin : SceneManager
                     
                     PlayerPrefs.Save();
                     UserProperty.UDID_EXTERNAL = authResponse.External_Uuid;
-                    JalvabexUtils.Log("account type : " + authResponse.AccountType, GameState.Log);
+                    JalvabexUtils.Log("account type : " + authResponse.AccountType, 300);
 
                     SFSManager.RequestHandler.ConnectSfs(authResponse.IP, authResponse.Port, true, true);
                 }
@@ -1053,7 +1052,7 @@ public class JalvabexLogin : SceneManager
                 break;
 
             default:
-                JalvabexUtils.Log("failed : " + response.httpErrorText, GameState.Log);
+                JalvabexUtils.Log("failed : " + response.httpErrorText, 300);
                 StatusDialog.Hide();
                 break;
         }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using GarsaVik.GameDataFM;
 using GarsaVik.SceneManager.New;
 using GarsaVik.Notifications;
-using GarsaVik.HTTPSingleton;
 using GarsaVik.MultiProductLobby;
 using GarsaVik.Asset;
 using SFSAbstract;
@@ -21,7 +20,7 @@ public enum GameLobbyView
 	FRIENDS_POPUP,
 	GAME_RULES
 }
-public class LobbyManager : SceneManager
+public class LobbyManager : GarsaVik.SceneManager.New.SceneManager
 {
 	#region Defination
 	public GameObject submenu;
@@ -115,7 +114,7 @@ public class LobbyManager : SceneManager
 		
 		// Only one of the two purchase buttons is shown, chosen by play mode; any other mode
 		// leaves both hidden.
-		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PLAYER)
+		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 		{
 			buyChipsBtn.SetActive(true);
 		}
@@ -679,14 +678,14 @@ public class LobbyManager : SceneManager
 		OnClickPlayNow("PLAYBYPLAY",filterTypeCB);
 	}
 	/// <summary>
-	/// Only PLAYER mode sends a request; in other modes the transition dialog is shown and nothing
+	/// Only SOC mode sends a request; in other modes the transition dialog is shown and nothing
 	/// else runs. The token and game type are sent along with the fixed ipp and cp values.
 	/// </summary>
 	public static void OnClickPlayNow(string type,PickTypePopup.GameTypePopup gtPP)
 	{
 		StatusDialog.ShowTransitionDialouge();
 		Constants.GameModeType = type;
-		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PLAYER)
+		if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 		{
 			SocialGameEventHandler gameEventHandler = new SocialGameEventHandler();
 			JSONNode socailJsonNode = JSONNode.Parse("{}");
@@ -725,8 +724,8 @@ public class LobbyManager : SceneManager
 			UIButton btn = enable.GetComponentInChildren<UIButton>();
 			btn.enabled = false;
 			string howtoPlayURL = string.Empty;
-			// Outside PLAYER mode the URL stays empty.
-			if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PLAYER)
+			// Outside SOC mode the URL stays empty.
+			if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 			{
 				howtoPlayURL = Constants.FILE_MOVIE_HOW_TO_PLAY_SOC;
 			}
@@ -778,9 +777,6 @@ public class LobbyManager : SceneManager
 			OnclickGame(PickTypePopup.GameTypePopup.ActiveGames);
 		break;
 		
-		// No action is bound to this item.
-		case MenuItems.ACTIVE_PICKS:
-		break;
 		case MenuItems.BUY_CHIPS:
 			if(PlayerPrefs.HasKey("ACC_TYPE"))
 			{
@@ -795,7 +791,7 @@ public class LobbyManager : SceneManager
 			}
 		break;		
 		
-		case MenuItems.ADD_FUNDS:
+		case MenuItems.ACTIVE_PICKS:
 			ViewController.pInstance.CurrState = GameState.ActivePicks;
 		break;
 		
@@ -891,7 +887,7 @@ public class LobbyManager : SceneManager
 			
 		case ResponseStatus.Success:
 			
-			GameEventDetailsFM gameDetails = GameEventDetailsFM.JSONToGameEvents(response.responseData);
+			GameEventFM gameDetails = GameEventFM.JSONToGameEvents(response.responseData);
 			
 			// Moves to game select only when at least one event is returned; a successful empty
 			// result leaves the busy dialog showing.

@@ -79,9 +79,9 @@ public class ModeSwitchManager : MonoBehaviour
         }
         else
         {
-            // These are two separate checks, so a mode other than PlayMode or FAN leaves the field
+            // These are two separate checks, so a mode other than SOC or FAN leaves the field
             // unchanged.
-            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PlayMode)
+            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
             {
                 mode = GarsaVik.LocationService.UserPlayMode.FAN.ToString();
             }
@@ -121,9 +121,9 @@ public class ModeSwitchManager : MonoBehaviour
     {
         StatusDialog.Show();
         string val = string.Empty;
-        // The target mode stays empty when the current mode is neither PlayMode nor FAN, and that
+        // The target mode stays empty when the current mode is neither SOC nor FAN, and that
         // empty value is still sent.
-        if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PlayMode)
+        if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
             val = GarsaVik.LocationService.UserPlayMode.FAN.ToString();
         }
@@ -215,9 +215,9 @@ public class ModeSwitchManager : MonoBehaviour
         else
         {
             StatusDialog.Hide();
-            // The jurisdiction error appears only when the current mode is still PlayMode after an
+            // The jurisdiction error appears only when the current mode is still SOC after an
             // unknown scene.
-            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.PlayMode)
+            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
             {
                 GarsaVik.Notifications.AlertDialogInfo aInfo = GarsaVik.Notifications.AlertDialog.GetSimpleAlertDialog(Localization.Get("ERROR_NOT_IN_LEGAL_JURISDICTION"));
                 GarsaVik.Notifications.AlertDialog.Instance.Create(aInfo);

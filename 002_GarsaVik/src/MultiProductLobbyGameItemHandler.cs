@@ -2,7 +2,6 @@ using UnityEngine;
 using SimpleJSON;
 using GarsaVik.SceneManager;
 using GarsaVik.HTTPService;
-using GarsaVik.HTTPSingleton;
 using GarsaVik.Asset;
 
 

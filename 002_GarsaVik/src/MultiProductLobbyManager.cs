@@ -211,9 +211,9 @@ public class MultiProductLobbyManager : GarsaVik.SceneManager.New.SceneManager {
     //Play Video for How To Play
     IEnumerator playVideo() {
 		
-        // Outside the default play mode the URL stays empty and is still passed to PlayVideo.
+        // Outside SOC mode the URL stays empty and is still passed to PlayVideo.
         string howtoPlayURL=string.Empty;
-        if(Constants.AppUserPlayMode == PlayMode.DEFAULT)
+        if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
             howtoPlayURL = Constants.FILE_MOVIE_HOW_TO_PLAY_SOC;
         }

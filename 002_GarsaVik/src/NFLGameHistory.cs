@@ -6,9 +6,7 @@ using GarsaVik.GameData;
 using GarsaVik.GamePlay;
 using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
-using GarsaVik.SceneManager.Debug;
 using GarsaVik.SceneManager.New;
-using GarsaVik.SceneManager.Player;
 using SimpleJSON;
 using UnityEngine;
 
@@ -27,7 +25,7 @@ public enum GameHistoryState {
 	INVALID = 15,
 }
 
-public class NFLGameHistory : SceneManager {
+public class NFLGameHistory : GarsaVik.SceneManager.New.SceneManager {
 
 	public GameObject playModeGo;
 	public GameObject userGamesAndFeaturedGamesParGo;

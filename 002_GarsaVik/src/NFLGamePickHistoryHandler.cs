@@ -5,7 +5,6 @@ using System.Text;
 
 using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
-using GarsaVik.Utilities;
 using GarsaVik.GamePlay;
 using GarsaVik.GameData;
 
@@ -422,7 +421,7 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 			// Fumble picks in a player grid take only the first quarterback in the list. One item
 			// goes into the matched grid and a second into GridPos5 (for OP1) or GridPos8. Every
 			// other player is skipped.
-			if (gridDet.gridType == 3 && pi.Pt == TransactionTypes.FUM && 
+			if (gridDet.gridType == 3 && pi.Pt == "FUM" && 
 					(pi.PlList != null && pi.PlList.Count > 0)) {
 
 				int pCount = pi.PlList.Count;
@@ -431,7 +430,7 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 				for (int k = 0; k < pCount; k++) {
 					// This break only leaves the switch. The isFound check below is what ends the
 					// loop after the first quarterback.
-					switch (pi.PlList[k].PosFlag) {
+					switch (pi.PlList[k].Dep) {
 					case "QB":
 						GameObject gridItem = gridDet.gridItem;
 						go = NGUITools.AddChild(gridItem, recapItemPrefab);
@@ -448,7 +447,7 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 					// matched, so one fumble pick can show in two grids.
 					if (isFound) {
 						GameObject gridItem = null;
-						if (pi.Pp == StasticsTypes.OP1) {
+						if (pi.Pp == "OP1") {
 							gridItem = GridPos5?GridPos5.gameObject:null;
 						} else {
 							gridItem = GridPos8?GridPos8.gameObject:null;
@@ -461,13 +460,13 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 					}
 				}
 
-			} else if (gridDet.gridType == 3 && pi.Pt == TransactionTypes.TD && 
+			} else if (gridDet.gridType == 3 && pi.Pt == "TD" && 
 					(pi.PlList != null && pi.PlList.Count > 0)) {
 
 				int pCount = pi.PlList.Count;
 
 				for (int k = 0; k < pCount; k++) {
-					switch (pi.PlList[k].PosFlag) {
+					switch (pi.PlList[k].Dep) {
 						case "QB":
 						case "K":
 						case "PUNTER":

@@ -5,14 +5,8 @@ using GarsaVik.GameData;
 using GarsaVik.Notifications;
 using UnityEngine;
 using GarsaVik.GamePlay;
-using GarsaVik.Device;
-using GarsaVik.Util;
 using System;
-using GarsaVik.TelePro.Config;
-using I2.Loc;
 using System.Text;
-using Boomlagoon.JSON;
-using SimpleInput;
 
 public partial class NFLGamePlay : AbstractGamePlay
 {
@@ -317,7 +311,7 @@ public partial class NFLGamePlay : AbstractGamePlay
             quickPicks.SetActive(false);
             quickPicksRewardGO.SetActive(false);
 
-            if (Constants.AppUserPlayMode == UserPlayMode.FREE)
+            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
                 QuickPickBtn.isEnabled = true;
         }
 
@@ -559,7 +553,7 @@ public partial class NFLGamePlay : AbstractGamePlay
         request.userName = gamePlayInfo.UserName;
         request.userGameId = gamePlayInfo.UserGameId;
 
-        HTTPService.HTTPResponseDelegate listener = null;
+        GarsaVik.HTTPService.HTTPResponseDelegate listener = null;
 
         // The pc code tells the server which pick set to return, and the listener for that set
         // handles the reply. For any other screen, pc stays unset and the listener stays null.
@@ -598,7 +592,7 @@ public partial class NFLGamePlay : AbstractGamePlay
             SendPlayFieldRequest.GetPicks(request, listener);
     }
 
-    protected override void QuickPicksListener(HTTPService.HTTPResponse response)
+    protected override void QuickPicksListener(GarsaVik.HTTPService.HTTPResponse response)
     {
         switch (response.responseStatus)
         {
@@ -745,7 +739,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 
                     // The quick picks onboarding is requested only after a matching QP response
                     // has been handled.
-                    OnBoardViewController.ShowOnBoard(GameState.NFLGamePlay, (int)OnBoardType.QUICK_PICKS);
+                    OnBoardViewController.ShowOnBoard(GameState.NFLGamePlay, (int)NFLGPUIMessageButtons.On_BoardaingQucikPicksGoldRingPopUp);
                 }
                 break;
 
@@ -774,7 +768,7 @@ public partial class NFLGamePlay : AbstractGamePlay
         }
     }
 
-    protected override void ShortQuickPicksListener(HTTPService.HTTPResponse response)
+    protected override void ShortQuickPicksListener(GarsaVik.HTTPService.HTTPResponse response)
     {
         switch (response.responseStatus)
         {

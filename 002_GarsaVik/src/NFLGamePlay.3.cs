@@ -9,7 +9,6 @@ using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
 using GarsaVik.GameData;
 using GarsaVik.LocationService;
-using GarsaVik.Utility;
 
 public partial class NFLGamePlay : AbstractGamePlay
 {
@@ -530,7 +529,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 			} else if(gamePlayInfo.PicksLeft == 0) {
 				AlertDialog.Instance.Show (AlertDialog.GetSimpleAlertDialog (Localization.Get ("GAMEPLAY_ALERT_MSG_REACHED_MAX_PICKS")));
 			} else {
-				if (Constants.AppUserPlayMode == UserPlayMode.CASH) {
+				if (Constants.AppUserPlayMode == UserPlayMode.SOC) {
 					AlertDialog.Instance.Show (AlertDialog.GetSimpleAlertDialog (Localization.Get ("GAMEPLAY_ALERT_NO_GAME_BALANCE")));
 				}
 				if(Constants.AppUserPlayMode == UserPlayMode.FAN) {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 using GarsaVik.HTTPService;
-using GarsaVik.Picks;
 
 public partial class NFLGamePlay : AbstractGamePlay
 {

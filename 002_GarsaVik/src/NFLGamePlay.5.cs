@@ -477,7 +477,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 					if(GarsaVik.Notifications.AlertDialog.mIsActive == false)
 					{
 						AlertDialogInfo alertInfo = null;
-						if(Constants.AppUserPlayMode == UserPlayMode.NORMAL)
+						if(Constants.AppUserPlayMode == UserPlayMode.SOC)
 						{
 							alertInfo = GarsaVik.Notifications.AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_NO_GAME_BALANCE"));
 						}
@@ -917,9 +917,9 @@ public partial class NFLGamePlay : AbstractGamePlay
 			data.userName = this.gamePlayInfo.UserName;
 			data.pref = this.gamePlayInfo.Pref;
 			data.pc = pc;
-			// The type is set only in NORMAL play mode. In other modes it keeps the request's
+			// The type is set only in SOC play mode. In other modes it keeps the request's
 			// default.
-			if(Constants.AppUserPlayMode == UserPlayMode.NORMAL)
+			if(Constants.AppUserPlayMode == UserPlayMode.SOC)
 			{
 				data.type = "REG";
 			}

@@ -69,12 +69,12 @@ public partial class NFLGamePlay : AbstractGamePlay
 		}
 
 		// The stake check uses the stored total of the history being repeated; the alert appears
-		// only in FREE mode, other modes just return.
+		// only in SOC mode, other modes just return.
 		if(tpa > gamePlayInfo.ChipsBal) 
 		{
-			if(Constants.AppUserPlayMode == UserPlayMode.FREE)
+			if(Constants.AppUserPlayMode == UserPlayMode.SOC)
 			{
-				AlertInfo alertInfo = AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_BET_AMOUNT_GREATER"));
+				AlertDialogInfo alertInfo = AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_BET_AMOUNT_GREATER"));
 				AlertDialog.Instance.Create(alertInfo);
 			}
 			StatusDialog.Hide();
@@ -91,7 +91,6 @@ public partial class NFLGamePlay : AbstractGamePlay
 		pfRequest.pref = gamePlayInfo.Pref;
 		pfRequest.pc = pc;
 		pfRequest.Pid = pickIds;
-		pfRequest.oddsSource = gamePlayInfo.OddsSource;
 		
 		// In local test mode no request is sent and the status dialog stays shown.
 		if(!Constants.isTestLocal)
@@ -581,7 +580,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 				delay = 1.0f;
 			}
 
-			if(Constants.AppUserPlayMode == UserPlayMode.FREE && gamePlayInfo != null && gamePlayInfo.IsBetAllowed)
+			if(Constants.AppUserPlayMode == UserPlayMode.SOC && gamePlayInfo != null && gamePlayInfo.IsBetAllowed)
 			{
 				ResetCountDown();
 				gamePlayInfo.IsBetAllowed = false;

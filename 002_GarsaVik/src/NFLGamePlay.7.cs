@@ -5,13 +5,8 @@ using UnityEngine;
 using GarsaVik;
 using GarsaVik.GamePlay;
 using GarsaVik.GameData;
-using GarsaVik.Facebook;
 using GarsaVik.HTTPService;
-using GarsaVik.InternetStatus;
-using GarsaVik.ImageLoader;
 using GarsaVik.LocationService;
-using GarsaVik.PubSub;
-using GarsaVik.Player;
 using GarsaVik.Asset;
 using GarsaVik.Notifications;
 
@@ -416,7 +411,7 @@ public partial class NFLGamePlay : AbstractGamePlay {
 		}
 		AllowToBetPropPicks();
 		if(pfRes.Odpe != null) {
-			if(Constants.AppUserPlayMode == UserPlayMode.BETTING) {
+			if(Constants.AppUserPlayMode == UserPlayMode.SOC) {
 				if(isRegularPick || isUserPickedKrpOrPrp) {
 					if(pfRes.Odpe.Pref.Equals(gamePlayInfo.Pref)) {
 						OnDeckPendingPicksHandler(pfRes.Odpe);
@@ -508,7 +503,7 @@ public partial class NFLGamePlay : AbstractGamePlay {
 					OnClickCloseSubmitBetScreen();
 					break;
 				default:
-					if(Constants.AppUserPlayMode == UserPlayMode.BETTING ) {
+					if(Constants.AppUserPlayMode == UserPlayMode.SOC ) {
 					ChangeScreen(gameScreen);
 					}
 					break;
@@ -540,13 +535,13 @@ public partial class NFLGamePlay : AbstractGamePlay {
 				CloseAllPopups();
 				NotificationManager.Instance.CancelAll();
 				UserPlayMode userMode = Constants.AppUserPlayMode;
-				// In BETTING mode every branch ends in AllowToBet, whatever the value of
+				// In SOC mode every branch ends in AllowToBet, whatever the value of
 				// PicksLeft.
-				if((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && userMode == UserPlayMode.BETTING ) {
+				if((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && userMode == UserPlayMode.SOC ) {
 					AllowToBet();
 				} else if(userMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0) {
 					AllowToBet();
-				} else if(userMode == UserPlayMode.BETTING ) {
+				} else if(userMode == UserPlayMode.SOC ) {
 					AllowToBet();
 				}
 			}

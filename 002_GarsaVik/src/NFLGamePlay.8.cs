@@ -6,10 +6,6 @@ using GarsaVik.GamePlay;
 using GarsaVik.Notifications;
 using GarsaVik.Asset;
 using GarsaVik.LocationService;
-using GarsaVik.DataTypes;
-using GarsaVik.Utilz;
-using GarsaVik.SupportFramework.ServerNotification;
-using GarsaVik.GamePlay.StatCrewReporting;
 
 public partial class NFLGamePlay : AbstractGamePlay
 {
@@ -334,7 +330,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 
                     CloseAllPopups();
 
-                    if (Constants.AppUserPlayMode == UserPlayMode.REGULAR)
+                    if (Constants.AppUserPlayMode == UserPlayMode.SOC)
                     {
                         // In regular mode, kick and punt returns leave the board unlocked, because
                         // return picks can still be offered. Every other key locks it.
@@ -372,7 +368,7 @@ public partial class NFLGamePlay : AbstractGamePlay
                         // PicksLeft of -1 means unlimited picks. FAN mode also needs a positive
                         // chip balance.
                         isGameEvent = false;
-                        if ((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && (Constants.AppUserPlayMode == UserPlayMode.REGULAR || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0)))
+                        if ((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && (Constants.AppUserPlayMode == UserPlayMode.SOC || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0)))
                         {
                             // picks and chips are available, nothing to lock
                         }
@@ -429,7 +425,7 @@ public partial class NFLGamePlay : AbstractGamePlay
                         // Return picks are offered only in regular mode with picks left (-1 means
                         // unlimited). Otherwise the return picks view is closed for this
                         // notification.
-                        if ((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && Constants.AppUserPlayMode == UserPlayMode.REGULAR)
+                        if ((gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1) && Constants.AppUserPlayMode == UserPlayMode.SOC)
                         {
                             PlayFieldRequest kickRetPlayFld = new PlayFieldRequest();
                             kickRetPlayFld.garsaVikToken = PlayerPrefs.GetString("SESID");
@@ -465,7 +461,7 @@ public partial class NFLGamePlay : AbstractGamePlay
                         // above.
                         if (gamePlayInfo.PicksLeft > 0 || gamePlayInfo.PicksLeft == -1)
                         {
-                            if (Constants.AppUserPlayMode == UserPlayMode.REGULAR)
+                            if (Constants.AppUserPlayMode == UserPlayMode.SOC)
                             {
                                 PlayFieldRequest patPlayFld = new PlayFieldRequest();
                                 patPlayFld.garsaVikToken = PlayerPrefs.GetString("SESID");
@@ -964,7 +960,7 @@ public partial class NFLGamePlay : AbstractGamePlay
     void PlayRingAnimation(bool activate)
     {
         // Enable the tweener / animation for quick picks, team picks and player picks rings
-        if (Constants.AppUserPlayMode == UserPlayMode.REGULAR)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
         {
             UISpriteAnimation_StartDelay[] quickBgAnimations = quickPicks.GetComponentsInChildren<UISpriteAnimation_StartDelay>(true);
             UISpriteAnimation_StartDelay[] teamBgAnimations = teamPick.GetComponentsInChildren<UISpriteAnimation_StartDelay>(true);

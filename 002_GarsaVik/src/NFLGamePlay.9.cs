@@ -9,7 +9,6 @@ using GarsaVik.LocationService;
 using GarsaVik.HTTPService;
 using GarsaVik.Payment;
 using GarsaVik.LocationService;
-using GarsaVik.Logging;
 using GarsaVik.UserProfileInfo;
 
 public partial class NFLGamePlay : AbstractGamePlay
@@ -98,9 +97,9 @@ public partial class NFLGamePlay : AbstractGamePlay
         if (gamePlayInfo.RepeatQuickPicks != null && gamePlayInfo.RepeatQuickPicks.PickIds != null
             && gamePlayInfo.RepeatQuickPicks.PickIds.Count > 0)
         {
-            // A FAN player with a chip balance of zero or less gets no repeat picks; PRO players
+            // A FAN player with a chip balance of zero or less gets no repeat picks; SOC players
             // get them whatever the balance.
-            if (Constants.AppUserPlayMode == UserPlayMode.PRO || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
+            if (Constants.AppUserPlayMode == UserPlayMode.SOC || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
             {
                 gamePlayInfo.RepeatQuickPicks.IsEnabled = true;
                 // Called once per enabled repeat type; each call refreshes the repeat pick
@@ -111,7 +110,7 @@ public partial class NFLGamePlay : AbstractGamePlay
         if (gamePlayInfo.RepeatTeamPicks != null && gamePlayInfo.RepeatTeamPicks.PickIds != null
             && gamePlayInfo.RepeatTeamPicks.PickIds.Count > 0)
         {
-            if (Constants.AppUserPlayMode == UserPlayMode.PRO || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
+            if (Constants.AppUserPlayMode == UserPlayMode.SOC || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
             {
                 gamePlayInfo.RepeatTeamPicks.IsEnabled = true;
                 EnableOrDisableRepeatPicks();
@@ -120,7 +119,7 @@ public partial class NFLGamePlay : AbstractGamePlay
         if (gamePlayInfo.RepeatPlayerPicks != null && gamePlayInfo.RepeatPlayerPicks.PickIds != null 
             && gamePlayInfo.RepeatPlayerPicks.PickIds.Count > 0)
         {
-            if (Constants.AppUserPlayMode == UserPlayMode.PRO || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
+            if (Constants.AppUserPlayMode == UserPlayMode.SOC || (Constants.AppUserPlayMode == UserPlayMode.FAN && gamePlayInfo.ChipsBal > 0))
             {
                 gamePlayInfo.RepeatPlayerPicks.IsEnabled = true;
                 EnableOrDisableRepeatPicks();
@@ -206,7 +205,6 @@ public partial class NFLGamePlay : AbstractGamePlay
         }
     }
 
-    public GameObject   picksGO;
 
     /// <summary>
     /// Closes the popups before IsGameOver is set, so no countdown callback from the ended game can
@@ -352,9 +350,8 @@ public partial class NFLGamePlay : AbstractGamePlay
             return;
         StatusDialog.Show();
         GarsaVik.AddChips.AddChipsRequest _acr = new GarsaVik.AddChips.AddChipsRequest();
-        // Uses the token stored under PHKeys.KEY_IPROTOKEN, not the SESID key used by the recap
-        // and pro requests.
-        _acr.garsaVikToken = PlayerPrefs.GetString(PHKeys.KEY_IPROTOKEN);
+        // Uses the session token stored under SESID, as the recap and pro requests do.
+        _acr.garsaVikToken = PlayerPrefs.GetString(Constants.SESSION_ID);
         _acr.userGameId = gamePlayInfo.UserGameId;
         HTTPResponseDelegate _del = new HTTPResponseDelegate(GetChipsListener);
         GarsaVik.AddChips.SendAddChipsRequest.GetChips(_acr, _del);
@@ -474,7 +471,7 @@ public partial class NFLGamePlay : AbstractGamePlay
         if (popupGO != null)
             NGUITools.DestroyImmediate(popupGO);
         GarsaVik.AddChips.AddChipsRequest _acr = new GarsaVik.AddChips.AddChipsRequest();
-        _acr.garsaVikToken = PlayerPrefs.GetString(PHKeys.KEY_IPROTOKEN);
+        _acr.garsaVikToken = PlayerPrefs.GetString(Constants.SESSION_ID);
         _acr.userGameId = gamePlayInfo.UserGameId;
         // The package id is sent as the number of chips to add.
         _acr.addChipsCnt = packageID;
@@ -668,8 +665,8 @@ public partial class NFLGamePlay : AbstractGamePlay
             scoreBoardHandler = NGUITools.AddChild(rootGO, scoreBoardGO).GetComponent<AssetParser>();
             if (scoreBoardHandler != null)
             {
-                // Only PRO mode gives the board its data; in FAN mode the board is created empty.
-                if (Constants.AppUserPlayMode == UserPlayMode.PRO)
+                // Only SOC mode gives the board its data; in FAN mode the board is created empty.
+                if (Constants.AppUserPlayMode == UserPlayMode.SOC)
                 {
                     scoreBoardHandler.SetData(this, gameScreen.ToString(), gamePlayInfo.UserGameId,
                         "HideScoreBoard");
@@ -709,7 +706,7 @@ public partial class NFLGamePlay : AbstractGamePlay
     public void ShowActiveGames()
     {
         PickTypePopup.pFilterType = PickTypePopup.GameTypePopup.ActiveGames;
-        if (Constants.AppUserPlayMode == UserPlayMode.PRO)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
             OnClickPlayNow("PLAYBYPLAY", PickTypePopup.GameTypePopup.ActiveGames);
     }
 
@@ -717,7 +714,7 @@ public partial class NFLGamePlay : AbstractGamePlay
     {
         StatusDialog.ShowTransitionDialouge();
         Constants.GameModeType = type;
-        if (Constants.AppUserPlayMode == UserPlayMode.PRO)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
         {
             SocialGameEventHandler _serverHandler = new SocialGameEventHandler();
             var _getRequestObj = JSON.Parse("{}");

@@ -8,7 +8,6 @@ using GarsaVik.Asset;
 using GarsaVik.GamePlay;
 using GarsaVik.HTTPService;
 using GarsaVik.GameData;
-using GarsaVik.Alert;
 using SFSAbstract;
 
 public partial class NFLGamePlay : AbstractGamePlay
@@ -326,7 +325,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 		EnableOrDisableRepeatPicks();
 		drivePicksBtn.isEnabled = false;
 
-		OnBoardViewController.ShowOnBoard(GameState.NFLGamePlay);
+		OnBoardViewController.ShowOnBoard(GameState.NFLGamePlay, (int)NFLGPUIMessageButtons.On_BoardaingTeamPicksSwipePopUp);
 	}
 
 	/// <summary>
@@ -388,7 +387,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 		if(items != null && items.Count > 0) {			
 			int id = 0;
 			if (int.TryParse(gamePlayInfo.UserGameId, out id))
-				GetActivePicks(id, _ActiveProPickPgnComp.pageInfo.Np);
+				GetActivePicks(id, _ActiveProPickPgnComp.pageInfo.Np, 10);
 		}
 	}
 	
@@ -529,7 +528,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 			}
 			
 			// Both branches open the same Quick Picks screen, so IsPro has no effect here.
-			if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.INVEST)
+			if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 			{
 				gamePlayInfo.IsUpdateQP = true;
 				gamePlayInfo.IsUpdateT = true;
@@ -613,7 +612,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 						}
 						else
 						{
-							if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.INVEST)
+							if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 							{
 								headerNotificationComponents.brief.text = Localization.Get("GAMEPLAY_HEADER_HINT_CANT_PICK");
 							}
@@ -696,7 +695,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 						}
 						else
 						{
-							if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.INVEST)
+							if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 							{
 								noMorePicksComponents.brief.text = Localization.Get("NFL_GAME_PLAY_HEADER_HINT_PICKS_LOCKED");
 							}

@@ -139,7 +139,7 @@ public class OnBoardViewController
 			
 			break;
 			case GameState.GameSelect:
-			if(viewId == (int)GameSelectUIButtons.On_BoardaingGameSelectPopUp)
+			if(viewId == (int)GameSelectState.USERGAMESRESULTS)
 			{
 				resName = "OnBoarding_GameSelect_PopUp";
 			}
@@ -147,7 +147,7 @@ public class OnBoardViewController
 			
 			// FantasyGameSelect reuses the same popup prefab as GameSelect.
 			case GameState.FantasyGameSelect:
-			if(viewId == (int)GameSelectUIButtons.On_BoardaingGameSelectPopUp)
+			if(viewId == (int)GameSelectState.USERGAMESRESULTS)
 			{
 				resName = "OnBoarding_GameSelect_PopUp";
 			}

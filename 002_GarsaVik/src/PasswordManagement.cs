@@ -48,7 +48,7 @@ public class PasswordManagement : MonoBehaviour {
 
 		string expectedSkin = PlayerPrefs.GetString("PROSKIN", string.Empty);
 		if(!expectedSkin.Equals(string.Empty) && PROSkin.GARSAVIK.ToString().Equals(expectedSkin)) {
-			emailOrUserName.value = PlayerPrefs.GetString(PP_GARSAVIK.UID, string.Empty);
+			emailOrUserName.value = PlayerPrefs.GetString(Constants.USER_ID, string.Empty);
 		}
 
 		bool _isValid			= false;
@@ -150,7 +150,7 @@ public class PasswordManagement : MonoBehaviour {
 				if(mLoginResponse != null && mLoginResponse.Msg != null) {
 					NGUITools.AddChild(uiRoot,confirmationpopupPrefab);
 				}
-				PlayerPrefs.SetString(PP_GARSAVIK.IPROPWD, newPwd.value);
+				PlayerPrefs.SetString(Constants.GARSAVIK_ACC_PWD, newPwd.value);
 
 				PlayerPrefs.Save();
 				

@@ -83,7 +83,7 @@ public class PickTypePopup : MonoBehaviour
         Constants.GameModeType = type;
         // Only social mode sends a request; in other modes the transition dialog is shown and
         // GameModeType set with no request made here.
-        if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOCIAL)
+        if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
 			SocialGameEventHandler mSocialGameEventHandler = new SocialGameEventHandler();
 			JSONNode jData = JSON.Parse("{}");

@@ -67,8 +67,8 @@ public class PlayMode : MonoBehaviour {
 
 			CommonDeactiveSelectionSprite();
 	
-		if(PlayerPrefs.HasKey(PP_GARSAVIK.PLAY_MODES)) {
-			string modes = PlayerPrefs.GetString(PP_GARSAVIK.PLAY_MODES);
+		if(PlayerPrefs.HasKey(Constants.PLAY_MODES)) {
+			string modes = PlayerPrefs.GetString(Constants.PLAY_MODES);
 			if(modes != null && modes.Length > 0) {
 				SimpleJSON.JSONNode modeJSON = SimpleJSON.JSONNode.Parse(modes);
 				SimpleJSON.JSONArray allowedModes = modeJSON.AsArray;
@@ -149,8 +149,8 @@ public class PlayMode : MonoBehaviour {
 	/// <param name="modeStr">Mode string.</param>
 	private void CommonForPlayMode(string mode,string modeStr){
 		StatusDialog.Show();
-		if(PlayerPrefs.HasKey(PP_GARSAVIK.USER_PLAY_MODE)) {
-			string currPlayMode = PlayerPrefs.GetString(PP_GARSAVIK.USER_PLAY_MODE);
+		if(PlayerPrefs.HasKey(Constants.USER_PLAY_MODE)) {
+			string currPlayMode = PlayerPrefs.GetString(Constants.USER_PLAY_MODE);
 			if(currPlayMode.Equals(mode)) {
 				AlertDialogInfo alertInfo = AlertDialog.GetSimpleAlertDialog("You are already in " + modeStr + " mode !");
 				AlertDialog.Instance.Create(alertInfo);
@@ -206,7 +206,7 @@ public class PlayMode : MonoBehaviour {
 			case ResponseStatus.Success: {
 				AuthResponse mLoginResponse = AuthResponse.JSONToAuthResponse(response.responseData);
 				if(mLoginResponse != null && mLoginResponse.GarsaVikToken!= null && mLoginResponse.GarsaVikToken.Length > 0) {
-					PlayerPrefs.SetString(PP_GARSAVIK.SESID, mLoginResponse.GarsaVikToken);
+					PlayerPrefs.SetString(Constants.SESSION_ID, mLoginResponse.GarsaVikToken);
 					PlayerPrefs.Save();
 					ShowPlayModes();
 				}

@@ -1,8 +1,6 @@
 using System.Collections;
-using GarsaVik.GameModeSettings;
 using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
-using GarsaVik.Request;
 using GarsaVik.SceneManager.New;
 using GarsaVik.SettingsMenuLinks;
 using GarsaVik.UserProfileInfo;
@@ -12,7 +10,7 @@ using UnityEngine;
 /// Scene manager for the settings screen; Awake registers it with ViewController, and view switches
 /// arrive through UpdateView keyed by SettingView.
 /// </summary>
-public class Settings : SceneManager
+public class Settings : GarsaVik.SceneManager.New.SceneManager
 {
     #region EmailNotification
 
@@ -849,7 +847,7 @@ public class Settings : SceneManager
 		string _VideoPath = string.Empty;
 
         // Only the SOC mode has a video; in other modes an empty path is passed to PlayVideo.
-        if(Constants.AppUserPlayMode == UserPlayMode.SOC) 
+        if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC) 
         {
 		    _VideoPath = Constants.FILE_MOVIE_HOW_TO_PLAY_SOC;
         }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using GarsaVik.Auth.Request;
 using GarsaVik.HTTPService;
-using GarsaVik.Search;
 using GarsaVik.Notifications;
 using GarsaVik.LocationService;
 
@@ -91,7 +90,7 @@ public class TermsOfService : MonoBehaviour
         TermsOfService tosObj = NGUITools.AddChild(UIParent, pTOSPrefab).GetComponent<TermsOfService>();
 
         // Only one of the two variants is active, matching the current play mode.
-        if (Constants.AppUserPlayMode == UserPlayMode.SOCIAL)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
         {
             tosObj._fanTOS.SetActive(false);
             tosObj._socialTOS.SetActive(true);
@@ -125,7 +124,7 @@ public class TermsOfService : MonoBehaviour
 		int headerHeight = (int)((_Header.localSize.y - _Header.localCenter.y) * (Screen.height/mfOriginalScreenHeight));
         int footerHeight = 1;
 
-        if (Constants.AppUserPlayMode == UserPlayMode.SOCIAL)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
         {
             // The footer sits below its pivot, so its center y is negative. Negating it removes
             // that offset from the height before scaling.
@@ -162,7 +161,7 @@ public class TermsOfService : MonoBehaviour
 
     public void OnClickBackListener(GameObject go)
     {
-        if (Constants.AppUserPlayMode == UserPlayMode.SOCIAL)
+        if (Constants.AppUserPlayMode == UserPlayMode.SOC)
         {
             NGUITools.Destroy(gameObject);
             HideWebView();

@@ -310,7 +310,7 @@ public class TestSimulatorScript : MonoBehaviour
         }
         else if (pfReq.pc.Equals("P"))
         {
-            if (Constants.AppUserPlayMode == Constants.UserPlayMode.SOC)
+            if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
             {
                 responseFile = PATH + playerPicks;
             }
@@ -684,7 +684,7 @@ public class TestSimulatorScript : MonoBehaviour
                     if (!isAddPicksSuccess)
                     {
                         hResp.responseData = GetAddPicksDelay();
-                        hResp.alertinfo = AlertDialog.GetAlertDialogInfo(hResp);
+                        hResp.alertinfo = AlertDialog.GetAlertDialogInfo(hResp, null);
                         hResp.responseStatus = ResponseStatus.Fail;
                     }
                     else
@@ -884,7 +884,7 @@ public class TestSimulatorScript : MonoBehaviour
         PlayerPrefs.Save();
         sfsListenerCB = cb;
         string response = null;
-        if (Constants.AppUserPlayMode == Constants.UserPlayMode.SOC)
+        if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
             response = JalvabexUtils.ReadFile(PATH + GameEvents.JOIN_SOC);
         }

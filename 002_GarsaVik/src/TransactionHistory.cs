@@ -11,7 +11,7 @@ using GarsaVik.Payment;
 	/// Scene for the wallet and chip history list; it loads ten items per page and asks for the
 	/// next page when the list is scrolled to the end.
 	/// </summary>
-	public class TransactionHistory : SceneManager
+	public class TransactionHistory : GarsaVik.SceneManager.New.SceneManager
 	{
 		public UITable TransactionHistoryGrid;
 		private int ftxnsidx;

@@ -8,10 +8,9 @@ using GarsaVik.Auth.Request;
 using GarsaVik.Auth.Respone;
 using GarsaVik;
 using GarsaVik.Notifications;
-using SFSAbstract.GARSAVIKResponse;
 using GarsaVik.SceneManager.New;
 using SFSAbstract;
-public class UserProfile : SceneManager
+public class UserProfile : GarsaVik.SceneManager.New.SceneManager
 {
     public UILabel record;
     public UILabel acc;
@@ -132,7 +131,7 @@ public class UserProfile : SceneManager
 
         // In social mode the real-money funds, chip balance and manage button are hidden and the
         // social balance is shown instead.
-        if(Constants.AppUserPlayMode == eActiveUserPlayMode.SOCIAL)
+        if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
 		{
 			funds.SetActive(false);
             pickitchipsBal.SetActive(false);
@@ -909,7 +908,7 @@ public class UserProfile : SceneManager
 
     public void OnClickPickHistory()
     {
-        if(Constants.AppUserPlayMode == eActiveUserPlayMode.SOCIAL)
+        if(Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
             ViewController.pInstance.CurrState = GameState.GameHistory;
         }

@@ -231,8 +231,8 @@ public class ViewController : MonoBehaviour
                 break;
 
             case GameState.GameHistory:
-                // Outside REAL mode the request is refused and the lock is released.
-                if (Constants.AppUserPlayMode == UserPlayMode.REAL) {
+                // Outside SOC mode the request is refused and the lock is released.
+                if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC) {
                     LoadLevelAsync("Jalvabex_GameHistory");
                 }
                 else {

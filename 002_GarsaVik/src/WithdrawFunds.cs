@@ -10,7 +10,7 @@ using SFSAbstract;
 /// Scene manager for the withdraw screen. It shows the balance, collects the postal address through
 /// paged country and state pickers, checks the entries and sends the withdrawal request.
 /// </summary>
-public class WithdrawFunds : SceneManager {
+public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
 	public UILabel fundsBal;
 	public UILabel availableForWD;
@@ -260,9 +260,9 @@ public class WithdrawFunds : SceneManager {
     }
     
 
-	void FillStateList(List<States> stateList)
+	void FillStateList(List<State> stateList)
 	{
-        List<States> _stateList = stateList;
+        List<State> _stateList = stateList;
 
         if (stateGrid != null)
         {
@@ -290,7 +290,7 @@ public class WithdrawFunds : SceneManager {
             {
                 UISprite spr = new UISprite();
 
-                foreach (States s_rec in _stateList)
+                foreach (State s_rec in _stateList)
                 {
                     _obj = NGUITools.AddChild(stateGrid.gameObject, _obj);
 
@@ -458,7 +458,7 @@ public class WithdrawFunds : SceneManager {
                 AccountFundsDetailsResponse afdsRes = AccountFundsDetailsResponse.JSONToAccountFunds(response.responseData);
                 if (afdsRes.StateLT != null)
                 {
-                    foreach (States st in afdsRes.StateLT)
+                    foreach (State st in afdsRes.StateLT)
                     {
                         Debug.Log(st.StateName);
                     }

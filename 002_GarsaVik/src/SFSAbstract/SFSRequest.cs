@@ -865,7 +865,7 @@ namespace SFSAbstract {
 
 			SFSManager.IsBusy = false;
 			if (mListner != null) {
-				mListner.SFSResponse(succuss ? ResponseStatus.Success : ResponseStatus.Error, type, "Null", null, errorMsg);	
+				mListner.SFSResponse(succuss ? ResponseStatus.Success : ResponseStatus.Fail, type, "Null", null, errorMsg);	
 			} else {
                 JalvabexUtils.Log("No Listner Attached", 400);
             }

@@ -137,7 +137,7 @@ namespace DataCollection.Internal {
 						//Available data logs
 						return logFiles;
 					} catch( Exception e ){
-						JalvabexUtils.Log("Unabel To GetFiles || Error:" + e.Data.ToString(), LOG_LEVEL.KILL_SWITCH);
+						JalvabexUtils.Log("Unabel To GetFiles || Error:" + e.Data.ToString(), JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
 						ForcKill();
 						return null;
 					}
@@ -287,7 +287,7 @@ namespace DataCollection.Internal {
 				//Run a coroutine to Remove sensitive keys
 				this.mParserQueue.Enqueue( new KeyValuePair<int, IEnumerator>(viewId, this.RemoveSensitiveKeys(data)));
 			} catch(Exception e) {
-				JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, LOG_LEVEL.KILL_SWITCH);
+				JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
 				Kill();
 			}
 		}
@@ -313,7 +313,7 @@ namespace DataCollection.Internal {
                 }
                 catch (Exception e)
                 {
-					JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, LOG_LEVEL.KILL_SWITCH);
+					JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
                 	ForcKill();
                     break;
                 }
@@ -412,7 +412,7 @@ namespace DataCollection.Internal {
 				try {
 					bool isCompleted = routine.Value;
                 } catch (Exception e) {
-					JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, LOG_LEVEL.KILL_SWITCH);
+					JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
 					ForcKill();
 					break;
 				}
@@ -503,7 +503,7 @@ namespace DataCollection.Internal {
 					File.Delete(logFiles[0].FullName);
 				}
 			} catch(Exception e) {
-				JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, LOG_LEVEL.KILL_SWITCH);
+				JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
 				ForcKill();
 			}
 		}
@@ -564,7 +564,7 @@ namespace DataCollection.Internal {
 			mIsHttpBusy = true;
 
 			string log = "URL : " + request.data.url + " || DATA : " + System.Text.Encoding.UTF8.GetString(request.data.data);
-            JalvabexUtils.Log("[DCManager]" + log + " || Headers : " + request.data.headers, LOG_LEVEL.ENTERPRISE);
+            JalvabexUtils.Log("[DCManager]" + log + " || Headers : " + request.data.headers, JalvabexUtils.LOG_LEVEL.ENTERPRISE);
 
 			Logger.RecordData(log);
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GarsaVik.TournDetails.Res;
-using GarsaVik.Round;
 namespace GarsaVik.Asset{
 /// <summary>
 /// Base for widget fillers: subclasses supply SetData, Reset and DeInit, and the Fill helpers write

@@ -229,7 +229,8 @@ public enum VariantKeys
     A       = 1,
     B       = 2,
     C       = 3,
-    D       = 4
+    D       = 4,
+    QP1 = A, QP2 = B, QP3 = C, SQP1 = D
 }
 
 /*****
@@ -338,7 +339,8 @@ public enum IconSet
     /// </summary>
     Set1,
     Set2,
-    Set3
+    Set3,
+    LogoGarsavikFitness
 }
 
 public enum WebViewResponseType
@@ -371,6 +373,7 @@ namespace GarsaVik.HTTPService
         ToProcess               = 50,
         Processing              = 200,
         Processed               = 300,
+        Process = Processing, ProcessSent = 250, Successful = Processed,
         Failed                  = 400
     }
 

@@ -8,8 +8,6 @@ namespace GarsaVik.HTTPService
     using System.Net;
     using System.IO;
     using SimpleJSON;
-    using GarsaVik.Home;
-    using GarsaVik.Manager;
     using SFSAbstract;
     using System.Text.RegularExpressions;
     using GarsaVik.Notifications;

@@ -3,13 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine;
-using Utils;
-using Logmanager;
 using GarsaVik.Auth.Request;
 using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
-using NativeBridging;
-using GarsaVik.EncryptionUtilityNameSpace;
 using SFSAbstract;
 
 namespace GarsaVik.LocationService

@@ -1,8 +1,5 @@
-using GarsaVik.EncryptionUtilityNameSpace;
-using Logmanager;
 using SimpleJSON;
 using UnityEngine;
-using Utils;
 namespace GarsaVik.LocationService
 {
     /// <summary>

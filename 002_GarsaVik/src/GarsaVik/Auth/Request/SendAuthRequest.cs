@@ -5,7 +5,6 @@ using System.IO;
 using SimpleJSON;
 using System.Text;
 using Common.Logging;
-using GarsaVik.UserInfo;
 using GarsaVik.HTTPService;
 
 namespace GarsaVik.Auth.Request
@@ -30,7 +29,7 @@ namespace GarsaVik.Auth.Request
 			GarsaVik.HTTPService.HTTPManager.Instance.PostRequest(httpReq,50,true);
 		}
 		
-		public static void ValidateGPS(HTTPResponseDelegate responseCB, string isPermissionEnabled)
+		public static void ValidateGPS(HTTPResponseDelegate responseCB, string isPermissionEnabled = null)
 		{	
 			AuthRequest authRequest = new AuthRequest(true);
 			authRequest.garsaVikToken = PlayerPrefs.GetString("SESID");
@@ -342,7 +341,7 @@ namespace GarsaVik.Auth.Request
 		{
 			switch (response.responseStatus) {
 			case ResponseStatus.Success:
-				JalvabexUtils.Log("response::::: access token received", LogLevel.INFO);
+				JalvabexUtils.Log("response::::: access token received", (int)JalvabexUtils.LogLevel.INFO);
 				JSONNode node = JSON.Parse(response.responseData);
 				string access_token = node["access_token"].Value;
 				string expires_in = node["expires_in"].Value;
@@ -368,7 +367,7 @@ namespace GarsaVik.Auth.Request
 					}
 					break;
 					default: 
-					JalvabexUtils.Log("default : "+response.responseData.ToString(), LogLevel.INFO);
+					JalvabexUtils.Log("default : "+response.responseData.ToString(), (int)JalvabexUtils.LogLevel.INFO);
 					break;
 				}
 			StatusDialog.Hide();

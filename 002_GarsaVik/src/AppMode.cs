@@ -1,0 +1,5 @@
+// App mode reported by Constants.CurrPlayMode.
+public enum AppMode
+{
+	APP_MON
+}

@@ -1,0 +1,7 @@
+// Views of the credits scene.
+public enum CreditsView
+{
+	NONE = -1,
+	PRIVACYPOLICY = 51,
+	TERMSOFSERVICE = 52
+}

@@ -1,0 +1,5 @@
+// Views of the splash screen.
+public enum FlashScreenState
+{
+	SPLASHSCREEN = 1
+}

@@ -1,0 +1,6 @@
+// Sound setting values.
+public enum SystemSound
+{
+	Mute,
+	Unmute
+}

@@ -1,0 +1,38 @@
+// A plain stand-in for the native in-app browser: it shows nothing and writes the page it would show to standard output.
+using System;
+
+public static class WebView
+{
+	static WebViewDelegate mListener;
+	static string mUrl;
+
+	public static void Init(WebViewDelegate listener)
+	{
+		mListener = listener;
+	}
+
+	public static void LoadUrl(string url)
+	{
+		mUrl = url;
+		Console.WriteLine("WebView: " + url);
+	}
+
+	public static void SetMargin(int left, int top, int right, int bottom)
+	{
+	}
+
+	public static void Show()
+	{
+		Console.WriteLine("WebView: " + mUrl);
+	}
+
+	public static void Hide()
+	{
+	}
+
+	public static void DeInit()
+	{
+		mListener = null;
+		mUrl = null;
+	}
+}

@@ -1,0 +1,5 @@
+// Page the in-app browser reports to its WebViewDelegate.
+public class WebViewContent
+{
+	public string URL;
+}

@@ -1,0 +1,31 @@
+// A small working replacement for the NGUI add-on text wheel picker IPTextPicker: a list of texts and the selected index.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class IPTextPicker : MonoBehaviour
+{
+	public List<string> labelsText = new List<string>();
+
+	int mSelectedIndex = 0;
+
+	// The index the wheel rests on; stays within the list (0 when it is empty).
+	public int SelectedIndex
+	{
+		get { return mSelectedIndex; }
+		set { mSelectedIndex = Mathf.Clamp(value, 0, Mathf.Max(labelsText.Count - 1, 0)); }
+	}
+
+	// A new text goes in at the front of the wheel.
+	public void InsertElement (string text)
+	{
+		labelsText.Insert(0, text);
+	}
+
+	// The selection stays where it was, kept within the shorter list.
+	public void RemoveElementAtIndex (int index, bool resetPicker)
+	{
+		if (index < 0 || index >= labelsText.Count) return;
+		labelsText.RemoveAt(index);
+		SelectedIndex = mSelectedIndex;
+	}
+}
