@@ -59,7 +59,23 @@ namespace GameServer
 				{ AUTH + "keepsessionalive", KeepSessionAlive },
 				{ AUTH + "lobbyconnect/get", LobbyData },
 			};
+			RegisterLobby();
+			RegisterGame();
+			RegisterSideBets();
+			RegisterMoney();
+			RegisterHistory();
+			RegisterProfile();
+			RegisterPlatform();
 		}
+
+		// Each area adds its paths to the routing table in its own file.
+		partial void RegisterLobby();
+		partial void RegisterGame();
+		partial void RegisterSideBets();
+		partial void RegisterMoney();
+		partial void RegisterHistory();
+		partial void RegisterProfile();
+		partial void RegisterPlatform();
 
 		public void Start()
 		{

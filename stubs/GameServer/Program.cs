@@ -32,7 +32,8 @@ namespace GameServer
 			State state = new State(World.Load(data), sfsPort, versionUpdate);
 			HttpSide http = new HttpSide(state, port, logsDir);
 			http.Start();
-			new SfsSide(state, sfsPort).Start();
+			state.Sfs = new SfsSide(state, sfsPort);
+			state.Sfs.Start();
 			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port + "/ sfs 127.0.0.1:" + sfsPort);
 
 			// Runs until killed: SIGTERM or Ctrl+C end it.

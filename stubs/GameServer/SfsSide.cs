@@ -34,7 +34,7 @@ namespace GameServer
 	/// <summary>Answers one extension request: the parsed JSON of its "...Req" parameter in, the "response" JSON out.</summary>
 	public delegate JsonNode SfsExtension(SfsUser user, JsonNode request);
 
-	public class SfsSide
+	public partial class SfsSide
 	{
 		static readonly JsonSerializerOptions Plain = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 		readonly State state;
@@ -52,7 +52,17 @@ namespace GameServer
 			this.port = port;
 			extensions["UserList"] = UserList;
 			extensions["KeepAlive"] = (u, req) => new JsonObject();
+			RegisterLobby();
+			RegisterGame();
+			RegisterSideBets();
+			RegisterPlatform();
 		}
+
+		// Each area adds its extension commands (and the pushes they start) in its own file.
+		partial void RegisterLobby();
+		partial void RegisterGame();
+		partial void RegisterSideBets();
+		partial void RegisterPlatform();
 
 		public void Start()
 		{

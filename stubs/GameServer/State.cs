@@ -19,12 +19,13 @@ namespace GameServer
 		public bool PlayerName = true;
 	}
 
-	public class State
+	public partial class State
 	{
 		public readonly object Sync = new object();
 		public readonly World World;
 		public readonly int SfsPort;
 		public readonly bool VersionUpdate;
+		public SfsSide Sfs;             // the SmartFox side, for pushes that an HTTP request starts
 
 		readonly List<Account> accounts = new List<Account>();
 		readonly Dictionary<string, Account> sessions = new Dictionary<string, Account>();

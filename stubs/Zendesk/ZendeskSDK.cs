@@ -7,12 +7,6 @@ namespace ZendeskSDK
 {
     public class ZDKError
     {
-        public string Description;
-
-        public override string ToString()
-        {
-            return "ZDKError: " + Description;
-        }
     }
 
     public static class ZDKConfig

@@ -67,9 +67,18 @@ public static class Run
 		return dir;
 	}
 
+	// Beside the tests' own output: the default layout, or a build's --artifacts-path layout.
+	static string Bin (string project)
+	{
+		var own = new DirectoryInfo (AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar));
+		if (own.Parent.Name == "GarsaVik.Tests" && own.Parent.Parent.Name == "bin")
+			return Path.Combine (own.Parent.Parent.FullName, Path.GetFileName (project), own.Name);
+		return Path.Combine (Root, project, "bin", "Debug", "net10.0");
+	}
+
 	internal static Process Start (string project, string dll, string args)
 	{
-		string bin = Path.Combine (Root, project, "bin", "Debug", "net10.0");
+		string bin = Bin (project);
 		var psi = new ProcessStartInfo ("dotnet", "\"" + Path.Combine (bin, dll) + "\" " + args) {
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
 			UseShellExecute = false, WorkingDirectory = bin
