@@ -39,7 +39,7 @@ namespace UnityEngine
             return null;
         }
 
-        static GameObject LoadView(string path)
+        internal static GameObject LoadView(string path)
         {
             if (views.TryGetValue(path, out GameObject cached) && cached) return cached;
             string file = Path.Combine(Engine.ResourcesPath, path + ".json");
@@ -184,7 +184,8 @@ namespace UnityEngine
                 && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>));
         }
 
-        // Fills a component's null serialized references as a scene or prefab would: GameObject and component fields
+        // Fills a component's null serialized references as a scene or prefab would: a GameObject or component field
+        // for which a view file <Class>.<field>.json ships gets that prefab; other GameObject and component fields
         // get a child named after the field (an existing one of that name is used), assets get placeholders, arrays and
         // lists empty ones, [Serializable] classes a new instance whose fields are filled the same way. Children made
         // for a depth-1 component are themselves filled once more (depth 2).
@@ -198,12 +199,21 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (cur == null)
                 {
-                    cur = Make(ft, f.Name, host, depth);
+                    cur = Prefab(ft, f.DeclaringType.Name + "." + f.Name) ?? Make(ft, f.Name, host, depth);
                     if (cur == null) continue;
                     f.SetValue(target, cur);
                 }
                 if (IsPlainSerializable(ft) && nesting < 3 && !(cur is Object)) WireFields(cur, cur.GetType(), host, depth, nesting + 1);
             }
+        }
+
+        // A prefab that the inspector would have set: the view file <Class>.<field>.json, as an inactive template.
+        static object Prefab(Type ft, string view)
+        {
+            if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) return null;
+            GameObject template = Resources.LoadView(view);
+            if (template == null) return null;
+            return ft == typeof(GameObject) ? template : (object)template.GetComponent(ft);
         }
 
         static object Make(Type ft, string name, GameObject host, int depth)
