@@ -285,8 +285,9 @@ private void ShowBetCreateOrAcceptConfirmationPopup(string op, SBInfo sbInfo)
             passDataList.Add(eventdel);
             bool popUptype = true;    //negative condition enabled-true
 
-            // Attaches the current form state so the popup can display the entry fee and mode.
-            sbInfo.sbcreate = sbcreate;
+            // Attaches the current form state to a create, so the popup can display its entry fee; an
+            // accept shows the bet's own amount.
+            sbInfo.sbcreate = op.Equals("create") ? sbcreate : null;
             popupGO.GetComponent<AssetParser>().SetData(this, sbInfo, passDataList, popUptype);
             SceneManager.isPopThere = true;
         }

@@ -295,7 +295,7 @@ public class DeepLink : MonoBehaviour {
                 // if scene is not Splashscreen, process data
                 if (Application.loadedLevelName != null && !Application.loadedLevelName.Equals("Jalvabex_SplashScreen"))
                 {
-                    ProcessDeeplinkData();
+                    this.StartCoroutine<bool>(ProcessDeeplinkData_Async());
                 }
             }
         } else {
@@ -313,7 +313,7 @@ public class DeepLink : MonoBehaviour {
 	/// </summary>
 	public IEnumerator ProcessDeeplinkData_Async(){
 		state = ProcessDeeplinkData();
-		while(true){
+		while(true){ System.Console.Error.WriteLine("DLDEBUG state " + state + " " + mDoSwitchMode);
 			switch(state){
 			case ProccessState_Async.COMPLETED:
 				yield return true;
@@ -350,7 +350,7 @@ public class DeepLink : MonoBehaviour {
 	/// it.
 	/// </summary>
 	public ProccessState_Async ProcessDeeplinkData(){
-        if (Instance.mApplinkData != null) {
+        if (Instance.mApplinkData != null) { System.Console.Error.WriteLine("DLDEBUG process " + PlayerPrefs.HasKey("SESID") + SFSManager.IsSfsLoggedIn + " " + PlayerPrefs.GetString("PROSKIN") + " " + PlayerPrefs.GetString("USER_PLAY_MODE") + " " + PlayerPrefs.GetString("PLAY_MODES") + " " + mApplinkData.GameMode);
 			if(PlayerPrefs.HasKey("SESID") && SFSManager.IsSfsLoggedIn){
                 string proSkin = PlayerPrefs.GetString("PROSKIN");
                 if (("GUST").Equals(PlayerPrefs.GetString("PROSKIN")) && (UserPlayMode.FAN).ToString().Equals(instance.mApplinkData.GameMode)) {
@@ -456,7 +456,7 @@ public class DeepLink : MonoBehaviour {
 	/// </summary>
 	void AlertDialougListner (AlertDialogInfo alertInfo)
 	{
-        mDoSwitchMode = false;
+        mDoSwitchMode = false; System.Console.Error.WriteLine("DLDEBUG listener " + alertInfo.command + " " + System.Environment.StackTrace);
         switch (alertInfo.command) {
                 case "CONTINUE":
                     {

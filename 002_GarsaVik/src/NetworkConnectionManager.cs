@@ -88,11 +88,11 @@ public static class NetworkConnectionManager
 	}
 
 	/// <summary>
-	/// Ends the session on this device: SFS logout, then the session and the user are forgotten.
+	/// Leaves SFS and forgets the user; the session (SESID) stays, as the guest conversion that
+	/// follows (LobbyManager.RegisteredUserLisener) sends it.
 	/// </summary>
 	public static void Logout() {
 		SFSManager.RequestHandler.Logout();
-		ClearSession();
 		ClearUserInfo();
 	}
 
@@ -117,6 +117,7 @@ public static class NetworkConnectionManager
 			SetPlayerPref(authResponse);
 			UserProperty.UDID_EXTERNAL = authResponse.External_Uuid;
 			Constants.IsGuestHaveEmail = authResponse.Validemail;
+			Constants.isAutoLogin = true;
 			SFSManager.RequestHandler.ConnectSfs(authResponse.IP, authResponse.Port, true, true);
 			return;
 		}
@@ -332,7 +333,8 @@ public static class NetworkConnectionManager
 	/// errorMsg then tell the screen's listener what happened:
 	/// a server alert in a login, login error or extension reply is shown (Fail);
 	/// a game join reply outside the game screen stores the play field and opens the game (Success);
-	/// a failed connect, a lost connection or a refused login is reported (Fail / LoginFailed).
+	/// a failed connect or a lost connection is reported (Fail); a refused login is left to the
+	/// caller, which reports it through NetworkErrorHandler.
 	/// </summary>
 	public static bool SFSResponseHandler(bool success, SFSResponseType type, out string errorMsg, out ResponseStatus status, string cmd = "Null", string msg = null) {
 		errorMsg = "Null";
@@ -357,11 +359,6 @@ public static class NetworkConnectionManager
 			return false;
 		}
 		switch (type) {
-		case SFSResponseType.Login:
-			// A refused login has already been reported by NetworkErrorHandler.
-			status = ResponseStatus.LoginFailed;
-			errorMsg = Localization.Get(Constants.ERROR_LOGIN_FAILED);
-			return true;
 		case SFSResponseType.Connect:
 		case SFSResponseType.ConnectionFaileure:
 			errorMsg = Localization.Get(Constants.ERROR_UNABLE_CONNECT_SFS);

@@ -89,8 +89,7 @@ public class PriorityQueue
         }
         int hKey = 0;
      
-        // The loop does not stop at the first non-empty bucket, so hKey ends up as the first key
-        // of the last non-empty bucket in sorted order.
+        // The first key of the first non-empty bucket in sorted order, as GetHighPriorityItems.
         foreach (KeyValuePair<int, List<int>> item in mPriorityKeyCollection)
         {
             if (item.Value.Count > 0)
@@ -100,6 +99,7 @@ public class PriorityQueue
                     hKey = key;
                     break;
                 }
+                break;
             }
         }
        

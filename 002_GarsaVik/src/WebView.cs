@@ -1,10 +1,9 @@
-// A plain stand-in for the native in-app browser: it shows nothing and writes the page it would show to standard output.
+// A plain stand-in for the native in-app browser: it shows nothing and writes the URL it is asked to load to standard output.
 using System;
 
 public static class WebView
 {
 	static WebViewDelegate mListener;
-	static string mUrl;
 
 	public static void Init(WebViewDelegate listener)
 	{
@@ -13,7 +12,6 @@ public static class WebView
 
 	public static void LoadUrl(string url)
 	{
-		mUrl = url;
 		Console.WriteLine("WebView: " + url);
 	}
 
@@ -23,7 +21,6 @@ public static class WebView
 
 	public static void Show()
 	{
-		Console.WriteLine("WebView: " + mUrl);
 	}
 
 	public static void Hide()
@@ -33,6 +30,5 @@ public static class WebView
 	public static void DeInit()
 	{
 		mListener = null;
-		mUrl = null;
 	}
 }

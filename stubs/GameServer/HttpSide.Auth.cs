@@ -12,7 +12,7 @@ namespace GameServer
 		JsonObject AuthReply(Account a, string token, string udid)
 		{
 			string type = a.Guest ? "GUST" : "GARSAVIK";
-			string mode = state.World.PlayMode;
+			string mode = state.ProfileOf(a).PlayMode;
 			return new JsonObject {
 				["username"] = a.UserName,
 				["displayName"] = a.DisplayName,
@@ -26,7 +26,7 @@ namespace GameServer
 				["pln"] = a.PlayerName,
 				["userPlayMode"] = new JsonObject { ["mode"] = mode },
 				["userAccessMode"] = new JsonObject { ["mode"] = mode },
-				["opm"] = new JsonArray(mode),
+				["opm"] = state.PlayModes(),
 				["lobbyConnect"] = new JsonObject {
 					["lobbyserver"] = "127.0.0.1", ["lobbyport"] = state.SfsPort.ToString(), ["name"] = state.World.Zone } };
 		}
@@ -85,6 +85,11 @@ namespace GameServer
 			{
 				c.SetToken = c.Token;
 				reply["loginresponse"] = AuthReply(a, c.Token, udid);
+			}
+			else if (!string.IsNullOrEmpty(c.Token) && reply["versionupdate"] == null)
+			{
+				// A stored session this server does not know: the client signs in again with what it stored (SendAuthRequest.AutoLogin).
+				return Error(ERR_AUTH, "Your session has expired.");
 			}
 			reply["tos"] = state.TosAccepted(udid, a);
 			return reply;

@@ -18,6 +18,7 @@ namespace GameServer
 		public JsonObject Body;     // null when the body is not a JSON object
 		public string Token;        // garsaVikToken of the body, else the session cookie
 		public string SetToken;     // a handler sets it to hand the session out as cookies
+		public byte[] Bytes;        // a handler sets it to answer with these bytes (an image) instead of JSON
 
 		public string Str(string key)
 		{
@@ -119,6 +120,10 @@ namespace GameServer
 			{
 				reply = StoreLog(call);
 			}
+			else if (call.Path.StartsWith("/assets/"))
+			{
+				reply = Image(call);
+			}
 			else if (routes.TryGetValue(call.Path, out handler))
 			{
 				try { call.Body = JsonNode.Parse(call.Raw) as JsonObject; } catch (Exception) { }
@@ -140,14 +145,14 @@ namespace GameServer
 
 			HttpListenerResponse res = ctx.Response;
 			res.StatusCode = status;
-			res.ContentType = "application/json";
+			res.ContentType = call.Bytes != null ? "image/png" : "application/json";
 			if (call.SetToken != null)
 			{
 				// HTTPManager keeps the cookie only when both headers come together.
 				res.Headers.Add("Set-Cookie", "JSESSIONID=" + call.SetToken + "; Path=/");
 				res.Headers.Add("hazelcast.sessionId", call.SetToken);
 			}
-			byte[] bytes = Encoding.UTF8.GetBytes(reply.ToJsonString());
+			byte[] bytes = call.Bytes ?? Encoding.UTF8.GetBytes(reply.ToJsonString());
 			res.ContentLength64 = bytes.Length;
 			res.OutputStream.Write(bytes, 0, bytes.Length);
 			res.Close();

@@ -158,6 +158,8 @@ namespace GameServer
 		void Handle(SfsUser user, JsonObject m)
 		{
 			string kind = (string)m["t"];
+			// Logged as the HTTP side logs its paths: the kind, an extension's command, the user variables set.
+			Console.WriteLine("SFS " + kind + (kind == "ext" ? " " + (string)m["cmd"] : kind == "uvars" ? " " + m["vars"].ToJsonString(Plain) : ""));
 			if (kind == "login")
 			{
 				Login(user, m);
@@ -251,7 +253,7 @@ namespace GameServer
 				["bycps"] = "Buy Chips", ["frds"] = "Friends", ["prfle"] = "Profile", ["htp"] = "How To Play", ["stngs"] = "Settings",
 				["hlpsrt"] = "Help & Support", ["grule"] = "Game Rules", ["hlpsrtel"] = "Email Support",
 				["s3uri"] = new JsonObject {
-					["dn"] = "http://127.0.0.1/", ["fl"] = "assets/", ["av"] = "avatars/", ["te"] = "trophies/", ["tp"] = "trophies/preview/",
+					["dn"] = "http://127.0.0.1:" + state.HttpPort + "/", ["fl"] = "assets/", ["av"] = "avatars/", ["te"] = "trophies/", ["tp"] = "trophies/preview/",
 					["pl"] = "players/", ["tj"] = "jerseys/", ["mar"] = "market/" } };
 			JsonObject conf = state.World.Raw["lobby"] as JsonObject;
 			foreach (string key in new[] { "menu", "s3uri" })

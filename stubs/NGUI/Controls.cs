@@ -21,6 +21,15 @@ public class UIButton : MonoBehaviour
 	}
 }
 
+// Turns its target on (or off) when clicked: what a scene's button does to open an in-scene popup.
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick () { if (target != null) NGUITools.SetActive(target, state); }
+}
+
 public class UIToggle : MonoBehaviour
 {
 	public static List<UIToggle> list = new List<UIToggle>();
@@ -105,7 +114,18 @@ public class UIInput : MonoBehaviour
 
 	[SerializeField] protected string mValue = "";
 
-	public string value { get { return mValue; } set { mValue = value ?? ""; } }
+	// An input put on a label (NGUI's Attach > Input on a label) shows what is typed in that label, and its value is
+	// what that label shows.
+	public string value
+	{
+		get { UILabel label = GetComponent<UILabel>(); return label != null ? label.text : mValue; }
+		set
+		{
+			mValue = value ?? "";
+			UILabel label = GetComponent<UILabel>();
+			if (label != null) label.text = mValue;
+		}
+	}
 }
 
 public class UIPopupList : MonoBehaviour

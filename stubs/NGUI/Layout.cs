@@ -185,6 +185,7 @@ public class UITable : MonoBehaviour
 }
 
 // There is no touch dragging in the stand-in: content moves only through MoveRelative, ResetPosition and UICenterOnChild.
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	public delegate void OnDragNotification ();

@@ -1,5 +1,6 @@
 // A plain stand-in for AndroidJavaClass / AndroidJavaObject: calls reach no Java; each is logged and answers default
-// (a Java object asked for is another stand-in object, so chained calls are logged too).
+// (a Java object asked for is another stand-in object, so chained calls are logged too); the store billing plug-in's calls
+// go to its stand-in (stubs/Billing).
 using System;
 
 namespace UnityEngine
@@ -11,7 +12,7 @@ namespace UnityEngine
 
         protected void Log(string method) { Console.Out.WriteLine("AndroidJava: " + className + "." + method); Console.Out.Flush(); }
 
-        public void Call(string methodName, params object[] args) { Log(methodName); }
+        public void Call(string methodName, params object[] args) { Log(methodName); if (className.StartsWith(Billing.InAppBillingPlugin.JavaClass)) Billing.InAppBillingPlugin.Call(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Log(methodName); return Answer<T>(methodName); }
         public void CallStatic(string methodName, params object[] args) { Log(methodName); }
         public T CallStatic<T>(string methodName, params object[] args) { Log(methodName); return Answer<T>(methodName); }

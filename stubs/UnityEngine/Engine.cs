@@ -189,6 +189,7 @@ namespace UnityEngine
             var main = new GameObject(types[0].Name, false);
             main.transform.SetParent(root.transform, false);
             foreach (Type t in types) AddRawRequired(main, t);
+            Resources.AddSceneObjects(main, name);
             foreach (Component c in main.components.ToArray()) Wire(c, 1);
             Register(root, false);
             Propagate(root, true);

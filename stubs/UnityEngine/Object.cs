@@ -119,7 +119,7 @@ namespace UnityEngine
         }
 
         // Copies what Unity would serialize: public and [SerializeField] instance fields; references into the
-        // copied tree point at the copies; [Serializable] plain classes, arrays and lists are copied deeply.
+        // copied tree point at the copies; [Serializable] plain classes and structs, arrays and lists are copied deeply.
         internal static void CopyFields(object src, object dst, Type type, Dictionary<object, object> map, int depth)
         {
             foreach (FieldInfo f in Engine.SerializedFields(type, true))
@@ -132,7 +132,10 @@ namespace UnityEngine
         static bool CopyValue(object v, Dictionary<object, object> map, int depth, out object copy)
         {
             copy = v;
-            if (v == null || v is string || v.GetType().IsValueType) return true;
+            // A [Serializable] struct of the game's own (a row's labels, say) is copied field by field like a plain class.
+            Type vt = v == null ? null : v.GetType();
+            if (v == null || v is string || (vt.IsValueType && (vt.IsPrimitive || vt.IsEnum || !vt.IsDefined(typeof(SerializableAttribute), false)
+                || vt.Namespace == "UnityEngine" || (vt.Namespace ?? "").StartsWith("System")))) return true;
             if (v is Object o) { if (map.TryGetValue(o, out object m)) copy = m; return true; }
             if (depth > 8) return false;
             Type t = v.GetType();

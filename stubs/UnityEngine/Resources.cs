@@ -47,10 +47,32 @@ namespace UnityEngine
             GameObject root;
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
                 root = Build(doc.RootElement, path);
+            ResolveRefs(root);
             foreach (GameObject g in Engine.Subtree(root).ToList())
                 foreach (Component c in g.components.ToArray()) Engine.Wire(c, 1);
             Engine.Register(root, true);
             return views[path] = root;
+        }
+
+        // A scene's own objects that its code looks up by tag or name, when Scenes/<scene>.json ships: the file's children
+        // go under the scene's main object (before its fields are filled, so a field finds the child of its name).
+        internal static void AddSceneObjects(GameObject main, string scene)
+        {
+            string file = Path.Combine(Engine.ResourcesPath, "Scenes", scene + ".json");
+            if (!File.Exists(file)) return;
+            using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
+            {
+                if (doc.RootElement.TryGetProperty("children", out JsonElement children))
+                    foreach (JsonElement ch in children.EnumerateArray()) Build(ch, scene).transform.SetParent(main.transform, false);
+                // The root's "components" set fields of the main object's own components (the screen), as a view's root does.
+                if (doc.RootElement.TryGetProperty("components", out JsonElement comps))
+                    foreach (JsonElement c in comps.EnumerateArray())
+                        if (c.ValueKind == JsonValueKind.Object && c.TryGetProperty("fields", out JsonElement fields) && Engine.ComponentType(Str(c, "type")) is Type t && main.GetComponent(t) is Component comp)
+                            foreach (JsonProperty p in fields.EnumerateObject()) SetMember(comp, p.Name, p.Value, scene);
+            }
+            ResolveRefs(main);
+            foreach (GameObject g in Engine.Subtree(main).Skip(1).ToList())
+                foreach (Component c in g.components.ToArray()) Engine.Wire(c, 1);
         }
 
         static GameObject Build(JsonElement e, string view)
@@ -80,17 +102,51 @@ namespace UnityEngine
             return e.ValueKind == JsonValueKind.Object && e.TryGetProperty(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : null;
         }
 
-        static void SetMember(Component c, string name, JsonElement v, string view)
+        // name may be a path into nested [Serializable] objects (_GameType.ToggleGroupItems), made as they are reached.
+        static void SetMember(object c, string name, JsonElement v, string view)
         {
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            int dot = name.IndexOf('.');
+            if (dot > 0)
+            {
+                FieldInfo outer = null;
+                for (Type t = c.GetType(); t != null && outer == null; t = t.BaseType) outer = t.GetField(name.Substring(0, dot), all | BindingFlags.DeclaredOnly);
+                if (outer != null)
+                {
+                    object inner = outer.GetValue(c) ?? Activator.CreateInstance(outer.FieldType, true);
+                    outer.SetValue(c, inner);
+                    SetMember(inner, name.Substring(dot + 1), v, view);
+                    return;
+                }
+            }
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo f = t.GetField(name, all | BindingFlags.DeclaredOnly);
+                if (f != null && v.ValueKind == JsonValueKind.String && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Object) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                { refs.Add((c, f, v.GetString())); return; }
                 if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) { f.SetValue(c, Convert(v, f.FieldType)); return; }
                 PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
                 if (p != null && p.CanWrite) { p.SetValue(c, Convert(v, p.PropertyType)); return; }
             }
             Debug.LogError("View " + view + ": " + c.GetType().Name + " has no field " + name);
+        }
+
+        // A reference field given a name, as the inspector links it: the object of that name in the file's tree, else
+        // the view (prefab) of that name; "name:Type" is that object's component of that type (an EventDelegate parameter).
+        static readonly List<(object target, FieldInfo field, string name)> refs = new List<(object, FieldInfo, string)>();
+
+        static void ResolveRefs(GameObject root)
+        {
+            var mine = refs.ToList();
+            refs.Clear();
+            foreach (var r in mine)
+            {
+                string[] part = r.name.Split(':');
+                GameObject go = Engine.Subtree(root).FirstOrDefault(g => g.name == part[0]) ?? LoadView(part[0]);
+                if (go == null) { Debug.LogError("View reference " + r.name + " not found"); continue; }
+                r.field.SetValue(r.target, part.Length > 1 ? go.GetComponent(part[1])
+                    : r.field.FieldType == typeof(GameObject) || r.field.FieldType == typeof(Object) ? go : (object)go.GetComponent(r.field.FieldType));
+            }
         }
 
         static object Convert(JsonElement v, Type t)
@@ -102,6 +158,33 @@ namespace UnityEngine
             if (t == typeof(long)) return v.GetInt64();
             if (t == typeof(float)) return v.GetSingle();
             if (t == typeof(double)) return v.GetDouble();
+            if ((t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))) && v.ValueKind == JsonValueKind.Number)
+            {
+                // A count of entries of a [Serializable] class, each filled afterwards as a field of that class is.
+                Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                IList list = t.IsArray ? Array.CreateInstance(et, v.GetInt32()) : (IList)Activator.CreateInstance(t);
+                for (int i = 0; i < v.GetInt32(); i++)
+                    if (t.IsArray) list[i] = Activator.CreateInstance(et, true); else list.Add(Activator.CreateInstance(et, true));
+                return list;
+            }
+            if ((t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))) && v.ValueKind == JsonValueKind.Array)
+            {
+                // Entries given in full: values, or objects of a [Serializable] class with their fields by name.
+                Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
+                foreach (JsonElement x in v.EnumerateArray()) list.Add(Convert(x, et));
+                if (!t.IsArray) return list;
+                Array a = Array.CreateInstance(et, list.Count);
+                list.CopyTo(a, 0);
+                return a;
+            }
+            if (v.ValueKind == JsonValueKind.Object && t.IsClass && !typeof(Object).IsAssignableFrom(t))
+            {
+                ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                object o = ctor != null ? ctor.Invoke(null) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                foreach (JsonProperty p in v.EnumerateObject()) SetMember(o, p.Name, p.Value, t.Name);
+                return o;
+            }
             throw new NotSupportedException("view field of type " + t.Name);
         }
     }
@@ -189,9 +272,12 @@ namespace UnityEngine
         // get a child named after the field (an existing one of that name is used), assets get placeholders, arrays and
         // lists empty ones, [Serializable] classes a new instance whose fields are filled the same way. Children made
         // for a depth-1 component are themselves filled once more (depth 2).
-        internal static void Wire(Component c, int depth) { WireFields(c, c.GetType(), c.gameObject, depth, 0); }
+        // The child of a field of a nested [Serializable] object (or of a list entry) is named by its path from the
+        // component (_HomeTeam.MainHeading, _TeamList[0].HomeTeam.MainHeading), so like fields of two such objects
+        // do not share one child.
+        internal static void Wire(Component c, int depth) { WireFields(c, c.GetType(), c.gameObject, depth, 0, ""); }
 
-        static void WireFields(object target, Type type, GameObject host, int depth, int nesting)
+        static void WireFields(object target, Type type, GameObject host, int depth, int nesting, string prefix)
         {
             foreach (FieldInfo f in SerializedFields(type, false))
             {
@@ -199,11 +285,27 @@ namespace UnityEngine
                 Type ft = f.FieldType;
                 if (cur == null)
                 {
-                    cur = Prefab(ft, f.DeclaringType.Name + "." + f.Name) ?? Make(ft, f.Name, host, depth);
+                    cur = Prefab(ft, f.DeclaringType.Name + "." + f.Name) ?? Make(ft, prefix + f.Name, host, depth);
                     if (cur == null) continue;
                     f.SetValue(target, cur);
                 }
-                if (IsPlainSerializable(ft) && nesting < 3 && !(cur is Object)) WireFields(cur, cur.GetType(), host, depth, nesting + 1);
+                if (nesting >= 3 || cur is Object) continue;
+                if (IsPlainSerializable(ft)) WireFields(cur, cur.GetType(), host, depth, nesting + 1, prefix + f.Name + ".");
+                else if (ft.IsValueType && !ft.IsPrimitive && !ft.IsEnum && ft.Namespace != "UnityEngine" && ft.IsDefined(typeof(SerializableAttribute), false))
+                {
+                    // A [Serializable] struct is filled in a boxed copy, which is then stored back.
+                    WireFields(cur, ft, host, depth, nesting + 1, prefix + f.Name + ".");
+                    f.SetValue(target, cur);
+                }
+                else if (cur is IList list)
+                    for (int i = 0; i < list.Count; i++)
+                    {
+                        object item = list[i];
+                        Type it = item == null ? null : item.GetType();
+                        if (it == null || !(IsPlainSerializable(it) || (it.IsValueType && !it.IsPrimitive && !it.IsEnum && it.Namespace != "UnityEngine" && it.IsDefined(typeof(SerializableAttribute), false)))) continue;
+                        WireFields(item, it, host, depth, nesting + 1, prefix + f.Name + "[" + i + "].");
+                        list[i] = item;     // a struct entry is filled in a boxed copy
+                    }
             }
         }
 

@@ -251,8 +251,6 @@ namespace SFSAbstract {
 
         private void OnLoginError(BaseEvent evt) {
             mLoggedIn = false;
-            // The login round trip is over; the handler's refused-login path may return early.
-            IsBusy = false;
             Report(false, SFSResponseType.Login, evt, (string)evt.Params["errorMessage"]);
         }
 

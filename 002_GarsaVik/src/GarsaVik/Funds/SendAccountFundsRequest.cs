@@ -1,4 +1,4 @@
-// Sends the funds requests (state list, withdraw complete) through HTTPManager.
+// Sends the funds requests (state list, wallet, withdraw complete) through HTTPManager.
 using GarsaVik.HTTPService;
 
 namespace GarsaVik.Funds
@@ -16,6 +16,16 @@ namespace GarsaVik.Funds
             hR.requestType = HTTPRequestType.GET;
             hR.responseCB = responseCB;
             HTTPManager.Instance.GetRequest(hR, 50, true);
+        }
+
+        public static void GetAccountFundsDetails(AccountFundsDetailsRequest afdR, HTTPResponseDelegate responseCB)
+        {
+            HTTPRequest hR = new HTTPRequest();
+            hR.afdRequest = afdR;
+            hR.requestMethod = HTTPRequestMethod.GET_ACCOUNT_FUNDS_DETAILS;
+            hR.requestType = HTTPRequestType.POST;
+            hR.responseCB = responseCB;
+            HTTPManager.Instance.PostRequest(hR, 50, true);
         }
 
         public static void WithdrawComplete(AccountFundsDetailsRequest afdR, HTTPResponseDelegate responseCB)

@@ -1,0 +1,139 @@
+// Over SmartFox (J02 auto-login from a stored session, J77 chat user variables): each from the Player's start.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using Xunit;
+
+public class SmartFoxTests
+{
+	const string ToLogin = "tap HowToPlay.OnClickContinue";
+
+	// What each `show` printed, in order.
+	static string[] Shows (string output)
+	{
+		return output.Split ("level: ", StringSplitOptions.RemoveEmptyEntries);
+	}
+
+	static JsonObject Prefs (string dataDir)
+	{
+		return JsonNode.Parse (File.ReadAllText (Path.Combine (dataDir, "PlayerPrefs.json"))).AsObject ();
+	}
+
+	// A phone that logged in as a guest on another server (so its stored session is unknown to the next one), and
+	// whose player had picked NFL in the multi-product lobby (the league it stores under MP_SPORTSNAME).
+	static string ReturningGuest ()
+	{
+		string data = Run.NewDataDir ();
+		using (var earlier = new Server ())
+			Run.Player (earlier, data, ToLogin, "tap JalvabexLogin.OnClickGuest");
+		JsonObject prefs = Prefs (data);
+		Assert.NotNull (prefs ["SESID"]);
+		prefs ["MP_SPORTSNAME"] = new JsonObject { ["s"] = "NFL" };
+		File.WriteAllText (Path.Combine (data, "PlayerPrefs.json"), prefs.ToJsonString ());
+		return data;
+	}
+
+	// Runs the Player: types first, waits until it printed until, runs between, then types the rest.
+	static string PlayerInSteps (Server server, string dataDir, string[] first, string until, Action between, params string[] rest)
+	{
+		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
+			var output = new StringBuilder ();
+			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginOutputReadLine ();
+			p.BeginErrorReadLine ();
+			foreach (string line in first)
+				p.StandardInput.WriteLine (line);
+			p.StandardInput.Flush ();
+			for (int i = 0; i < 600 && !output.ToString ().Contains (until); i++)
+				Thread.Sleep (100);
+			between ();
+			foreach (string line in rest)
+				p.StandardInput.WriteLine (line);
+			p.StandardInput.Close ();
+			if (!p.WaitForExit (60000)) {
+				p.Kill (true);
+				throw new Exception ("the Player did not end: " + output);
+			}
+			p.WaitForExit ();
+			return output.ToString ();
+		}
+	}
+
+	// J02: a stored session the server no longer knows is renewed with the stored sign-in, and the game goes from the
+	// splash to the lobby, whose menu is built from the lobby data of the SmartFox login.
+	[Fact]
+	public void StoredSessionSignsInAgainAndOpensTheLobby ()
+	{
+		string data = ReturningGuest ();
+		using (var server = new Server ()) {
+			string shown = Run.Player (server, data, "show");
+			Assert.Contains ("level: Jalvabex_GameLobby", shown);
+			Assert.Contains ("menuName: Game Select", shown);
+			Assert.Contains ("menuName: Email Support", shown);
+			Assert.Contains ("loginModeNotification: GUEST_LOGIN_NOTIFICATION_GOLD", shown);
+			string log = server.Output;
+			Assert.True (log.IndexOf ("/auth/app/version") < log.IndexOf ("/auth/guestlogin"), log);
+			Assert.True (log.IndexOf ("/auth/guestlogin") < log.IndexOf ("SFS login"), log);
+		}
+	}
+
+	// J02: a stored sign-in the server refuses is shown, and OK forgets it and opens the login screen.
+	[Fact]
+	public void RefusedStoredSignInEndsOnTheLoginScreen ()
+	{
+		string data = Run.NewDataDir ();
+		using (var earlier = new Server ())
+			Run.Player (earlier, data, ToLogin, "tap JalvabexLogin.OnClickCreateGarsaVikAccount",
+				"type JalvabexLogin.userEmailTxt_signUp ann@mail.example", "type JalvabexLogin.userNameTxt_signUp annsmith",
+				"type JalvabexLogin.userPasswordTxt_signUp secret12", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret12",
+				"tap JalvabexLogin.OnClickSignupOrSignIn");
+		Assert.Equal ("annsmith", (string)Prefs (data) ["UID"] ["s"]);
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, data, "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+			Assert.StartsWith ("Jalvabex_SplashScreen", shown [0]);
+			Assert.Contains ("open alert: The user name or password is incorrect.", shown [0]);
+			Assert.StartsWith ("Jalvabex_Login", shown [1]);
+			Assert.DoesNotContain ("SFS login", server.Output);
+			JsonObject prefs = Prefs (data);
+			Assert.Null (prefs ["SESID"]);
+			Assert.Null (prefs ["UID"]);
+		}
+	}
+
+	// J02: a request met by AUTOLOGIN (the session expired meanwhile) waits while the user signs in again, and is then
+	// sent with the new session; the sign-in is not held behind it.
+	[Fact]
+	public void RequestOfAnExpiredSessionIsResentAfterTheSignIn ()
+	{
+		string data = ReturningGuest ();
+		using (var server = new Server ())
+		using (var http = new HttpClient ()) {
+			string[] shown = Shows (PlayerInSteps (server, data, new [] { "show" }, "menuName: Game Select", () => {
+				string body = "{\"garsaVikToken\":\"" + (string)Prefs (data) ["SESID"] ["s"] + "\"}";
+				http.PostAsync (server.Url + "/ringitgames-auth/auth/logout", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
+			}, "tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+			Assert.Contains ("open alert: Your session has expired.", shown [1]);
+			Assert.DoesNotContain ("open alert", shown [2]);
+			string log = server.Output;
+			int expired = log.IndexOf ("/game/player/activegames");
+			int signIn = log.IndexOf ("/auth/guestlogin", log.IndexOf ("/auth/logout"));
+			Assert.True (expired >= 0 && signIn > expired, log);
+			Assert.Contains ("/game/player/activegames", log.Substring (signIn));
+		}
+	}
+
+	// J77: the SmartFox login sets the chat user variables (name, avatar URL, scroll view) on the server.
+	[Fact]
+	public void LoginSetsTheChatUserVariables ()
+	{
+		using (var server = new Server ()) {
+			Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickGuest");
+			Assert.Matches ("SFS uvars \\{\"name\":\"Guest\\d+\",\"url\":\"http://127\\.0\\.0\\.1:\\d+/assets/avatars/[^\"]*\",\"svname\":\"nic\"\\}", server.Output);
+		}
+	}
+}
