@@ -313,7 +313,7 @@ public class DeepLink : MonoBehaviour {
 	/// </summary>
 	public IEnumerator ProcessDeeplinkData_Async(){
 		state = ProcessDeeplinkData();
-		while(true){ System.Console.Error.WriteLine("DLDEBUG state " + state + " " + mDoSwitchMode);
+		while(true){
 			switch(state){
 			case ProccessState_Async.COMPLETED:
 				yield return true;
@@ -350,7 +350,7 @@ public class DeepLink : MonoBehaviour {
 	/// it.
 	/// </summary>
 	public ProccessState_Async ProcessDeeplinkData(){
-        if (Instance.mApplinkData != null) { System.Console.Error.WriteLine("DLDEBUG process " + PlayerPrefs.HasKey("SESID") + SFSManager.IsSfsLoggedIn + " " + PlayerPrefs.GetString("PROSKIN") + " " + PlayerPrefs.GetString("USER_PLAY_MODE") + " " + PlayerPrefs.GetString("PLAY_MODES") + " " + mApplinkData.GameMode);
+        if (Instance.mApplinkData != null) {
 			if(PlayerPrefs.HasKey("SESID") && SFSManager.IsSfsLoggedIn){
                 string proSkin = PlayerPrefs.GetString("PROSKIN");
                 if (("GUST").Equals(PlayerPrefs.GetString("PROSKIN")) && (UserPlayMode.FAN).ToString().Equals(instance.mApplinkData.GameMode)) {
@@ -456,7 +456,7 @@ public class DeepLink : MonoBehaviour {
 	/// </summary>
 	void AlertDialougListner (AlertDialogInfo alertInfo)
 	{
-        mDoSwitchMode = false; System.Console.Error.WriteLine("DLDEBUG listener " + alertInfo.command + " " + System.Environment.StackTrace);
+        mDoSwitchMode = false;
         switch (alertInfo.command) {
                 case "CONTINUE":
                     {

@@ -454,6 +454,7 @@ public class MultiProductLobbyManager : GarsaVik.SceneManager.New.SceneManager {
 	/// </summary>
 	public void GotoGameLobby(string LeagueName){
         StatusDialog.Hide ();
+        ViewController.pInstance.CurrState = GameState.GameLobby;
     }
 	
 }

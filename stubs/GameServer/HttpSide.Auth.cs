@@ -27,6 +27,7 @@ namespace GameServer
 				["userPlayMode"] = new JsonObject { ["mode"] = mode },
 				["userAccessMode"] = new JsonObject { ["mode"] = mode },
 				["opm"] = state.PlayModes(),
+				["cltVariantlist"] = state.Variants(a),
 				["lobbyConnect"] = new JsonObject {
 					["lobbyserver"] = "127.0.0.1", ["lobbyport"] = state.SfsPort.ToString(), ["name"] = state.World.Zone } };
 		}

@@ -1,6 +1,7 @@
 // The lobby requests of the game-server stand-in: sports list and choice, social game list, search, active games and payout schedule, in the shapes GameEventDetails, GameEvent, UserGame, SearchOptions, ProjectedPayout and MultiProductGameItems parse.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -137,7 +138,7 @@ namespace GameServer
 			return (seats == opponents.Last() ? g.Seats >= seats : g.Seats == seats)
 				&& g.Rebuys == Int(c, "rebuys", g.Rebuys) && g.Picks == Int(c, "picksPerGame", g.Picks)
 				&& g.PayoutId == Int(c, "payoutId", g.PayoutId) && (c.Str("gm") == null || g.Mode == c.Str("gm"))
-				&& (c.Str("chips") == null || g.Fee == double.Parse(c.Str("chips"), System.Globalization.CultureInfo.InvariantCulture));
+				&& (c.Str("chips") == null || g.Fee == double.Parse(c.Str("chips"), CultureInfo.InvariantCulture));
 		}
 
 		static int Int(Call c, string key, int fallback)
@@ -146,14 +147,23 @@ namespace GameServer
 			return int.TryParse(c.Str(key), out v) ? v : fallback;
 		}
 
-		/// <summary>The filter the search page starts from (and a game is created with): the world's first choices, public.</summary>
+		/// <summary>
+		/// The filter the search page shows (and a game is created with): the one searched with, else the world's first
+		/// choices, public.
+		/// </summary>
 		JsonObject DefaultFilter(string eventId, Call c)
 		{
 			JsonNode o = state.World.Raw["searchOptions"];
-			int pid = (int)state.World.Raw["payouts"][0]["pid"];
+			bool searched = c.Str("search") == "false";
+			int pid = searched ? Int(c, "payoutId", 0) : 0;
+			if (state.Payout(pid) == null) pid = (int)state.World.Raw["payouts"][0]["pid"];
+			double fee;
+			if (!searched || !double.TryParse(c.Str("chips"), NumberStyles.Float, CultureInfo.InvariantCulture, out fee)) fee = (double)o["iv"];
 			return new JsonObject {
-				["eventId"] = eventId, ["gameMode"] = "PUB", ["noOfSeat"] = (int)o["opponents"][0], ["picksCount"] = (int)o["picksPerHalf"][0],
-				["rebuyCount"] = (int)o["rebuys"][0], ["entryFee"] = (double)o["iv"], ["chips"] = state.World.NewAccountChips,
+				["eventId"] = eventId, ["gameMode"] = searched && c.Str("gm") != null ? c.Str("gm") : "PUB",
+				["noOfSeat"] = searched ? Int(c, "opponents", 0) : (int)o["opponents"][0],
+				["picksCount"] = searched ? Int(c, "picksPerGame", 0) : (int)o["picksPerHalf"][0],
+				["rebuyCount"] = searched ? Int(c, "rebuys", 0) : (int)o["rebuys"][0], ["entryFee"] = fee, ["chips"] = state.World.NewAccountChips,
 				["payout"] = state.PayoutJson(pid), ["payoutName"] = (string)state.Payout(pid)["pn"], ["ip"] = "127.0.0.1", ["port"] = state.SfsPort };
 		}
 

@@ -27,19 +27,20 @@ namespace GameServer
 			return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
 		}
 
-		/// <summary>UserProfileResponse: w/l/d, acc, displayName, cb, pw, pcb, av2 (file name), tpl (trophies), ft (favourite team).</summary>
+		/// <summary>UserProfileResponse: w/l/d and acc from the picks, displayName, cb (funds), pw, pcb (chips), av2 (file name),
+		/// tpl (the trophies whose wins the record reached), ft (favourite team).</summary>
 		JsonNode GetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
 			if (a == null) return NoProfileSession();
 			Profile p = state.ProfileOf(a);
-			int played = p.Won + p.Lost + p.Drawn;
-			JsonArray trophies = new JsonArray(p.Trophies.Select(id => state.ProfileWorld["trophies"].AsArray().First(t => (string)t["id"] == id).DeepClone()).ToArray());
+			int[] r = state.PickRecord(a);
+			JsonArray trophies = new JsonArray(state.ProfileWorld["trophies"].AsArray().Where(t => r[0] >= (int)t["wins"]).Select(t => t.DeepClone()).ToArray());
 			JsonObject reply = new JsonObject {
-				["w"] = p.Won, ["l"] = p.Lost, ["d"] = p.Drawn,
-				["acc"] = (played == 0 ? 0 : p.Won * 100 / played).ToString(),
+				["w"] = r[0], ["l"] = r[1], ["d"] = r[2],
+				["acc"] = (r[0] + r[1] == 0 ? 0 : r[0] * 100 / (r[0] + r[1])).ToString(),
 				["displayName"] = a.DisplayName,
-				["cb"] = 0, ["pw"] = "0", ["pcb"] = a.Chips.ToString(System.Globalization.CultureInfo.InvariantCulture),
+				["cb"] = state.WalletOf(a).Funds, ["pw"] = "0", ["pcb"] = a.Chips.ToString(System.Globalization.CultureInfo.InvariantCulture),
 				["av2"] = (string)state.Avatar(p.AvatarId)["url"],
 				["tpl"] = trophies };
 			if (p.TeamId != null) reply["ft"] = state.Team(p.TeamId).DeepClone();
@@ -129,7 +130,7 @@ namespace GameServer
 				["type"] = "invite", ["stype"] = type, ["mode"] = state.ProfileOf(a).PlayMode,
 				["userGameId"] = c.Str("userGameId") ?? "", ["fuuid"] = a.Id };
 			string link = (string)state.ProfileWorld["inviteUrl"] + Convert.ToBase64String(Encoding.UTF8.GetBytes(data.ToJsonString()));
-			return new JsonObject { ["inviteurl"] = link, ["pwd"] = "" };
+			return new JsonObject { ["inviteurl"] = link, ["pwd"] = type == "SBINVITE" ? state.SideBetPassword(c.Str("userGameId")) : "" };
 		}
 	}
 }

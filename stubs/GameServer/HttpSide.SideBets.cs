@@ -1,6 +1,7 @@
 // The side-bet requests of the game-server stand-in (/ringitgames-sports/game/sidebets/...), answered in the shapes
 // SBTeam, SideBetPicks (picks, acptbt, cbt, opc, iv), Bets and Paging read.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -26,17 +27,10 @@ namespace GameServer
 			return Error("1001", text, command);
 		}
 
-		static string Text(JsonNode node, string key)
-		{
-			JsonNode n = node == null ? null : node[key];
-			if (n == null) return null;
-			return n.GetValueKind() == System.Text.Json.JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString();
-		}
-
 		static double Number(JsonNode node, string key)
 		{
 			double d;
-			return double.TryParse(Text(node, key), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+			return double.TryParse(Call.Str(node, key), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
 		}
 
 		static JsonObject PickReply(JsonNode p)
@@ -47,7 +41,7 @@ namespace GameServer
 		}
 
 		/// <summary>A pick with the bets a user may take (acptbt), the template to make one (cbt), opponent counts and fee step.</summary>
-		static JsonObject DetailsReply(JsonNode p, System.Collections.Generic.IEnumerable<SideBet> open)
+		static JsonObject DetailsReply(JsonNode p, IEnumerable<SideBet> open)
 		{
 			JsonObject d = PickReply(p);
 			d["opc"] = p["opc"].DeepClone();
@@ -67,7 +61,7 @@ namespace GameServer
 		/// <summary>GET_SIDE_BETS_PICKS {tid, type A/T/P, cp, ipp}: one page of the team's picks, with the paging keys.</summary>
 		JsonNode SideBetPicks(Call c)
 		{
-			if (state.Session(c.Token) == null) return SideBetError("Your session has expired. Please log in again.", "LOGIN");
+			if (state.Session(c.Token) == null) return NoProfileSession();
 			string tid = c.Str("tid"), type = c.Str("type");
 			int cp = Math.Max(1, (int)Number(c.Body, "cp")), ipp = Math.Max(1, (int)Number(c.Body, "ipp"));
 			var all = state.SideBetWorld["picks"].AsArray()
@@ -82,7 +76,7 @@ namespace GameServer
 		JsonNode SideBetDetails(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SideBetError("Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return NoProfileSession();
 			JsonNode p = state.Pick((int)Number(c.Body, "sbid"));
 			if (p == null) return SideBetError("This pick is no longer open for side bets.");
 			return DetailsReply(p, state.SideBets().Where(b => b.Sbid == (int)p["sbid"] && OpenTo(b, a)));
@@ -92,7 +86,7 @@ namespace GameServer
 		JsonNode InvitedSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SideBetError("Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return NoProfileSession();
 			SideBet bet = state.SideBets().FirstOrDefault(b => b.Bid == (int)Number(c.Body, "sbid"));
 			if (bet == null) return SideBetError("This side bet is no longer available.");
 			return DetailsReply(state.Pick(bet.Sbid), new[] { bet }.Where(b => OpenTo(b, a)));
@@ -102,21 +96,21 @@ namespace GameServer
 		JsonNode CreateSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SideBetError("Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return NoProfileSession();
 			JsonNode req = c.Body["picks"], odd = req == null ? null : req["odd"];
 			JsonNode p = state.Pick((int)Number(req, "sbid"));
 			if (p == null || odd == null) return SideBetError("This pick is no longer open for side bets.");
-			string name = (Text(req, "bn") ?? "").Trim(), mode = Text(req, "gm");
+			string name = (Call.Str(req, "bn") ?? "").Trim(), mode = Call.Str(req, "gm");
 			if (name.Length == 0) return SideBetError("Enter a name for your side bet.");
-			if (mode == "PRI" && (string.IsNullOrEmpty(Text(req, "np")) || Text(req, "np") != Text(req, "cp")))
+			if (mode == "PRI" && (string.IsNullOrEmpty(Call.Str(req, "np")) || Call.Str(req, "np") != Call.Str(req, "cp")))
 				return SideBetError("The passwords do not match.");
 			int nop = (int)Number(req, "nop"), pvn = (int)Number(odd, "pvn"), pvd = (int)Number(odd, "pvd");
 			double fee = Number(odd, "pa");
 			if (fee <= 0 || pvn <= 0 || pvd <= 0) return SideBetError("Enter the bet amount.");
 			if (!p["opc"].AsArray().Any(n => (int)n == nop) || nop <= 0) return SideBetError("Choose the number of opponents.");
 			SideBet bet = new SideBet {
-				Sbid = (int)p["sbid"], Name = name, Mode = mode == "PRI" ? "PRI" : "PUB", Password = mode == "PRI" ? Text(req, "np") : "",
-				Ot = Text(req, "ot"), Fee = fee, Pvn = pvn, Pvd = pvd, Opponents = nop, Date = "" };
+				Sbid = (int)p["sbid"], Name = name, Mode = mode == "PRI" ? "PRI" : "PUB", Password = mode == "PRI" ? Call.Str(req, "np") : "",
+				Ot = Call.Str(req, "ot"), Fee = fee, Pvn = pvn, Pvd = pvd, Opponents = nop, Date = "" };
 			double stake = bet.Pays * nop;
 			if (a.Chips < stake) return SideBetError("You do not have enough chips for this side bet.", "ADDCHIPS");
 			state.AddSideBet(bet, a, stake);
@@ -128,11 +122,10 @@ namespace GameServer
 		JsonNode AcceptSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SideBetError("Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return NoProfileSession();
 			SideBet bet = state.SideBets().FirstOrDefault(b => b.Bid == (int)Number(c.Body, "sbid"));
 			if (bet == null) return SideBetError("This side bet is no longer available.");
-			if (bet.Owner == a.Id) return SideBetError("You cannot accept your own side bet.");
-			if (!OpenTo(bet, a)) return SideBetError("This side bet is full or already accepted by you.");
+			if (!OpenTo(bet, a)) return SideBetError("This side bet is not open to you: it is yours, full or already taken.");
 			string pwd = c.Str("password");
 			if (bet.Mode == "PRI" && string.IsNullOrEmpty(pwd)) return SideBetError("Enter the password of this private side bet.");
 			if (bet.Mode == "PRI" && pwd != bet.Password) return SideBetError("Wrong password for this side bet.");

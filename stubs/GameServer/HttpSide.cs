@@ -20,9 +20,12 @@ namespace GameServer
 		public string SetToken;     // a handler sets it to hand the session out as cookies
 		public byte[] Bytes;        // a handler sets it to answer with these bytes (an image) instead of JSON
 
-		public string Str(string key)
+		public string Str(string key) { return Str(Body, key); }
+
+		/// <summary>A key of a JSON object (of the body or inside it) as text, a number as its digits; null when absent.</summary>
+		public static string Str(JsonNode node, string key)
 		{
-			JsonNode n = Body == null ? null : Body[key];
+			JsonNode n = node == null ? null : node[key];
 			if (n == null) return null;
 			return n.GetValueKind() == System.Text.Json.JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString();
 		}

@@ -40,7 +40,11 @@ namespace GameServer
 				if (seat.Open) field["rg"] = new JsonObject { ["pref"] = (string)state.Drive[seat.Play]["pref"], ["timer"] = (int)gp["timer"] };
 			}
 			if (fresh && seat.Started) Opened(seat);
-			else if (fresh) Later(seat, (int)(seat.Kickoff - DateTime.UtcNow).TotalMilliseconds, () => Kickoff(seat));
+			else if (fresh)
+			{
+				Later(seat, (int)(seat.Kickoff - DateTime.UtcNow).TotalMilliseconds / 2, () => PushTo(seat.Account, BET_RESOLUTION, Notif(seat, "GSTR", "Game starting", "Make your picks at kick-off")));
+				Later(seat, (int)(seat.Kickoff - DateTime.UtcNow).TotalMilliseconds, () => Kickoff(seat));
+			}
 		}
 
 		/// <summary>Picks were placed on the open play: it closes now, or half a second later on an on-deck play (whose picks stay pending).</summary>
@@ -51,14 +55,13 @@ namespace GameServer
 			else Close(seat);
 		}
 
-		/// <summary>Kick-off of a game joined before it started: the start notification, then the first play opens.</summary>
+		/// <summary>Kick-off of a game joined before it started (its start notice came half-way there): the first play opens.</summary>
 		void Kickoff(GameSeat seat)
 		{
 			lock (state.Sync)
 			{
 				seat.Started = seat.Open = true;
 			}
-			PushTo(seat.Account, BET_RESOLUTION, Notif(seat, "GSTR", "Game started", "Make your picks"));
 			PushTo(seat.Account, BET_RESOLUTION, Open(seat));
 			Opened(seat);
 		}

@@ -73,11 +73,13 @@ namespace GameServer
 		{
 			Account a = user.Account;
 			JsonObject ev = state.NflEvent(g.EventId);
-			return new JsonObject {
+			JsonObject field = new JsonObject {
 				["userGameId"] = g.Id, ["username"] = a.UserName, ["disname"] = a.DisplayName, ["chipsbal"] = g.Chips, ["ic"] = g.Chips,
 				["rank"] = 1, ["acc"] = g.Rebuys, ["pl"] = g.Picks, ["cs"] = "", ["gpt"] = g.Gpt, ["iv"] = 50, ["timer"] = 0, ["pref"] = "",
 				["utcStartDate"] = (string)ev["utcStartDate"], ["isGameRunning"] = false, ["isOnDeck"] = false,
 				["gameInfo"] = state.UserGameJson(g, a) };
+			JoinDrive(user, g, field);
+			return field;
 		}
 
 		static int Int(JsonNode req, string key)

@@ -33,7 +33,7 @@ namespace GameServer
 	public partial class State
 	{
 		readonly Dictionary<string, GameSeat> seats = new Dictionary<string, GameSeat>();
-		int nextPid = 1;
+		int nextPickId = 1;
 
 		public JsonObject GamePlay { get { return World.Raw["gamePlay"].AsObject(); } }
 		public JsonArray Drive { get { return GamePlay["drive"].AsArray(); } }
@@ -132,7 +132,7 @@ namespace GameServer
 		{
 			lock (Sync)
 			{
-				PlacedPick p = new PlacedPick { Pid = nextPid++, Pref = (string)Drive[seat.Play]["pref"], Pc = pc, Items = items };
+				PlacedPick p = new PlacedPick { Pid = nextPickId++, Pref = (string)Drive[seat.Play]["pref"], Pc = pc, Items = items };
 				p.Tpa = items.Sum(i => (double)i["pa"]);
 				seat.Chips -= p.Tpa;
 				if (seat.PicksLeft > 0) seat.PicksLeft = Math.Max(0, seat.PicksLeft - items.Count);

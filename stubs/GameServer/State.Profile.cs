@@ -1,4 +1,4 @@
-// Each account's profile settings that the client sets and reads back: favourite team, avatar, notices, play mode, record.
+// Each account's profile settings that the client sets and reads back: favourite team, avatar, notices, play mode.
 // Sound and name display are Account.Sound and Account.PlayerName, which the login reply also carries.
 using System.Collections.Generic;
 using System.Linq;
@@ -13,8 +13,6 @@ namespace GameServer
 		public bool EmailNotice;
 		public bool PushNotice = true;
 		public string PlayMode;
-		public int Won, Lost, Drawn;
-		public readonly List<string> Trophies = new List<string>();   // ids of world profile.trophies, oldest first
 	}
 
 	public partial class State
@@ -35,6 +33,18 @@ namespace GameServer
 						EmailNotice = !string.IsNullOrEmpty(a.Email) };
 				}
 				return p;
+			}
+		}
+
+		/// <summary>Won, lost and refunded (drawn) pick items over all the account's games.</summary>
+		public int[] PickRecord(Account a)
+		{
+			lock (Sync)
+			{
+				List<PlacedPick> picks = seats.Values.Where(s => s.Account == a).SelectMany(s => s.Picks).ToList();
+				List<JsonObject> items = picks.Where(p => p.Status == "R").SelectMany(p => p.Items).ToList();
+				int won = items.Count(i => (double)i["ps"] > 0);
+				return new[] { won, items.Count - won, picks.Where(p => p.Status == "C").Sum(p => p.Items.Count) };
 			}
 		}
 

@@ -45,6 +45,13 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>What an invite to a bet carries as its password: a private bet's, else empty.</summary>
+		public string SideBetPassword(string bid)
+		{
+			SideBet bet = SideBets().FirstOrDefault(b => b.Bid.ToString() == bid);
+			return bet == null ? "" : bet.Password;
+		}
+
 		public SideBet AddSideBet(SideBet bet, Account owner, double stake)
 		{
 			lock (Sync)

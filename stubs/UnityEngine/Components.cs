@@ -193,7 +193,8 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         // Plays for the clip's length on the stand-in clock (a blank clip lasts 0 s).
         public bool isPlaying { get { return playing && (loop && clip != null && clip.length > 0 || Engine.Now < endTime); } }
-        public void Play() { playing = true; endTime = Engine.Now + (clip != null ? clip.length : 0f); }
+        // What the speaker plays goes to the host's output, as the other device outputs do.
+        public void Play() { playing = true; endTime = Engine.Now + (clip != null ? clip.length : 0f); Console.Out.WriteLine("Audio: play " + (clip != null ? clip.name : "nothing")); }
         public void Play(ulong delay) { Play(); }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale)

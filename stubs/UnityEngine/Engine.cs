@@ -78,6 +78,9 @@ namespace UnityEngine
             inFrame = true;
             try
             {
+                // What the host's input destroyed between frames goes first, as Unity ends the frame the input came in.
+                foreach (var d in doomed.ToArray())
+                    if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
                 Time.frameCount++;
                 Time.unscaledDeltaTime = deltaTime;
                 Time.unscaledTime += deltaTime;
@@ -101,6 +104,7 @@ namespace UnityEngine
                 foreach (Coroutine c in routines.ToArray()) if (!c.done && Ready(c, false)) Advance(c);
                 RunInvokes();
                 foreach (MonoBehaviour b in Behaviours()) if (Ticks(b)) Message(b, "LateUpdate");
+                foreach (MonoBehaviour b in Behaviours()) if (Ticks(b)) Message(b, "OnGUI");
                 foreach (Coroutine c in routines.ToArray()) if (!c.done && c.wait is WaitForEndOfFrame) Advance(c);
                 routines.RemoveAll(c => c.done);
 

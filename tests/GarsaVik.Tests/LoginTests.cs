@@ -72,8 +72,8 @@ public class LoginTests
 			Assert.Contains ("validateSignupUserName: COMMON_LABEL_VALIDATE_USERNAME_ISNULL", shown [0]);
 			Assert.Contains ("validateSignUpPwd: COMMON_LABEL_VALIDATE_PWD", shown [0]);
 			Assert.Contains ("validateSignupEmail: COMMON_ERROR_INVALID_EMAIL", shown [1]);
-			Assert.Contains ("validateSignupUserName: COMMON_LABEL_VALIDATE_STRING_LENGTH", shown [1]);
-			Assert.Contains ("validateSignUpPwd: COMMON_LABEL_VALIDATE_STRING_LENGTH", shown [1]);
+			Assert.Contains ("validateSignupUserName: COMMON_LABEL_VALIDATE_INPUT_FIELD_6T16", shown [1]);
+			Assert.Contains ("validateSignUpPwd: COMMON_LABEL_VALIDATE_INPUT_FIELD_6T16", shown [1]);
 			Assert.Contains ("validateSignupReEnterPwd: COMMON_LABEL_VALIDATE_PWD_MISMATCHED", shown [2]);
 			Assert.Single (server.Output.Split ('\n'), l => l.Contains ("/ringitgames-auth/auth/register/iproaccount"));
 			Assert.Contains (AfterLogin, server.Output);

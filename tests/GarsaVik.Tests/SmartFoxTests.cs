@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -15,7 +16,7 @@ public class SmartFoxTests
 	// What each `show` printed, in order.
 	static string[] Shows (string output)
 	{
-		return output.Split ("level: ", StringSplitOptions.RemoveEmptyEntries);
+		return output.Split ("level: ").Skip (1).ToArray ();
 	}
 
 	static JsonObject Prefs (string dataDir)
@@ -73,12 +74,18 @@ public class SmartFoxTests
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, data, "show");
 			Assert.Contains ("level: Jalvabex_GameLobby", shown);
-			Assert.Contains ("menuName: Game Select", shown);
-			Assert.Contains ("menuName: Email Support", shown);
+			Assert.Contains (": Game Select\n", shown);
+			Assert.Contains (": Email Support\n", shown);
 			Assert.Contains ("loginModeNotification: GUEST_LOGIN_NOTIFICATION_GOLD", shown);
 			string log = server.Output;
 			Assert.True (log.IndexOf ("/auth/app/version") < log.IndexOf ("/auth/guestlogin"), log);
 			Assert.True (log.IndexOf ("/auth/guestlogin") < log.IndexOf ("SFS login"), log);
+			// Started again, the session is still live: the version check resumes it without a new sign-in.
+			string again = Run.Player (server, data, "show");
+			Assert.Contains ("level: Jalvabex_GameLobby", again);
+			Assert.Contains (": Game Select\n", again);
+			Assert.Equal (1, server.Output.Split ("/auth/guestlogin").Length - 1);
+			Assert.Equal (2, server.Output.Split ("SFS login").Length - 1);
 		}
 	}
 
@@ -113,7 +120,7 @@ public class SmartFoxTests
 		string data = ReturningGuest ();
 		using (var server = new Server ())
 		using (var http = new HttpClient ()) {
-			string[] shown = Shows (PlayerInSteps (server, data, new [] { "show" }, "menuName: Game Select", () => {
+			string[] shown = Shows (PlayerInSteps (server, data, new [] { "show" }, ": Game Select\n", () => {
 				string body = "{\"garsaVikToken\":\"" + (string)Prefs (data) ["SESID"] ["s"] + "\"}";
 				http.PostAsync (server.Url + "/ringitgames-auth/auth/logout", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
 			}, "tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));

@@ -145,7 +145,7 @@ namespace DataCollection.Internal
             if (ViewController.pInstance != null
                && mDataHandlers.ContainsKey(data.Key))
             {
-                mDataHandlers[data.Key].SendData(data.Value);
+                mDataHandlers[data.Key].SendData(JSONNode.Parse(data.Value));
             }
         }
 

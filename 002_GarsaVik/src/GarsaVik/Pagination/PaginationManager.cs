@@ -1,4 +1,5 @@
 // Appending row list: each AddData makes a row from itemPrefab under table; PaginationAccessnextItems is raised when the list is dragged to its end.
+using System.Collections.Generic;
 using UnityEngine;
 using GarsaVik.Asset;
 
@@ -16,36 +17,50 @@ public class PaginationManager : MonoBehaviour
 	[HideInInspector]
 	public Paging pageInfo;
 	/// <summary>
-	/// False until the first page is shown; StartPagination then scrolls back to the top.
+	/// False until the first page is shown, and again after ClearItemInfo: the next rows then
+	/// replace those shown instead of following them.
 	/// </summary>
 	[HideInInspector]
 	public bool isStartPagination;
+	readonly List<GameObject> mBatch = new List<GameObject>();
 
 	public void AddData(MonoBehaviour target, object obj1 = null, object obj2 = null, object obj3 = null)
 	{
 		GameObject row = NGUITools.AddChild(table.gameObject, itemPrefab);
 		row.SetActive(true);
+		mBatch.Add(row);
 		AssetParser parser = row.GetComponent<AssetParser>();
 		if (parser != null)
 			parser.SetData(target, obj1, obj2, obj3);
 	}
 
+	/// <summary>
+	/// Shows the rows added since the last call: appended as the next page, or, on a fresh start
+	/// (isStartPagination false), in place of the earlier rows, scrolled back to the top.
+	/// </summary>
 	public void StartPagination()
 	{
+		if (!isStartPagination)
+		{
+			// Every row, also those hidden while the list's panel is off.
+			for (int i = 0; i < table.transform.childCount; i++)
+				if (!mBatch.Contains(table.transform.GetChild(i).gameObject))
+					NGUITools.Destroy(table.transform.GetChild(i).gameObject);
+			if (draggablePanel != null)
+				draggablePanel.ResetPosition();
+		}
+		mBatch.Clear();
 		table.Reposition();
 		if (draggablePanel != null)
-		{
-			if (!isStartPagination)
-				draggablePanel.ResetPosition();
 			draggablePanel.onDragFinished = OnDragFinished;
-		}
 		isStartPagination = true;
 	}
 
+	/// <summary>
+	/// The next rows start afresh; the rows shown stay until they replace them.
+	/// </summary>
 	public void ClearItemInfo()
 	{
-		foreach (Transform row in table.GetChildList())
-			NGUITools.Destroy(row.gameObject);
 		isStartPagination = false;
 	}
 

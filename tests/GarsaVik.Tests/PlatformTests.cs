@@ -1,0 +1,264 @@
+// Platform services (J03/J04 location and region change, J69 deep links, J70 push, J71 in-app notifications, J72 data
+// collection, J73 A/B variants, J74 images, J75 coin-toss sound, J79 the instance switch): each from the Player's start.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+public class PlatformTests
+{
+	const string ToLogin = "tap HowToPlay.OnClickContinue";
+	const string Guest = "tap JalvabexLogin.OnClickGuest";
+
+	// What each `show` printed, in order.
+	static string[] Shows (string output)
+	{
+		return output.Split ("level: ").Skip (1).ToArray ();
+	}
+
+	static int Count (string text, string part)
+	{
+		return Regex.Matches (text, Regex.Escape (part)).Count;
+	}
+
+	// Runs the Player: a string step is a typed line; an Action step is what happens outside the phone (a server push),
+	// done once the Player has printed every `show` typed before it.
+	static string Play (Server server, string dataDir, params object[] steps)
+	{
+		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
+			var output = new StringBuilder ();
+			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginOutputReadLine ();
+			p.BeginErrorReadLine ();
+			int shows = 0;
+			foreach (object step in steps) {
+				string line = step as string;
+				if (line != null) {
+					p.StandardInput.WriteLine (line);
+					shows += line == "show" ? 1 : 0;
+					continue;
+				}
+				for (DateTime until = DateTime.Now.AddSeconds (60); DateTime.Now < until; Thread.Sleep (20))
+					lock (output)
+						if (Count (output.ToString (), "level: ") >= shows)
+							break;
+				((Action)step) ();
+			}
+			p.StandardInput.Close ();
+			if (!p.WaitForExit (60000)) {
+				p.Kill (true);
+				throw new Exception ("the Player did not end: " + output);
+			}
+			p.WaitForExit ();
+			lock (output)
+				return output.ToString ();
+		}
+	}
+
+	// The stand-in's hook: pushes the world notification of that name over SmartFox, as the campaign tool would.
+	static Action Notify (Server server, string name)
+	{
+		return () => {
+			using (var http = new HttpClient ())
+				http.PostAsync (server.Url + "/standin/notify/" + name, new StringContent ("")).Result.EnsureSuccessStatusCode ();
+			Thread.Sleep (300);
+		};
+	}
+
+	// What the deep-link plug-in delivers for an invite link of that kind (the data is the link's Base64 JSON).
+	static string DeepLink (string stype, string mode)
+	{
+		string json = "{\"type\":\"invite\",\"stype\":\"" + stype + "\",\"mode\":\"" + mode + "\",\"userGameId\":\"1\",\"fuuid\":\"1000\"}";
+		return "deeplink {\"content\":{\"url\":\"data=" + Convert.ToBase64String (Encoding.UTF8.GetBytes (json)) + "\"},\"status_code\":200,\"response_type\":1}";
+	}
+
+	static void Register (Server server, string user, string password)
+	{
+		string body = "{\"username\":\"" + user + "\",\"useremail\":\"" + user + "@example.com\",\"credential\":[{\"type\":\"password\",\"value\":\"" + password + "\"}]}";
+		using (var http = new HttpClient ())
+			http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
+	}
+
+	static string[] SignIn (string user, string password)
+	{
+		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password, "tap JalvabexLogin.OnClickSignupOrSignIn" };
+	}
+
+	// J03/J04: the start only reads the GPS; in a session the location is checked again after 20 minutes, and the
+	// stand-in's alert comes as the region-change popup, whose button runs the alert's command (back to the lobby).
+	[Fact]
+	public void LocationIsCheckedAfterTwentyMinutesAndARegionChangeShowsItsPopup ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "wait 1150", "show",
+				"wait 60", "show", "tap RegionChange_Popup.Regionchange_Btn_Action", "show"));
+			Assert.DoesNotContain ("Your location has changed", shown [0]);
+			Assert.Contains ("_RegionChange_Message: Your location has changed: in this region only social play is open.", shown [1]);
+			Assert.Contains ("_RegionChange_Btn_Txt: Back to lobby", shown [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+			Assert.DoesNotContain ("Your location has changed", shown [2]);
+			Assert.Equal (1, Count (server.Output, "/ringitgames-auth/auth/validategps"));
+			Assert.Equal (0, Count (server.Output, "/ringitgames-auth/auth/verifylocation"));
+		}
+	}
+
+	// J69: before a login an invite is kept and asks to log in (an install link asks nothing); once logged in it opens.
+	[Theory]
+	[InlineData ("GAMEJOIN", true, "Jalvabex_GameSelect")]
+	[InlineData ("SBINVITE", true, "Jalvabex_SideBetMarket")]
+	[InlineData ("INSTALLAPP", false, "Jalvabex_GameSelect")]
+	public void DeepLinkBeforeLoginAsksToLogInAndOpensAfterIt (string stype, bool asks, string opens)
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, DeepLink (stype, "SOC"), "show",
+				"tap AlertDialogEventListener.OnClickOk", Guest, "show"));
+			Assert.Equal (asks, shown [0].Contains ("open alert: ERROR_LOGIN_TO_ACCEPT_INVITATION"));
+			Assert.StartsWith (opens, shown [1]);
+		}
+	}
+
+	// J69: a link for a mode the player is not in asks before switching (the switch needs a location); a guest asked
+	// to a fantasy game is asked to register instead.
+	[Fact]
+	public void DeepLinkForAnotherModeAsksBeforeSwitching ()
+	{
+		using (var server = new Server ()) {
+			Register (server, "player1", "secret1");
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1").Concat (new [] {
+				DeepLink ("GAMEJOIN", "FAN"), "show", "tap AlertDialogEventListener.OnClickOk", "show" }).ToArray ()));
+			Assert.Contains ("open alert: ERROR_CHANGE_MODE_TO_ACCEPT_INVITE | Continue | Cancel", shown [0]);
+			Assert.Contains ("open alert: PLEASE_TURN_ON_LOCATION", shown [1]);
+
+			string[] guest = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, DeepLink ("GAMEJOIN", "FAN"), "show"));
+			Assert.Contains ("open alert: SWITCHMODE_TITLE | SWITCHMODE_FANTASY_DESC | Continue | Cancel", guest [0]);
+		}
+	}
+
+	// J70: the push token the plug-in hands over goes with the login; a push opens the notification its short URL holds.
+	[Fact]
+	public void PushTokenGoesWithTheLoginAndAPushOpensItsNotification ()
+	{
+		string logs = Run.NewDataDir ();
+		using (var server = new Server ("--logs-dir", logs)) {
+			string output = Run.Player (server, Run.NewDataDir (), ToLogin, "push {\"registered_id\":\"pn-token-7\"}", Guest,
+				"push {\"surl\":\"" + server.Url + "/n/achievement\"}", "show");
+			string[] shown = Shows (output);
+			Assert.Contains ("AndroidJava: com.garsavik.gcm.ToUnity.instance.InitGcm", output);
+			Assert.Contains ("achivementsPopup.Heading: Hot Streak!", shown [0]);
+			Assert.Contains ("achivementsPopup.SubHeading: Five right picks in a row.", shown [0]);
+			Assert.Contains ("HTTP GET /n/achievement", server.Output);
+			Assert.Contains (Directory.GetFiles (logs, "logs_datacollection-*").Select (File.ReadAllText),
+				log => log.Contains ("auth/guestlogin") && log.Contains ("\"pnToken\":\"pn-token-7\""));
+		}
+	}
+
+	// J70: a promotion pushed before a login is kept, with a toast asking to log in.
+	[Fact]
+	public void PromotionPushedBeforeLoginAsksToLogIn ()
+	{
+		using (var server = new Server ()) {
+			string shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, "push {\"surl\":\"" + server.Url + "/n/promotion\"}", "show")) [0];
+			Assert.Contains ("Message: ERROR_LOGIN_TO_ACCEPT_NOTIFICATION", shown);
+			Assert.DoesNotContain ("Chip sale", shown);
+		}
+	}
+
+	// J71: notifications pushed over SmartFox show one popup at a time; the image button runs the notification's action.
+	[Fact]
+	public void SmartFoxNotificationsShowOneAtATime ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+				Notify (server, "achievement"), Notify (server, "marketing"),
+				"wait 1", "show", "tap AchivementsPopupHandler.OnClickClose", "show", "tap MarketingPopupHandler.OnClickImage", "show"));
+			Assert.Contains ("achivementsPopup.Heading: Hot Streak!", shown [1]);
+			Assert.DoesNotContain ("Kickoff Weekend", shown [1]);
+			Assert.DoesNotContain ("Hot Streak!", shown [2]);
+			Assert.Contains ("marketingPopup.Heading: Kickoff Weekend", shown [2]);
+			Assert.Contains ("marketingPopup.Description: Double chips on every right pick this Sunday.", shown [2]);
+			Assert.Contains ("OpenURL: https://games.example/kickoff", shown [2]);
+			Assert.DoesNotContain ("Kickoff Weekend", shown [3]);
+		}
+	}
+
+	// J71: an alert notification is an alert dialog whose buttons run the actions; a promotion's Buy Chips opens the
+	// chip store with its promo code (as a promo deep link).
+	[Fact]
+	public void AlertAndPromotionNotificationsRunTheirActions ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+				Notify (server, "alert"), "wait 1", "show", "tap AlertDialogEventListener.OnClickOk", "show",
+				Notify (server, "promotion"), "wait 1", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+			Assert.Contains ("open alert: Maintenance tonight | The game is closed from 2 to 3 AM for maintenance. | Details | OK", shown [1]);
+			Assert.Contains ("OpenURL: https://games.example/status", shown [1]);
+			Assert.Contains ("open alert: Chip sale | 500 bonus chips with the code WELCOME500. | Buy chips | Later", shown [3]);
+			Assert.StartsWith ("Jalvabex_BuyChips", shown [4]);
+			Assert.Contains ("/ringitgames-auth/purchase/initiate/buychips", server.Output);
+		}
+	}
+
+	// J72: the device info goes up at start; each view's requests are written to a file and uploaded when the view
+	// changes, without the password or the session token.
+	[Fact]
+	public void DataCollectionUploadsDeviceInfoAndEachViewsRequestsWithoutSecrets ()
+	{
+		string logs = Run.NewDataDir ();
+		using (var server = new Server ("--logs-dir", logs)) {
+			Register (server, "player1", "secret1");
+			Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1"));
+			string device = File.ReadAllText (Directory.GetFiles (logs, "logs_deviceinfo-*").Single ());
+			Assert.StartsWith ("{\"DeviceInfo\":{\"deviceModel\":", device);
+			string[] views = Directory.GetFiles (logs, "logs_datacollection-*").Select (File.ReadAllText).ToArray ();
+			Assert.Contains (views, v => v.Contains ("\"vn\":\"SPLASHSCREEN\"") && v.Contains ("auth/app/version") && v.Contains ("AppStartTime"));
+			string signIn = Assert.Single (views, v => v.Contains ("auth/verify/iproaccount"));
+			Assert.Contains ("\"username\":\"player1\"", signIn);
+			Assert.DoesNotContain ("secret1", signIn);
+			Assert.DoesNotContain ("garsaVikToken", string.Concat (views));
+			Assert.Contains (Directory.GetFiles (logs, "logs_clicks-*").Select (File.ReadAllText), c => c.StartsWith ("{\"clicks\":[]"));
+		}
+	}
+
+	// J74: an image is downloaded once and then served from the cache, until a level load clears the cache.
+	[Fact]
+	public void ImagesAreCachedUntilTheNextLevel ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+				Notify (server, "marketing"), Notify (server, "marketing"), "wait 1", "show", "tap MarketingPopupHandler.OnClickClose", "show",
+				"tap MarketingPopupHandler.OnClickClose", DeepLink ("SBINVITE", "SOC"), "push {\"surl\":\"" + server.Url + "/n/marketing\"}", "show"));
+			Assert.Contains ("Kickoff Weekend", shown [1]);
+			Assert.Contains ("Kickoff Weekend", shown [2]);
+			Assert.StartsWith ("Jalvabex_SideBetMarket", shown [3]);
+			Assert.Contains ("Kickoff Weekend", shown [3]);
+			Assert.Equal (2, Count (server.Output, "HTTP GET /assets/market/kickoff.png"));
+		}
+	}
+
+	// J75: the coin-toss handler sets the coin-flip clip and plays it (on the splash, held here by the update alert).
+	[Fact]
+	public void CoinTossPlaysTheCoinFlipClip ()
+	{
+		using (var server = new Server ("--version-update")) {
+			string output = Run.Player (server, Run.NewDataDir (), "show", "tap CoinTossPlayer.PlayCoinTossSound");
+			Assert.Contains ("level: Jalvabex_SplashScreen", output);
+			Assert.Contains ("Audio: play coinflip", output);
+		}
+	}
+
+	// J79: the server-instance screen opens only in a build with Constants.ENABLE_CHANGE_INSTANCE; this one keeps the login.
+	[Fact]
+	public void InstanceSwitchStaysClosedInThisBuild ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.ChangeInstance", "show"));
+			Assert.StartsWith ("Jalvabex_Login", shown [0]);
+		}
+	}
+}
