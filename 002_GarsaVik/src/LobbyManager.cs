@@ -572,6 +572,16 @@ public class LobbyManager : GarsaVik.SceneManager.New.SceneManager
 			menuItemList.Add(item);
 		}
 		
+		//Leaders
+		if(!string.IsNullOrEmpty((string)parseData["ldrs"]))
+		{
+			item = new LobbyMenuList();
+			item.spriteName = "MenuIcon_Leaders@1x";
+			item.dispName = (string)parseData["ldrs"];
+			item.mItem = MenuItems.LEADERS;
+			menuItemList.Add(item);
+		}
+		
 		CreateMainMenuList(menuItemList);
 	}
 	

@@ -63,10 +63,12 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>A pick field with its player (number, name) when the world names one.</summary>
+		/// <summary>A pick field with what it pays (short quick picks have no odds screen) and its player (number, name) when the world names one.</summary>
 		JsonNode Field(JsonNode f)
 		{
 			JsonObject item = f.DeepClone().AsObject();
+			JsonObject odd = state.Odd((string)item["pp"], (string)item["pt"]);
+			if (odd != null) { item["pvn"] = (int)odd["pvn"]; item["pvd"] = (int)odd["pvd"]; }
 			JsonNode player = state.GamePlay["players"][(string)item["pp"]];
 			if (player != null) { item["pd"] = (string)player["pd"]; item["pn"] = (string)player["pn"]; }
 			return item;
@@ -97,7 +99,7 @@ namespace GameServer
 				JsonObject r = Current(seat);
 				r["pc"] = pc;
 				r["odds"] = new JsonObject { ["ot"] = (string)odds["ot"],
-					["odd"] = new JsonArray(odds["odd"].AsArray().Select(o => { JsonObject x = o.DeepClone().AsObject(); x["pp"] = pp; return (JsonNode)x; }).ToArray()) };
+					["odd"] = new JsonArray(odds["odd"].AsArray().Select(o => { JsonObject x = o.DeepClone().AsObject(); x["pp"] = pp; x["desc"] = c.Str("ppDesc"); return (JsonNode)x; }).ToArray()) };
 				JsonNode player = Player(seat, pp);
 				if (player != null) r["plyrs"] = new JsonArray(player);
 				return r;

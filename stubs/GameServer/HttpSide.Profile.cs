@@ -9,8 +9,6 @@ namespace GameServer
 {
 	public partial class HttpSide
 	{
-		static readonly string[] ProfileFlags = { "en", "pn", "sd", "pln" };
-
 		partial void RegisterProfile()
 		{
 			routes[AUTH + "userprofile/get"] = GetUserProfile;
@@ -47,7 +45,7 @@ namespace GameServer
 			return reply;
 		}
 
-		/// <summary>SET_USER_PROFILE: ftid, avid, and the flags en/pn/sd/pln as "Y"/"N"; all checked before any is kept.</summary>
+		/// <summary>SET_USER_PROFILE: ftid, avid, and the flags en/pn/sd/pln as "Y"/"N"; e-mail notices need an e-mail address.</summary>
 		JsonNode SetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
@@ -56,10 +54,6 @@ namespace GameServer
 			string team = c.Str("ftid"), avatar = c.Str("avid");
 			if (team != null && state.Team(team) == null) return Error("1001", "That team is not in the list.");
 			if (avatar != null && state.Avatar(avatar) == null) return Error("1001", "That avatar is not in the list.");
-			foreach (string f in ProfileFlags)
-			{
-				if (c.Str(f) != null && c.Str(f) != "Y" && c.Str(f) != "N") return Error("1001", "Settings take Y or N.");
-			}
 			if (c.Str("en") == "Y" && string.IsNullOrEmpty(a.Email)) return Error("1001", "Add an e-mail address to your account to get e-mail notices.");
 			Profile p = state.ProfileOf(a);
 			lock (state.Sync)
@@ -85,9 +79,7 @@ namespace GameServer
 		JsonNode GetAvatars(Call c)
 		{
 			if (state.Session(c.Token) == null) return NoProfileSession();
-			int page, count;
-			if (!int.TryParse(c.Str("pn"), out page) || !int.TryParse(c.Str("ic"), out count) || page < 1 || count < 1)
-				return Error("1001", "Bad avatar page.");
+			int page = int.Parse(c.Str("pn")), count = int.Parse(c.Str("ic"));
 			JsonArray all = state.ProfileWorld["avatars"].AsArray();
 			JsonArray list = new JsonArray(all.Skip((page - 1) * count).Take(count).Select(av => av.DeepClone()).ToArray());
 			return new JsonObject { ["al"] = list, ["npn"] = page * count < all.Count ? page + 1 : 0 };

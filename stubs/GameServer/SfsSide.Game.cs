@@ -37,6 +37,7 @@ namespace GameServer
 				field["gsd"] = new JsonObject { ["per"] = (int)gp["periods"]["per"], ["hdr"] = (string)gp["periods"]["hdr"], ["msg"] = (string)gp["periods"]["msg"] };
 				field["isGameRunning"] = seat.Started;
 				field["utcStartDate"] = new DateTimeOffset(seat.Kickoff).ToUnixTimeMilliseconds().ToString();
+				if (gp["variants"][g.Id] != null) field["cltVariantlist"] = gp["variants"][g.Id].DeepClone();
 				if (seat.Open) field["rg"] = new JsonObject { ["pref"] = (string)state.Drive[seat.Play]["pref"], ["timer"] = (int)gp["timer"] };
 			}
 			if (fresh && seat.Started) Opened(seat);

@@ -251,7 +251,7 @@ namespace GameServer
 			JsonObject lobby = new JsonObject {
 				["gs"] = "Game Select", ["sbm"] = "Side Bets Market", ["actvgms"] = "Active Games", ["apks"] = "Active Picks",
 				["bycps"] = "Buy Chips", ["frds"] = "Friends", ["prfle"] = "Profile", ["htp"] = "How To Play", ["stngs"] = "Settings",
-				["hlpsrt"] = "Help & Support", ["grule"] = "Game Rules", ["hlpsrtel"] = "Email Support",
+				["hlpsrt"] = "Help & Support", ["grule"] = "Game Rules", ["hlpsrtel"] = "Email Support", ["ldrs"] = "Leaders",
 				["s3uri"] = new JsonObject {
 					["dn"] = "http://127.0.0.1:" + state.HttpPort + "/", ["fl"] = "assets/", ["av"] = "avatars/", ["te"] = "trophies/", ["tp"] = "trophies/preview/",
 					["pl"] = "players/", ["tj"] = "jerseys/", ["mar"] = "market/" } };

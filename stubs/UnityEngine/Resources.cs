@@ -54,11 +54,13 @@ namespace UnityEngine
             return views[path] = root;
         }
 
-        // A scene's own objects that its code looks up by tag or name, when Scenes/<scene>.json ships: the file's children
-        // go under the scene's main object (before its fields are filled, so a field finds the child of its name).
+        // A scene's own objects that its code looks up by tag or name, when Scenes/<scene>.json ships (else Scenes/<screen
+        // class>.json, shared by the scenes of that screen): the file's children go under the scene's main object (before
+        // its fields are filled, so a field finds the child of its name).
         internal static void AddSceneObjects(GameObject main, string scene)
         {
             string file = Path.Combine(Engine.ResourcesPath, "Scenes", scene + ".json");
+            if (!File.Exists(file)) file = Path.Combine(Engine.ResourcesPath, "Scenes", main.name + ".json");
             if (!File.Exists(file)) return;
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file)))
             {

@@ -3,17 +3,25 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class LoginTests
 {
 	const string ToLogin = "tap HowToPlay.OnClickContinue";
-	const string AfterLogin = "/ringitgames-sports/game/player/activegames";
+	// Where a login ends for an account with no active games: Play Now opens the game list.
+	const string PlayNow = "Jalvabex_GameSelect";
+	const string Settings = "click _MenuButton.Button 9";
 
 	// What each `show` printed, in order.
 	static string[] Shows (string output)
 	{
 		return output.Split ("level: ").Skip (1).ToArray ();
+	}
+
+	static int Count (string text, string part)
+	{
+		return Regex.Matches (text, Regex.Escape (part)).Count;
 	}
 
 	// An account made on the server stand-in as another phone's sign-up would.
@@ -24,14 +32,24 @@ public class LoginTests
 			http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
 	}
 
+	static string[] SignIn (string user, string password, params string[] then)
+	{
+		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password,
+			"tap JalvabexLogin.OnClickSignupOrSignIn" }.Concat (then).ToArray ();
+	}
+
+	static readonly string[] SignUpFields = { "tap JalvabexLogin.OnClickCreateGarsaVikAccount",
+		"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
+		"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret1" };
+
 	// J05: the guest button logs in and the game goes on to its Play-Now list.
 	[Fact]
 	public void GuestLoginGoesOnToPlayNow ()
 	{
 		using (var server = new Server ()) {
-			Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickGuest", "show");
+			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickGuest", "show");
 			Assert.Contains ("/ringitgames-auth/auth/guestlogin", server.Output);
-			Assert.Contains (AfterLogin, server.Output);
+			Assert.StartsWith (PlayNow, Shows (shown) [0]);
 		}
 	}
 
@@ -50,8 +68,8 @@ public class LoginTests
 			Assert.Contains ("FieldErrUserEmail: COMMON_LABEL_VALIDATE_EMAIL_USERNAME", shown [0]);
 			Assert.Contains ("FieldErrUserPwd: COMMON_LABEL_VALIDATE_PWD", shown [0]);
 			Assert.Contains ("open alert: The user name or password is incorrect.", shown [1]);
-			Assert.DoesNotContain ("incorrect", shown [2]);
-			Assert.Contains (AfterLogin, server.Output);
+			Assert.StartsWith (PlayNow, shown [2]);
+			Assert.Equal (2, Count (server.Output, "/auth/verify/iproaccount"));
 		}
 	}
 
@@ -75,8 +93,8 @@ public class LoginTests
 			Assert.Contains ("validateSignupUserName: COMMON_LABEL_VALIDATE_INPUT_FIELD_6T16", shown [1]);
 			Assert.Contains ("validateSignUpPwd: COMMON_LABEL_VALIDATE_INPUT_FIELD_6T16", shown [1]);
 			Assert.Contains ("validateSignupReEnterPwd: COMMON_LABEL_VALIDATE_PWD_MISMATCHED", shown [2]);
-			Assert.Single (server.Output.Split ('\n'), l => l.Contains ("/ringitgames-auth/auth/register/iproaccount"));
-			Assert.Contains (AfterLogin, server.Output);
+			Assert.StartsWith (PlayNow, shown [3]);
+			Assert.Equal (1, Count (server.Output, "/auth/register/iproaccount"));
 		}
 	}
 
@@ -85,13 +103,73 @@ public class LoginTests
 	public void SignUpWithATakenNameIsRefused ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "taken1", "taken@example.com", "secret1");
-			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickCreateGarsaVikAccount",
-				"type JalvabexLogin.userEmailTxt_signUp other@example.com", "type JalvabexLogin.userNameTxt_signUp taken1",
-				"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret1",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show");
+			Register (server, "newbie1", "first@example.com", "secret1");
+			string shown = Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields)
+				.Concat (new [] { "tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ());
 			Assert.Contains ("open alert: That user name or e-mail is already registered.", shown);
-			Assert.DoesNotContain (AfterLogin, server.Output);
+			Assert.StartsWith ("Jalvabex_Login", Shows (shown) [0]);
+		}
+	}
+
+	// J07 with a free-chips code: its length is checked, an unknown code is refused under the field, a good one is
+	// taken once (the button then stays off) and the sign-up goes straight on when the code needs no age check.
+	[Fact]
+	public void SignUpWithAPromoCode ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields).Concat (new [] {
+				"click _ApplyPromoCodeBtn", "show", "type JalvabexLogin._ApplyPromoCodelblBtn ABC", "click _ApplyPromoCodeBtn", "show",
+				"type JalvabexLogin._ApplyPromoCodelblBtn NOSUCHCODE", "click _ApplyPromoCodeBtn", "show",
+				"type JalvabexLogin._ApplyPromoCodelblBtn WELCOME500", "click _ApplyPromoCodeBtn", "click _ApplyPromoCodeBtn", "show",
+				"tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ()));
+			Assert.Contains ("_promocodeValidation: NFL_JALVABEX_SIGNUP__FREECHIPS_PROMO_CODE_VALIDATE", shown [0]);
+			Assert.Contains ("_promocodeValidation: NFL_JALVABEX_SIGNUP__FREECHIPS_PROMO_CODE_INVALID", shown [1]);
+			Assert.Contains ("_promocodeValidation: This promo code is not valid.", shown [2]);
+			Assert.DoesNotContain ("_promocodeValidation", shown [3]);
+			Assert.Equal (2, Count (server.Output, "/auth/cidverification"));
+			Assert.DoesNotContain ("/auth/signup/validate", server.Output);
+			Assert.StartsWith (PlayNow, shown [4]);
+		}
+	}
+
+	// J08: a code that needs an age check opens the date-of-birth form; too young, an impossible date and a missing
+	// certification are flagged and keep Submit off; a valid date with the certification makes the account.
+	[Fact]
+	public void AgeVerificationChecksTheDateOfBirth ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields).Concat (new [] {
+				"type JalvabexLogin._ApplyPromoCodelblBtn KICKOFF1000", "click _ApplyPromoCodeBtn", "tap JalvabexLogin.OnClickSignupOrSignIn", "show",
+				"tap JalvabexLogin.OnClickOpenyearDropDown", "click click 2", "show",
+				"tap JalvabexLogin.OnClickOpenMonthDropDown", "click click 2", "tap JalvabexLogin.OnClickOpenDayDropDown", "click click 31", "show",
+				"tap JalvabexLogin.OnClickOpenyearDropDown", "click click 31", "tap JalvabexLogin.OnClickOpenDayDropDown", "click click 1",
+				"click _AgevalidationSubumitBtn", "show", "toggle JalvabexLogin._TermsButton off", "show", "click _AgevalidationSubumitBtn", "show" }).ToArray ()));
+			Assert.Contains ("_DobDesclbl: You must be 21 or older to claim this offer.", shown [0]);
+			Assert.Contains ("_ConformationTxtlbl: I certify that the date of birth I entered is correct.", shown [0]);
+			Assert.Contains ("/auth/signup/validate", server.Output);
+			Assert.Contains ("_Agevalidation: NFL_JALVABEX_AGE_VERFICATION_INVALID_AGE", shown [1]);
+			Assert.Contains ("_Month: FEB", shown [2]);
+			Assert.Contains ("_Agevalidation: NFL_JALVABEX_AGE_VERFICATION_INVALID_DATE", shown [2]);
+			Assert.Contains ("_Day: 1\n", shown [3]);
+			Assert.Contains ("_Agevalidation: NFL_JALVABEX_AGE_VERFICATION_ACCEPT_TERMS", shown [3]);
+			Assert.DoesNotContain ("_Agevalidation", shown [4]);
+			Assert.StartsWith (PlayNow, shown [5]);
+			Assert.Equal (1, Count (server.Output, "/auth/register/iproaccount"));
+		}
+	}
+
+	// J09: a guest's Register in the lobby opens the login screen; the sign-up there turns the guest into an account.
+	[Fact]
+	public void RegisterTurnsTheGuestIntoAnAccount ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin, "tap JalvabexLogin.OnClickGuest", "key Escape",
+				"tap LobbyManager.OnclickRegister", "show" }.Concat (SignUpFields).Concat (new [] { "tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ()));
+			Assert.StartsWith ("Jalvabex_Login", shown [0]);
+			Assert.Contains ("/auth/user/email", server.Output);
+			Assert.Contains ("/auth/convert/user", server.Output);
+			Assert.Equal (0, Count (server.Output, "/auth/register/iproaccount"));
+			Assert.StartsWith (PlayNow, shown [1]);
 		}
 	}
 
@@ -106,7 +184,7 @@ public class LoginTests
 				"type JalvabexLogin.emailOrUserNameInputField nobody99", "tap JalvabexLogin.OnClickRecoverAccount", "show",
 				"tap AlertDialogEventListener.OnClickOk",
 				"type JalvabexLogin.emailOrUserNameInputField player2", "tap JalvabexLogin.OnClickRecoverAccount", "show",
-				"tap UIButton.SendMessage OnClick", "show"));
+				"click CloseBtn", "show"));
 			Assert.Contains ("forgotvalidateLabel: COMMON_LABEL_VALIDATE_EMAIL_USERNAME", shown [0]);
 			Assert.Contains ("open alert: No account was found", shown [1]);
 			Assert.Contains ("PopupTitle: Account recovery", shown [2]);
@@ -129,6 +207,48 @@ public class LoginTests
 			Assert.Contains ("/ringitgames-auth/auth/termsofservice/accept", server.Output);
 			Assert.DoesNotContain ("Terms of Service", shown [1]);
 			Assert.Contains ("error: no live TermsOfService", shown [1]);
+		}
+	}
+
+	// J13: Logout asks first (Cancel stays), then ends the session: the login screen, also on the next start.
+	[Fact]
+	public void LogoutAsksAndEndsTheSession ()
+	{
+		using (var server = new Server ()) {
+			Register (server, "player3", "player3@example.com", "secret1");
+			string data = Run.NewDataDir ();
+			string[] shown = Shows (Run.Player (server, data, SignIn ("player3", "secret1", "key Escape", Settings,
+				"click LogoutButton", "show", "tap AlertDialogEventListener.OnClickCancel", "show",
+				"click LogoutButton", "tap AlertDialogEventListener.OnClickOk", "show")));
+			Assert.Contains ("open alert: Logout | LOGOUT_THE_APP | Continue | Cancel", shown [0]);
+			Assert.StartsWith ("Jalvabex_Settings", shown [1]);
+			Assert.DoesNotContain ("open alert", shown [1]);
+			Assert.StartsWith ("Jalvabex_Login", shown [2]);
+			Assert.Equal (1, Count (server.Output, "/auth/logout"));
+			Assert.StartsWith ("Jalvabex_Login", Shows (Run.Player (server, data, "show")) [0]);
+		}
+	}
+
+	// J14: the form's checks, a wrong current password refused by the server, then the change and its popup; the
+	// new password is the one that signs in afterwards.
+	[Fact]
+	public void ChangePasswordChecksTheFormAndChangesIt ()
+	{
+		using (var server = new Server ()) {
+			Register (server, "player4", "player4@example.com", "secret1");
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player4", "secret1", "key Escape", Settings,
+				"click PasswordButton", "tap PasswordManagement.OnClickSubmit", "show",
+				"type PasswordManagement.currPwd wrong11", "type PasswordManagement.newPwd newpass1", "type PasswordManagement.confirmPwd newpass2",
+				"tap PasswordManagement.OnClickSubmit", "show", "type PasswordManagement.confirmPwd newpass1", "tap PasswordManagement.OnClickSubmit", "show",
+				"tap AlertDialogEventListener.OnClickOk", "type PasswordManagement.currPwd secret1", "tap PasswordManagement.OnClickSubmit", "show")));
+			Assert.Contains ("input emailOrUserName: player4", shown [0]);
+			Assert.Contains ("currPwdLabel: COMMON_LABEL_VALIDATE_CURRENT_PWD", shown [0]);
+			Assert.Contains ("newPwdLabel: COMMON_LABEL_VALIDATE_PWD", shown [0]);
+			Assert.Contains ("confirmPwdLabel: COMMON_LABEL_VALIDATE_PWD_MISMATCHED", shown [1]);
+			Assert.Contains ("open alert: The user name or current password is incorrect.", shown [2]);
+			Assert.Contains ("PopupBody: Your password has been changed.", shown [3]);
+			Assert.Equal (2, Count (server.Output, "/auth/change/iproaccountpwd"));
+			Assert.StartsWith (PlayNow, Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player4", "newpass1", "show"))) [0]);
 		}
 	}
 }

@@ -43,6 +43,7 @@ public class SmartFoxTests
 	{
 		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
 			var output = new StringBuilder ();
+			Func<string> text = () => { lock (output) return output.ToString (); };
 			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
 			p.ErrorDataReceived += (s, e) => { };
 			p.BeginOutputReadLine ();
@@ -50,7 +51,7 @@ public class SmartFoxTests
 			foreach (string line in first)
 				p.StandardInput.WriteLine (line);
 			p.StandardInput.Flush ();
-			for (int i = 0; i < 600 && !output.ToString ().Contains (until); i++)
+			for (int i = 0; i < 600 && !text ().Contains (until); i++)
 				Thread.Sleep (100);
 			between ();
 			foreach (string line in rest)
@@ -58,10 +59,10 @@ public class SmartFoxTests
 			p.StandardInput.Close ();
 			if (!p.WaitForExit (60000)) {
 				p.Kill (true);
-				throw new Exception ("the Player did not end: " + output);
+				throw new Exception ("the Player did not end: " + text ());
 			}
 			p.WaitForExit ();
-			return output.ToString ();
+			return text ();
 		}
 	}
 

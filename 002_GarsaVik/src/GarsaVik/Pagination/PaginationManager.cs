@@ -43,7 +43,7 @@ public class PaginationManager : MonoBehaviour
 		if (!isStartPagination)
 		{
 			// Every row, also those hidden while the list's panel is off.
-			for (int i = 0; i < table.transform.childCount; i++)
+			for (int i = table.transform.childCount - 1; i >= 0; i--)
 				if (!mBatch.Contains(table.transform.GetChild(i).gameObject))
 					NGUITools.Destroy(table.transform.GetChild(i).gameObject);
 			if (draggablePanel != null)
