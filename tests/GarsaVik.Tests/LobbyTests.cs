@@ -4,6 +4,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -22,6 +23,11 @@ public class LobbyTests
 	static string[] Lines (params object[] parts)
 	{
 		return parts.SelectMany (p => p as string[] ?? new[] { (string)p }).ToArray ();
+	}
+
+	static string Here ([CallerFilePath] string file = null)
+	{
+		return Path.GetDirectoryName (file);
 	}
 
 	static int Count (string text, string part)
@@ -238,10 +244,7 @@ public class LobbyTests
 			Assert.Contains ("/game/available/get", server.Output);
 		}
 		string world = Path.Combine (Run.NewDataDir (), "world.json");
-		string root = AppContext.BaseDirectory;
-		while (!File.Exists (Path.Combine (root, "GarsaVik.csproj")))
-			root = Path.GetDirectoryName (root);
-		JsonNode w = JsonNode.Parse (File.ReadAllText (Path.Combine (root, "stubs", "GameServer", "world.json")));
+		JsonNode w = JsonNode.Parse (File.ReadAllText (Path.Combine (Here (), "..", "..", "stubs", "GameServer", "world.json")));
 		w ["sports"].AsArray ().RemoveAt (1);
 		File.WriteAllText (world, w.ToJsonString ());
 		using (var server = new Server ("--data", world)) {
