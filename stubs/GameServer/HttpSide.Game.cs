@@ -99,7 +99,7 @@ namespace GameServer
 				JsonObject r = Current(seat);
 				r["pc"] = pc;
 				r["odds"] = new JsonObject { ["ot"] = (string)odds["ot"],
-					["odd"] = new JsonArray(odds["odd"].AsArray().Select(o => { JsonObject x = o.DeepClone().AsObject(); x["pp"] = pp; x["desc"] = c.Str("ppDesc"); return (JsonNode)x; }).ToArray()) };
+					["odd"] = new JsonArray(odds["odd"].AsArray().Select(o => { JsonObject x = o.DeepClone().AsObject(); x["pp"] = pp; if (c.Str("ppDesc") != null) x["desc"] = c.Str("ppDesc"); return (JsonNode)x; }).ToArray()) };
 				JsonNode player = Player(seat, pp);
 				if (player != null) r["plyrs"] = new JsonArray(player);
 				return r;
@@ -190,6 +190,14 @@ namespace GameServer
 			return n != null && double.TryParse(n.ToString().Trim('"'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : 0;
 		}
 
+		/// <summary>A reply that only tells the player something (type "message": the client shows it in an alert).</summary>
+		static JsonObject Message(string text)
+		{
+			JsonObject m = Error("", text);
+			m["type"] = "message";
+			return m;
+		}
+
 		/// <summary>picks/popup/list: the long-shot picks offered on the open play.</summary>
 		JsonNode PopupPicks(Call c)
 		{
@@ -247,7 +255,9 @@ namespace GameServer
 			if (seat == null) return error;
 			lock (state.Sync)
 			{
-				return new JsonObject { ["picks"] = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P")), ["cp"] = 1, ["tp"] = 1, ["np"] = 0 };
+				JsonArray rows = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
+				if (rows.Count == 0) return Message("You have no active prop picks.");
+				return new JsonObject { ["picks"] = rows, ["cp"] = 1, ["tp"] = 1, ["np"] = 0 };
 			}
 		}
 
@@ -321,7 +331,7 @@ namespace GameServer
 			if (seat == null) return error;
 			lock (state.Sync)
 			{
-				if (seat.Closed.Count == 0) return new JsonObject { ["userGameId"] = seat.Game.Id };
+				if (seat.Closed.Count == 0) return Message("There is no play to recap yet.");
 				int at = seat.Closed.Count - 1;
 				int record;
 				if (int.TryParse(c.Str("record"), out record) && record != 0 && c.Str("pref") != null)
@@ -346,7 +356,7 @@ namespace GameServer
 			lock (state.Sync)
 			{
 				List<string> prefs = seat.Picks.Where(p => p.Status == "R" && p.Pc != "PP").Select(p => p.Pref).Distinct().Reverse().ToList();
-				if (prefs.Count == 0) return new JsonObject { ["userGameId"] = seat.Game.Id };
+				if (prefs.Count == 0) return Message("You have no resolved picks yet.");
 				int cp;
 				if (!int.TryParse(c.Str("cp"), out cp) || cp < 1) cp = 1;
 				cp = Math.Min(cp, prefs.Count);

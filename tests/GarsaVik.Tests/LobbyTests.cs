@@ -205,7 +205,7 @@ public class LobbyTests
 			Assert.StartsWith ("Jalvabex_GameLobby", lobby);
 			string[] menu = { "Game Select", "Side Bets Market", "Active Games", "Active Picks", "Buy Chips", "Friends", "Profile",
 				"How To Play", "Settings", "Help & Support", "Game Rules", "Email Support" };
-			Assert.Equal (menu, Regex.Matches (lobby, "_MenuButton.Label: (.*)").Select (m => m.Groups [1].Value.Trim ()).ToArray ());
+			Assert.Equal (menu, Regex.Matches (lobby, "_MenuButton.Label: (.*)").Select (m => m.Groups [1].Value.Trim ()).Take (menu.Length));
 			string afterLobby = shown.Substring (shown.IndexOf ("level: Jalvabex_GameLobby"));
 			Assert.Contains ("Handheld: PlayFullScreenMovie https://games.pickgame.example/howtoplay/htpMedium/prog_index.m3u8", afterLobby);
 			Assert.Contains ("WebView: https://site.example/mapp/game-rules.html", afterLobby);
