@@ -102,6 +102,7 @@ namespace GameServer
 					["odd"] = new JsonArray(odds["odd"].AsArray().Select(o => { JsonObject x = o.DeepClone().AsObject(); x["pp"] = pp; if (c.Str("ppDesc") != null) x["desc"] = c.Str("ppDesc"); return (JsonNode)x; }).ToArray()) };
 				JsonNode player = Player(seat, pp);
 				if (player != null) r["plyrs"] = new JsonArray(player);
+				if (state.Drive[seat.Play]["header"] != null) r["hdr"] = (string)state.Drive[seat.Play]["header"];
 				return r;
 			}
 		}

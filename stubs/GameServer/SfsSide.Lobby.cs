@@ -20,7 +20,7 @@ namespace GameServer
 			return "game-" + userGameId;
 		}
 
-		/// <summary>GameCreate (GameSelect.CreateGame): checks the name and the private password, then answers {userGame}; the client joins next.</summary>
+		/// <summary>GameCreate (GameSelect.CreateGame): a new name for the event (and a password when private), answered with {userGame}; the client joins next.</summary>
 		JsonNode GameCreate(SfsUser user, JsonNode req)
 		{
 			string name = ((string)req["gn"] ?? "").Trim();
@@ -28,9 +28,7 @@ namespace GameServer
 			string pwd = (string)req["np"];
 			string eventId = (string)req["eventId"];
 			if (state.NflEvent(eventId) == null) return HttpSide.Error("1001", "This game event is not available.");
-			if (name.Length < 6 || name.Length > 16) return HttpSide.Error("1001", "The game name must have 6 to 16 characters.");
-			if (mode == "PRI" && (pwd == null || pwd.Length < 6)) return HttpSide.Error("1001", "A private game needs a password of at least 6 characters.");
-			if (mode == "PRI" && pwd != (string)req["cp"]) return HttpSide.Error("1001", "The passwords do not match.");
+			if (mode == "PRI" && string.IsNullOrEmpty(pwd)) return HttpSide.Error("1001", "A private game needs a password.");
 			lock (state.Sync)
 			{
 				if (state.UserGames.Any(g => g.EventId == eventId && string.Equals(g.Name, name, StringComparison.OrdinalIgnoreCase)))
@@ -39,13 +37,12 @@ namespace GameServer
 					EventId = eventId, Name = name, Mode = mode == "PRI" ? "PRI" : "PUB", Password = mode == "PRI" ? pwd : null,
 					Gpt = (string)req["gpt"] ?? "PLAYBYPLAY", Seats = Int(req, "noOfSeat"), Picks = Int(req, "picksCount"), Rebuys = Int(req, "rebuyCount"),
 					PayoutId = Int(req, "payoutId"), Fee = Num(req, "entryFee"), Chips = Num(req, "chips") });
-				if (state.Payout(game.PayoutId) == null) game.PayoutId = (int)state.World.Raw["payouts"][0]["pid"];
 				return new JsonObject { ["userGame"] = state.UserGameJson(game, user.Account) };
 			}
 		}
 
 		/// <summary>
-		/// GameJoin {userGameId, np}: a new seat needs the password of a private game, a free seat and the entry fee in chips;
+		/// GameJoin {userGameId, np}: a new seat needs the password of a private game and the entry fee in chips;
 		/// a player already seated rejoins. Either way the player enters the game's room and gets the play field.
 		/// </summary>
 		JsonNode GameJoin(SfsUser user, JsonNode req)
@@ -58,7 +55,6 @@ namespace GameServer
 				if (!g.Players.Contains(a.Id))
 				{
 					if (g.Mode == "PRI" && (string)req["np"] != g.Password) return HttpSide.Error("1001", "The password for " + g.Name + " is incorrect.");
-					if (g.Count >= g.Seats + 1) return HttpSide.Error("1001", g.Name + " is full. Please choose another game.");
 					if (a.Chips < g.Fee) return HttpSide.Error("1001", "You do not have enough chips to join " + g.Name + ".", "BUYCHIPS", "Buy Chips");
 					a.Chips -= g.Fee;
 					g.Players.Add(a.Id);

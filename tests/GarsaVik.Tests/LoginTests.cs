@@ -29,7 +29,8 @@ public class LoginTests
 	{
 		string body = "{\"username\":\"" + user + "\",\"useremail\":\"" + email + "\",\"credential\":[{\"type\":\"password\",\"value\":\"" + password + "\"}]}";
 		using (var http = new HttpClient ())
-			http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
+			http.Send (new HttpRequestMessage (HttpMethod.Post, server.Url + "/ringitgames-auth/auth/register/iproaccount") {
+				Content = new StringContent (body, Encoding.UTF8, "application/json") }).EnsureSuccessStatusCode ();
 	}
 
 	static string[] SignIn (string user, string password, params string[] then)

@@ -225,6 +225,23 @@ public class PlatformTests
 		}
 	}
 
+	// J73: the login hands out the A/B variants by turns: the first account plays the regular quick picks, the next
+	// one the short quick picks (in a game that sets no variant of its own).
+	[Fact]
+	public void VariantChoosesTheQuickPicksLayout ()
+	{
+		using (var server = new Server ()) {
+			string[] join = { ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501", "click _JoinButton.Button 1", "show" };
+			string first = Shows (Run.Player (server, Run.NewDataDir (), join)) [0];
+			string second = Shows (Run.Player (server, Run.NewDataDir (), join)) [0];
+			Assert.StartsWith ("Jalvabex_NFLGame", first);
+			Assert.DoesNotContain ("_shortQuickPicksBetAmount_UILabel", first);
+			Assert.StartsWith ("Jalvabex_NFLGame", second);
+			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 0", second);
+			Assert.Contains ("SQP1RUN_palbl: COMMON_LABEL_PICK_AMOUNT", second);
+		}
+	}
+
 	// J74: an image is downloaded once and then served from the cache, until a level load clears the cache.
 	[Fact]
 	public void ImagesAreCachedUntilTheNextLevel ()

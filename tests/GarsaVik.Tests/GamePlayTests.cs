@@ -1,0 +1,457 @@
+// NFL game play (J25-J46, Jalvabex_NFLGame): each from the Player's start, a guest joining a game of the lobby and
+// playing the scripted drive of the server stand-in's world (world.json "gamePlay").
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+public class GamePlayTests
+{
+	const string Team = "tap NFLGamePlay.ChangeScreen TeamPick";
+	const string Plus = "click sbOddItems.pickAmountIncrement";
+	const string Submit = "click subBetSubmitBtn";
+	const string Repeat = "tap NFLGamePlay.RepeatPicks";
+	// A team pick on the run, 100 chips, on the open play; its result comes back at once, the next play two seconds later.
+	static readonly string[] RunPick = { Team, "click TMRBtn", Plus, Submit, "wait 3" };
+
+	/// <summary>
+	/// Runs the Player from its start into a game (the row-th of the event's games, as a new guest), then the lines.
+	/// A line "sleep N" waits until the Player has done every line before it and then N seconds of real time, for
+	/// what the server pushes on its own clock; the next line should let frames run (wait) before tapping.
+	/// </summary>
+	static string InGame (Server server, string eventId, int row, params string[] lines)
+	{
+		string[] all = new [] { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "tap GameSelect.OnClickGameEvent " + eventId,
+			"click _JoinButton.Button " + row }.Concat (lines).ToArray ();
+		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + Run.NewDataDir () + "\"")) {
+			var output = new StringBuilder ();
+			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginOutputReadLine ();
+			p.BeginErrorReadLine ();
+			int shows = 0;
+			foreach (string line in all) {
+				if (line.StartsWith ("sleep ")) {
+					p.StandardInput.WriteLine ("show");
+					p.StandardInput.Flush ();
+					shows++;
+					for (int i = 0; i < 600 && Shows (Text (output)).Length < shows; i++)
+						Thread.Sleep (50);
+					Thread.Sleep ((int)(double.Parse (line.Substring (6), System.Globalization.CultureInfo.InvariantCulture) * 1000));
+					continue;
+				}
+				if (line == "show")
+					shows++;
+				p.StandardInput.WriteLine (line);
+			}
+			p.StandardInput.Close ();
+			if (!p.WaitForExit (120000)) {
+				p.Kill (true);
+				throw new Exception ("the Player did not end: " + Text (output));
+			}
+			p.WaitForExit ();
+			return Text (output);
+		}
+	}
+
+	static string Text (StringBuilder b)
+	{
+		lock (b) return b.ToString ();
+	}
+
+	// What each `show` printed, in order (the text after its "level: ").
+	static string[] Shows (string output)
+	{
+		return output.Split ("level: ").Skip (1).ToArray ();
+	}
+
+	static string[] Play (params string[][] parts)
+	{
+		return parts.SelectMany (x => x).ToArray ();
+	}
+
+	// J25: the join opens the game screen with the seat's chips, the players, the situation and the play open for picks.
+	[Fact]
+	public void JoinOpensTheGameScreenWithTheSituationAndPicksOpen ()
+	{
+		using (var server = new Server ()) {
+			string shown = Shows (InGame (server, "E1501", 1, "show")) [0];
+			Assert.StartsWith ("Jalvabex_NFLGame", shown);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown);
+			Assert.Contains ("headerCurrentPlayerNameLabel: GUEST", shown);
+			Assert.Contains ("HeaderOPNameTxt: BLITZKING", shown);
+			Assert.Contains ("footerLeft.name: DAL", shown);
+			Assert.Contains ("footerRight.name: NYG", shown);
+			Assert.Contains ("FooterGamePlayCurrentTime: 1st & 10", shown);
+			Assert.Contains ("FooterDownAndTogoLabel: DAL 25", shown);
+			Assert.Contains ("gameClockStatusGo: GAMEPLAY_HEADER_MAKE_YOUR_PICKS", shown);
+			Assert.True (server.Output.IndexOf ("SFS ext GameJoin") < server.Output.IndexOf ("/game/picks/get"), server.Output);
+		}
+	}
+
+	// J26: the header's screen tabs and the swipe arrows move between quick, team, player and prop picks.
+	[Fact]
+	public void ScreensChangeByTabAndBySwipe ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.ChangeScreen PlayerPick", "show",
+				"tap NFLGamePlay.OnclickQuickPicks", "show", "tap NFLGamePlay.GameScreenLeftNavigatorClicked", "wait 210", "show"));
+			Assert.Contains ("OP2JNTxt: 20", shown [0]);
+			Assert.DoesNotContain ("OP2JNTxt", shown [1]);
+			Assert.Contains ("descLabel: Touchdown on this drive", shown [2]);
+		}
+	}
+
+	// J27, J34: a team pick: the field's odds, the amount in steps of iv taken off the shown balance, then the submit;
+	// the run play pays it twice.
+	[Fact]
+	public void TeamPickIsPlacedAndPaid ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Team, "click TMRBtn", "show", Plus, Plus, "show", Submit, "show", "wait 3", "show"));
+			Assert.Contains ("sbOddItems.pickType: GAMEPLAY_LABEL_RUN", shown [0]);
+			Assert.Contains ("sbOddItems.paysVal: 2X", shown [0]);
+			Assert.Contains ("TMRRUN_palbl: 200", shown [1]);
+			Assert.Contains ("TMRRUN_pslbl: 400", shown [1]);
+			Assert.Contains ("TTotalBetAmt: 200", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 4,800", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 5,200", shown [2]);
+			Assert.Contains ("headerCurrentPlayerScoreLabel: 400", shown [2]);
+			Assert.Contains ("WinnerAnimation(Clone): WON", shown [2]);
+			Assert.Contains ("FooterGamePlayCurrentTime: 2nd & 6", shown [3]);
+			Assert.Contains ("gameClockStatusGo: GAMEPLAY_HEADER_MAKE_YOUR_PICKS", shown [3]);
+		}
+	}
+
+	// J39: a losing pick keeps its chips off the balance and scores nothing; the play's freeze locks the picks meanwhile.
+	[Fact]
+	public void LostPickLeavesTheBalanceLower ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Team, "click TMPBtn", Plus, Plus, Plus, Submit, "show", "wait 3", "show"));
+			Assert.Contains ("chipBalanceLbl: 4,700", shown [0]);
+			Assert.Contains ("headerCurrentPlayerScoreLabel: 0", shown [0]);
+			Assert.Contains ("noMorePicksComponents.title: PICKS LOCKED", shown [0]);
+			Assert.DoesNotContain ("WON", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 4,700", shown [1]);
+			Assert.Contains ("FooterGamePlayCurrentTime: 2nd & 6", shown [1]);
+		}
+	}
+
+	// J28: a player pick shows the player on the odds screen and pays by the player's outcome.
+	[Fact]
+	public void PlayerPickShowsThePlayerAndIsPaid ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.ChangeScreen PlayerPick", "click OP2Btn", "show", Plus, Submit, "show"));
+			Assert.Contains ("playerDet.nameLabel: Tony Rush", shown [0]);
+			Assert.Contains ("playerDet.numberLabel: 20", shown [0]);
+			Assert.Contains ("playerDet.roleLabel: RB", shown [0]);
+			Assert.Contains ("sbOddItems.paysVal: 3X", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 5,200", shown [1]);
+		}
+	}
+
+	// J29: a prop pick is placed on the drive: its chips are taken and the play stays open.
+	[Fact]
+	public void PropPickIsPlacedOnTheDrive ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickPropPicks", "show", "click pickBtn 1", "show", Plus, Submit, "show"));
+			Assert.Contains ("descLabel: Touchdown on this drive", shown [0]);
+			Assert.Contains ("descLabel: Field goal on this drive", shown [0]);
+			Assert.Contains ("PP1TD_palbl: 0", shown [1]);
+			Assert.Contains ("sbOddItems.paysVal: 3X", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 4,900", shown [2]);
+			Assert.Contains ("FooterGamePlayCurrentTime: 1st & 10", shown [2]);
+			Assert.Contains ("/game/picks/add", server.Output);
+		}
+	}
+
+	// J30: a quick pick with one outcome opens the quick-pick submit screen.
+	[Fact]
+	public void QuickPickIsPlacedOnItsOwnSubmitScreen ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "click QP1Btn", "show", Plus, "click subBetQPSubmitBtn", "show"));
+			Assert.Contains ("QP1RUN_palbl: 0", shown [0]);
+			Assert.Contains ("QPTotalBetAmt: 0", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 5,100", shown [1]);
+		}
+	}
+
+	// J31: in a game whose quick-picks variant is SQP1 the short quick picks list comes up; a submit with no amount is
+	// refused, one with amounts places each as a pick (picks left go down).
+	[Fact]
+	public void ShortQuickPicksNeedAnAmountAndCountAsPicks ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 2, "show", "click _shortQuickPicksBetSubmitBtn", "show", "tap AlertDialogEventListener.OnClickOk",
+				"click sbOddItems.pickAmountIncrement 1", "click sbOddItems.pickAmountIncrement 3", "show", "click _shortQuickPicksBetSubmitBtn", "show"));
+			Assert.Contains ("SQP1RUN_palbl: COMMON_LABEL_PICK_AMOUNT", shown [0]);
+			Assert.Contains ("SQP3FD_palbl: COMMON_LABEL_PICK_AMOUNT", shown [0]);
+			Assert.Contains ("picksLeftGo: 10", shown [0]);
+			Assert.Contains ("open alert: GAMEPLAY_ALERT_MSG_ADD_PICK_AMOUNT_TO_SUBMIT", shown [1]);
+			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 200", shown [2]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [3]);
+			Assert.Contains ("picksLeftGo: 8", shown [3]);
+		}
+	}
+
+	// The drive up to the play after the touchdown: a run pick, repeated on the pass play, on the refunded play (the
+	// next play opens two seconds later), on the on-deck play (it closes half a second after the pick) and on the
+	// touchdown play, whose next play is the point after touchdown.
+	static readonly string[] ToTouchdown = Play (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
+
+	// J33: a second into the pass play the long-shot picks pop up; an amount on one of them is submitted.
+	[Fact]
+	public void PopupPicksAreOfferedAndPlaced ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { "sleep 1.5", "wait 1", "show",
+				"click sbOddItems.pickAmountIncrement 2", "click popupSubmitBtn", "show" })));
+			Assert.Contains ("PopupPicksTitle: Long shot picks", shown [1]);
+			Assert.Contains ("sbOddItems.plyrDet.nameLabel: Cee Deep", shown [1]);
+			Assert.Contains ("OP3CAT_palbl: 0", shown [1]);
+			Assert.Contains ("sbOddItems.propPicksDesc: Touchdown on this drive", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [2]);
+			Assert.DoesNotContain ("PopupPicksTitle", shown [2]);
+			Assert.Contains ("/game/picks/popup/add", server.Output);
+		}
+	}
+
+	// J34: the amount cannot go past the balance; clear gives the amounts back and a second clear closes the screen;
+	// picks sent for a play already closed are refused by the server.
+	[Fact]
+	public void AmountChecksClearAndRefusedPicks ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Team, "click TMRBtn", "click sbOddItems.largePickAmountIncrement2",
+				"click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2",
+				"click sbOddItems.largePickAmountIncrement2", Plus, "show", "tap AlertDialogEventListener.OnClickOk",
+				"tap NFLGamePlay.OnClickClearRegularOrDrivePicks", "show", "tap NFLGamePlay.OnClickClearRegularOrDrivePicks", "show",
+				"click TMRBtn", Plus, Submit, Repeat, "show"));
+			Assert.Contains ("TMRRUN_palbl: 5000", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 0", shown [0]);
+			Assert.Contains ("open alert: GAMEPLAY_ALERT_NO_GAME_BALANCE", shown [0]);
+			Assert.Contains ("TMRRUN_palbl: 0", shown [1]);
+			Assert.Contains ("TTotalBetAmt: 0", shown [1]);
+			Assert.Contains ("TClearOrCancel: COMMON_BUTTON_CANCEL_CAPS", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [1]);
+			Assert.DoesNotContain ("TTotalBetAmt", shown [2]);
+			Assert.Contains ("open alert: Picks are closed for this play.", shown [3]);
+			Assert.Equal (1, shown [3].Split ("chipBalanceLbl: 5,100").Length - 1);
+		}
+	}
+
+	// J35: repeat with nothing picked yet is refused; after a pick it places the same pick on the next play.
+	[Fact]
+	public void RepeatPlacesThePreviousPicksAgain ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (new [] { Team, Repeat, "show", "tap AlertDialogEventListener.OnClickOk" }, RunPick,
+				new [] { Repeat, "show", "wait 3", "show" })));
+			Assert.Contains ("open alert: GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [1]);
+			Assert.Contains ("FooterGamePlayCurrentTime: 1st & 10", shown [2]);
+			Assert.Contains ("FooterDownAndTogoLabel: DAL 41", shown [2]);
+			Assert.Contains ("/game/picks/repeat", server.Output);
+		}
+	}
+
+	// J36: after the touchdown the point-after-touchdown picks pop up; a pick on the extra point is placed and paid.
+	[Fact]
+	public void PointAfterTouchdownPicks ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" })));
+			Assert.Contains ("titleLabel: GAMEPLAY_LABEL_PAT", shown [0]);
+			Assert.Contains ("TPAGD_palbl: 0", shown [0]);
+			Assert.Contains ("TPANGD_palbl: 0", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 4,700", shown [1]);
+			Assert.Contains ("PATTotalBetAmt: 100", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 4,900", shown [2]);
+		}
+	}
+
+	// J37: after the extra point the kick-off return picks pop up; the pick placed is tracked in the popup.
+	[Fact]
+	public void KickOffReturnPicks ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", "show", Plus,
+				"click kickOrPuntSubmitBtn", "show" })));
+			Assert.Contains ("KickOrPuntReturnPicksTitle: Kick-off return", shown [0]);
+			Assert.Contains ("TKRTB_palbl: 0", shown [0]);
+			Assert.Contains ("TKRRET_palbl: 0", shown [0]);
+			Assert.Contains ("SBPickTypeTxt: GAMEPLAY_LABEL_TOUCHBACK", shown [1]);
+			Assert.Contains ("BetCoinAnimationTxt: 100", shown [1]);
+		}
+	}
+
+	// J38: picks on an on-deck play stay pending (the coin's count, the panel lists them) until the next play's close.
+	[Fact]
+	public void OnDeckPicksStayPendingUntilResolved ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat,
+				"sleep 1", "wait 1", "tap NFLGamePlay.OnClickPendingPicks", "show", "tap NFLGamePlay.OnClickPendingPicks", "wait 2", "show", Repeat, "show" })));
+			Assert.Contains ("_PendingPicksCountLabel: 1", shown [2]);
+			Assert.Contains ("components.EventHeaderLabel: (A)1st & 10 @ DAL 41", shown [2]);
+			Assert.Contains ("components.TeamPickLabel.PickLabel: GAMEPLAY_LABEL_RUN", shown [2]);
+			Assert.Contains ("components.PickAmountLabel: 100", shown [2]);
+			Assert.DoesNotContain ("components.EventHeaderLabel", shown [3]);
+			Assert.Contains ("_PendingPicksCountLabel: 1", shown [3]);
+			Assert.DoesNotContain ("_PendingPicksCountLabel", shown [4]);
+		}
+	}
+
+	// J40: a play that does not count refunds its picks with a notification; the next play opens two seconds later.
+	[Fact]
+	public void RefundNotificationGivesTheChipsBack ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { Repeat, "wait 3", Repeat, "show", "sleep 2.5", "wait 1", "show" })));
+			Assert.Contains ("headerLabel: Picks refunded", shown [0]);
+			Assert.Contains ("msgLabel: Holding on the offense, the play does not count. Your picks on it are refunded.", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [0]);
+			Assert.DoesNotContain ("headerLabel", shown [2]);
+			Assert.Contains ("gameClockStatusGo: GAMEPLAY_HEADER_MAKE_YOUR_PICKS", shown [2]);
+		}
+	}
+
+	// J40, J42: losing every chip brings the no-chips alert; continue opens the add-chips popup.
+	[Fact]
+	public void NoChipsAlertLeadsToAddChips ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Team, "click TMPBtn", "click sbOddItems.largePickAmountIncrement2",
+				"click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2",
+				"click sbOddItems.largePickAmountIncrement2", Submit, "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+			Assert.Contains ("chipBalanceLbl: 0", shown [0]);
+			Assert.Contains ("open alert: You have run out of chips.\nClick continue to add chips? | Continue | Cancel", shown [0]);
+			Assert.Contains ("chipsLbl: 1,000 CHIPS", shown [1]);
+		}
+	}
+
+	// J40: a game joined before kick-off shows the kick-off time, then the start notice's countdown, then opens the picks.
+	[Fact]
+	public void GameStartCountdownThenPicksOpen ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1503", 1, "show", "sleep 3", "wait 1", "show", "sleep 3", "wait 1", "show"));
+			Assert.Contains ("beginTimeLbl: ", shown [0]);
+			Assert.DoesNotContain ("timerLbl", shown [0]);
+			Assert.DoesNotContain ("GAMEPLAY_HEADER_MAKE_YOUR_PICKS", shown [0]);
+			Assert.Contains ("timerLbl: 00:0", shown [2]);
+			Assert.Contains ("gameClockStatusGo: GAMEPLAY_HEADER_MAKE_YOUR_PICKS", shown [4]);
+			Assert.DoesNotContain ("beginTimeLbl", shown [4]);
+		}
+	}
+
+	// J40: when the pick time runs out the picks lock: no more picks, and the fields take no taps.
+	[Fact]
+	public void PicksLockWhenTheTimeRunsOut ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Team, "wait 31", "click TMRBtn", "show"));
+			Assert.Contains ("noMorePicksComponents.title: PICKS LOCKED", shown [0]);
+			Assert.Contains ("NoMorePicksAnimation(Clone): NO MORE PICKS", shown [0]);
+			Assert.DoesNotContain ("TMRRUN_palbl", shown [0]);
+			Assert.DoesNotContain ("/game/picks/odds/get", server.Output);
+		}
+	}
+
+	// J41: game info shows the game's name, pot, fee, players and limits.
+	[Fact]
+	public void GameInfoShowsTheGame ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnclickGameInfo", "show", "tap AssetFilling_GameInformation.OnClickClose", "show"));
+			Assert.Contains ("_GameName: SUNDAY NIGHT CREW", shown [0]);
+			Assert.Contains ("_Payout: 400", shown [0]);
+			Assert.Contains ("_Entryfees: 100", shown [0]);
+			Assert.Contains ("_Player: [b]4[b]/9", shown [0]);
+			Assert.Contains ("_NoOfpicks: COMMON_LABEL_UNLIMITED", shown [0]);
+			Assert.DoesNotContain ("_GameName", shown [1]);
+			Assert.Contains ("/game/info", server.Output);
+		}
+	}
+
+	// J42: chips added in game come off the player's chips; a game with no rebuys refuses them.
+	[Fact]
+	public void AddChipsInGameAndNoRebuysLeft ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickAddChips", "show", "click addBtn 1", "show"));
+			Assert.Contains ("ACPU_ChipBalanceMsg_txt: 4,900", shown [0]);
+			Assert.Contains ("chipsLbl: 5,000 CHIPS", shown [0]);
+			Assert.Contains ("chipBalanceLbl: 6,000", shown [1]);
+			Assert.Contains ("1,000 CHIPS", shown [1]);
+			string[] refused = Shows (InGame (server, "E1501", 2, "tap NFLGamePlay.OnClickAddChips", "click addBtn 1", "show"));
+			Assert.Contains ("open alert: You have no rebuys left in this game.", refused [0]);
+			Assert.Contains ("chipBalanceLbl: 5,000", refused [0]);
+		}
+	}
+
+	// J43: the recap shows the last play and what happened on it; before any play it is not available.
+	[Fact]
+	public void PlayRecapShowsTheLastPlay ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (new [] { "tap NFLGamePlay.OnClickRecap", "show", "tap AlertDialogEventListener.OnClickOk" },
+				RunPick, new [] { "tap NFLGamePlay.OnClickRecap", "show" })));
+			Assert.Contains ("open alert: There is no play to recap yet.", shown [0]);
+			Assert.Contains ("messageLine1: Tony Rush runs up the middle for 4 yards", shown [1]);
+			Assert.Contains ("quarter: Q1", shown [1]);
+			Assert.Contains ("time: 15:00", shown [1]);
+			Assert.Contains ("PageTitleTxt: GAMEPLAY_RECAP_TITLE_PLAY_RECAP", shown [1]);
+			Assert.Contains ("teamPickDet.pickType: GAMEPLAY_LABEL_NFDGAINED", shown [1]);
+		}
+	}
+
+	// J44: the score track lists the game's players by score.
+	[Fact]
+	public void ScoreTrackListsThePlayers ()
+	{
+		using (var server = new Server ()) {
+			string shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { "tap NFLGamePlay.OnClickFriendsScoreTrack", "show" }))) [0];
+			Assert.Contains ("scoreBoardItem.Name: BLITZKIN..", shown);
+			Assert.Contains ("scoreBoardItem.Score: 1,200", shown);
+			Assert.Contains ("scoreBoardItem.Score: 100", shown);
+			Assert.Contains ("scoreBoardItem.Rank: 3", shown);
+			Assert.Contains ("/game/opponents/score", server.Output);
+		}
+	}
+
+	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, then the prize.
+	[Fact]
+	public void GameResultAfterTheLastPlay ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", Plus,
+				"click kickOrPuntSubmitBtn", "wait 3", "show", "tap GameResultsHandler.DragFront", "show", "tap NFLGamePlay.OnClickGameResultPopupClose", "show" })));
+			Assert.Contains ("GRtotlScore: ", shown [0]);
+			Assert.Contains ("nameLbl: BlitzKing", shown [0]);
+			Assert.Contains ("rankLbl: 3", shown [0]);
+			Assert.Contains ("PotSizeLbl: 0", shown [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+		}
+	}
+
+	// J46: the in-game menu leads to the active games (and back into the game) and to the lobby.
+	[Fact]
+	public void MenuLeadsToActiveGamesAndTheLobby ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickHomeButton", "tap NFLGamePlay.ShowActiveGames", "show",
+				"click _JoinButton.Button 1", "show", "tap NFLGamePlay.ShowGameLobby", "show"));
+			Assert.StartsWith ("Jalvabex_ActiveGames", shown [0]);
+			Assert.Contains ("_GameName.CustomLabelItem: SUNDAY NIGHT CREW", shown [0]);
+			Assert.StartsWith ("Jalvabex_NFLGame", shown [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+		}
+	}
+}
