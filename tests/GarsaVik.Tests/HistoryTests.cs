@@ -75,16 +75,18 @@ public class HistoryTests
 		}
 	}
 
-	// J53: the result's pick history page shows the newest play first (a lost run pick on the pass play), the next page
-	// the first play with its won pick; next is off on the last page, previous goes back.
+	// J53: the result's pick history page shows the newest play first (a run pick lost on the pass play, placed after
+	// rejoining the game from the next start), the next page the first play with its won pick; next is off on the last
+	// page, previous goes back.
 	[Fact]
 	public void PickHistoryPagesThroughThePlaysPicked ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Lines (Played, "click sbOddItems.largePickAmountIncrement1 1",
-				"click _shortQuickPicksBetSubmitBtn", "wait 2", ToLobby, History, "click _JoinButton.Button 1",
-				"click navigateRightBtn", "click navigateRightBtn", "show", "click nextPageBtn", "show", "click nextPageBtn", "click prevPageBtn", "show")));
-			System.IO.File.WriteAllText ("/tmp/issue9/ph.txt", string.Join ("\n=====\n", shown));
+			string phone = Run.NewDataDir ();
+			Run.Player (server, phone, Played);
+			string[] shown = Shows (Run.Player (server, phone, Lines ("click _JoinButton.Button 1", "click sbOddItems.largePickAmountIncrement1 1",
+				"click _shortQuickPicksBetSubmitBtn", "wait 2", ToLobby, History, "click _JoinButton.Button 1", "click navigateRightBtn",
+				"click navigateRightBtn", "show", "click nextPageBtn", "show", "click nextPageBtn", "click prevPageBtn", "show")));
 			Assert.Contains ("teamPickDet.pickType: GAMEPLAY_LABEL_RUN", shown [0]);
 			Assert.DoesNotContain ("WON", shown [0]);
 			Assert.Contains ("playBrief: Dak Ryder pass to Cee Deep for 12 yards, first down\n  pageNoLabel: 1", shown [0]);

@@ -231,15 +231,16 @@ public class LobbyTests
 		}
 	}
 
-	// J15: with two leagues the multi-product lobby waits for the choice, and NFL leads back to the game lobby;
-	// with one league it chooses it with the server and goes on by itself.
+	// J15, J78: with two leagues the multi-product lobby waits for the choice (back asks to quit), and NFL leads back
+	// to the game lobby; with one league it chooses it with the server and goes on by itself.
 	[Fact]
 	public void MultiProductLobbyChoosesTheSport ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show",
-				"click nflClickBtnGo", "show"));
+			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "key Escape", "show",
+				"tap AlertDialogEventListener.OnClickCancel", "click nflClickBtnGo", "show"));
 			Assert.StartsWith ("Jalvabex_Multi_Product_Lobby", Shown (shown, 1));
+			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT | Continue | Cancel", Shown (shown, 1));
 			Assert.StartsWith ("Jalvabex_GameLobby", Shown (shown, 2));
 			Assert.Contains ("/game/available/get", server.Output);
 		}

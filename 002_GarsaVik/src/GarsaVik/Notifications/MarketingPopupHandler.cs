@@ -1,5 +1,6 @@
 // Filler of the MarketingPopUp view (marketing and Type1 promotion notifications): heading, description and market
-// image; the image button runs the notification's first action, and either button closes the popup.
+// image; the image button (click-tracked when its view carries a ClickTracker) runs the notification's first action,
+// and either button closes the popup.
 using UnityEngine;
 using GarsaVik.Asset;
 
@@ -22,7 +23,8 @@ namespace GarsaVik.Notifications
 			marketingPopup.Description.text = mContent.Message;
 			if (mContent.Images != null)
 				marketingPopup.ImageLazyLoader.SetData(this, Constants.GetS3Path(Constants.S3PATH.Market) + mContent.Images[0]);
-			EventDelegate.Set(marketingPopup.ImageButton.onClick, OnClickImage);
+			ClickTracker.AttachClickTracker(marketingPopup.ImageButton);
+			EventDelegate.Add(marketingPopup.ImageButton.onClick, OnClickImage);
 			EventDelegate.Set(marketingPopup.CloseButton.onClick, OnClickClose);
 		}
 
