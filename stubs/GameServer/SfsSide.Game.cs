@@ -77,7 +77,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Closes the open play: freeze, then its results and the next play in one push (or, on a refund play, the refund and
+		/// Closes the open play: freeze (unless the play has its own picks popup), then its results and the next play in one push (or, on a refund play, the refund and
 		/// the next play two seconds later; on an on-deck play, the pending notice and the next play, its results coming with
 		/// the next close). After the last play: its results, the end of regular picks and the game result.
 		/// </summary>
@@ -93,7 +93,7 @@ namespace GameServer
 				seat.Open = false;
 				int index = seat.Play;
 				JsonNode play = state.Drive[index];
-				now.Add(Notif(seat, "FRZ", null, null));
+				if (play["notif"] == null) now.Add(Notif(seat, "FRZ", null, null));   // a play with its own picks popup (OPT, KRP) locks by that popup's countdown
 				int prev = seat.Closed.Count > 0 ? seat.Closed.Last() : -1;
 				if (prev >= 0 && state.Drive[prev]["onDeck"] != null)
 				{

@@ -203,6 +203,7 @@ public class GamePlayTests
 	// The drive up to the play after the touchdown: a run pick, repeated on the pass play, on the refunded play (the
 	// next play opens two seconds later), on the on-deck play (it closes half a second after the pick) and on the
 	// touchdown play, whose next play is the point after touchdown.
+	// (Its two sleeps each add a show before the test's own.)
 	static readonly string[] ToTouchdown = Play (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
 
 	// J33: a second into the pass play the long-shot picks pop up; an amount on one of them is submitted.
@@ -266,7 +267,7 @@ public class GamePlayTests
 	public void PointAfterTouchdownPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" })));
+			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("titleLabel: GAMEPLAY_LABEL_PAT", shown [0]);
 			Assert.Contains ("TPAGD_palbl: 0", shown [0]);
 			Assert.Contains ("TPANGD_palbl: 0", shown [0]);
@@ -282,7 +283,7 @@ public class GamePlayTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", "show", Plus,
-				"click kickOrPuntSubmitBtn", "show" })));
+				"click kickOrPuntSubmitBtn", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("KickOrPuntReturnPicksTitle: Kick-off return", shown [0]);
 			Assert.Contains ("TKRTB_palbl: 0", shown [0]);
 			Assert.Contains ("TKRRET_palbl: 0", shown [0]);
@@ -420,7 +421,7 @@ public class GamePlayTests
 			string shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { "tap NFLGamePlay.OnClickFriendsScoreTrack", "show" }))) [0];
 			Assert.Contains ("scoreBoardItem.Name: BLITZKIN..", shown);
 			Assert.Contains ("scoreBoardItem.Score: 1,200", shown);
-			Assert.Contains ("scoreBoardItem.Score: 100", shown);
+			Assert.Contains ("scoreBoardItem.Score: 200", shown);
 			Assert.Contains ("scoreBoardItem.Rank: 3", shown);
 			Assert.Contains ("/game/opponents/score", server.Output);
 		}
@@ -432,7 +433,7 @@ public class GamePlayTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", Plus,
-				"click kickOrPuntSubmitBtn", "wait 3", "show", "tap GameResultsHandler.DragFront", "show", "tap NFLGamePlay.OnClickGameResultPopupClose", "show" })));
+				"click kickOrPuntSubmitBtn", "wait 3", "click TMRBtn", Plus, Submit, "wait 3", "show", "tap GameResultsHandler.DragFront", "show", "tap NFLGamePlay.OnClickGameResultPopupClose", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("GRtotlScore: ", shown [0]);
 			Assert.Contains ("nameLbl: BlitzKing", shown [0]);
 			Assert.Contains ("rankLbl: 3", shown [0]);

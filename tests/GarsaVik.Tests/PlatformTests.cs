@@ -158,14 +158,18 @@ public class PlatformTests
 		}
 	}
 
-	// J70: a promotion pushed before a login is kept, with a toast asking to log in.
+	// J70/J71: a promotion pushed before a login is kept, with a toast asking to log in, and shown in the lobby.
 	[Fact]
-	public void PromotionPushedBeforeLoginAsksToLogIn ()
+	public void PromotionPushedBeforeLoginIsShownInTheLobby ()
 	{
 		using (var server = new Server ()) {
-			string shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, "push {\"surl\":\"" + server.Url + "/n/promotion\"}", "show")) [0];
-			Assert.Contains ("Message: ERROR_LOGIN_TO_ACCEPT_NOTIFICATION", shown);
-			Assert.DoesNotContain ("Chip sale", shown);
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, "push {\"surl\":\"" + server.Url + "/n/promotion\"}", "show",
+				"wait 2", Guest, "show", "key Escape", "show"));
+			Assert.Contains ("Message: ERROR_LOGIN_TO_ACCEPT_NOTIFICATION", shown [0]);
+			Assert.DoesNotContain ("Chip sale", shown [0]);
+			Assert.DoesNotContain ("Chip sale", shown [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+			Assert.Contains ("open alert: Chip sale | 500 bonus chips with the code WELCOME500. | Buy chips | Later", shown [2]);
 		}
 	}
 
@@ -204,15 +208,16 @@ public class PlatformTests
 		}
 	}
 
-	// J72: the device info goes up at start; each view's requests are written to a file and uploaded when the view
-	// changes, without the password or the session token.
+	// J72: the device info goes up at start; each view's requests and clicks on tracked buttons (the marketing image)
+	// are written to a file and uploaded when the view changes, without the password or the session token.
 	[Fact]
-	public void DataCollectionUploadsDeviceInfoAndEachViewsRequestsWithoutSecrets ()
+	public void DataCollectionUploadsDeviceInfoAndEachViewsRequestsAndClicksWithoutSecrets ()
 	{
 		string logs = Run.NewDataDir ();
 		using (var server = new Server ("--logs-dir", logs)) {
 			Register (server, "player1", "secret1");
-			Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1"));
+			Play (server, Run.NewDataDir (), SignIn ("player1", "secret1").Concat (new object[] { "show", Notify (server, "marketing"),
+				"wait 1", "click marketingPopup.ImageButton", DeepLink ("SBINVITE", "SOC") }).ToArray ());
 			string device = File.ReadAllText (Directory.GetFiles (logs, "logs_deviceinfo-*").Single ());
 			Assert.StartsWith ("{\"DeviceInfo\":{\"deviceModel\":", device);
 			string[] views = Directory.GetFiles (logs, "logs_datacollection-*").Select (File.ReadAllText).ToArray ();
@@ -221,7 +226,9 @@ public class PlatformTests
 			Assert.Contains ("\"username\":\"player1\"", signIn);
 			Assert.DoesNotContain ("secret1", signIn);
 			Assert.DoesNotContain ("garsaVikToken", string.Concat (views));
-			Assert.Contains (Directory.GetFiles (logs, "logs_clicks-*").Select (File.ReadAllText), c => c.StartsWith ("{\"clicks\":[]"));
+			string[] clicks = Directory.GetFiles (logs, "logs_clicks-*").Select (File.ReadAllText).ToArray ();
+			Assert.Contains (clicks, c => c.StartsWith ("{\"clicks\":[]"));
+			Assert.Single (clicks, c => c.Contains ("\"bid\":\"501\""));
 		}
 	}
 
