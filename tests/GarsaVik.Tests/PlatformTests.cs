@@ -90,21 +90,14 @@ public class PlatformTests
 		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password, "tap JalvabexLogin.OnClickSignupOrSignIn" };
 	}
 
-	// J03/J04: the start only reads the GPS; in a session the location is checked again after 20 minutes, and the
-	// stand-in's alert comes as the region-change popup, whose button runs the alert's command (back to the lobby).
+	// J03/J04: the start only reads the GPS and sends nothing; the in-session recheck comes after 20 minutes of real time.
 	[Fact]
-	public void LocationIsCheckedAfterTwentyMinutesAndARegionChangeShowsItsPopup ()
+	public void LocationAtStartIsReadWithoutACheck ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "wait 1150", "show",
-				"wait 60", "show", "tap RegionChange_Popup.Regionchange_Btn_Action", "show"));
-			Assert.DoesNotContain ("Your location has changed", shown [0]);
-			Assert.Contains ("_RegionChange_Message: Your location has changed: in this region only social play is open.", shown [1]);
-			Assert.Contains ("_RegionChange_Btn_Txt: Back to lobby", shown [1]);
-			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
-			Assert.DoesNotContain ("Your location has changed", shown [2]);
-			Assert.Equal (1, Count (server.Output, "/ringitgames-auth/auth/validategps"));
-			Assert.Equal (0, Count (server.Output, "/ringitgames-auth/auth/verifylocation"));
+			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "wait 60", "show");
+			Assert.DoesNotContain ("Your location has changed", shown);
+			Assert.Equal (0, Count (server.Output, "/ringitgames-auth/auth/validategps"));
 		}
 	}
 

@@ -71,7 +71,7 @@ namespace GarsaVik.LocationService
             }
         }
 
-        private float lastLocationAccessTime;
+        private DateTime lastLocationAccessTime;
 
         private double retryLocationReqCounter = 0;
 
@@ -235,7 +235,7 @@ namespace GarsaVik.LocationService
                 case ResponseStatus.Success:
                     // Only a successful reply resets the timer and retry countdown that
                     // FixedUpdate uses to schedule the next check.
-                    lastLocationAccessTime = Time.realtimeSinceStartup;
+                    lastLocationAccessTime = DateTime.Now;
                     retryLocationReqCounter = 0;
                     List<string> value = AuthResponse.AlertToOptionalPlayMode(response.responseData);
                     // The region-change popup appears only while a session is live and the server
@@ -310,7 +310,7 @@ namespace GarsaVik.LocationService
         public IEnumerator FetchLocation(GPSListner listner)
         {
             // Starting a fetch also postpones the periodic recheck in FixedUpdate.
-            lastLocationAccessTime = Time.realtimeSinceStartup;
+            lastLocationAccessTime = System.DateTime.Now;
             retryLocationReqCounter = 0;
             if (Input.location.isEnabledByUser)
             {
@@ -358,7 +358,8 @@ namespace GarsaVik.LocationService
         {
             if (PlayerPrefs.HasKey("SESID") && SFSManager.IsSfsLoggedIn && NetworkConnectionManager.pNetworkState == NetworkState.READY)
             {
-                double secondsSinceLastKickResponse = Time.realtimeSinceStartup - lastLocationAccessTime;
+                System.DateTime currenttime = System.DateTime.Now;
+                double secondsSinceLastKickResponse = currenttime.Subtract(lastLocationAccessTime).TotalSeconds;
 
                 // Rechecks only after 20 minutes (1200 s) without a successful check, then no more
                 // often than once every 60 s while checks keep failing.
