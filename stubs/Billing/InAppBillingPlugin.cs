@@ -1,4 +1,4 @@
-// A plain stand-in for the store billing plug-in (the Java class com.iproinc.inappbilling.plugin.InAppBillingPlugin): it
+// A plain stand-in for the store billing plug-in (the Java class that InAppPurchaseHandlerPlugin reaches): it
 // answers the game's calls on the next frame, as the plug-in's UnitySendMessage does, finds every product it is asked
 // about and leaves every purchase unpaid (cancelled in the store), unless a test's own call has set Paid.
 using System.Collections.Generic;

@@ -77,9 +77,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Closes the open play: freeze (unless the play has its own picks popup), then its results and the next play in one push (or, on a refund play, the refund and
-		/// the next play two seconds later; on an on-deck play, the pending notice and the next play, its results coming with
-		/// the next close). After the last play: its results, the end of regular picks and the game result.
+		/// Closes the open play: the freeze (not on a play with its own picks popup, OPT or KRP, which locks by the popup's
+		/// countdown), then its results and the next play in one push; on a refund play the refund, and the next play two
+		/// seconds later; on an on-deck play the pending notice and the next play, its results coming with the next close.
+		/// After the last play: its results, the end of regular picks and the game result.
 		/// </summary>
 		public void Close(GameSeat seat)
 		{
@@ -93,7 +94,7 @@ namespace GameServer
 				seat.Open = false;
 				int index = seat.Play;
 				JsonNode play = state.Drive[index];
-				if (play["notif"] == null) now.Add(Notif(seat, "FRZ", null, null));   // a play with its own picks popup (OPT, KRP) locks by that popup's countdown
+				if (play["notif"] == null) now.Add(Notif(seat, "FRZ", null, null));
 				int prev = seat.Closed.Count > 0 ? seat.Closed.Last() : -1;
 				if (prev >= 0 && state.Drive[prev]["onDeck"] != null)
 				{
@@ -176,14 +177,13 @@ namespace GameServer
 			return new JsonArray(picks.Where(p => p.Status == "R").Select(p => (JsonNode)State.PickJson(p)).ToArray());
 		}
 
-		/// <summary>The end of the game as GameResultDetails reads it: the final ranks (gr), the prize (ps) and the series results (ge).</summary>
+		/// <summary>The end of the game as GameResultDetails reads it: the final ranks (gr) and the prize of the player (ps, the winner's).</summary>
 		JsonObject GameResult(GameSeat seat)
 		{
-			JsonObject end = state.GamePlay["end"].AsObject();
 			JsonArray ranks = state.Ranks(seat);
 			JsonObject me = ranks.First(r => r["me"] != null).AsObject();
 			return new JsonObject { ["userGameId"] = seat.Game.Id, ["gr"] = ranks, ["cs"] = "", ["cscore"] = seat.Score,
-				["ps"] = (int)me["rank"] == 1 ? (string)end["ps"] : "0", ["ge"] = end["ge"].DeepClone() };
+				["ps"] = (int)me["rank"] == 1 ? (string)state.GamePlay["end"]["ps"] : "0" };
 		}
 
 		void Later(GameSeat seat, int ms, Action action)
