@@ -53,7 +53,7 @@ namespace GameServer
 		{
 			lock (Sync)
 			{
-				g.Id = "UGC" + (nextGameId++);
+				g.Id = (nextGameId++).ToString();
 				UserGames.Add(g);
 				return g;
 			}

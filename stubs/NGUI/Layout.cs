@@ -43,20 +43,9 @@ public class UIGrid : MonoBehaviour
 		enabled = false;
 	}
 
-	// Children in transform order (active ones only when hideInactive), then sorted as asked.
 	public List<Transform> GetChildList ()
 	{
-		Transform myTrans = transform;
-		List<Transform> list = new List<Transform>();
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || NGUITools.GetActive(t.gameObject)) list.Add(t);
-		}
-		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
-		return list;
+		return UITable.ChildList(transform, hideInactive, (UITable.Sorting)sorting);
 	}
 
 	// Lays the children out in cells, left to right and top to bottom (maxPerLine to a line when set).
@@ -119,7 +108,12 @@ public class UITable : MonoBehaviour
 
 	public List<Transform> GetChildList ()
 	{
-		Transform myTrans = transform;
+		return ChildList(transform, hideInactive, sorting);
+	}
+
+	// Children in transform order (active ones only when hideInactive), then sorted as asked.
+	internal static List<Transform> ChildList (Transform myTrans, bool hideInactive, Sorting sorting)
+	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < myTrans.childCount; ++i)
 		{
