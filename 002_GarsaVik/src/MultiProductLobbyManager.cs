@@ -250,7 +250,7 @@ public class MultiProductLobbyManager : GarsaVik.SceneManager.New.SceneManager {
 			// Coming back from the game lobby or the profile reuses the current session and
 			// switches state directly instead of selecting the sport again.
 			if(ViewController.pInstance.mPrevSceneID == GameState.GameLobby || ViewController.pInstance.mPrevSceneID == GameState.UserProfile){
-				ViewController.pInstance.CurrState = GameState.GameLobby;
+				GotoGameLobby(LeagueName);
             } else {
                 // SportsIdListener stores the returned token in SESID and then opens the league
                 // saved in sportsLeagueName, so that field must be set before this request goes
@@ -454,6 +454,7 @@ public class MultiProductLobbyManager : GarsaVik.SceneManager.New.SceneManager {
 	/// </summary>
 	public void GotoGameLobby(string LeagueName){
         StatusDialog.Hide ();
+        PlayerPrefs.SetString(Constants.MP_SPORTS_NAME, LeagueName);
         ViewController.pInstance.CurrState = GameState.GameLobby;
     }
 	

@@ -10,6 +10,7 @@ public class OnBoardViewController
 	
 	public static void ShowOnBoard(GameState gameStateId,int viewId)
 	{
+		ParseAndShowOnBoard(gameStateId,viewId);
 	}
 	
 	/// <summary>

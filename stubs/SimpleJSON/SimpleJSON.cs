@@ -69,7 +69,7 @@ namespace SimpleJSON
 
 		public static bool operator == (JSONNode a, object b)
 		{
-			if (b == null && (a is JSONLazyCreator))
+			if ((b == null && (a is JSONLazyCreator)) || ((object)a == null && (b is JSONLazyCreator)))
 				return true;
 			return ReferenceEquals (a, b);
 		}

@@ -170,6 +170,21 @@ public class GamePlayTests
 		}
 	}
 
+	// J29: the active tab of the prop picks lists the prop picks still open; with none it says so.
+	[Fact]
+	public void ActivePropPicksTabListsTheOpenPropPicks ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickPropPicks", "click ActivePropsTab", "show",
+				"tap AlertDialogEventListener.OnClickOk", "click AvailablePropsTab", "click pickBtn 1", Plus, Submit, "click ActivePropsTab", "show"));
+			Assert.Contains ("open alert: You have no active prop picks.", shown [0]);
+			Assert.Contains ("activeGameItems.oddDesc: Touchdown on this drive", shown [1]);
+			Assert.Contains ("activeGameItems.betAmount: 100", shown [1]);
+			Assert.Contains ("activeGameItems.paysVal: 3X", shown [1]);
+			Assert.Equal (2, server.Output.Split ("/game/activepicks").Length - 1);
+		}
+	}
+
 	// J30: a quick pick with one outcome opens the quick-pick submit screen.
 	[Fact]
 	public void QuickPickIsPlacedOnItsOwnSubmitScreen ()

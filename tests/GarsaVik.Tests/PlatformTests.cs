@@ -1,5 +1,6 @@
 // Platform services (J03/J04 location and region change, J69 deep links, J70 push, J71 in-app notifications, J72 data
-// collection, J73 A/B variants, J74 images, J75 coin-toss sound, J79 the instance switch): each from the Player's start.
+// collection, J73 A/B variants, J74 images, J75 coin-toss sound, J76 onboarding popups, J79 the instance switch): each
+// from the Player's start.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -266,6 +267,28 @@ public class PlatformTests
 			string output = Run.Player (server, Run.NewDataDir (), "show", "tap CoinTossPlayer.PlayCoinTossSound");
 			Assert.Contains ("level: Jalvabex_SplashScreen", output);
 			Assert.Contains ("Audio: play coinflip", output);
+		}
+	}
+
+	// J76: the first visit of a screen with an onboarding popup shows it (in the game: the swipe and quick picks popups,
+	// then the team picks one), a touch removes it, and the next visit does not show it again.
+	[Fact]
+	public void OnboardingPopupsShowOnTheFirstVisitOnly ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501", "show", "key Mouse0",
+				"tap GameSelect.OnClickGameEvent E1501", "show", "click _JoinButton.Button 1", "show", "key Mouse0", "tap NFLGamePlay.ChangeScreen TeamPick",
+				"show", "key Mouse0", "tap NFLGamePlay.OnClickHomeButton", "tap NFLGamePlay.ShowActiveGames", "click _JoinButton.Button 1",
+				"tap NFLGamePlay.ChangeScreen TeamPick", "show"));
+			Assert.Contains ("OnBoarding_GameSelect_PopUp(Clone): ", shown [0]);
+			Assert.Contains ("SUNDAY NIGHT CREW", shown [1]);
+			Assert.DoesNotContain ("OnBoarding_", shown [1]);
+			Assert.Contains ("OnBoarding_TeamPicks_Swipe_PopUp(Clone): ", shown [2]);
+			Assert.Contains ("OnBoarding_QuickPicks_GoldRing_PopUp(Clone): ", shown [2]);
+			Assert.Contains ("OnBoarding_TeamPicks_GoldRing_PopUp(Clone): ", shown [3]);
+			Assert.DoesNotContain ("OnBoarding_TeamPicks_Swipe_PopUp", shown [3]);
+			Assert.StartsWith ("Jalvabex_NFLGame", shown [4]);
+			Assert.DoesNotContain ("OnBoarding_", shown [4]);
 		}
 	}
 

@@ -25,16 +25,13 @@ public class SmartFoxTests
 	}
 
 	// A phone that logged in as a guest on another server (so its stored session is unknown to the next one), and
-	// whose player had picked NFL in the multi-product lobby (the league it stores under MP_SPORTSNAME).
+	// whose player then picked NFL in the multi-product lobby (opened from the game lobby).
 	static string ReturningGuest ()
 	{
 		string data = Run.NewDataDir ();
 		using (var earlier = new Server ())
-			Run.Player (earlier, data, ToLogin, "tap JalvabexLogin.OnClickGuest");
-		JsonObject prefs = Prefs (data);
-		Assert.NotNull (prefs ["SESID"]);
-		prefs ["MP_SPORTSNAME"] = new JsonObject { ["s"] = "NFL" };
-		File.WriteAllText (Path.Combine (data, "PlayerPrefs.json"), prefs.ToJsonString ());
+			Run.Player (earlier, data, ToLogin, "tap JalvabexLogin.OnClickGuest", "key Escape", "tap LobbyManager.MultiProductLobbyOnClick",
+				"click nflClickBtnGo");
 		return data;
 	}
 
