@@ -103,12 +103,19 @@ namespace GameServer
 			return Login(c, state.Guest(udid));
 		}
 
+		/// <summary>The registered account the user name (or e-mail) and password credential name, or null; newPwd as Password gives it.</summary>
+		Account SignedIn(Call c, out string newPwd)
+		{
+			string pwd = Password(c, out newPwd);
+			Account a = state.Find(NameOrEmail(c));
+			return a == null || pwd == null || a.Password != pwd ? null : a;
+		}
+
 		JsonNode SignIn(Call c)
 		{
 			string newPwd;
-			string pwd = Password(c, out newPwd);
-			Account a = state.Find(NameOrEmail(c));
-			if (a == null || pwd == null || a.Password != pwd) return Error(ERR_AUTH, "The user name or password is incorrect.");
+			Account a = SignedIn(c, out newPwd);
+			if (a == null) return Error(ERR_AUTH, "The user name or password is incorrect.");
 			return Login(c, a);
 		}
 
@@ -139,7 +146,7 @@ namespace GameServer
 		JsonNode ConvertGuest(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return SessionExpired("LOGIN");
 			if (!a.Guest) return Error(ERR_AUTH, "This account is already registered.");
 			string old = c.Token;
 			JsonObject reply = Register(c, a);
@@ -165,7 +172,7 @@ namespace GameServer
 		JsonNode RegisteredEmail(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.");
+			if (a == null) return SessionExpired("");
 			return new JsonObject { ["userEmail"] = a.Email ?? "" };
 		}
 
@@ -179,9 +186,8 @@ namespace GameServer
 		JsonNode ChangePassword(Call c)
 		{
 			string newPwd;
-			string pwd = Password(c, out newPwd);
-			Account a = state.Find(NameOrEmail(c));
-			if (a == null || pwd == null || a.Password != pwd) return Error(ERR_AUTH, "The user name or current password is incorrect.");
+			Account a = SignedIn(c, out newPwd);
+			if (a == null) return Error(ERR_AUTH, "The user name or current password is incorrect.");
 			if (string.IsNullOrEmpty(newPwd)) return Error(ERR_AUTH, "A new password is required.");
 			lock (state.Sync) { a.Password = newPwd; }
 			return new JsonObject { ["hdr"] = "Password changed", ["msg"] = "Your password has been changed." };
@@ -211,7 +217,7 @@ namespace GameServer
 		JsonNode LobbyData(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
+			if (a == null) return SessionExpired("LOGIN");
 			c.SetToken = c.Token;
 			return AuthReply(a, c.Token, c.Str("udid"));
 		}

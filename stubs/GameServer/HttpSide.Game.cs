@@ -12,44 +12,37 @@ namespace GameServer
 	{
 		partial void RegisterGame()
 		{
-			routes[GAME + "picks/get"] = GetPicks;
-			routes[GAME + "picks/odds/get"] = GetOdds;
-			routes[GAME + "picks/add"] = AddPicks;
-			routes[GAME + "picks/repeat"] = RepeatPicks;
-			routes[GAME + "picks/popup/list"] = PopupPicks;
-			routes[GAME + "picks/popup/add"] = AddPicks;
-			routes[GAME + "pendingpicks"] = PendingPicks;
-			routes[GAME + "activepicks"] = ActivePicks;
-			routes[GAME + "info"] = GameInfo;
-			routes[GAME + "addchips/get"] = GetChips;
-			routes[GAME + "addchips/add"] = AddChips;
-			routes[GAME + "recap"] = Recap;
-			routes[GAME + "playhistory"] = PickHistory;
-			routes[GAME + "playhistory/pp"] = PropPickHistory;
-			routes[GAME + "opponents/score"] = OpponentsScore;
+			routes[GAME + "picks/get"] = Seated(GetPicks);
+			routes[GAME + "picks/odds/get"] = Seated(GetOdds);
+			routes[GAME + "picks/add"] = Seated(AddPicks);
+			routes[GAME + "picks/repeat"] = Seated(RepeatPicks);
+			routes[GAME + "picks/popup/list"] = Seated(PopupPicks);
+			routes[GAME + "picks/popup/add"] = Seated(AddPicks);
+			routes[GAME + "pendingpicks"] = Seated(PendingPicks);
+			routes[GAME + "activepicks"] = Seated(ActivePicks);
+			routes[GAME + "info"] = Seated(GameInfo);
+			routes[GAME + "addchips/get"] = Seated(GetChips);
+			routes[GAME + "addchips/add"] = Seated(AddChips);
+			routes[GAME + "recap"] = Seated(Recap);
+			routes[GAME + "playhistory"] = Seated(PickHistory);
+			routes[GAME + "playhistory/pp"] = Seated(PropPickHistory);
+			routes[GAME + "opponents/score"] = Seated(OpponentsScore);
 		}
 
-		/// <summary>The caller's seat at the request's user game; error is the reply when there is none.</summary>
-		GameSeat SeatOf(Call c, out JsonNode error)
+		/// <summary>A request about the caller's seat at the request's user game: without a session or a seat, the error reply.</summary>
+		Func<Call, JsonNode> Seated(Func<Call, GameSeat, JsonNode> handler)
 		{
-			error = null;
-			Account a = state.Session(c.Token);
-			if (a == null)
-			{
-				error = Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
-				return null;
-			}
-			GameSeat seat = state.Seat(a, c.Str("userGameId"));
-			if (seat == null) error = Error("1001", "You have not joined this game.");
-			return seat;
+			return c => {
+				Account a = state.Session(c.Token);
+				if (a == null) return SessionExpired("AUTOLOGIN");
+				GameSeat seat = state.Seat(a, c.Str("userGameId"));
+				return seat == null ? Error("1001", "You have not joined this game.") : handler(c, seat);
+			};
 		}
 
 		/// <summary>picks/get {pc}: the pick fields of a screen for the current play (pickInfo groups for short quick picks).</summary>
-		JsonNode GetPicks(Call c)
+		JsonNode GetPicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			string pc = c.Str("pc");
 			JsonNode fields = state.GamePlay["fields"][pc ?? ""];
 			if (fields == null) return Error("1001", "There are no picks of this kind.");
@@ -85,11 +78,8 @@ namespace GameServer
 		}
 
 		/// <summary>picks/odds/get {pc, pp}: the outcomes of a pick field with what each pays, for the open play (prop picks while the game runs).</summary>
-		JsonNode GetOdds(Call c)
+		JsonNode GetOdds(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			string pc = c.Str("pc"), pp = c.Str("pp");
 			JsonObject odds = state.Odds(pp);
 			if (odds == null) return Error("1001", "This pick is not available.");
@@ -122,11 +112,8 @@ namespace GameServer
 		/// picks/add and picks/popup/add {pref, pc, picks[{pc, pi[{pp, pt, pa}]}]}: the picks are checked (open play,
 		/// amounts, picks left, balance, known outcomes), their chips taken, and the play closes on them (not on prop picks).
 		/// </summary>
-		JsonNode AddPicks(Call c)
+		JsonNode AddPicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			List<(string pc, List<JsonObject> items)> groups = new List<(string, List<JsonObject>)>();
 			JsonArray picks = c.Body["picks"] as JsonArray;
 			foreach (JsonNode g in picks ?? new JsonArray())
@@ -136,11 +123,8 @@ namespace GameServer
 		}
 
 		/// <summary>picks/repeat {pref, pc, pid[]}: the same picks (outcomes and amounts) as those ids, on the open play.</summary>
-		JsonNode RepeatPicks(Call c)
+		JsonNode RepeatPicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			List<string> ids = (c.Body["pid"] as JsonArray ?? new JsonArray()).Select(x => (string)x).ToList();
 			List<(string pc, List<JsonObject> items)> groups;
 			lock (state.Sync)
@@ -200,11 +184,8 @@ namespace GameServer
 		}
 
 		/// <summary>picks/popup/list: the long-shot picks offered on the open play.</summary>
-		JsonNode PopupPicks(Call c)
+		JsonNode PopupPicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			JsonNode offer = state.GamePlay["popupPicks"];
 			lock (state.Sync)
 			{
@@ -222,11 +203,8 @@ namespace GameServer
 		}
 
 		/// <summary>pendingpicks {isData}: the plays whose picks wait for their result (count, pref[]) and, with isData "true", those plays and picks.</summary>
-		JsonNode PendingPicks(Call c)
+		JsonNode PendingPicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				List<PlacedPick> waiting = seat.Picks.Where(p => p.Status == "P" && p.Pc != "PP" && seat.Closed.Any(i => (string)state.Drive[i]["pref"] == p.Pref)).ToList();
@@ -249,11 +227,8 @@ namespace GameServer
 		}
 
 		/// <summary>activepicks {pc PP, cp, ipp}: the player's prop picks still open, as ActivePickItem rows.</summary>
-		JsonNode ActivePicks(Call c)
+		JsonNode ActivePicks(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				JsonArray rows = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
@@ -277,31 +252,22 @@ namespace GameServer
 		}
 
 		/// <summary>info {userGameId}: the seats taken (csc) and the pot.</summary>
-		JsonNode GameInfo(Call c)
+		JsonNode GameInfo(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			JsonObject g = state.UserGameJson(seat.Game, seat.Account);
 			return new JsonObject { ["csc"] = g["csc"].DeepClone(), ["potSize"] = g["potSize"].DeepClone() };
 		}
 
 		/// <summary>addchips/get: the chip packages a player can add to the game, and its chips outside the game.</summary>
-		JsonNode GetChips(Call c)
+		JsonNode GetChips(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			JsonArray packages = new JsonArray(state.GamePlay["chipPackages"].AsArray().Select(p => { JsonObject x = p.DeepClone().AsObject(); x["active"] = true; return (JsonNode)x; }).ToArray());
 			return new JsonObject { ["addChips"] = packages, ["totalChips"] = seat.Account.Chips };
 		}
 
 		/// <summary>addchips/add {addChipsCnt}: a rebuy; the package's price comes off the player's chips and its chips go into the game.</summary>
-		JsonNode AddChips(Call c)
+		JsonNode AddChips(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			JsonNode package = state.GamePlay["chipPackages"].AsArray().FirstOrDefault(p => (string)p["addChipsCnt"] == c.Str("addChipsCnt"));
 			if (package == null) return Error("1001", "This chip package is not available.");
 			double count = double.Parse((string)package["addChipsCnt"], System.Globalization.CultureInfo.InvariantCulture), price = (double)package["val"];
@@ -313,11 +279,9 @@ namespace GameServer
 				seat.Account.Chips -= price;
 				seat.Chips += count;
 				if (seat.Rebuys > 0) seat.Rebuys--;
-				return new JsonObject {
-					["type"] = "notification",
-					["message"] = new JsonObject { ["title"] = "", ["code"] = "1021", ["value"] = count + " chips added to the game", ["ref_id"] = "",
-						["actions"] = new JsonArray(new JsonObject { ["button"] = "OK", ["command"] = "ACK" }) },
-					["chips"] = new JsonObject { ["totalchips"] = seat.Chips.ToString(System.Globalization.CultureInfo.InvariantCulture), ["chipspurchased"] = (string)package["addChipsCnt"] } };
+				JsonObject reply = Notice("1021", count + " chips added to the game", "ACK");
+				reply["chips"] = new JsonObject { ["totalchips"] = seat.Chips.ToString(System.Globalization.CultureInfo.InvariantCulture), ["chipspurchased"] = (string)package["addChipsCnt"] };
+				return reply;
 			}
 		}
 
@@ -325,11 +289,8 @@ namespace GameServer
 		/// recap {pref, record, rc}: one play already played, with what happened on it (recap.pi); record -1/+1 steps back or
 		/// on from the play pref names, no record gives the last one. rc is its number, pp/np tell whether there are more.
 		/// </summary>
-		JsonNode Recap(Call c)
+		JsonNode Recap(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				if (seat.Closed.Count == 0) return Message("There is no play to recap yet.");
@@ -349,11 +310,8 @@ namespace GameServer
 		}
 
 		/// <summary>playhistory {cp}: the player's picks already resolved, one play per page (newest first).</summary>
-		JsonNode PickHistory(Call c)
+		JsonNode PickHistory(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				List<string> prefs = seat.Picks.Where(p => p.Status == "R" && p.Pc != "PP").Select(p => p.Pref).Distinct().Reverse().ToList();
@@ -370,11 +328,8 @@ namespace GameServer
 		}
 
 		/// <summary>playhistory/pp: the player's resolved prop picks, as ActivePickItem rows.</summary>
-		JsonNode PropPickHistory(Call c)
+		JsonNode PropPickHistory(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				return new JsonObject { ["picks"] = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "R")), ["cp"] = 1, ["tp"] = 1, ["np"] = 0 };
@@ -382,11 +337,8 @@ namespace GameServer
 		}
 
 		/// <summary>opponents/score: the players of the game with their scores, as PlayerRank rows.</summary>
-		JsonNode OpponentsScore(Call c)
+		JsonNode OpponentsScore(Call c, GameSeat seat)
 		{
-			JsonNode error;
-			GameSeat seat = SeatOf(c, out error);
-			if (seat == null) return error;
 			lock (state.Sync)
 			{
 				return new JsonObject { ["userGameId"] = seat.Game.Id, ["ranks"] = state.Ranks(seat) };

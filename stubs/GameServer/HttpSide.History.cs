@@ -25,17 +25,11 @@ namespace GameServer
 			routes[SIDEBETS + "team/list"] = c => c.Str("pc") == "PP" ? PropPickTeams(c) : sideBetTeams(c);
 		}
 
-		static JsonObject SessionExpired()
-		{
-			return Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
-		}
-
 		/// <summary>A reply that also shows a message (an empty list's).</summary>
 		static JsonObject Notice(JsonObject reply, string text)
 		{
 			reply["type"] = "notification";
-			reply["message"] = new JsonObject { ["title"] = "", ["code"] = "", ["value"] = text, ["ref_id"] = "",
-				["actions"] = new JsonArray(new JsonObject { ["button"] = "OK", ["command"] = "" }) };
+			reply["message"] = AlertMessage("", text);
 			return reply;
 		}
 
@@ -43,7 +37,7 @@ namespace GameServer
 		JsonNode UserGamesHistory(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			string gpt = c.Str("gpt");
 			List<JsonObject> events = new List<JsonObject>();
 			foreach (IGrouping<string, GameSeat> e in state.SeatsOf(a).Where(s => gpt == null || s.Game.Gpt == gpt).GroupBy(s => s.Game.EventId))
@@ -60,7 +54,7 @@ namespace GameServer
 		JsonNode GameHistoryResult(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			GameSeat seat = state.Seat(a, c.Str("userGameId"));
 			if (seat == null) return Error("1001", "You have not played this game.");
 			lock (state.Sync)
@@ -76,7 +70,7 @@ namespace GameServer
 		JsonNode SideBetGamesHistory(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			List<JsonObject> events = state.SideBetsOf(a).Where(b => state.Outcome(b) != null).Select(b => (string)state.Pick(b.Sbid)["gid"])
 				.Distinct().Select(id => state.NflEvent(id)).ToList();
 			JsonObject reply = Page(events, c, "gameEvents");
@@ -87,7 +81,7 @@ namespace GameServer
 		JsonNode ResolvedSideBets(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			return Page(state.SideBetsOf(a).Where(b => state.Outcome(b) != null && (string)state.Pick(b.Sbid)["gid"] == c.Str("gid"))
 				.Select(b => SideBetRow(b, a)).ToList(), c, "picks");
 		}
@@ -115,7 +109,7 @@ namespace GameServer
 		JsonNode ActivePicksOf(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			string tid = c.Str("tid"), type = c.Str("type");
 			List<JsonObject> rows;
 			if (c.Str("pc") == "SB")
@@ -142,7 +136,7 @@ namespace GameServer
 		JsonNode PropPickTeams(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			JsonArray teams = new JsonArray(OpenPropSeats(a).SelectMany(TeamsOf).GroupBy(t => (string)t["ta"])
 				.Select(t => (JsonNode)new JsonObject { ["tid"] = t.Key, ["tl"] = (string)t.First()["tl"] }).ToArray());
 			JsonObject reply = new JsonObject { ["teams"] = teams };
@@ -164,7 +158,7 @@ namespace GameServer
 		JsonNode Leaders(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return SessionExpired();
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			JsonNode board = state.HistoryWorld["leaders"][c.Str("ct") ?? ""];
 			if (board == null) return Error("1001", "There is no such leaderboard.");
 			int[] r = state.PickRecord(a);

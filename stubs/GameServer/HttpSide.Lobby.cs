@@ -23,14 +23,14 @@ namespace GameServer
 
 		JsonNode SportsList(Call c)
 		{
-			if (state.Session(c.Token) == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
+			if (state.Session(c.Token) == null) return SessionExpired("LOGIN");
 			return new JsonObject { ["sports"] = state.World.Raw["sports"].DeepClone() };
 		}
 
 		/// <summary>sports/select sends only the sportsId; the session comes from the cookie and is handed back as garsaVikToken.</summary>
 		JsonNode SelectSport(Call c)
 		{
-			if (state.Session(c.Token) == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
+			if (state.Session(c.Token) == null) return SessionExpired("LOGIN");
 			JsonNode sport = state.World.Raw["sports"].AsArray().FirstOrDefault(s => (string)s["sportsId"] == c.Str("sportsId"));
 			if (sport == null) return Error("1001", "This sport is not available.");
 			c.SetToken = c.Token;
@@ -40,7 +40,7 @@ namespace GameServer
 		/// <summary>list: the events of the world, a page at a time.</summary>
 		JsonNode GameList(Call c)
 		{
-			if (state.Session(c.Token) == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
+			if (state.Session(c.Token) == null) return SessionExpired("AUTOLOGIN");
 			return Page(state.NflEventIds().Select(id => state.NflEvent(id)).ToList(), c, "gameEvents");
 		}
 
@@ -48,7 +48,7 @@ namespace GameServer
 		JsonNode ActiveGames(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			string gpt = c.Str("gpt");
 			List<JsonObject> events = new List<JsonObject>();
 			lock (state.Sync)
@@ -72,7 +72,7 @@ namespace GameServer
 		JsonNode GameSearch(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
+			if (a == null) return SessionExpired("AUTOLOGIN");
 			string eventId = c.Str("eventId");
 			List<UserGameEntry> games;
 			lock (state.Sync)
@@ -116,7 +116,7 @@ namespace GameServer
 		/// <summary>payout: the prize places of a game, as shares of its full pot (entry fee x prize factor x seats).</summary>
 		JsonNode PayoutSchedule(Call c)
 		{
-			if (state.Session(c.Token) == null) return Error(ERR_AUTH, "Your session has expired. Please log in again.", "AUTOLOGIN");
+			if (state.Session(c.Token) == null) return SessionExpired("AUTOLOGIN");
 			UserGameEntry g = state.UserGame(c.Str("userGameId"));
 			if (g == null) return Error("1001", "This game is no longer available.");
 			JsonObject payout = state.Payout(g.PayoutId);

@@ -1,9 +1,10 @@
-// Money requests of the game-server stand-in: chip purchases (/purchase/...), add funds (/funds/add/...), the wallet,
+// Money requests of the game-server stand-in: chip purchases (/purchase/...), the add-funds packages, the wallet,
 // withdrawals, the state lists and the transaction history, answered from world.json "money" and each account's
 // Wallet in the shapes PurchaseResponse, AccountFundsDetailsResponse, WithdrawCompleteResponse and
 // TransactionHistoryResponse read. A purchase is credited only with the store's receipt, which the billing stand-in
 // gives only when a test sets it to paid.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -19,40 +20,19 @@ namespace GameServer
 		{
 			routes[PURCHASE + "initiate/buychips"] = c => Products(c, false);
 			routes[PURCHASE + "promocode"] = PromoCode;
-			routes[PURCHASE + "initiate"] = c => Initiate(c, false);
-			routes[PURCHASE + "complete"] = c => Complete(c, false);
+			routes[PURCHASE + "initiate"] = Initiate;
+			routes[PURCHASE + "complete"] = Complete;
 			routes[PURCHASE + "ack"] = Acknowledge;
 			routes[PURCHASE + "cancel"] = CancelPurchase;
 			routes[PURCHASE + "txn/history"] = History;
 			routes[FUNDS + "add/initiate"] = c => Products(c, true);
-			routes[FUNDS + "add/initiate/purchaselist"] = c => Initiate(c, true);
-			routes[FUNDS + "add/complete"] = c => Complete(c, true);
-			routes[FUNDS + "add/ack"] = Acknowledge;
-			routes[FUNDS + "add/cancel"] = CancelPurchase;
-			routes[FUNDS + "add/regcomplete"] = RegistrationComplete;
 			routes[FUNDS + "wallet"] = WalletDetails;
-			routes[FUNDS + "withdraw/initiate"] = WalletDetails;
 			routes[FUNDS + "withdraw/complete"] = Withdraw;
 			foreach (JsonNode country in state.Money["countries"].AsArray())
 			{
 				JsonObject states = new JsonObject { ["states"] = country["states"].DeepClone() };
 				routes[FUNDS + "active/state/" + (string)country["cc"]] = c => states;
 			}
-		}
-
-		static JsonObject NoMoneySession()
-		{
-			return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
-		}
-
-		static JsonObject Notice(string code, string text, string command = "")
-		{
-			return new JsonObject {
-				["type"] = "notification",
-				["message"] = new JsonObject {
-					["title"] = "", ["code"] = code, ["value"] = text, ["ref_id"] = "",
-					["actions"] = new JsonArray(new JsonObject { ["button"] = "OK", ["command"] = command }) },
-				["aid"] = "" };
 		}
 
 		string Money(double amount)
@@ -66,9 +46,9 @@ namespace GameServer
 			return n == null ? null : n.ToString();
 		}
 
-		JsonObject Package(bool funds, string productId)
+		JsonObject Package(string productId)
 		{
-			JsonNode p = state.Money[funds ? "fundPackages" : "chipPackages"].AsArray().FirstOrDefault(x => (string)x["productid"] == productId);
+			JsonNode p = state.Money["chipPackages"].AsArray().FirstOrDefault(x => (string)x["productid"] == productId);
 			return p == null ? null : p.AsObject();
 		}
 
@@ -82,7 +62,7 @@ namespace GameServer
 		JsonNode Products(Call c, bool funds)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			lock (state.Sync)
 			{
@@ -100,7 +80,7 @@ namespace GameServer
 		JsonNode PromoCode(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			string code = c.Str("promocode");
 			JsonObject promo = Promo(code);
 			if (promo == null) return Notice("1032", "Promo code " + code + " is not valid.");
@@ -109,66 +89,57 @@ namespace GameServer
 			return Notice("1031", "Promo code " + (string)promo["code"] + " applied: " + (int)promo["bonusChips"] + " bonus chips come with your next chip purchase.");
 		}
 
-		/// <summary>INIT_PURCHASE / ADD_FUND_INIT: the package chosen for the open purchase.</summary>
-		JsonNode Initiate(Call c, bool funds)
+		/// <summary>INIT_PURCHASE: the package chosen for the open purchase.</summary>
+		JsonNode Initiate(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			string refId = Txn(c, "txnrefid"), productId = Txn(c, "txnproductid");
 			lock (state.Sync)
 			{
 				if (refId == null || refId != w.OpenRef) return Error("1001", "This purchase has expired. Please start again.", "BACK");
-				if (Package(funds, productId) == null) return Error("1001", "That package is not available.", "BACK");
+				if (Package(productId) == null) return Error("1001", "That package is not available.", "BACK");
 				return new JsonObject { ["txn"] = new JsonObject { ["txnrefid"] = refId, ["txnproductid"] = productId } };
 			}
 		}
 
-		/// <summary>PURCHASE_COMPLETE / ADD_FUND_COMPLETE: with the store's receipt the package (and a promo's bonus) is credited; the
-		/// reply is the 1021 success notice whose OK acknowledges it.</summary>
-		JsonNode Complete(Call c, bool funds)
+		/// <summary>PURCHASE_COMPLETE: with the store's receipt the package (and a promo's bonus) is credited; the reply is the 1021
+		/// success notice whose OK acknowledges it.</summary>
+		JsonNode Complete(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			string refId = Txn(c, "txnrefid");
-			JsonObject package = Package(funds, Txn(c, "txnproductid"));
+			JsonObject package = Package(Txn(c, "txnproductid"));
 			lock (state.Sync)
 			{
 				if (refId == null || refId != w.OpenRef || package == null) return Error("1001", "This purchase has expired. Please start again.", "BACK");
 				if (string.IsNullOrEmpty(Txn(c, "token"))) return Error("1001", "The store sent no receipt for this purchase.", "BACK");
 				double value = double.Parse((string)package["chipvalue"], CultureInfo.InvariantCulture);
-				JsonObject promo = funds ? null : Promo(w.Promo);
+				JsonObject promo = Promo(w.Promo);
 				if (promo != null) value += (int)promo["bonusChips"];
 				w.OpenRef = null;
 				w.Promo = null;
-				double total;
-				if (funds)
-				{
-					total = w.Funds += value;
-					state.Record(a, "DEPOSIT", value, total, true);
-				}
-				else
-				{
-					total = a.Chips += value;
-					state.Record(a, "CHIP PURCHASE", value, total, false);
-				}
-				JsonObject reply = Notice("1021", (funds ? Money(value) : value.ToString("#,##0", CultureInfo.InvariantCulture) + " chips") + " added to your account.", "ACK");
-				reply["chips"] = new JsonObject { ["totalchips"] = total, ["chipspurchased"] = value.ToString(CultureInfo.InvariantCulture), ["fb"] = w.Funds };
+				a.Chips += value;
+				state.Record(a, "CHIP PURCHASE", value, a.Chips, false);
+				JsonObject reply = Notice("1021", value.ToString("#,##0", CultureInfo.InvariantCulture) + " chips added to your account.", "ACK");
+				reply["chips"] = new JsonObject { ["totalchips"] = a.Chips, ["chipspurchased"] = value.ToString(CultureInfo.InvariantCulture), ["fb"] = w.Funds };
 				return reply;
 			}
 		}
 
 		JsonNode Acknowledge(Call c)
 		{
-			return state.Session(c.Token) == null ? NoMoneySession() : new JsonObject();
+			return state.Session(c.Token) == null ? SessionExpired("LOGIN") : new JsonObject();
 		}
 
-		/// <summary>PURCHASE_CANCEL / ADD_FUND_CANCEL: a retry (the player goes on shopping) opens a new purchase; otherwise it ends.</summary>
+		/// <summary>PURCHASE_CANCEL: a retry (the player goes on shopping) opens a new purchase; otherwise it ends.</summary>
 		JsonNode CancelPurchase(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			lock (state.Sync)
 			{
@@ -177,16 +148,11 @@ namespace GameServer
 			}
 		}
 
-		JsonNode RegistrationComplete(Call c)
-		{
-			return state.Session(c.Token) == null ? NoMoneySession() : Notice("1021", "Your registration is complete.", "COMPLETE");
-		}
-
 		/// <summary>GET_ACCOUNT_FUNDS_DETAILS: balance, what can be withdrawn, the limits, the countries and the address on file.</summary>
 		JsonNode WalletDetails(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			lock (state.Sync)
 			{
@@ -205,7 +171,7 @@ namespace GameServer
 		JsonNode Withdraw(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
+			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
 			double amount, min = (double)state.Money["withdrawMin"], max = (double)state.Money["withdrawMax"];
 			if (!double.TryParse(c.Str("amount"), NumberStyles.Float, CultureInfo.InvariantCulture, out amount) || amount <= 0)
@@ -231,19 +197,15 @@ namespace GameServer
 		JsonNode History(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoMoneySession();
-			int ipp, cp;
-			if (!int.TryParse(c.Str("ipp"), out ipp) || ipp <= 0) ipp = 10;
-			if (!int.TryParse(c.Str("cp"), out cp) || cp <= 0) cp = 1;
-			JsonObject[] all;
-			lock (state.Sync) all = state.WalletOf(a).Txns.ToArray();
-			if (all.Length == 0) return Notice("1040", "You have no transactions yet.");
-			int tp = (all.Length + ipp - 1) / ipp;
-			JsonObject[] seen = all.Take(cp * ipp).ToArray();
-			return new JsonObject {
-				["tp"] = tp, ["pp"] = cp - 1, ["ipp"] = ipp, ["np"] = cp < tp ? cp + 1 : 0, ["cp"] = cp,
-				["ftxnsidx"] = seen.Count(t => t["cs"] != null), ["utxnsidx"] = seen.Count(t => t["cs"] == null),
-				["txn"] = new JsonArray(all.Skip((cp - 1) * ipp).Take(ipp).Select(t => t.DeepClone()).ToArray()) };
+			if (a == null) return SessionExpired("LOGIN");
+			List<JsonObject> all;
+			lock (state.Sync) all = state.WalletOf(a).Txns.Select(t => t.DeepClone().AsObject()).ToList();
+			if (all.Count == 0) return Notice("1040", "You have no transactions yet.");
+			JsonObject reply = Page(all, c, "txn");
+			List<JsonObject> seen = all.Take((int)reply["cp"] * (int)reply["ipp"]).ToList();
+			reply["ftxnsidx"] = seen.Count(t => t["cs"] != null);
+			reply["utxnsidx"] = seen.Count(t => t["cs"] == null);
+			return reply;
 		}
 	}
 }

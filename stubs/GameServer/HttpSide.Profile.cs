@@ -20,17 +20,12 @@ namespace GameServer
 			routes["/ringitgames-sports/game/inviteurl"] = GetInviteUrl;
 		}
 
-		static JsonObject NoProfileSession()
-		{
-			return Error(ERR_AUTH, "Your session has expired. Please log in again.", "LOGIN");
-		}
-
 		/// <summary>UserProfileResponse: w/l/d and acc from the picks, displayName, cb (funds), pw, pcb (chips), av2 (file name),
 		/// tpl (the trophies whose wins the record reached), ft (favourite team).</summary>
 		JsonNode GetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			Profile p = state.ProfileOf(a);
 			int[] r = state.PickRecord(a);
 			JsonArray trophies = new JsonArray(state.ProfileWorld["trophies"].AsArray().Where(t => r[0] >= (int)t["wins"]).Select(t => t.DeepClone()).ToArray());
@@ -49,7 +44,7 @@ namespace GameServer
 		JsonNode SetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			Console.WriteLine("profile set " + string.Join(" ", c.Body.Where(kv => kv.Key != "garsaVikToken").Select(kv => kv.Key + "=" + kv.Value)));
 			string team = c.Str("ftid"), avatar = c.Str("avid");
 			if (team != null && state.Team(team) == null) return Error("1001", "That team is not in the list.");
@@ -71,14 +66,14 @@ namespace GameServer
 		/// <summary>GET_TEAM_LIST: teamslist {AFC, NFC}, each team as UserTeam reads it.</summary>
 		JsonNode GetTeams(Call c)
 		{
-			if (state.Session(c.Token) == null) return NoProfileSession();
+			if (state.Session(c.Token) == null) return SessionExpired("LOGIN");
 			return new JsonObject { ["teamslist"] = state.ProfileWorld["teams"].DeepClone() };
 		}
 
 		/// <summary>GET_AVATAR_LIST: page pn (from 1) of ic avatars as al [{id, url}]; npn is the next page, 0 after the last.</summary>
 		JsonNode GetAvatars(Call c)
 		{
-			if (state.Session(c.Token) == null) return NoProfileSession();
+			if (state.Session(c.Token) == null) return SessionExpired("LOGIN");
 			int page = int.Parse(c.Str("pn")), count = int.Parse(c.Str("ic"));
 			JsonArray all = state.ProfileWorld["avatars"].AsArray();
 			JsonArray list = new JsonArray(all.Skip((page - 1) * count).Take(count).Select(av => av.DeepClone()).ToArray());
@@ -89,7 +84,7 @@ namespace GameServer
 		JsonNode GetSettings(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			Profile p = state.ProfileOf(a);
 			JsonObject reply = state.ProfileWorld["links"].DeepClone().AsObject();
 			reply["en"] = p.EmailNotice;
@@ -101,7 +96,7 @@ namespace GameServer
 		JsonNode ChangePlayMode(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			JsonObject body = c.Body["userPlayMode"] as JsonObject;
 			string mode = body == null ? null : (string)body["mode"];
 			if (string.IsNullOrEmpty(mode) || !state.PlayModes().Any(m => (string)m == mode))
@@ -115,7 +110,7 @@ namespace GameServer
 		JsonNode GetInviteUrl(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			string type = c.Str("type");
 			if (type != "GAMEJOIN" && type != "SBINVITE" && type != "INSTALLAPP") return Error("1001", "Unknown invite type.");
 			JsonObject data = new JsonObject {

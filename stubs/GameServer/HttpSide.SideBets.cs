@@ -61,22 +61,17 @@ namespace GameServer
 		/// <summary>GET_SIDE_BETS_PICKS {tid, type A/T/P, cp, ipp}: one page of the team's picks, with the paging keys.</summary>
 		JsonNode SideBetPicks(Call c)
 		{
-			if (state.Session(c.Token) == null) return NoProfileSession();
+			if (state.Session(c.Token) == null) return SessionExpired("LOGIN");
 			string tid = c.Str("tid"), type = c.Str("type");
-			int cp = Math.Max(1, (int)Number(c.Body, "cp")), ipp = Math.Max(1, (int)Number(c.Body, "ipp"));
-			var all = state.SideBetWorld["picks"].AsArray()
-				.Where(p => p["tids"].AsArray().Any(t => (string)t == tid) && (type == "A" || (string)p["type"] == type)).ToList();
-			int tp = (all.Count + ipp - 1) / ipp;
-			return new JsonObject {
-				["picks"] = new JsonArray(all.Skip((cp - 1) * ipp).Take(ipp).Select(p => (JsonNode)PickReply(p)).ToArray()),
-				["tp"] = tp, ["pp"] = cp - 1, ["ipp"] = ipp, ["np"] = cp < tp ? cp + 1 : 0, ["cp"] = cp };
+			return Page(state.SideBetWorld["picks"].AsArray()
+				.Where(p => p["tids"].AsArray().Any(t => (string)t == tid) && (type == "A" || (string)p["type"] == type)).Select(PickReply).ToList(), c, "picks");
 		}
 
 		/// <summary>GET_SIDE_BETS {sbid}: the pick and the open bets on it that this user may take.</summary>
 		JsonNode SideBetDetails(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			JsonNode p = state.Pick((int)Number(c.Body, "sbid"));
 			if (p == null) return SideBetError("This pick is no longer open for side bets.");
 			return DetailsReply(p, state.SideBets().Where(b => b.Sbid == (int)p["sbid"] && OpenTo(b, a)));
@@ -86,7 +81,7 @@ namespace GameServer
 		JsonNode InvitedSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			SideBet bet = state.SideBets().FirstOrDefault(b => b.Bid == (int)Number(c.Body, "sbid"));
 			if (bet == null) return SideBetError("This side bet is no longer available.");
 			return DetailsReply(state.Pick(bet.Sbid), new[] { bet }.Where(b => OpenTo(b, a)));
@@ -96,7 +91,7 @@ namespace GameServer
 		JsonNode CreateSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			JsonNode req = c.Body["picks"], odd = req == null ? null : req["odd"];
 			JsonNode p = state.Pick((int)Number(req, "sbid"));
 			if (p == null || odd == null) return SideBetError("This pick is no longer open for side bets.");
@@ -122,7 +117,7 @@ namespace GameServer
 		JsonNode AcceptSideBet(Call c)
 		{
 			Account a = state.Session(c.Token);
-			if (a == null) return NoProfileSession();
+			if (a == null) return SessionExpired("LOGIN");
 			SideBet bet = state.SideBets().FirstOrDefault(b => b.Bid == (int)Number(c.Body, "sbid"));
 			if (bet == null) return SideBetError("This side bet is no longer available.");
 			if (!OpenTo(bet, a)) return SideBetError("This side bet is not open to you: it is yours, full or already taken.");

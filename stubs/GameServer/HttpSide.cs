@@ -184,15 +184,32 @@ namespace GameServer
 			return new JsonObject();
 		}
 
+		/// <summary>The reply to a request without a live session; command is what the client does then (LOGIN, AUTOLOGIN).</summary>
+		static JsonObject SessionExpired(string command)
+		{
+			return Error(ERR_AUTH, "Your session has expired. Please log in again.", command);
+		}
+
 		/// <summary>An error reply as HTTPManager.ParseHTTPResponse reads it: type "error" and the first action's command.</summary>
 		public static JsonObject Error(string code, string text, string command = "", string button = "OK")
 		{
+			return new JsonObject { ["type"] = "error", ["message"] = AlertMessage(code, text, command, button), ["aid"] = "" };
+		}
+
+		/// <summary>A reply of type "notification": the same message, which the client shows and whose OK sends the command.</summary>
+		static JsonObject Notice(string code, string text, string command = "")
+		{
+			JsonObject n = Error(code, text, command);
+			n["type"] = "notification";
+			return n;
+		}
+
+		/// <summary>The message of an error or notification reply: its text and one button with its command.</summary>
+		static JsonObject AlertMessage(string code, string text, string command = "", string button = "OK")
+		{
 			return new JsonObject {
-				["type"] = "error",
-				["message"] = new JsonObject {
-					["title"] = "", ["code"] = code, ["value"] = text, ["ref_id"] = "",
-					["actions"] = new JsonArray(new JsonObject { ["button"] = button, ["command"] = command }) },
-				["aid"] = "" };
+				["title"] = "", ["code"] = code, ["value"] = text, ["ref_id"] = "",
+				["actions"] = new JsonArray(new JsonObject { ["button"] = button, ["command"] = command }) };
 		}
 	}
 }

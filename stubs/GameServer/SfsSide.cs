@@ -53,16 +53,10 @@ namespace GameServer
 			extensions["UserList"] = UserList;
 			extensions["KeepAlive"] = (u, req) => new JsonObject();
 			RegisterLobby();
-			RegisterGame();
-			RegisterSideBets();
-			RegisterPlatform();
 		}
 
-		// Each area adds its extension commands (and the pushes they start) in its own file.
+		// The lobby adds its extension commands in its own file.
 		partial void RegisterLobby();
-		partial void RegisterGame();
-		partial void RegisterSideBets();
-		partial void RegisterPlatform();
 
 		public void Start()
 		{
@@ -71,12 +65,6 @@ namespace GameServer
 			Thread t = new Thread(Accept);
 			t.IsBackground = true;
 			t.Start();
-		}
-
-		/// <summary>Adds or replaces the answer to an extension command (e.g. GameCreate, GameJoin).</summary>
-		public void Extension(string cmd, SfsExtension handler)
-		{
-			lock (sync) extensions[cmd] = handler;
 		}
 
 		/// <summary>Puts the user in the room of that name (made on first use), leaving its previous room.</summary>
@@ -98,17 +86,6 @@ namespace GameServer
 				{
 					if (other != user) Send(other, new JsonObject { ["t"] = "userEnter", ["room"] = RoomJson(room), ["user"] = UserJson(user) });
 				}
-			}
-		}
-
-		/// <summary>Sends an extension response (cmd, response) to everyone in the room of that name.</summary>
-		public void Push(string roomName, string cmd, JsonNode response)
-		{
-			lock (sync)
-			{
-				SfsRoom room;
-				if (!rooms.TryGetValue(roomName, out room)) return;
-				foreach (SfsUser u in room.Users) Send(u, Ext(cmd, response, room));
 			}
 		}
 
@@ -245,25 +222,16 @@ namespace GameServer
 			Send(user, new JsonObject { ["t"] = "login", ["user"] = UserJson(user), ["data"] = data });
 		}
 
-		/// <summary>The lobby the client stores on login: menu labels and the s3uri paths; world.json "lobby" may override them.</summary>
+		/// <summary>The lobby the client stores on login: menu labels and the s3uri paths.</summary>
 		JsonObject Lobby()
 		{
-			JsonObject lobby = new JsonObject {
+			return new JsonObject {
 				["gs"] = "Game Select", ["sbm"] = "Side Bets Market", ["actvgms"] = "Active Games", ["apks"] = "Active Picks",
 				["bycps"] = "Buy Chips", ["frds"] = "Friends", ["prfle"] = "Profile", ["htp"] = "How To Play", ["stngs"] = "Settings",
 				["hlpsrt"] = "Help & Support", ["grule"] = "Game Rules", ["hlpsrtel"] = "Email Support", ["ldrs"] = "Leaders",
 				["s3uri"] = new JsonObject {
 					["dn"] = "http://127.0.0.1:" + state.HttpPort + "/", ["fl"] = "assets/", ["av"] = "avatars/", ["te"] = "trophies/", ["tp"] = "trophies/preview/",
 					["pl"] = "players/", ["tj"] = "jerseys/", ["mar"] = "market/" } };
-			JsonObject conf = state.World.Raw["lobby"] as JsonObject;
-			foreach (string key in new[] { "menu", "s3uri" })
-			{
-				JsonObject part = conf == null ? null : conf[key] as JsonObject;
-				if (part == null) continue;
-				JsonObject into = key == "menu" ? lobby : lobby["s3uri"].AsObject();
-				foreach (KeyValuePair<string, JsonNode> kv in part) into[kv.Key] = kv.Value == null ? null : kv.Value.DeepClone();
-			}
-			return lobby;
 		}
 
 		void Extension(SfsUser user, JsonObject m)

@@ -37,7 +37,6 @@ public class UIToggle : MonoBehaviour
 
 	public int group = 0;
 	public bool startsActive = false;
-	public bool optionCanBeNone = false;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mIsActive = true;
@@ -58,7 +57,7 @@ public class UIToggle : MonoBehaviour
 		set
 		{
 			if (!mStarted) startsActive = value;
-			else if (group == 0 || value || optionCanBeNone) Set(value);
+			else if (group == 0 || value) Set(value);
 		}
 	}
 
@@ -159,8 +158,6 @@ public class UISpriteAnimation : MonoBehaviour
 	[SerializeField] protected bool mLoop = true;
 	protected bool mActive = true;
 
-	public int framesPerSecond { get { return mFPS; } set { mFPS = value; } }
-	public string namePrefix { get { return mPrefix; } set { mPrefix = value; } }
 	public bool loop { get { return mLoop; } set { mLoop = value; } }
 	public bool isPlaying { get { return mActive; } }
 

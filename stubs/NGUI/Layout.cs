@@ -194,7 +194,6 @@ public class UIScrollView : MonoBehaviour
 	protected UIPanel mPanel;
 	protected Vector3 mMomentum = Vector3.zero;
 	Vector3 mStartPos;
-	Vector2 mStartClip;
 
 	public UIPanel panel { get { return mPanel; } }
 
@@ -206,14 +205,12 @@ public class UIScrollView : MonoBehaviour
 	{
 		mPanel = GetComponent<UIPanel>();
 		mStartPos = transform.localPosition;
-		if (mPanel != null) mStartClip = mPanel.clipOffset;
 	}
 
-	// Moves the content; the panel's clip window moves the other way so the panel itself stays put.
+	// Moves the content.
 	public void MoveRelative (Vector3 relative)
 	{
 		transform.localPosition = transform.localPosition + relative;
-		if (mPanel != null) mPanel.clipOffset = mPanel.clipOffset - new Vector2(relative.x, relative.y);
 	}
 
 	// Back to the position the content started at, at rest.
@@ -221,7 +218,6 @@ public class UIScrollView : MonoBehaviour
 	{
 		mMomentum = Vector3.zero;
 		transform.localPosition = mStartPos;
-		if (mPanel != null) mPanel.clipOffset = mStartClip;
 	}
 
 	// The stand-in's scroll views have no scroll bars to update.

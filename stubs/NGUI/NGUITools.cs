@@ -14,7 +14,7 @@ public static class NGUITools
 			Transform t = go.transform;
 			t.SetParent(parent.transform, false);
 			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
+			t.localEulerAngles = Vector3.zero;
 			t.localScale = Vector3.one;
 			go.layer = parent.layer;
 		}
@@ -37,14 +37,6 @@ public static class NGUITools
 	public static bool GetActive (Behaviour mb) { return mb && mb.enabled && mb.gameObject.activeInHierarchy; }
 
 	public static bool GetActive (GameObject go) { return go && go.activeInHierarchy; }
-
-	public static GameObject GetRoot (GameObject go)
-	{
-		if (go == null) return null;
-		Transform t = go.transform;
-		while (t.parent != null) t = t.parent;
-		return t.gameObject;
-	}
 
 	public static T FindInParents<T> (GameObject go) where T : Component
 	{

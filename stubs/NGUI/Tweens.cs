@@ -4,11 +4,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
-
 	public static UITweener current;
 
-	public Style style = Style.Once;
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -34,11 +31,10 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
 	protected virtual void Start () { Update(); }
 
-	// Starts delay seconds after it is first enabled, runs for duration, then (style Once) turns itself off and runs onFinished.
+	// Starts delay seconds after it is first enabled, runs for duration, then turns itself off and runs onFinished.
 	protected virtual void Update ()
 	{
 		float delta = Time.deltaTime;
@@ -54,17 +50,7 @@ public abstract class UITweener : MonoBehaviour
 		float step = amountPerDelta;
 		mFactor += duration == 0f ? Mathf.Sign(mAmountPerDelta) : step * delta;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.Floor(mFactor)); mAmountPerDelta = -mAmountPerDelta; }
-			else if (mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.Floor(mFactor); mAmountPerDelta = -mAmountPerDelta; }
-		}
-
-		if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
+		if (duration == 0f || mFactor > 1f || mFactor < 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
@@ -108,31 +94,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	protected abstract void OnUpdate (float factor, bool isFinished);
-
-	// Gets or adds the tween on go and starts it from the beginning.
-	public static T Begin<T> (GameObject go, float duration) where T : UITweener
-	{
-		T comp = go.GetComponent<T>();
-		if (comp == null) comp = go.AddComponent<T>();
-		comp.mStarted = false;
-		comp.duration = duration;
-		comp.mFactor = 0f;
-		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
-		comp.style = Style.Once;
-		comp.enabled = true;
-		return comp;
-	}
-
-	// A zero-length tween lands on its end value at once.
-	protected static T Finish<T> (T comp, float duration) where T : UITweener
-	{
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
 }
 
 public class TweenPosition : UITweener
@@ -143,14 +104,6 @@ public class TweenPosition : UITweener
 	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
-
-	public static TweenPosition Begin (GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
-		comp.to = pos;
-		return Finish(comp, duration);
-	}
 }
 
 public class TweenScale : UITweener
@@ -161,14 +114,6 @@ public class TweenScale : UITweener
 	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
-
-	public static TweenScale Begin (GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		return Finish(comp, duration);
-	}
 }
 
 // from and to are Euler angles.
@@ -177,17 +122,9 @@ public class TweenRotation : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	public Quaternion value { get { return transform.localRotation; } set { transform.localRotation = value; } }
+	public Vector3 value { get { return transform.localEulerAngles; } set { transform.localEulerAngles = value; } }
 
-	protected override void OnUpdate (float factor, bool isFinished) { value = Quaternion.Euler(from * (1f - factor) + to * factor); }
-
-	public static TweenRotation Begin (GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation comp = UITweener.Begin<TweenRotation>(go, duration);
-		comp.from = comp.value.eulerAngles;
-		comp.to = rot.eulerAngles;
-		return Finish(comp, duration);
-	}
+	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 }
 
 // Fades the UIRect on the object (or below it); without one the alpha is only kept here.
@@ -214,14 +151,6 @@ public class TweenAlpha : UITweener
 	}
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
-
-	public static TweenAlpha Begin (GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		return Finish(comp, duration);
-	}
 }
 
 // Tints the UIWidget on the object; without one the colour is only kept here.
@@ -241,13 +170,5 @@ public class TweenColor : UITweener
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
 		value = new Color(Mathf.Lerp(from.r, to.r, factor), Mathf.Lerp(from.g, to.g, factor), Mathf.Lerp(from.b, to.b, factor), Mathf.Lerp(from.a, to.a, factor));
-	}
-
-	public static TweenColor Begin (GameObject go, float duration, Color color)
-	{
-		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		return Finish(comp, duration);
 	}
 }

@@ -14,10 +14,8 @@ namespace Sfs2X.Entities.Data
     public interface ISFSObject
     {
         bool ContainsKey(string key);
-        string[] GetKeys();
         SFSDataWrapper GetData(string key);
         void PutUtfString(string key, string val);
-        string GetUtfString(string key);
         string ToJson();
     }
 
@@ -28,7 +26,6 @@ namespace Sfs2X.Entities.Data
         private readonly Dictionary<string, object> data = new Dictionary<string, object>();
 
         public bool ContainsKey(string key) { return data.ContainsKey(key); }
-        public string[] GetKeys() { return new List<string>(data.Keys).ToArray(); }
 
         public SFSDataWrapper GetData(string key)
         {
@@ -37,7 +34,6 @@ namespace Sfs2X.Entities.Data
         }
 
         public void PutUtfString(string key, string val) { data[key] = val; }
-        public string GetUtfString(string key) { object v; return data.TryGetValue(key, out v) ? v as string : null; }
 
         public string ToJson() { return ToJsonNode().ToJsonString(); }
 

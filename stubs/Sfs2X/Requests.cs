@@ -37,7 +37,7 @@ namespace Sfs2X.Requests
         private readonly string userName, password, zoneName;
         private readonly ISFSObject parameters;
 
-        public LoginRequest(string userName, string password, string zoneName, ISFSObject parameters = null)
+        public LoginRequest(string userName, string password, string zoneName, ISFSObject parameters)
         {
             this.userName = userName;
             this.password = password;
@@ -68,13 +68,11 @@ namespace Sfs2X.Requests
     {
         private readonly string extCmd;
         private readonly ISFSObject parameters;
-        private readonly Room room;
 
-        public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
+        public ExtensionRequest(string extCmd, ISFSObject parameters)
         {
             this.extCmd = extCmd;
             this.parameters = parameters;
-            this.room = room;
         }
 
         internal override string Reply { get { return "ext"; } }
@@ -84,7 +82,6 @@ namespace Sfs2X.Requests
             JsonObject m = Msg("ext");
             m["cmd"] = extCmd;
             m["params"] = Params(parameters);
-            if (room != null) m["room"] = room.Id;
             return m;
         }
     }
@@ -94,7 +91,7 @@ namespace Sfs2X.Requests
         private readonly string message;
         private readonly Room targetRoom;
 
-        public PublicMessageRequest(string message, ISFSObject parameters = null, Room targetRoom = null)
+        public PublicMessageRequest(string message, ISFSObject parameters, Room targetRoom)
         {
             this.message = message;
             this.targetRoom = targetRoom;
@@ -117,7 +114,7 @@ namespace Sfs2X.Requests
         private readonly string message;
         private readonly int recipientId;
 
-        public PrivateMessageRequest(string message, int recipientId, ISFSObject parameters = null)
+        public PrivateMessageRequest(string message, int recipientId)
         {
             this.message = message;
             this.recipientId = recipientId;
@@ -159,7 +156,7 @@ namespace Sfs2X.Requests
     {
         private readonly Room room;
 
-        public LeaveRoomRequest(Room room = null)
+        public LeaveRoomRequest(Room room)
         {
             this.room = room;
         }

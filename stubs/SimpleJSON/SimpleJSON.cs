@@ -39,22 +39,18 @@ namespace SimpleJSON
 
 		public virtual int AsInt {
 			get { int v; return int.TryParse (Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : (int)AsDouble; }
-			set { Value = value.ToString (CultureInfo.InvariantCulture); }
 		}
 
 		public virtual float AsFloat {
 			get { return (float)AsDouble; }
-			set { Value = value.ToString (CultureInfo.InvariantCulture); }
 		}
 
 		public virtual double AsDouble {
 			get { double v; return double.TryParse (Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0; }
-			set { Value = value.ToString (CultureInfo.InvariantCulture); }
 		}
 
 		public virtual bool AsBool {
 			get { bool v; return bool.TryParse (Value, out v) ? v : !string.IsNullOrEmpty (Value); }
-			set { Value = value ? "true" : "false"; }
 		}
 
 		public virtual JSONArray AsArray { get { return this as JSONArray; } }
@@ -362,12 +358,6 @@ namespace SimpleJSON
 		string mData;
 
 		public JSONData (string aData) { mData = aData; }
-
-		public JSONData (double aData) { AsDouble = aData; }
-
-		public JSONData (int aData) { AsInt = aData; }
-
-		public JSONData (bool aData) { AsBool = aData; }
 
 		public override string Value { get { return mData; } set { mData = value; } }
 	}

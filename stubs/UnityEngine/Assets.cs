@@ -26,8 +26,6 @@ namespace UnityEngine
         internal Texture2D() : this(2, 2) { }
         // Without an image decoder the texture keeps its size and the raw bytes.
         public bool LoadImage(byte[] bytes) { data = bytes; return bytes != null && bytes.Length > 0; }
-        public byte[] EncodeToPNG() { return data ?? new byte[0]; }
-        public void Apply() { }
         public void Compress(bool highQuality) { }
     }
 
@@ -46,7 +44,6 @@ namespace UnityEngine
     public partial class Material : Object
     {
         public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
     }
 
     public partial class Font : Object { }

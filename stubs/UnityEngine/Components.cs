@@ -29,16 +29,11 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type t, bool includeInactive = false) { return gameObject.GetComponentsInChildren(t, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type t) { return gameObject.GetComponentInParent(t); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { gameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public partial class Transform : Component, IEnumerable
@@ -75,17 +70,12 @@ namespace UnityEngine
             get { return mParent == null ? localEulerAngles : mParent.eulerAngles + localEulerAngles; }
             set { localEulerAngles = mParent == null ? value : value - mParent.eulerAngles; }
         }
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-        public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo)
+        public void Translate(float x, float y, float z, Space relativeTo)
         {
+            Vector3 translation = new Vector3(x, y, z);
             if (relativeTo == Space.World) position += translation; else localPosition += translation;
         }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
         public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
         public int childCount { get { return children.Count; } }
@@ -106,18 +96,6 @@ namespace UnityEngine
             foreach (Transform c in children) if (c.gameObject.name == name) return c;
             return null;
         }
-        public Transform FindChild(string name) { return Find(name); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.mParent) if (ReferenceEquals(t, p)) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null, true); }
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (mParent == null) return;
-            mParent.children.Remove(this);
-            mParent.children.Insert(Math.Max(0, Math.Min(index, mParent.children.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
     }
 
@@ -134,7 +112,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy) Engine.EnableChanged(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledRaw && gameObject != null && gameObject.activeInHierarchy; } }
     }
 
     public partial class MonoBehaviour : Behaviour
@@ -163,8 +140,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvokes(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -172,7 +147,6 @@ namespace UnityEngine
     public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
     }
 
     public partial class BoxCollider : Collider
@@ -186,22 +160,12 @@ namespace UnityEngine
         float endTime;
         bool playing;
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool loop { get; set; }
-        public bool playOnAwake { get; set; } = true;
         // Plays for the clip's length on the stand-in clock (a blank clip lasts 0 s).
         public bool isPlaying { get { return playing && (loop && clip != null && clip.length > 0 || Engine.Now < endTime); } }
         // What the speaker plays goes to the host's output, as the other device outputs do.
         public void Play() { playing = true; endTime = Engine.Now + (clip != null ? clip.length : 0f); Console.Out.WriteLine("Audio: play " + (clip != null ? clip.name : "nothing")); }
         public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-            float end = Engine.Now + (clip != null ? clip.length : 0f);
-            if (!isPlaying || end > endTime) { endTime = end; playing = true; }
-        }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
     }
@@ -214,7 +178,6 @@ namespace UnityEngine
         public float duration { get; set; } = 0f;
         public bool loop { get; set; }
         public bool isPlaying { get { return playing && (loop || Engine.Now < endTime); } }
-        public bool isStopped { get { return !isPlaying; } }
         public void Play() { Play(true); }
         public void Play(bool withChildren) { playing = true; endTime = Engine.Now + duration; }
         public void Stop() { Stop(true); }

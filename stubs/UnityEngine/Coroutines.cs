@@ -32,8 +32,5 @@ namespace UnityEngine
         internal string level;
         internal int frame;
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : (allowSceneActivation ? 0f : 0.9f); } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
         static string levelRequest;
         static bool inFrame, loading;
         static string dataPath;
-        internal static float levelLoadTime;
 
         sealed class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
             if (!scenes.ContainsKey(sceneName)) sceneOrder.Add(sceneName);
             scenes[sceneName] = components;
         }
-        public static IReadOnlyDictionary<string, Type[]> Scenes { get { return scenes; } }
         public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static string DataPath
         {
@@ -52,9 +50,6 @@ namespace UnityEngine
             }
         }
         public static float Now { get { return Time.unscaledTime; } }
-        public static LocationServiceStatus LocationStatus { get; set; } = LocationServiceStatus.Running;
-        public static float Latitude { get; set; } = 40.7128f;
-        public static float Longitude { get; set; } = -74.0060f;
         public static bool QuitRequested { get; private set; }
         public static IEnumerable<GameObject> Objects { get { return live.Where(g => !g.destroyed).ToArray(); } }
         public static void PressKey(KeyCode key) { keysNext.Add(key); }
@@ -82,16 +77,15 @@ namespace UnityEngine
                 foreach (var d in doomed.ToArray())
                     if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
                 Time.frameCount++;
-                Time.unscaledDeltaTime = deltaTime;
                 Time.unscaledTime += deltaTime;
-                Time.deltaTime = deltaTime * Time.timeScale;
+                Time.deltaTime = deltaTime;
                 Time.time += Time.deltaTime;
                 keysNow = keysNext;
                 keysNext = new HashSet<KeyCode>();
 
                 foreach (AsyncOperation op in loads.ToArray())
                 {
-                    if (op.frame >= Time.frameCount || !op.allowSceneActivation) continue;
+                    if (op.frame >= Time.frameCount) continue;
                     loads.Remove(op);
                     if (op.level != null) LoadNow(op.level);
                     op.isDone = true;
@@ -126,8 +120,7 @@ namespace UnityEngine
             Resources.ClearCache();
             PlayerPrefs.Unload();
             Application.loadedLevelName = ""; Application.loadedLevel = -1;
-            Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0f; Time.frameCount = 0; Time.timeScale = 1f;
-            levelLoadTime = 0f;
+            Time.time = Time.deltaTime = Time.unscaledTime = 0f; Time.frameCount = 0;
         }
 
         // Sends OnApplicationPause(paused) and OnApplicationFocus(!paused) to every live behaviour, as the OS would.
@@ -146,7 +139,6 @@ namespace UnityEngine
         // ---- scenes ----
 
         internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index; }
-        internal static bool LoadPending { get { return loads.Count > 0 || levelRequest != null; } }
 
         // A script's request (during a frame or a load) is carried out at the end of it, the host's at once.
         internal static void LoadLevel(string name)
@@ -187,7 +179,6 @@ namespace UnityEngine
             doomed.RemoveAll(d => d.Key.destroyed);
             Application.loadedLevelName = name;
             Application.loadedLevel = sceneOrder.IndexOf(name);
-            levelLoadTime = Time.time;
 
             var root = new GameObject("UI Root", false) { tag = "UIRoot" };
             var main = new GameObject(types[0].Name, false);
@@ -438,10 +429,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
         }
 
         static void RunInvokes()

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     public abstract partial class UnityEventBase
     {
         public int GetPersistentEventCount() { return 0; }
-        public void RemoveAllListeners() { Clear(); }
         internal abstract void Clear();
     }
 

@@ -1,4 +1,4 @@
-// A small working replacement for UnityEngine.PlayerPrefs, kept in PlayerPrefs.json under Application.persistentDataPath.
+// A small working replacement for UnityEngine.PlayerPrefs, kept in PlayerPrefs.json under Engine.DataPath.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -42,7 +42,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key) is string s ? s : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -51,7 +50,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { return Get(key) is float f ? f : defaultValue; }
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (gate) Prefs.Remove(key); }
-        public static void DeleteAll() { lock (gate) Prefs.Clear(); }
 
         public static void Save()
         {

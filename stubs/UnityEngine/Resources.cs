@@ -25,7 +25,6 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(t)) return view.GetComponent(t);
             return t.IsInstanceOfType(view) ? view : null;
         }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
         internal static void ClearCache() { views.Clear(); }
 

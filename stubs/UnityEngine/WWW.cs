@@ -68,8 +68,6 @@ namespace UnityEngine
         public string url { get; private set; }
         public bool isDone { get { return finished; } }
         public float progress { get { return finished ? 1f : 0f; } }
-        public float uploadProgress { get { return finished ? 1f : 0f; } }
-        public int bytesDownloaded { get { return finished ? body.Length : 0; } }
         public string error { get { return finished ? err : null; } }
         public byte[] bytes { get { return finished ? body : new byte[0]; } }
         public string text { get { return finished ? Encoding.UTF8.GetString(body) : ""; } }
@@ -79,8 +77,6 @@ namespace UnityEngine
         public Texture2D texture { get { var t = new Texture2D(2, 2); LoadImageIntoTexture(t); return t; } }
         public void LoadImageIntoTexture(Texture2D tex) { if (finished && tex != null) tex.LoadImage(body); }
 
-        public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-        public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 
         public void Dispose() { }
     }

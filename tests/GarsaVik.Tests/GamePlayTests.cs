@@ -1,11 +1,11 @@
 // NFL game play (J25-J46, Jalvabex_NFLGame): each from the Player's start, a guest joining a game of the lobby and
 // playing the scripted drive of the server stand-in's world (world.json "gamePlay").
 using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using Xunit;
+using static Run;
 
 public class GamePlayTests
 {
@@ -23,53 +23,17 @@ public class GamePlayTests
 	/// </summary>
 	static string InGame (Server server, string eventId, int row, params string[] lines)
 	{
-		string[] all = new [] { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "tap GameSelect.OnClickGameEvent " + eventId,
-			"click _JoinButton.Button " + row }.Concat (lines).ToArray ();
-		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + Run.NewDataDir () + "\"")) {
-			var output = new StringBuilder ();
-			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginOutputReadLine ();
-			p.BeginErrorReadLine ();
-			int shows = 0;
-			foreach (string line in all) {
-				if (line.StartsWith ("sleep ")) {
-					p.StandardInput.WriteLine ("show");
-					p.StandardInput.Flush ();
-					shows++;
-					for (int i = 0; i < 600 && Shows (Text (output)).Length < shows; i++)
-						Thread.Sleep (50);
-					Thread.Sleep ((int)(double.Parse (line.Substring (6), System.Globalization.CultureInfo.InvariantCulture) * 1000));
-					continue;
-				}
-				if (line == "show")
-					shows++;
-				p.StandardInput.WriteLine (line);
+		var steps = new List<object> { ToLogin, Guest, "tap GameSelect.OnClickGameEvent " + eventId, "click _JoinButton.Button " + row };
+		foreach (string line in lines) {
+			if (!line.StartsWith ("sleep ")) {
+				steps.Add (line);
+				continue;
 			}
-			p.StandardInput.Close ();
-			if (!p.WaitForExit (120000)) {
-				p.Kill (true);
-				throw new Exception ("the Player did not end: " + Text (output));
-			}
-			p.WaitForExit ();
-			return Text (output);
+			int ms = (int)(double.Parse (line.Substring (6), System.Globalization.CultureInfo.InvariantCulture) * 1000);
+			steps.Add ("show");
+			steps.Add ((Action)(() => Thread.Sleep (ms)));
 		}
-	}
-
-	static string Text (StringBuilder b)
-	{
-		lock (b) return b.ToString ();
-	}
-
-	// What each `show` printed, in order (the text after its "level: ").
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static string[] Play (params string[][] parts)
-	{
-		return parts.SelectMany (x => x).ToArray ();
+		return Run.Player (server, Run.NewDataDir (), steps.ToArray ());
 	}
 
 	// J25: the join opens the game screen with the seat's chips, the players, the situation and the play open for picks.
@@ -181,7 +145,7 @@ public class GamePlayTests
 			Assert.Contains ("activeGameItems.oddDesc: Touchdown on this drive", shown [1]);
 			Assert.Contains ("activeGameItems.betAmount: 100", shown [1]);
 			Assert.Contains ("activeGameItems.paysVal: 3X", shown [1]);
-			Assert.Equal (2, server.Output.Split ("/game/activepicks").Length - 1);
+			Assert.Equal (2, Count (server.Output, "/game/activepicks"));
 		}
 	}
 
@@ -219,14 +183,14 @@ public class GamePlayTests
 	// next play opens two seconds later), on the on-deck play (it closes half a second after the pick) and on the
 	// touchdown play, whose next play is the point after touchdown.
 	// (Its two sleeps each add a show before the test's own.)
-	static readonly string[] ToTouchdown = Play (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
+	static readonly string[] ToTouchdown = Lines (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
 
 	// J33: a second into the pass play the long-shot picks pop up; an amount on one of them is submitted.
 	[Fact]
 	public void PopupPicksAreOfferedAndPlaced ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { "sleep 1.5", "wait 1", "show",
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (RunPick, new [] { "sleep 1.5", "wait 1", "show",
 				"click sbOddItems.pickAmountIncrement 2", "click popupSubmitBtn", "show" })));
 			Assert.Contains ("PopupPicksTitle: Long shot picks", shown [1]);
 			Assert.Contains ("sbOddItems.plyrDet.nameLabel: Cee Deep", shown [1]);
@@ -258,7 +222,7 @@ public class GamePlayTests
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [1]);
 			Assert.DoesNotContain ("TTotalBetAmt", shown [2]);
 			Assert.Contains ("open alert: Picks are closed for this play.", shown [3]);
-			Assert.Equal (1, shown [3].Split ("chipBalanceLbl: 5,100").Length - 1);
+			Assert.Equal (1, Count (shown [3], "chipBalanceLbl: 5,100"));
 		}
 	}
 
@@ -267,7 +231,7 @@ public class GamePlayTests
 	public void RepeatPlacesThePreviousPicksAgain ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (new [] { Team, Repeat, "show", "tap AlertDialogEventListener.OnClickOk" }, RunPick,
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (new [] { Team, Repeat, "show", "tap AlertDialogEventListener.OnClickOk" }, RunPick,
 				new [] { Repeat, "show", "wait 3", "show" })));
 			Assert.Contains ("open alert: GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [1]);
@@ -282,7 +246,7 @@ public class GamePlayTests
 	public void PointAfterTouchdownPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" }))).Skip (2).ToArray ();
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("titleLabel: GAMEPLAY_LABEL_PAT", shown [0]);
 			Assert.Contains ("TPAGD_palbl: 0", shown [0]);
 			Assert.Contains ("TPANGD_palbl: 0", shown [0]);
@@ -297,7 +261,7 @@ public class GamePlayTests
 	public void KickOffReturnPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", "show", Plus,
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", "show", Plus,
 				"click kickOrPuntSubmitBtn", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("KickOrPuntReturnPicksTitle: Kick-off return", shown [0]);
 			Assert.Contains ("TKRTB_palbl: 0", shown [0]);
@@ -312,7 +276,7 @@ public class GamePlayTests
 	public void OnDeckPicksStayPendingUntilResolved ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat,
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat,
 				"sleep 1", "wait 1", "tap NFLGamePlay.OnClickPendingPicks", "show", "tap NFLGamePlay.OnClickPendingPicks", "wait 2", "show", Repeat, "show" })));
 			Assert.Contains ("_PendingPicksCountLabel: 1", shown [2]);
 			Assert.Contains ("components.EventHeaderLabel: (A)1st & 10 @ DAL 41", shown [2]);
@@ -329,7 +293,7 @@ public class GamePlayTests
 	public void RefundNotificationGivesTheChipsBack ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { Repeat, "wait 3", Repeat, "show", "sleep 2.5", "wait 1", "show" })));
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (RunPick, new [] { Repeat, "wait 3", Repeat, "show", "sleep 2.5", "wait 1", "show" })));
 			Assert.Contains ("headerLabel: Picks refunded", shown [0]);
 			Assert.Contains ("msgLabel: Holding on the offense, the play does not count. Your picks on it are refunded.", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [0]);
@@ -417,7 +381,7 @@ public class GamePlayTests
 	public void PlayRecapShowsTheLastPlay ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (new [] { "tap NFLGamePlay.OnClickRecap", "show", "tap AlertDialogEventListener.OnClickOk" },
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (new [] { "tap NFLGamePlay.OnClickRecap", "show", "tap AlertDialogEventListener.OnClickOk" },
 				RunPick, new [] { "tap NFLGamePlay.OnClickRecap", "show" })));
 			Assert.Contains ("open alert: There is no play to recap yet.", shown [0]);
 			Assert.Contains ("messageLine1: Tony Rush runs up the middle for 4 yards", shown [1]);
@@ -433,7 +397,7 @@ public class GamePlayTests
 	public void ScoreTrackListsThePlayers ()
 	{
 		using (var server = new Server ()) {
-			string shown = Shows (InGame (server, "E1501", 1, Play (RunPick, new [] { "tap NFLGamePlay.OnClickFriendsScoreTrack", "show" }))) [0];
+			string shown = Shows (InGame (server, "E1501", 1, Lines (RunPick, new [] { "tap NFLGamePlay.OnClickFriendsScoreTrack", "show" }))) [0];
 			Assert.Contains ("scoreBoardItem.Name: BLITZKIN..", shown);
 			Assert.Contains ("scoreBoardItem.Score: 1,200", shown);
 			Assert.Contains ("scoreBoardItem.Score: 200", shown);
@@ -444,10 +408,10 @@ public class GamePlayTests
 
 	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, then the prize.
 	[Fact]
-	public void GameResultAfterTheLastPlay ()
+	public void GameResultAfterTheLastLines ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Play (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", Plus,
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", Plus,
 				"click kickOrPuntSubmitBtn", "wait 3", "click TMRBtn", Plus, Submit, "wait 3", "show", "tap GameResultsHandler.DragFront", "show", "tap NFLGamePlay.OnClickGameResultPopupClose", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("GRtotlScore: ", shown [0]);
 			Assert.Contains ("nameLbl: BlitzKing", shown [0]);

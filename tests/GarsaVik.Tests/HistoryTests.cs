@@ -1,15 +1,13 @@
 // History and picks (J52-J55): game history with its result pages and resolved side bets, the pick history's pages,
 // active picks by category, team and type, and the leaderboards, each walked through the Player from its start as a guest.
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class HistoryTests
 {
-	static readonly string[] Lobby = { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "key Escape" };
-
 	// Joins Rookie Table (NYG - DAL), bets 500 on the first quick pick (run) of the open play, and goes back to the lobby.
-	static readonly string[] Played = { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "tap GameSelect.OnClickGameEvent E1501",
+	static readonly string[] Played = { ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501",
 		"click _JoinButton.Button 2", "click sbOddItems.largePickAmountIncrement1 1", "click _shortQuickPicksBetSubmitBtn", "wait 2" };
 	static readonly string[] ToLobby = { "tap NFLGamePlay.ShowGameLobby" };
 	static readonly string[] History = { "click _MenuButton.Button 7", "tap UserProfile.OnClickPickHistory" };
@@ -17,21 +15,6 @@ public class HistoryTests
 	// Green Bay's first pick in the side-bet market (Green Bay wins the game), whose outcome the world knows: the guest takes RICKSBET.
 	static readonly string[] TookRicksBet = { "click _MenuButton.Button 2", "click _RowBtn 1", "click _AcceptBtn 1", "click PopupAcceptBtn",
 		"click sba_PopupCloseBtn", "key Escape" };
-
-	static string[] Lines (params object[] parts)
-	{
-		return parts.SelectMany (p => p as string[] ?? new[] { (string)p }).ToArray ();
-	}
-
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static int Count (string text, string part)
-	{
-		return Regex.Matches (text, Regex.Escape (part)).Count;
-	}
 
 	// J52: the profile's pick history lists the games played; a game's view opens its result pages (total score, prize
 	// pool); back returns to the list, then to the profile.

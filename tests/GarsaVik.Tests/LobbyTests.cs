@@ -8,37 +8,19 @@ using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class LobbyTests
 {
-	// A new install's guest login plays now: with no game to rejoin it lands on the game list.
-	static readonly string[] Guest = { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest" };
-	static readonly string[] Lobby = Guest.Concat (new[] { "key Escape" }).ToArray ();
 	// The games of NYG - DAL: Sunday Night Crew (public), Rookie Table (public, fee 50), Office League (private).
-	static readonly string[] Search = Guest.Concat (new[] { "tap GameSelect.OnClickGameEvent E1501" }).ToArray ();
+	static readonly string[] Search = { ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501" };
 	// A filter nothing matches (3 opponents, unlimited picks), answered by an alert whose Create leads to the create page.
-	static readonly string[] CreatePage = Search.Concat (new[] { "click _FilterEditBtn", "click _NoOfPlayers.ToggleGroupItems[1].UIToggle",
-		"click _SearchBtn.Button", "tap AlertDialogEventListener.OnClickCancel" }).ToArray ();
-
-	static string[] Lines (params object[] parts)
-	{
-		return parts.SelectMany (p => p as string[] ?? new[] { (string)p }).ToArray ();
-	}
+	static readonly string[] CreatePage = Lines (Search, "click _FilterEditBtn", "click _NoOfPlayers.ToggleGroupItems[1].UIToggle",
+		"click _SearchBtn.Button", "tap AlertDialogEventListener.OnClickCancel");
 
 	static string Here ([CallerFilePath] string file = null)
 	{
 		return Path.GetDirectoryName (file);
-	}
-
-	static int Count (string text, string part)
-	{
-		return Regex.Matches (text, Regex.Escape (part)).Count;
-	}
-
-	// The output of the n-th show (1-based).
-	static string Shown (string output, int n)
-	{
-		return output.Split ("level: ") [n];
 	}
 
 	// J17, J18: play now asks for the active games, finds none and opens the game list; dragging to its end brings
@@ -47,9 +29,9 @@ public class LobbyTests
 	public void PlayNowOpensTheGameListAndPagesItsEvents ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (Guest, "show",
+			string shown = Run.Player (server, Run.NewDataDir (), Lines (ToLogin, Guest, "show",
 				"tap PaginationManager.OnDragFinished", "tap PaginationManager.OnDragFinished", "show"));
-			string first = Shown (shown, 1), paged = Shown (shown, 2);
+			string first = Shows (shown) [0], paged = Shows (shown) [1];
 			Assert.StartsWith ("Jalvabex_GameSelect", first);
 			Assert.Contains ("_screenHeader: GAMESELECT_TITLE", first);
 			Assert.Contains ("_TeamList[0].HomeTeam.MainHeading: NYG", first);
@@ -72,11 +54,11 @@ public class LobbyTests
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "click PlayModeButton",
 				"tap PickTypePopup.OnClickDrivePicks", "tap GameSelect.OnClickGameEvent E1502", "show",
 				"key Escape", "tap GameSelect.OnClickGameEvent E1501", "show"));
-			Assert.StartsWith ("Jalvabex_GameSelect", Shown (shown, 1));
-			Assert.Contains ("_PlayType.PlaymodeText: PLAY_MODE_DRIVE_PICKS_ONLY", Shown (shown, 1));
-			Assert.Equal (1, Count (Shown (shown, 1), "_GameName.CustomLabelItem"));
-			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shown (shown, 1));
-			Assert.Contains ("open alert: No open game matches your search", Shown (shown, 2));
+			Assert.StartsWith ("Jalvabex_GameSelect", Shows (shown) [0]);
+			Assert.Contains ("_PlayType.PlaymodeText: PLAY_MODE_DRIVE_PICKS_ONLY", Shows (shown) [0]);
+			Assert.Equal (1, Count (Shows (shown) [0], "_GameName.CustomLabelItem"));
+			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shows (shown) [0]);
+			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [1]);
 		}
 	}
 
@@ -88,7 +70,7 @@ public class LobbyTests
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Search, "show", "click _FilterEditBtn", "show",
 				"click _NoOfPlayers.ToggleGroupItems[3].UIToggle", "click _PayoutStructure.ToggleGroupItems[1].UIToggle",
 				"click _EntryFeePlus", "show", "click _SearchBtn.Button", "show"));
-			string results = Shown (shown, 1), filter = Shown (shown, 2), chosen = Shown (shown, 3), found = Shown (shown, 4);
+			string results = Shows (shown) [0], filter = Shows (shown) [1], chosen = Shows (shown) [2], found = Shows (shown) [3];
 			Assert.Contains ("_screenHeader: AVAILABLE_GAMES_TITLE", results);
 			Assert.Equal (3, Count (results, "_JoinButton.Label: COMMON_BUTTON_JOIN"));
 			Assert.Contains ("_GameName.CustomLabelItem: OFFICE LEAGUE", results);
@@ -118,14 +100,14 @@ public class LobbyTests
 				"type GameCreatePage._GameName Pals", "type GameCreatePage._Password secret1", "type GameCreatePage._CnfrmPassword secret2",
 				"click _CreateButton", "show",
 				"type GameCreatePage._GameName Gridiron Pals", "type GameCreatePage._CnfrmPassword secret1", "click _CreateButton", "show"));
-			string page = Shown (shown, 1), empty = Shown (shown, 2), wrong = Shown (shown, 3);
+			string page = Shows (shown) [0], empty = Shows (shown) [1], wrong = Shows (shown) [2];
 			Assert.Contains ("_screenHeader: GAME_CREATE_TITLE", page);
 			Assert.Contains ("input _Password: ", page);
 			Assert.Contains ("_GameMode.TxtLabel.TxtLabel: COMMON_LABEL_PRIVATE", page);
 			Assert.Contains ("_GameNameErr: COMMON_LABEL_VALIDATE_GAME_NAME", empty);
 			Assert.Contains ("_GameNameErr: GAME_NAME_MIN_MAX", wrong);
 			Assert.Contains ("_GameCnfrmPasswordErr: COMMON_LABEL_VALIDATE_PWD_MISMATCHED", wrong);
-			Assert.StartsWith ("Jalvabex_NFLGame", Shown (shown, 4));
+			Assert.StartsWith ("Jalvabex_NFLGame", Shows (shown) [3]);
 			Assert.Equal (1, Count (server.Output, "SFS ext GameCreate"));
 			Assert.True (server.Output.IndexOf ("SFS ext GameCreate") < server.Output.IndexOf ("SFS ext GameJoin"));
 		}
@@ -155,9 +137,9 @@ public class LobbyTests
 				"type AlertDialogEventListener.mInput wrongpass", "tap AlertDialogEventListener.OnClickOk", "show",
 				"tap AlertDialogEventListener.OnClickOk", "click _JoinButton.Button 3",
 				"type AlertDialogEventListener.mInput blitz2026", "tap AlertDialogEventListener.OnClickOk", "show"));
-			Assert.Contains ("open alert: COMMON_LABEL_ALERT_HEADER_GAMEJOIN_PWD | COMMON_LABEL_ALERT_MSG_GAMEJOIN_PWDOffice League", Shown (shown, 1));
-			Assert.Contains ("open alert: The password for Office League is incorrect.", Shown (shown, 2));
-			Assert.StartsWith ("Jalvabex_NFLGame", Shown (shown, 3));
+			Assert.Contains ("open alert: COMMON_LABEL_ALERT_HEADER_GAMEJOIN_PWD | COMMON_LABEL_ALERT_MSG_GAMEJOIN_PWDOffice League", Shows (shown) [0]);
+			Assert.Contains ("open alert: The password for Office League is incorrect.", Shows (shown) [1]);
+			Assert.StartsWith ("Jalvabex_NFLGame", Shows (shown) [2]);
 			Assert.Equal (2, Count (server.Output, "SFS ext GameJoin"));
 		}
 	}
@@ -171,7 +153,7 @@ public class LobbyTests
 			string data = Run.NewDataDir ();
 			Assert.Contains ("level: Jalvabex_NFLGame", Run.Player (server, data, Lines (Search, "click _JoinButton.Button 2", "show")));
 			string active = Run.Player (server, data, "show", "click _PrizePoolButton.Button 1", "show", "click _JoinButton.Button 1", "show");
-			string row = Shown (active, 1), payout = Shown (active, 2);
+			string row = Shows (active) [0], payout = Shows (active) [1];
 			Assert.StartsWith ("Jalvabex_ActiveGames", row);
 			Assert.Contains ("_GameplayTypeHeader: PLAY_MODE_PLAY_BY_PLAY", row);
 			Assert.Contains ("_GameName.CustomLabelItem: ROOKIE TABLE", row);
@@ -183,10 +165,10 @@ public class LobbyTests
 			Assert.Contains ("_projectedPayoutsItems.rankTxt: 1", payout);
 			Assert.Contains ("_projectedPayoutsItems.currencyValueTxt: 200", payout);
 			Assert.Contains ("_projectedPayoutsItems.percentTxt: 100", payout);
-			Assert.StartsWith ("Jalvabex_NFLGame", Shown (active, 3));
+			Assert.StartsWith ("Jalvabex_NFLGame", Shows (active) [2]);
 			string money = Run.Player (server, data, "key Escape", "show", "click _MenuButton.Button 5", "show");
-			Assert.StartsWith ("Jalvabex_GameLobby", Shown (money, 1));
-			Assert.Contains ("chipBalanceLbl: 4,950", Shown (money, 2));
+			Assert.StartsWith ("Jalvabex_GameLobby", Shows (money) [0]);
+			Assert.Contains ("chipBalanceLbl: 4,950", Shows (money) [1]);
 			Assert.Equal (1, Count (server.Output, "/game/payout"));
 		}
 	}
@@ -201,7 +183,7 @@ public class LobbyTests
 				"click _MenuButton.Button 11", "key Escape", "show", "key Escape", "show", "tap AlertDialogEventListener.OnClickCancel",
 				"click _MenuButton.Button 3", "show", "key Escape", "click _MenuButton.Button 1", "show", "key Escape",
 				"click _MenuButton.Button 9", "show"));
-			string lobby = Shown (shown, 1);
+			string lobby = Shows (shown) [0];
 			Assert.StartsWith ("Jalvabex_GameLobby", lobby);
 			string[] menu = { "Game Select", "Side Bets Market", "Active Games", "Active Picks", "Buy Chips", "Friends", "Profile",
 				"How To Play", "Settings", "Help & Support", "Game Rules", "Email Support" };
@@ -209,11 +191,11 @@ public class LobbyTests
 			string afterLobby = shown.Substring (shown.IndexOf ("level: Jalvabex_GameLobby"));
 			Assert.Contains ("Handheld: PlayFullScreenMovie https://games.pickgame.example/howtoplay/htpMedium/prog_index.m3u8", afterLobby);
 			Assert.Contains ("WebView: https://site.example/mapp/game-rules.html", afterLobby);
-			Assert.DoesNotContain ("open alert", Shown (shown, 2));
-			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT | Continue | Cancel", Shown (shown, 3));
-			Assert.StartsWith ("Jalvabex_ActiveGames", Shown (shown, 4));
-			Assert.StartsWith ("Jalvabex_GameSelect", Shown (shown, 5));
-			Assert.StartsWith ("Jalvabex_Settings", Shown (shown, 6));
+			Assert.DoesNotContain ("open alert", Shows (shown) [1]);
+			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT | Continue | Cancel", Shows (shown) [2]);
+			Assert.StartsWith ("Jalvabex_ActiveGames", Shows (shown) [3]);
+			Assert.StartsWith ("Jalvabex_GameSelect", Shows (shown) [4]);
+			Assert.StartsWith ("Jalvabex_Settings", Shows (shown) [5]);
 		}
 	}
 
@@ -224,10 +206,10 @@ public class LobbyTests
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (CreatePage, "key Escape", "show", "key Escape", "show",
 				"key Escape", "show"));
-			Assert.Contains ("_screenHeader: AVAILABLE_GAMES_TITLE", Shown (shown, 1));
-			Assert.Contains ("_screenHeader: GAMESELECT_TITLE", Shown (shown, 2));
-			Assert.DoesNotContain ("_JoinButton", Shown (shown, 2));
-			Assert.StartsWith ("Jalvabex_GameLobby", Shown (shown, 3));
+			Assert.Contains ("_screenHeader: AVAILABLE_GAMES_TITLE", Shows (shown) [0]);
+			Assert.Contains ("_screenHeader: GAMESELECT_TITLE", Shows (shown) [1]);
+			Assert.DoesNotContain ("_JoinButton", Shows (shown) [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [2]);
 		}
 	}
 
@@ -239,9 +221,9 @@ public class LobbyTests
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "key Escape", "show",
 				"tap AlertDialogEventListener.OnClickCancel", "click nflClickBtnGo", "show"));
-			Assert.StartsWith ("Jalvabex_Multi_Product_Lobby", Shown (shown, 1));
-			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT | Continue | Cancel", Shown (shown, 1));
-			Assert.StartsWith ("Jalvabex_GameLobby", Shown (shown, 2));
+			Assert.StartsWith ("Jalvabex_Multi_Product_Lobby", Shows (shown) [0]);
+			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT | Continue | Cancel", Shows (shown) [0]);
+			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [1]);
 			Assert.Contains ("/game/available/get", server.Output);
 		}
 		string world = Path.Combine (Run.NewDataDir (), "world.json");
@@ -250,7 +232,7 @@ public class LobbyTests
 		File.WriteAllText (world, w.ToJsonString ());
 		using (var server = new Server ("--data", world)) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show"));
-			Assert.StartsWith ("Jalvabex_GameLobby", Shown (shown, 1));
+			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [0]);
 			Assert.True (server.Output.IndexOf ("/game/available/get") < server.Output.IndexOf ("/auth/sports/select"));
 		}
 	}

@@ -1,43 +1,12 @@
 // The login screens (J05-J14): each job from the Player's start, with what a person types, and the checks the screens make.
-using System;
-using System.Linq;
-using System.Net.Http;
-using System.Text;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class LoginTests
 {
-	const string ToLogin = "tap HowToPlay.OnClickContinue";
 	// Where a login ends for an account with no active games: Play Now opens the game list.
 	const string PlayNow = "Jalvabex_GameSelect";
 	const string Settings = "click _MenuButton.Button 9";
-
-	// What each `show` printed, in order.
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static int Count (string text, string part)
-	{
-		return Regex.Matches (text, Regex.Escape (part)).Count;
-	}
-
-	// An account made on the server stand-in as another phone's sign-up would.
-	static void Register (Server server, string user, string email, string password)
-	{
-		string body = "{\"username\":\"" + user + "\",\"useremail\":\"" + email + "\",\"credential\":[{\"type\":\"password\",\"value\":\"" + password + "\"}]}";
-		using (var http = new HttpClient ())
-			http.Send (new HttpRequestMessage (HttpMethod.Post, server.Url + "/ringitgames-auth/auth/register/iproaccount") {
-				Content = new StringContent (body, Encoding.UTF8, "application/json") }).EnsureSuccessStatusCode ();
-	}
-
-	static string[] SignIn (string user, string password, params string[] then)
-	{
-		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password,
-			"tap JalvabexLogin.OnClickSignupOrSignIn" }.Concat (then).ToArray ();
-	}
 
 	static readonly string[] SignUpFields = { "tap JalvabexLogin.OnClickCreateGarsaVikAccount",
 		"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
@@ -48,7 +17,7 @@ public class LoginTests
 	public void GuestLoginGoesOnToPlayNow ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickGuest", "show");
+			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "show");
 			Assert.Contains ("/ringitgames-auth/auth/guestlogin", server.Output);
 			Assert.StartsWith (PlayNow, Shows (shown) [0]);
 		}
@@ -59,7 +28,7 @@ public class LoginTests
 	public void SignInChecksFieldsRefusesAWrongPasswordAndLogsIn ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "player1", "player1@example.com", "secret1");
+			Register (server, "player1", "secret1");
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin,
 				"tap JalvabexLogin.OnClickSignupOrSignIn", "show",
 				"type JalvabexLogin.userEmailTxt player1@example.com", "type JalvabexLogin.userPasswordTxt wrong99",
@@ -104,9 +73,9 @@ public class LoginTests
 	public void SignUpWithATakenNameIsRefused ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "newbie1", "first@example.com", "secret1");
-			string shown = Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields)
-				.Concat (new [] { "tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ());
+			Register (server, "newbie1", "secret1", "first@example.com");
+			string shown = Run.Player (server, Run.NewDataDir (), Lines (ToLogin, SignUpFields,
+				"tap JalvabexLogin.OnClickSignupOrSignIn", "show"));
 			Assert.Contains ("open alert: That user name or e-mail is already registered.", shown);
 			Assert.StartsWith ("Jalvabex_Login", Shows (shown) [0]);
 		}
@@ -118,11 +87,11 @@ public class LoginTests
 	public void SignUpWithAPromoCode ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields).Concat (new [] {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Lines (ToLogin, SignUpFields,
 				"click _ApplyPromoCodeBtn", "show", "type JalvabexLogin._ApplyPromoCodelblBtn ABC", "click _ApplyPromoCodeBtn", "show",
 				"type JalvabexLogin._ApplyPromoCodelblBtn NOSUCHCODE", "click _ApplyPromoCodeBtn", "show",
 				"type JalvabexLogin._ApplyPromoCodelblBtn WELCOME500", "click _ApplyPromoCodeBtn", "click _ApplyPromoCodeBtn", "show",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ()));
+				"tap JalvabexLogin.OnClickSignupOrSignIn", "show")));
 			Assert.Contains ("_promocodeValidation: NFL_JALVABEX_SIGNUP__FREECHIPS_PROMO_CODE_VALIDATE", shown [0]);
 			Assert.Contains ("_promocodeValidation: NFL_JALVABEX_SIGNUP__FREECHIPS_PROMO_CODE_INVALID", shown [1]);
 			Assert.Contains ("_promocodeValidation: This promo code is not valid.", shown [2]);
@@ -139,12 +108,12 @@ public class LoginTests
 	public void AgeVerificationChecksTheDateOfBirth ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin }.Concat (SignUpFields).Concat (new [] {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Lines (ToLogin, SignUpFields,
 				"type JalvabexLogin._ApplyPromoCodelblBtn KICKOFF1000", "click _ApplyPromoCodeBtn", "tap JalvabexLogin.OnClickSignupOrSignIn", "show",
 				"tap JalvabexLogin.OnClickOpenyearDropDown", "click click 2", "show",
 				"tap JalvabexLogin.OnClickOpenMonthDropDown", "click click 2", "tap JalvabexLogin.OnClickOpenDayDropDown", "click click 31", "show",
 				"tap JalvabexLogin.OnClickOpenyearDropDown", "click click 31", "tap JalvabexLogin.OnClickOpenDayDropDown", "click click 1",
-				"click _AgevalidationSubumitBtn", "show", "toggle JalvabexLogin._TermsButton off", "show", "click _AgevalidationSubumitBtn", "show" }).ToArray ()));
+				"click _AgevalidationSubumitBtn", "show", "toggle JalvabexLogin._TermsButton off", "show", "click _AgevalidationSubumitBtn", "show")));
 			Assert.Contains ("_DobDesclbl: You must be 21 or older to claim this offer.", shown [0]);
 			Assert.Contains ("_ConformationTxtlbl: I certify that the date of birth I entered is correct.", shown [0]);
 			Assert.Contains ("/auth/signup/validate", server.Output);
@@ -164,8 +133,8 @@ public class LoginTests
 	public void RegisterTurnsTheGuestIntoAnAccount ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), new [] { ToLogin, "tap JalvabexLogin.OnClickGuest", "key Escape",
-				"tap LobbyManager.OnclickRegister", "show" }.Concat (SignUpFields).Concat (new [] { "tap JalvabexLogin.OnClickSignupOrSignIn", "show" }).ToArray ()));
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Lines (Lobby,
+				"tap LobbyManager.OnclickRegister", "show", SignUpFields, "tap JalvabexLogin.OnClickSignupOrSignIn", "show")));
 			Assert.StartsWith ("Jalvabex_Login", shown [0]);
 			Assert.Contains ("/auth/user/email", server.Output);
 			Assert.Contains ("/auth/convert/user", server.Output);
@@ -179,7 +148,7 @@ public class LoginTests
 	public void ForgotPasswordShowsTheConfirmationPopup ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "player2", "player2@example.com", "secret1");
+			Register (server, "player2", "secret1");
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin,
 				"tap JalvabexLogin.OnClickShowForgotPassword", "tap JalvabexLogin.OnClickRecoverAccount", "show",
 				"type JalvabexLogin.emailOrUserNameInputField nobody99", "tap JalvabexLogin.OnClickRecoverAccount", "show",
@@ -216,7 +185,7 @@ public class LoginTests
 	public void LogoutAsksAndEndsTheSession ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "player3", "player3@example.com", "secret1");
+			Register (server, "player3", "secret1");
 			string data = Run.NewDataDir ();
 			string[] shown = Shows (Run.Player (server, data, SignIn ("player3", "secret1", "key Escape", Settings,
 				"click LogoutButton", "show", "tap AlertDialogEventListener.OnClickCancel", "show",
@@ -236,7 +205,7 @@ public class LoginTests
 	public void ChangePasswordChecksTheFormAndChangesIt ()
 	{
 		using (var server = new Server ()) {
-			Register (server, "player4", "player4@example.com", "secret1");
+			Register (server, "player4", "secret1");
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player4", "secret1", "key Escape", Settings,
 				"click PasswordButton", "tap PasswordManagement.OnClickSubmit", "show",
 				"type PasswordManagement.currPwd wrong11", "type PasswordManagement.newPwd newpass1", "type PasswordManagement.confirmPwd newpass2",

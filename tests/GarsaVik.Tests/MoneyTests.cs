@@ -2,31 +2,19 @@
 // each walked through the Player from its start as a guest.
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class MoneyTests
 {
-	static readonly string[] Lobby = { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "key Escape" };
-	static readonly string[] AccountFunds = Lobby.Concat(new[] { "click _MenuButton.Button 7", "tap UserProfile.ShowAccountFunds" }).ToArray();
+	static readonly string[] AccountFunds = Lines (Lobby, "click _MenuButton.Button 7", "tap UserProfile.ShowAccountFunds");
 
 	// The first withdrawal: the address typed and the country and state picked from their lists.
 	static readonly string[] Address = {
 		"type WithdrawFunds.FirstName Pat", "type WithdrawFunds.lastname Player", "type WithdrawFunds.Street1 1 Main Street",
 		"type WithdrawFunds.Street2 Apt 2", "type WithdrawFunds.city Trenton", "type WithdrawFunds.zip 08608",
 		"tap WithdrawFunds.OpenCountryList", "click _StateCountryItem._OnClick 1", "tap WithdrawFunds.OpenStateList", "click StateItem(Clone)" };
-
-	static string[] Lines(params object[] parts)
-	{
-		return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-	}
-
-	static int Count(string text, string part)
-	{
-		return Regex.Matches(text, Regex.Escape(part)).Count;
-	}
 
 	// J47: the packages are listed; the store stand-in leaves the purchase unpaid, so it ends cancelled
 	// (Continue keeps shopping, Cancel leaves) and the balance stays.
@@ -92,14 +80,14 @@ public class MoneyTests
 				"tap AddFunds.OnClickAddFunds", "show", "type AddFunds.inputAmt 3", "tap AddFunds.OnClickAddFunds", "show",
 				"type AddFunds.inputAmt 20", "tap AddFunds.OnClickAddFunds", "show",
 				"tap AddFunds.OnClickClose", "tap LobbyManager.OnclickAddFunds", "show"));
-			string[] views = shown.Split ("level: ");
-			Assert.StartsWith ("Jalvabex_AddFunds", views [1]);
-			Assert.Contains ("lblAmtVal: COMMON_LABEL_VALIDATE_WITHDRAW_AMT", views [1]);
-			Assert.Contains ("lblAmtVal: COMMON_LABEL_INVALID_AMOUNT", views [2]);
-			Assert.DoesNotContain ("lblAmtVal", views [3]);
-			Assert.Contains ("validState: COMMON_LABEL_VALIDATE_STATE", views [3]);
-			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [3]);
-			Assert.StartsWith ("Jalvabex_garsaVikLoginByPass", views [4]);
+			string[] views = Shows (shown);
+			Assert.StartsWith ("Jalvabex_AddFunds", views [0]);
+			Assert.Contains ("lblAmtVal: COMMON_LABEL_VALIDATE_WITHDRAW_AMT", views [0]);
+			Assert.Contains ("lblAmtVal: COMMON_LABEL_INVALID_AMOUNT", views [1]);
+			Assert.DoesNotContain ("lblAmtVal", views [2]);
+			Assert.Contains ("validState: COMMON_LABEL_VALIDATE_STATE", views [2]);
+			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [2]);
+			Assert.StartsWith ("Jalvabex_garsaVikLoginByPass", views [3]);
 		}
 	}
 
@@ -114,15 +102,15 @@ public class MoneyTests
 				"type WithdrawFunds.amountTowd 300", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk",
 				"type WithdrawFunds.amountTowd 5", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk",
 				"type WithdrawFunds.amountTowd 25", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
-			string[] views = shown.Split ("level: ");
-			Assert.Contains ("validFirstName: COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME", views [1]);
-			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [1]);
-			Assert.Contains ("open alert: You don't have sufficient amount to withdraw", views [2]);
-			Assert.Contains ("open alert: The smallest withdrawal is $10.00.", views [3]);
-			Assert.Contains ("open alert: Your withdrawal of $25.00 is on its way", views [4]);
-			Assert.StartsWith ("Jalvabex_AccountFunds", views [5]);
-			Assert.Contains ("fundsBal: $225.00", views [5]);
-			Assert.Contains ("availableForWD: $175.00", views [5]);
+			string[] views = Shows (shown);
+			Assert.Contains ("validFirstName: COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME", views [0]);
+			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [0]);
+			Assert.Contains ("open alert: You don't have sufficient amount to withdraw", views [1]);
+			Assert.Contains ("open alert: The smallest withdrawal is $10.00.", views [2]);
+			Assert.Contains ("open alert: Your withdrawal of $25.00 is on its way", views [3]);
+			Assert.StartsWith ("Jalvabex_AccountFunds", views [4]);
+			Assert.Contains ("fundsBal: $225.00", views [4]);
+			Assert.Contains ("availableForWD: $175.00", views [4]);
 			Assert.Equal (2, Count (server.Output, "/funds/withdraw/complete"));
 		}
 	}
@@ -152,11 +140,11 @@ public class MoneyTests
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (lines, "tap AccountFunds.OnClickTransactionHistory", "show",
 				"tap PaginationManager.OnDragFinished", "show"));
-			string[] views = shown.Split ("level: ");
-			Assert.Contains ("open alert: You have no transactions yet.", views [1]);
-			Assert.Equal (10, Count (views [2], "_TransactionType: WITHDRAWAL PENDING"));
-			Assert.Equal (11, Count (views [3], "_TransactionType: WITHDRAWAL PENDING"));
-			Assert.Contains ("_CurrencyBalance: $240.00", views [3]);
+			string[] views = Shows (shown);
+			Assert.Contains ("open alert: You have no transactions yet.", views [0]);
+			Assert.Equal (10, Count (views [1], "_TransactionType: WITHDRAWAL PENDING"));
+			Assert.Equal (11, Count (views [2], "_TransactionType: WITHDRAWAL PENDING"));
+			Assert.Contains ("_CurrencyBalance: $240.00", views [2]);
 			Assert.Equal (3, Count (server.Output, "/purchase/txn/history"));
 		}
 	}
@@ -165,10 +153,7 @@ public class MoneyTests
 	// billing stand-in to paid (the Player and the shipped settings have no way to).
 	static string InProcessPaidPlayer (Server server, string dataDir, string[] lines)
 	{
-		var own = new DirectoryInfo (AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar));
-		string bin = own.Parent.Name == "GarsaVik.Tests" && own.Parent.Parent.Name == "bin"
-			? Path.Combine (own.Parent.Parent.FullName, "Player", own.Name)
-			: own.FullName.Replace (Path.Combine ("tests", "GarsaVik.Tests"), "Player");
+		string bin = Run.Bin ("Player");
 		Type player = Assembly.LoadFrom (Path.Combine (bin, "Player.dll")).GetType ("Player");
 		Assembly.LoadFrom (Path.Combine (bin, "Stubs.dll")).GetType ("Billing.InAppBillingPlugin").GetField ("Paid").SetValue (null, true);
 		var output = new StringWriter ();

@@ -2,66 +2,16 @@
 // collection, J73 A/B variants, J74 images, J75 coin-toss sound, J76 onboarding popups, J79 the instance switch): each
 // from the Player's start.
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
+using static Run;
 
 public class PlatformTests
 {
-	const string ToLogin = "tap HowToPlay.OnClickContinue";
-	const string Guest = "tap JalvabexLogin.OnClickGuest";
-
-	// What each `show` printed, in order.
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static int Count (string text, string part)
-	{
-		return Regex.Matches (text, Regex.Escape (part)).Count;
-	}
-
-	// Runs the Player: a string step is a typed line; an Action step is what happens outside the phone (a server push),
-	// done once the Player has printed every `show` typed before it.
-	static string Play (Server server, string dataDir, params object[] steps)
-	{
-		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
-			var output = new StringBuilder ();
-			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginOutputReadLine ();
-			p.BeginErrorReadLine ();
-			int shows = 0;
-			foreach (object step in steps) {
-				string line = step as string;
-				if (line != null) {
-					p.StandardInput.WriteLine (line);
-					shows += line == "show" ? 1 : 0;
-					continue;
-				}
-				for (DateTime until = DateTime.Now.AddSeconds (60); DateTime.Now < until; Thread.Sleep (20))
-					lock (output)
-						if (Count (output.ToString (), "level: ") >= shows)
-							break;
-				((Action)step) ();
-			}
-			p.StandardInput.Close ();
-			if (!p.WaitForExit (60000)) {
-				p.Kill (true);
-				throw new Exception ("the Player did not end: " + output);
-			}
-			p.WaitForExit ();
-			lock (output)
-				return output.ToString ();
-		}
-	}
-
 	// The stand-in's hook: pushes the world notification of that name over SmartFox, as the campaign tool would.
 	static Action Notify (Server server, string name)
 	{
@@ -77,18 +27,6 @@ public class PlatformTests
 	{
 		string json = "{\"type\":\"invite\",\"stype\":\"" + stype + "\",\"mode\":\"" + mode + "\",\"userGameId\":\"1\",\"fuuid\":\"1000\"}";
 		return "deeplink {\"content\":{\"url\":\"data=" + Convert.ToBase64String (Encoding.UTF8.GetBytes (json)) + "\"},\"status_code\":200,\"response_type\":1}";
-	}
-
-	static void Register (Server server, string user, string password)
-	{
-		string body = "{\"username\":\"" + user + "\",\"useremail\":\"" + user + "@example.com\",\"credential\":[{\"type\":\"password\",\"value\":\"" + password + "\"}]}";
-		using (var http = new HttpClient ())
-			http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
-	}
-
-	static string[] SignIn (string user, string password)
-	{
-		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password, "tap JalvabexLogin.OnClickSignupOrSignIn" };
 	}
 
 	// J03/J04: the start only reads the GPS and sends nothing; the in-session recheck comes after 20 minutes of real time.
@@ -124,8 +62,8 @@ public class PlatformTests
 	{
 		using (var server = new Server ()) {
 			Register (server, "player1", "secret1");
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1").Concat (new [] {
-				DeepLink ("GAMEJOIN", "FAN"), "show", "tap AlertDialogEventListener.OnClickOk", "show" }).ToArray ()));
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1",
+				DeepLink ("GAMEJOIN", "FAN"), "show", "tap AlertDialogEventListener.OnClickOk", "show")));
 			Assert.Contains ("open alert: ERROR_CHANGE_MODE_TO_ACCEPT_INVITE | Continue | Cancel", shown [0]);
 			Assert.Contains ("open alert: PLEASE_TURN_ON_LOCATION", shown [1]);
 
@@ -172,7 +110,7 @@ public class PlatformTests
 	public void SmartFoxNotificationsShowOneAtATime ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "show",
 				Notify (server, "achievement"), Notify (server, "marketing"),
 				"wait 1", "show", "tap AchivementsPopupHandler.OnClickClose", "show", "tap MarketingPopupHandler.OnClickImage", "show"));
 			Assert.Contains ("achivementsPopup.Heading: Hot Streak!", shown [1]);
@@ -191,7 +129,7 @@ public class PlatformTests
 	public void AlertAndPromotionNotificationsRunTheirActions ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "show",
 				Notify (server, "alert"), "wait 1", "show", "tap AlertDialogEventListener.OnClickOk", "show",
 				Notify (server, "promotion"), "wait 1", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
 			Assert.Contains ("open alert: Maintenance tonight | The game is closed from 2 to 3 AM for maintenance. | Details | OK", shown [1]);
@@ -210,7 +148,7 @@ public class PlatformTests
 		string logs = Run.NewDataDir ();
 		using (var server = new Server ("--logs-dir", logs)) {
 			Register (server, "player1", "secret1");
-			Play (server, Run.NewDataDir (), SignIn ("player1", "secret1").Concat (new object[] { "show", Notify (server, "marketing"),
+			Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1").Concat (new object[] { "show", Notify (server, "marketing"),
 				"wait 1", "click marketingPopup.ImageButton", DeepLink ("SBINVITE", "SOC") }).ToArray ());
 			string device = File.ReadAllText (Directory.GetFiles (logs, "logs_deviceinfo-*").Single ());
 			Assert.StartsWith ("{\"DeviceInfo\":{\"deviceModel\":", device);
@@ -248,7 +186,7 @@ public class PlatformTests
 	public void ImagesAreCachedUntilTheNextLevel ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Play (server, Run.NewDataDir (), ToLogin, Guest, "show",
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "show",
 				Notify (server, "marketing"), Notify (server, "marketing"), "wait 1", "show", "tap MarketingPopupHandler.OnClickClose", "show",
 				"tap MarketingPopupHandler.OnClickClose", DeepLink ("SBINVITE", "SOC"), "push {\"surl\":\"" + server.Url + "/n/marketing\"}", "show"));
 			Assert.Contains ("Kickoff Weekend", shown [1]);

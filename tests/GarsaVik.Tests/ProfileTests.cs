@@ -1,16 +1,13 @@
 // Profile, settings and social (J61-J68): each job from the Player's start, through the lobby's menu.
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class ProfileTests
 {
-	// A new install logs in as a guest, lands on its Play-Now list and goes back to the lobby.
-	static readonly string[] ToLobby = { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "key Escape" };
-
 	// The lobby's menu entries, in the order of the server's lobby data.
 	const string Friends = "click _MenuButton.Button 6";
 	const string Profile = "click _MenuButton.Button 7";
@@ -20,18 +17,7 @@ public class ProfileTests
 
 	static string Play (Server server, params string[] lines)
 	{
-		return Run.Player (server, Run.NewDataDir (), ToLobby.Concat (lines).ToArray ());
-	}
-
-	// What each `show` printed, in order.
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static int Count (string text, string part)
-	{
-		return Regex.Matches (text, Regex.Escape (part)).Count;
+		return Run.Player (server, Run.NewDataDir (), Lines (Lobby, lines));
 	}
 
 	// J61: record and chips, the team list, a new favourite team and avatar, kept by the server.
@@ -85,13 +71,9 @@ public class ProfileTests
 	public void EmailNoticesAreKeptForAnAccountWithAnEmailAddress ()
 	{
 		using (var server = new Server ()) {
-			string body = "{\"username\":\"fan1\",\"useremail\":\"fan1@example.com\",\"credential\":[{\"type\":\"password\",\"value\":\"secret1\"}]}";
-			using (var http = new HttpClient ())
-				http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
-			Run.Player (server, Run.NewDataDir (), "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickSignupOrSignIn",
-				"type JalvabexLogin.userEmailTxt fan1@example.com", "type JalvabexLogin.userPasswordTxt secret1",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "key Escape", Settings,
-				"click _emailNotificationToggle", "click _emailNotificationToggle");
+			Register (server, "fan1", "secret1");
+			Run.Player (server, Run.NewDataDir (), SignIn ("fan1@example.com", "secret1", "key Escape", Settings,
+				"click _emailNotificationToggle", "click _emailNotificationToggle"));
 			Assert.True (server.Output.IndexOf ("profile set en=N") < server.Output.IndexOf ("profile set en=Y"));
 		}
 	}
@@ -149,7 +131,7 @@ public class ProfileTests
 	public void PlayModeSwitchesToFantasyWithTheAlertsTheCodeShows ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest",
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest,
 				"tap GameSelect.SwitchMode", "show", "tap AlertDialogEventListener.OnClickOk", "key Escape", Settings, "click PlayModeButton",
 				"click socBtn", "show", "tap AlertDialogEventListener.OnClickOk", "click realBtn", "click fanBtn", "click fanBtn", "show",
 				"tap AlertDialogEventListener.OnClickOk", "tap PlayMode.ChangeRealPlayMode", "show", "tap AlertDialogEventListener.OnClickOk",

@@ -2,9 +2,12 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 public sealed class Server : IDisposable
@@ -68,7 +71,7 @@ public static class Run
 	}
 
 	// Beside the tests' own output: the default layout, or a build's --artifacts-path layout.
-	static string Bin (string project)
+	internal static string Bin (string project)
 	{
 		var own = new DirectoryInfo (AppContext.BaseDirectory.TrimEnd (Path.DirectorySeparatorChar));
 		if (own.Parent.Name == "GarsaVik.Tests" && own.Parent.Parent.Name == "bin")
@@ -86,22 +89,76 @@ public static class Run
 		return Process.Start (psi);
 	}
 
-	// Starts the Player against the server, types the lines into it and returns what it printed.
-	public static string Player (Server server, string dataDir, params string[] lines)
+	// Starts the Player against the server and types the steps into it: a string is a typed line; an Action is what
+	// happens outside the phone (a server push, real time going by), done once the Player has printed every `show`
+	// typed before it. Returns what the Player printed.
+	public static string Player (Server server, string dataDir, params object[] steps)
 	{
 		using (Process p = Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
-			var err = new StringBuilder ();
-			p.ErrorDataReceived += (s, e) => { lock (err) err.AppendLine (e.Data); };
+			var output = new StringBuilder ();
+			Func<string> text = () => { lock (output) return output.ToString (); };
+			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
+			p.ErrorDataReceived += (s, e) => { };
+			p.BeginOutputReadLine ();
 			p.BeginErrorReadLine ();
-			foreach (string line in lines)
-				p.StandardInput.WriteLine (line);
-			p.StandardInput.Close ();
-			string output = p.StandardOutput.ReadToEnd ();
-			if (!p.WaitForExit (60000)) {
-				p.Kill (true);
-				throw new Exception ("the Player did not end: " + output);
+			int shows = 0;
+			foreach (object step in steps) {
+				string line = step as string;
+				if (line != null) {
+					p.StandardInput.WriteLine (line);
+					shows += line == "show" ? 1 : 0;
+					continue;
+				}
+				for (DateTime until = DateTime.Now.AddSeconds (60); DateTime.Now < until && Shows (text ()).Length < shows; )
+					Thread.Sleep (20);
+				((Action)step) ();
 			}
-			return output;
+			p.StandardInput.Close ();
+			if (!p.WaitForExit (120000)) {
+				p.Kill (true);
+				throw new Exception ("the Player did not end: " + text ());
+			}
+			p.WaitForExit ();
+			return text ();
 		}
+	}
+
+	// What each `show` printed, in order (the text after its "level: ").
+	public static string[] Shows (string output)
+	{
+		return output.Split ("level: ").Skip (1).ToArray ();
+	}
+
+	public static int Count (string text, string part)
+	{
+		return Regex.Matches (text, Regex.Escape (part)).Count;
+	}
+
+	// The lines of the parts: each a line or an array of lines.
+	public static string[] Lines (params object[] parts)
+	{
+		return parts.SelectMany (p => p as string[] ?? new [] { (string)p }).ToArray ();
+	}
+
+	// A first launch's how-to-play goes on to the login screen; a guest login of a new install lands on its Play-Now
+	// game list, and back from there is the game lobby.
+	public const string ToLogin = "tap HowToPlay.OnClickContinue";
+	public const string Guest = "tap JalvabexLogin.OnClickGuest";
+	public static readonly string[] Lobby = { ToLogin, Guest, "key Escape" };
+
+	// Signs in from the start with a user name (or e-mail address) and password, then the lines.
+	public static string[] SignIn (string user, string password, params string[] then)
+	{
+		return new [] { ToLogin, "type JalvabexLogin.userEmailTxt " + user, "type JalvabexLogin.userPasswordTxt " + password,
+			"tap JalvabexLogin.OnClickSignupOrSignIn" }.Concat (then).ToArray ();
+	}
+
+	// An account made on the server stand-in as another phone's sign-up would (its e-mail address user@example.com
+	// unless given).
+	public static void Register (Server server, string user, string password, string email = null)
+	{
+		string body = "{\"username\":\"" + user + "\",\"useremail\":\"" + (email ?? user + "@example.com") + "\",\"credential\":[{\"type\":\"password\",\"value\":\"" + password + "\"}]}";
+		using (var http = new HttpClient ())
+			http.PostAsync (server.Url + "/ringitgames-auth/auth/register/iproaccount", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
 	}
 }

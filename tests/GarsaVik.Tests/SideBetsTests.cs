@@ -4,27 +4,18 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Run;
 
 public class SideBetsTests
 {
-	// Guest login, back from the Play-Now list to the lobby, then the menu's second entry, the market.
-	static string[] Market (params string[] then)
+	// Guest login, back from the Play-Now list to the lobby, then the menu's second entry, the market; then the lines.
+	static string[] Market (params object[] then)
 	{
-		return new [] { "tap HowToPlay.OnClickContinue", "tap JalvabexLogin.OnClickGuest", "key Escape", "click _MenuButton.Button 2" }.Concat (then).ToArray ();
+		return Lines (Lobby, "click _MenuButton.Button 2", Lines (then));
 	}
 
 	// The first pick of Green Bay's list (two open bets of the world: RICKSBET public, LOUSCLUB private), then its create form.
 	static readonly string[] ToCreateForm = { "click _RowBtn 1", "click CreateBtn" };
-
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
-	static int Count (string text, string what)
-	{
-		return Regex.Matches (text, Regex.Escape (what)).Count;
-	}
 
 	// J56: the wheel's first team lists its picks ten a page; dragging to the end adds the next page; a filter and the wheel reload the list.
 	[Fact]
@@ -71,10 +62,10 @@ public class SideBetsTests
 	{
 		string[] attempt = { "click _AcceptBtn 2", "click PopupAcceptBtn" };
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (new [] { "click _RowBtn 1" }
-				.Concat (attempt).Concat (new [] { "show", "tap AlertDialogEventListener.OnClickOk", "show", "tap AlertDialogEventListener.OnClickOk" })
-				.Concat (attempt).Concat (new [] { "type AlertDialogEventListener.mInput kickoff", "tap AlertDialogEventListener.OnClickOk", "show", "tap AlertDialogEventListener.OnClickOk" })
-				.Concat (attempt).Concat (new [] { "type AlertDialogEventListener.mInput kickoff7", "tap AlertDialogEventListener.OnClickOk", "show" }).ToArray ())));
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market ("click _RowBtn 1",
+				attempt, "show", "tap AlertDialogEventListener.OnClickOk", "show", "tap AlertDialogEventListener.OnClickOk",
+				attempt, "type AlertDialogEventListener.mInput kickoff", "tap AlertDialogEventListener.OnClickOk", "show", "tap AlertDialogEventListener.OnClickOk",
+				attempt, "type AlertDialogEventListener.mInput kickoff7", "tap AlertDialogEventListener.OnClickOk", "show")));
 			Assert.Contains ("open alert: COMMON_LABEL_ALERT_TITLE_ENTER_PASSWORD | COMMON_LABEL_ALERT_MSG_ACCEPT_SIDEBET_PWDLOUSCLUB", shown [0]);
 			Assert.Contains ("open alert: Enter the password of this private side bet.", shown [1]);
 			Assert.Contains ("open alert: Wrong password for this side bet.", shown [2]);
@@ -89,12 +80,12 @@ public class SideBetsTests
 	public void CreateChecksTheFormAndMakesTheBet ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (ToCreateForm.Concat (new [] {
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (ToCreateForm,
 				"show", "click SubmitBtn", "show",
 				"type CreateSideBet.sbNameField My Bet!", "click FeePlus", "click FeePlus", "click Opponents2", "click SubmitBtn", "show",
 				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret2",
 				"click SubmitBtn", "show",
-				"type CreateSideBet.sbConfirmPwdField secret1", "click SubmitBtn", "show", "click PopupAcceptBtn", "show" }).ToArray ())));
+				"type CreateSideBet.sbConfirmPwdField secret1", "click SubmitBtn", "show", "click PopupAcceptBtn", "show")));
 			Assert.Contains ("sideBetTitle: SIDEBET_CREATE_TITLE", shown [0]);
 			Assert.Contains ("_createPROP_PICK_Val: 5/2", shown [0]);
 			Assert.Contains ("EntryFee: 0", shown [0]);
@@ -117,10 +108,10 @@ public class SideBetsTests
 	public void AStakeBeyondTheChipsIsRefusedAndOffersChips ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (ToCreateForm.Concat (new [] {
-				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret1" })
-				.Concat (Enumerable.Repeat ("click FeePlus", 6)).Concat (new [] { "click Opponents5", "click PayoutEven", "click SubmitBtn", "click PopupAcceptBtn",
-				"show", "tap AlertDialogEventListener.OnClickOk", "show" }).ToArray ())));
+			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (ToCreateForm,
+				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret1",
+				Enumerable.Repeat ("click FeePlus", 6).ToArray (), "click Opponents5", "click PayoutEven", "click SubmitBtn", "click PopupAcceptBtn",
+				"show", "tap AlertDialogEventListener.OnClickOk", "show")));
 			Assert.Contains ("EntryFee: 600\n  PaysIfWin: 3K\n  PaysIfLose: 6K", shown [0]);
 			Assert.Contains ("open alert: You do not have enough chips for this side bet.", shown [0]);
 			Assert.StartsWith ("Jalvabex_BuyChips", shown [1]);
@@ -134,9 +125,9 @@ public class SideBetsTests
 	public void TheInviteCarriesTheBetAndTheFriendTakesIt ()
 	{
 		using (var server = new Server ()) {
-			string maker = Run.Player (server, Run.NewDataDir (), Market (ToCreateForm.Concat (new [] {
+			string maker = Run.Player (server, Run.NewDataDir (), Market (ToCreateForm,
 				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret1",
-				"click FeePlus", "click SubmitBtn", "click PopupAcceptBtn", "click InviteBtn", "tap Friends.OnClickEmail" }).ToArray ()));
+				"click FeePlus", "click SubmitBtn", "click PopupAcceptBtn", "click InviteBtn", "tap Friends.OnClickEmail"));
 			Assert.Contains ("/ringitgames-sports/game/inviteurl", server.Output);
 			string mail = Uri.UnescapeDataString (Regex.Match (maker, "OpenURL: (mailto:\\S+)").Groups [1].Value);
 			Assert.Contains ("COMMON_LABEL_PASSWORD:\nsecret1", mail);

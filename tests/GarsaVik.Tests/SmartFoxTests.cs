@@ -1,24 +1,14 @@
 // Over SmartFox (J02 auto-login from a stored session, J77 chat user variables): each from the Player's start.
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
-using System.Threading;
 using Xunit;
+using static Run;
 
 public class SmartFoxTests
 {
-	const string ToLogin = "tap HowToPlay.OnClickContinue";
-
-	// What each `show` printed, in order.
-	static string[] Shows (string output)
-	{
-		return output.Split ("level: ").Skip (1).ToArray ();
-	}
-
 	static JsonObject Prefs (string dataDir)
 	{
 		return JsonNode.Parse (File.ReadAllText (Path.Combine (dataDir, "PlayerPrefs.json"))).AsObject ();
@@ -30,37 +20,8 @@ public class SmartFoxTests
 	{
 		string data = Run.NewDataDir ();
 		using (var earlier = new Server ())
-			Run.Player (earlier, data, ToLogin, "tap JalvabexLogin.OnClickGuest", "key Escape", "tap LobbyManager.MultiProductLobbyOnClick",
-				"click nflClickBtnGo");
+			Run.Player (earlier, data, Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "click nflClickBtnGo"));
 		return data;
-	}
-
-	// Runs the Player: types first, waits until it printed until, runs between, then types the rest.
-	static string PlayerInSteps (Server server, string dataDir, string[] first, string until, Action between, params string[] rest)
-	{
-		using (Process p = Run.Start ("Player", "Player.dll", "--server " + server.Url + " --data \"" + dataDir + "\"")) {
-			var output = new StringBuilder ();
-			Func<string> text = () => { lock (output) return output.ToString (); };
-			p.OutputDataReceived += (s, e) => { lock (output) output.AppendLine (e.Data); };
-			p.ErrorDataReceived += (s, e) => { };
-			p.BeginOutputReadLine ();
-			p.BeginErrorReadLine ();
-			foreach (string line in first)
-				p.StandardInput.WriteLine (line);
-			p.StandardInput.Flush ();
-			for (int i = 0; i < 600 && !text ().Contains (until); i++)
-				Thread.Sleep (100);
-			between ();
-			foreach (string line in rest)
-				p.StandardInput.WriteLine (line);
-			p.StandardInput.Close ();
-			if (!p.WaitForExit (60000)) {
-				p.Kill (true);
-				throw new Exception ("the Player did not end: " + text ());
-			}
-			p.WaitForExit ();
-			return text ();
-		}
 	}
 
 	// J02: a stored session the server no longer knows is renewed with the stored sign-in, and the game goes from the
@@ -82,8 +43,8 @@ public class SmartFoxTests
 			string again = Run.Player (server, data, "show");
 			Assert.Contains ("level: Jalvabex_GameLobby", again);
 			Assert.Contains (": Game Select\n", again);
-			Assert.Equal (1, server.Output.Split ("/auth/guestlogin").Length - 1);
-			Assert.Equal (2, server.Output.Split ("SFS login").Length - 1);
+			Assert.Equal (1, Count (server.Output, "/auth/guestlogin"));
+			Assert.Equal (2, Count (server.Output, "SFS login"));
 		}
 	}
 
@@ -118,10 +79,10 @@ public class SmartFoxTests
 		string data = ReturningGuest ();
 		using (var server = new Server ())
 		using (var http = new HttpClient ()) {
-			string[] shown = Shows (PlayerInSteps (server, data, new [] { "show" }, ": Game Select\n", () => {
+			string[] shown = Shows (Run.Player (server, data, "show", (Action)(() => {
 				string body = "{\"garsaVikToken\":\"" + (string)Prefs (data) ["SESID"] ["s"] + "\"}";
 				http.PostAsync (server.Url + "/ringitgames-auth/auth/logout", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
-			}, "tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+			}), "tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
 			Assert.Contains ("open alert: Your session has expired.", shown [1]);
 			Assert.DoesNotContain ("open alert", shown [2]);
 			string log = server.Output;
@@ -137,7 +98,7 @@ public class SmartFoxTests
 	public void LoginSetsTheChatUserVariables ()
 	{
 		using (var server = new Server ()) {
-			Run.Player (server, Run.NewDataDir (), ToLogin, "tap JalvabexLogin.OnClickGuest");
+			Run.Player (server, Run.NewDataDir (), ToLogin, Guest);
 			Assert.Matches ("SFS uvars \\{\"name\":\"Guest\\d+\",\"url\":\"http://127\\.0\\.0\\.1:\\d+/assets/avatars/[^\"]*\",\"svname\":\"nic\"\\}", server.Output);
 		}
 	}

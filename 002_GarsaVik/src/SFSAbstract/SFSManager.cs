@@ -276,8 +276,8 @@ namespace SFSAbstract {
     }
 }
 
-// Fallback chat listener: keeps the room, the users in it (with their chat variables) and the
-// messages, so chat has them even when no chat view is listening.
+// Fallback chat listener: SFSRequest hands it the chat events when no chat view is listening; no chat view
+// reads them here, so it drops them. IsChatEnabled is true while the chat panel is open.
 public class Chat_StoringJoinUserValues : ISFSResponseListner {
     private static Chat_StoringJoinUserValues mInstance;
 
@@ -292,39 +292,7 @@ public class Chat_StoringJoinUserValues : ISFSResponseListner {
 
     // True while the chat panel is open.
     public bool IsChatEnabled;
-    public Room JoinedRoom;
-    public List<ChatData> JoinedUsers = new List<ChatData>();
-    public List<ChatData> Messages = new List<ChatData>();
 
     public void SFSResponse(ResponseStatus status, SFSResponseType type, string cmd = "Null", object data = null, string errorMsg = "Null") {
-        if (status != ResponseStatus.Success) {
-            return;
-        }
-        switch (type) {
-            case SFSResponseType.Login:
-                JoinedRoom = null;
-                JoinedUsers.Clear();
-                Messages.Clear();
-                break;
-            case SFSResponseType.OnJoinRoomResponse:
-                JoinedRoom = ((ChatData)data).Room;
-                JoinedUsers.Clear();
-                Messages.Clear();
-                break;
-            case SFSResponseType.OnUserEnterRoomResponse:
-            case SFSResponseType.UserVariableUpdateResponse:
-                ChatData user = (ChatData)data;
-                JoinedUsers.RemoveAll(u => u.chatUserID == user.chatUserID);
-                JoinedUsers.Add(user);
-                break;
-            case SFSResponseType.OnUserExitRoomResponse:
-                ChatData gone = (ChatData)data;
-                JoinedUsers.RemoveAll(u => u.chatUserID == gone.chatUserID);
-                break;
-            case SFSResponseType.PublicMessgeResponse:
-            case SFSResponseType.PrivateMessgeResponse:
-                Messages.Add((ChatData)data);
-                break;
-        }
     }
 }
