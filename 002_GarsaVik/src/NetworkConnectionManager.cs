@@ -22,8 +22,8 @@ public static class NetworkConnectionManager
 	/// </summary>
 	public static AuthResponse mSFSLobbyData;
 
-	// One AUTOLOGIN alert at a time: a request parked as Pending is resent and may report the
-	// session error again while the alert is still open.
+	// One AUTOLOGIN alert at a time: another request sent while the alert is open may report the
+	// session error again.
 	static bool mIsAutoLoginAlertShown = false;
 	// Lobby reconnects since the last successful SFS login.
 	static int mLobbyRetryCount = 0;
@@ -348,6 +348,10 @@ public static class NetworkConnectionManager
 			if (type == SFSResponseType.Login) {
 				mLobbyRetryCount = 0;
 				pNetworkState = NetworkState.READY;
+				// An auto login (AUTO_LOGIN's loading dialog) ends here unless a parked request follows.
+				if (Constants.isAutoLogin && HTTPManager.Instance.IsQueueEmpty()) {
+					StatusDialog.Hide();
+				}
 			} else if (type == SFSResponseType.ExtensionResponse && ("GameJoin".Equals(cmd) || "FanGameJoin".Equals(cmd)) && !ViewController.pInstance.pIsGameActive) {
 				PlayFieldResponse playField = PlayFieldResponse.JSONToPlayField(msg);
 				if (playField != null && playField.UserGameId != null) {

@@ -24,8 +24,17 @@ public class SmartFoxTests
 		return data;
 	}
 
+	static void EndSession (Server server, string data)
+	{
+		using (var http = new HttpClient ()) {
+			string body = "{\"garsaVikToken\":\"" + (string)Prefs (data) ["SESID"] ["s"] + "\"}";
+			http.PostAsync (server.Url + "/ringitgames-auth/auth/logout", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
+		}
+	}
+
 	// J02: a stored session the server no longer knows is renewed with the stored sign-in, and the game goes from the
-	// splash to the lobby, whose menu is built from the lobby data of the SmartFox login.
+	// splash to the lobby, whose menu is built from the lobby data of the SmartFox login. When the session ends later,
+	// the keep-alive meets it, and OK signs in again and leaves the lobby free (the back key asks to quit).
 	[Fact]
 	public void StoredSessionSignsInAgainAndOpensTheLobby ()
 	{
@@ -40,11 +49,17 @@ public class SmartFoxTests
 			Assert.True (log.IndexOf ("/auth/app/version") < log.IndexOf ("/auth/guestlogin"), log);
 			Assert.True (log.IndexOf ("/auth/guestlogin") < log.IndexOf ("SFS login"), log);
 			// Started again, the session is still live: the version check resumes it without a new sign-in.
-			string again = Run.Player (server, data, "show");
-			Assert.Contains ("level: Jalvabex_GameLobby", again);
-			Assert.Contains (": Game Select\n", again);
-			Assert.Equal (1, Count (server.Output, "/auth/guestlogin"));
-			Assert.Equal (2, Count (server.Output, "SFS login"));
+			string before = null;
+			string[] again = Shows (Run.Player (server, data, "show", (Action)(() => { before = server.Output; EndSession (server, data); }),
+				"wait 25", "show", "tap AlertDialogEventListener.OnClickOk", "key Escape", "show"));
+			Assert.StartsWith ("Jalvabex_GameLobby", again [0]);
+			Assert.Contains (": Game Select\n", again [0]);
+			Assert.Equal (1, Count (before, "/auth/guestlogin"));
+			Assert.Equal (2, Count (before, "SFS login"));
+			Assert.Contains ("open alert: Your session has expired.", again [1]);
+			Assert.DoesNotContain ("open status", again [2]);
+			Assert.Contains ("open alert: QUIT_THE_GARSAVIK_RINGIT", again [2]);
+			Assert.Equal (2, Count (server.Output, "/auth/guestlogin"));
 		}
 	}
 
@@ -72,17 +87,14 @@ public class SmartFoxTests
 	}
 
 	// J02: a request met by AUTOLOGIN (the session expired meanwhile) waits while the user signs in again, and is then
-	// sent with the new session; the sign-in is not held behind it.
+	// sent once with the new session; the sign-in is not held behind it.
 	[Fact]
 	public void RequestOfAnExpiredSessionIsResentAfterTheSignIn ()
 	{
 		string data = ReturningGuest ();
-		using (var server = new Server ())
-		using (var http = new HttpClient ()) {
-			string[] shown = Shows (Run.Player (server, data, "show", (Action)(() => {
-				string body = "{\"garsaVikToken\":\"" + (string)Prefs (data) ["SESID"] ["s"] + "\"}";
-				http.PostAsync (server.Url + "/ringitgames-auth/auth/logout", new StringContent (body, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode ();
-			}), "tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+		using (var server = new Server ()) {
+			string[] shown = Shows (Run.Player (server, data, "show", (Action)(() => EndSession (server, data)),
+				"tap LobbyManager.OnclickPlaynowGame", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
 			Assert.Contains ("open alert: Your session has expired.", shown [1]);
 			Assert.DoesNotContain ("open alert", shown [2]);
 			string log = server.Output;
@@ -90,6 +102,8 @@ public class SmartFoxTests
 			int signIn = log.IndexOf ("/auth/guestlogin", log.IndexOf ("/auth/logout"));
 			Assert.True (expired >= 0 && signIn > expired, log);
 			Assert.Contains ("/game/player/activegames", log.Substring (signIn));
+			// It waited, parked, while the alert was open: sent once before the sign-in and once after.
+			Assert.Equal (2, Count (log, "/game/player/activegames"));
 		}
 	}
 

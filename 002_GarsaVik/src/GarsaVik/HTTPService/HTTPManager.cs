@@ -1039,10 +1039,9 @@ namespace GarsaVik.HTTPService
 									// it is sent again with a fresh token.
 									request.data.state = HTTPRequestState.Pending;
 									JalvabexUtils.Log("[REQ | PENDING] : " + request.data.url + "\n" + responseData, 600);
-									// Lowering the priority back to ToProcess lets FixedUpdate
-									// pick the request again. The early yield break skips the
-									// READY state reset at the end of the method.
-									mRequestQueue.UpdatePriority((int)HTTPRequestState.ToProcess, request.data.url.GetHashCode());
+									// It keeps the Successful priority, behind the sign-in and any
+									// new request. The early yield break skips the READY state
+									// reset at the end of the method.
 									isQueueProcessing = false;
 									yield break;
 								}
@@ -1198,8 +1197,9 @@ namespace GarsaVik.HTTPService
 				
 				// Only states below 100 are started. The queue ranks requests by priorities that
 				// UpdatePriority sets from HTTPRequestState values, so a request already marked
-				// Process or Successful is not started a second time.
-				if ((item != null) && ((int)item.data.state < 100))
+				// Process or Successful is not started a second time. A Pending request waits
+				// until the sign-in has made the network READY again.
+				if ((item != null) && ((int)item.data.state < 100) && (item.data.state != HTTPRequestState.Pending || NetworkConnectionManager.pNetworkState == NetworkState.READY))
 				{
 					StartCoroutine(ProcessSeqRequest(item));
 				}
