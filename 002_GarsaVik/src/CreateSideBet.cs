@@ -203,8 +203,6 @@ public class CreateSideBet : AssetParser
         // Shown as the "if win" amount: fee times players. Fee 10 and 2 players gives 20.
         mCurrPayoutPrizeWin = (double)(sbcreate.EntryFee * sbcreate.NoofPlayerCount);
 
-        // The cast truncates, so a payout of 1.5 is stored back on the pick as Pvn 1.
-        pickToCreate.odd.Pvn = (int)sbcreate.PayOutVal;
         pickToCreate.bet.Pa = mCurrPayoutPrizeLose;
         pickToCreate.bet.Pw = mCurrPayoutPrizeWin;
 

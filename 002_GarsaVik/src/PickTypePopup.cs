@@ -39,9 +39,13 @@ public class PickTypePopup : MonoBehaviour
         {
             _PlayByPlay.gameObject.SetActive(false);
         }
+    }
 
-        // Subscribes to the back action; ClosePopup must unsubscribe or the handler would outlive
-        // this destroyed object.
+    // Each opening makes it the lobby's view, so back closes it, and subscribes to the back
+    // action; ClosePopup must unsubscribe or a closed popup would still be called.
+    void OnEnable()
+    {
+        ViewController.pInstance.CurrView = (int)GameLobbyView.GAME_TYPE_POPUP;
         ViewController.pInstance.mSceneManager.BackActionReciverCB += OnClickBackListner;
     }
 
@@ -74,7 +78,7 @@ public class PickTypePopup : MonoBehaviour
     void ClosePopup()
     {
         ViewController.pInstance.mSceneManager.BackActionReciverCB -= OnClickBackListner;
-        NGUITools.DestroyImmediate(this.gameObject);
+        NGUITools.SetActive(this.gameObject, false);
     }
 
 	public void OnClickPlayNow(string type, GameTypePopup gtPP)

@@ -22,10 +22,12 @@ public class IPTextPicker : MonoBehaviour
 		ShowSelected();
 	}
 
-	// What a swipe or a chevron press does: the wheel turns by that many places.
+	// What a swipe or a chevron press does: the wheel turns by that many places, in its scroll view (when it has one).
 	public void ScrollBy (int steps)
 	{
 		SelectedIndex = mSelectedIndex + steps;
+		UIScrollView view = NGUITools.FindInParents<UIScrollView>(gameObject);
+		if (view != null) view.Scroll(-steps);
 	}
 
 	void ShowSelected ()

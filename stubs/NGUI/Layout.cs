@@ -178,7 +178,7 @@ public class UITable : MonoBehaviour
 	}
 }
 
-// There is no touch dragging in the stand-in: content moves only through MoveRelative, ResetPosition and UICenterOnChild.
+// There is no touch dragging in the stand-in: content moves only through MoveRelative, Scroll, ResetPosition and UICenterOnChild.
 [RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
@@ -194,6 +194,7 @@ public class UIScrollView : MonoBehaviour
 	protected UIPanel mPanel;
 	protected Vector3 mMomentum = Vector3.zero;
 	Vector3 mStartPos;
+	bool mMoving;
 
 	public UIPanel panel { get { return mPanel; } }
 
@@ -207,10 +208,26 @@ public class UIScrollView : MonoBehaviour
 		mStartPos = transform.localPosition;
 	}
 
-	// Moves the content.
+	// Moves the content; the scroll ends, and onStoppedMoving is raised, when the frame ends.
 	public void MoveRelative (Vector3 relative)
 	{
 		transform.localPosition = transform.localPosition + relative;
+		mMoving = true;
+	}
+
+	// A mouse wheel or a swipe over the view: the content moves delta x scrollWheelFactor of the panel's size along
+	// its axis (a negative delta goes on towards the end).
+	public void Scroll (float delta)
+	{
+		Vector4 r = mPanel != null ? mPanel.finalClipRegion : default(Vector4);
+		MoveRelative(movement == Movement.Horizontal ? new Vector3(delta * scrollWheelFactor * r.z, 0f, 0f) : new Vector3(0f, -delta * scrollWheelFactor * r.w, 0f));
+	}
+
+	protected virtual void LateUpdate ()
+	{
+		if (!mMoving) return;
+		mMoving = false;
+		if (onStoppedMoving != null) onStoppedMoving();
 	}
 
 	// Back to the position the content started at, at rest.

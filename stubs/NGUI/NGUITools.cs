@@ -140,8 +140,26 @@ public static class NGUIMath
 	}
 }
 
-// No localization text ships with the game, so every key is its own text, as NGUI answers for a key it has no text for.
+// The text table is Resources/Localization, NGUI's CSV: a "KEY,<language>" header, then a "key,text" line for each
+// key. It is read once; a key it has no text for is its own text, as NGUI answers.
 public static class Localization
 {
-	public static string Get (string key) { return key; }
+	static System.Collections.Generic.Dictionary<string, string> mDictionary;
+
+	public static string Get (string key)
+	{
+		if (mDictionary == null)
+		{
+			mDictionary = new System.Collections.Generic.Dictionary<string, string>();
+			TextAsset table = Resources.Load("Localization", typeof(TextAsset)) as TextAsset;
+			string[] lines = table != null ? table.text.Split('\n') : new string[0];
+			for (int i = 1; i < lines.Length; ++i)
+			{
+				string[] cells = lines[i].TrimEnd('\r').Split(',');
+				if (cells.Length > 1) mDictionary[cells[0]] = cells[1];
+			}
+		}
+		string text;
+		return key != null && mDictionary.TryGetValue(key, out text) ? text : key;
+	}
 }

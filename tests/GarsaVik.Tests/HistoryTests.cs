@@ -115,7 +115,7 @@ public class HistoryTests
 			Assert.Contains ("_IpTextPickerSB: Green Bay", shown [1]);
 			Assert.Contains ("_ActivePicksWindowTitle: ACTIVE_PICKS_WINDOW_TITLE_SIDEBET", shown [1]);
 			Assert.Contains ("open alert: You have no active picks of this kind for this team.", shown [1]);
-			Assert.Contains ("_IpTextPickerSB: Kansas City\n  activeGameItems.betAmount: 33.33\n  activeGameItems.oddDesc: Kansas City wins the game", shown [2]);
+			Assert.Contains ("_IpTextPickerSB: Kansas City\n  activeGameItems.betAmount: 133.33\n  activeGameItems.oddDesc: Kansas City wins the game", shown [2]);
 			Assert.DoesNotContain ("resultTxt", shown [2]);
 		}
 	}

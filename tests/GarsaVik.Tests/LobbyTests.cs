@@ -46,35 +46,42 @@ public class LobbyTests
 		}
 	}
 
-	// J17: the pick type popup's drive picks asks for drive-picks games only: NYG - DAL has none.
+	// J17: the pick type popup closes (its button, then the back key) without asking to quit and opens again; its
+	// drive picks asks for drive-picks games only: NYG - DAL has none.
 	[Fact]
 	public void PickTypePopupPlaysDrivePicks ()
 	{
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "click PlayModeButton",
+				"tap PickTypePopup.OnClickClosePopup", "show", "click PlayModeButton", "key Escape", "show", "click PlayModeButton",
 				"tap PickTypePopup.OnClickDrivePicks", "tap GameSelect.OnClickGameEvent E1502", "show",
 				"key Escape", "tap GameSelect.OnClickGameEvent E1501", "show"));
-			Assert.StartsWith ("Jalvabex_GameSelect", Shows (shown) [0]);
-			Assert.Contains ("_PlayType.PlaymodeText: PLAY_MODE_DRIVE_PICKS_ONLY", Shows (shown) [0]);
-			Assert.Equal (1, Count (Shows (shown) [0], "_GameName.CustomLabelItem"));
-			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shows (shown) [0]);
-			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [1]);
+			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [0]);
+			Assert.DoesNotContain ("open alert", Shows (shown) [0]);
+			Assert.DoesNotContain ("open alert", Shows (shown) [1]);
+			Assert.StartsWith ("Jalvabex_GameSelect", Shows (shown) [2]);
+			Assert.Contains ("_PlayType.PlaymodeText: PLAY_MODE_DRIVE_PICKS_ONLY", Shows (shown) [2]);
+			Assert.Equal (1, Count (Shows (shown) [2], "_GameName.CustomLabelItem"));
+			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shows (shown) [2]);
+			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [3]);
 		}
 	}
 
-	// J19: an event's games with the filter they were found by; the filter page's choices narrow the search.
+	// J19: an event's games with the filter they were found by; the filter page's choices narrow the search, private
+	// games first (none of them matches), then public ones.
 	[Fact]
 	public void SearchListsTheGamesOfAnEventAndTheFilterNarrowsThem ()
 	{
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Search, "show", "click _FilterEditBtn", "show",
 				"click _NoOfPlayers.ToggleGroupItems[3].UIToggle", "click _PayoutStructure.ToggleGroupItems[1].UIToggle",
-				"click _EntryFeePlus", "show", "click _SearchBtn.Button", "show"));
-			string results = Shows (shown) [0], filter = Shows (shown) [1], chosen = Shows (shown) [2], found = Shows (shown) [3];
+				"click _EntryFeePlus", "show", "click _GameType.ToggleGroupItems[0].UIToggle", "click _SearchBtn.Button", "show",
+				"tap AlertDialogEventListener.OnClickOk", "click _GameType.ToggleGroupItems[1].UIToggle", "click _SearchBtn.Button", "show"));
+			string results = Shows (shown) [0], filter = Shows (shown) [1], chosen = Shows (shown) [2], found = Shows (shown) [4];
 			Assert.Contains ("_screenHeader: AVAILABLE_GAMES_TITLE", results);
 			Assert.Equal (3, Count (results, "_JoinButton.Label: COMMON_BUTTON_JOIN"));
 			Assert.Contains ("_GameName.CustomLabelItem: OFFICE LEAGUE", results);
-			Assert.Contains ("_GameMode.text: COMMON_LABEL_PRIVATE", results);
+			Assert.Contains ("_GameMode.text: PRIVATE", results);
 			Assert.Contains ("_NoOfPlayers.CustomLabelItem: 1", results);
 			Assert.Contains ("_NoOfPlayers.ToggleGroupItems[3].TxtLabel.TxtLabel: 9+", filter);
 			Assert.Contains ("_PayoutStructure.ToggleGroupItems[1].TxtLabel.TxtLabel: Top three", filter);
@@ -83,6 +90,9 @@ public class LobbyTests
 			// 100 a seat, 10 seats, prize factor 1.
 			Assert.Contains ("_EntryFeeAmtLabel.CustomLabelItem: 100", chosen);
 			Assert.Contains ("_PayoutValue.CustomLabelItem: 1000", chosen);
+			Assert.Contains ("_GameMode.TxtLabel.TxtLabel: PRIVATE", Shows (shown) [3]);
+			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [3]);
+			Assert.Contains ("_GameMode.TxtLabel.TxtLabel: PUBLIC", found);
 			Assert.Equal (1, Count (found, "_JoinButton.Label"));
 			Assert.Contains ("_GameName.CustomLabelItem: SUNDAY NIGHT CREW", found);
 			Assert.Contains ("_NoOfPlayers.CustomLabelItem: 9", found);
@@ -103,7 +113,7 @@ public class LobbyTests
 			string page = Shows (shown) [0], empty = Shows (shown) [1], wrong = Shows (shown) [2];
 			Assert.Contains ("_screenHeader: GAME_CREATE_TITLE", page);
 			Assert.Contains ("input _Password: ", page);
-			Assert.Contains ("_GameMode.TxtLabel.TxtLabel: COMMON_LABEL_PRIVATE", page);
+			Assert.Contains ("_GameMode.TxtLabel.TxtLabel: PRIVATE", page);
 			Assert.Contains ("_GameNameErr: COMMON_LABEL_VALIDATE_GAME_NAME", empty);
 			Assert.Contains ("_GameNameErr: GAME_NAME_MIN_MAX", wrong);
 			Assert.Contains ("_GameCnfrmPasswordErr: COMMON_LABEL_VALIDATE_PWD_MISMATCHED", wrong);

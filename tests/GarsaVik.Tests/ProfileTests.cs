@@ -20,13 +20,13 @@ public class ProfileTests
 		return Run.Player (server, Run.NewDataDir (), Lines (Lobby, lines));
 	}
 
-	// J61: record and chips, the team list, a new favourite team and avatar, kept by the server.
+	// J61: record and chips, the team list, a new favourite team and avatar (on the list's second page), kept by the server.
 	[Fact]
 	public void ProfileShowsRecordAndChipsAndChangesFavouriteTeamAndAvatar ()
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Play (server, Profile, "show", "tap UserProfile.ShowFavTeam", "show", "click SelectedTeam_txt 4", "show",
-				"tap UserProfile.OnClickAvathar", "click Avatar 5", "key Escape", Profile, "show",
+				"tap UserProfile.OnClickAvathar", "swipe UserProfile.avatharScrollView 1", "click Avatar 13", "key Escape", Profile, "show",
 				"tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4"));
 			Assert.StartsWith ("Jalvabex_UserProfile", shown [0]);
 			Assert.Contains ("record: 0-0-0", shown [0]);
@@ -37,8 +37,8 @@ public class ProfileTests
 			Assert.Contains ("SelectedTeam_txt: [b]GB[/b]-Green Bay", shown [1]);
 			Assert.Contains ("favTeamName: [b]KC[/b]-Kansas City", shown [2]);
 			Assert.DoesNotContain ("SelectedTeam_txt", shown [2]);
-			Assert.Contains ("profile set avid=5", server.Output);
-			Assert.Contains ("assets/avatars/avatar05.png", server.Output);
+			Assert.Contains ("profile set avid=13", server.Output);
+			Assert.Contains ("assets/avatars/avatar13.png", server.Output);
 			// Back in the profile the server's favourite shows, and choosing it again sends nothing.
 			Assert.Contains ("favTeamName: [b]KC[/b]-Kansas City", shown [3]);
 			Assert.Equal (1, Count (server.Output, "profile set ftid=3"));

@@ -17,13 +17,14 @@ public class SideBetsTests
 	// The first pick of Green Bay's list (two open bets of the world: RICKSBET public, LOUSCLUB private), then its create form.
 	static readonly string[] ToCreateForm = { "click _RowBtn 1", "click CreateBtn" };
 
-	// J56: the wheel's first team lists its picks ten a page; dragging to the end adds the next page; a filter and the wheel reload the list.
+	// J56: the wheel's first team lists its picks ten a page; dragging to the end adds the next page; a filter and a swipe of the
+	// wheel reload the list.
 	[Fact]
 	public void BrowsesTheMarketByTeamPageAndFilter ()
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market ("show", "tap PaginationManager.OnDragFinished", "show",
-				"click FilterPlayer", "show", "tap IPTextPicker.ScrollBy 2", "tap SideBetMarket.OnChevRelease", "wait 3", "show")));
+				"click FilterPlayer", "show", "tap IPTextPicker.ScrollBy 2", "show")));
 			Assert.StartsWith ("Jalvabex_SideBetMarket", shown [0]);
 			Assert.Contains ("ipTextPicker: Green Bay", shown [0]);
 			Assert.Equal (10, Count (shown [0], "_PickVal:"));
@@ -46,7 +47,7 @@ public class SideBetsTests
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market ("click _RowBtn 1", "show", "click _AcceptBtn 1", "show",
 				"click PopupAcceptBtn", "show", "click sba_PopupCloseBtn", "show")));
 			Assert.Contains ("_fillPROP_PICK_Val: 5/2", shown [0]);
-			Assert.Contains ("_BetName: RICKSBET\n  _Maker: Rival Rick\n  _Mode: COMMON_LABEL_PUBLIC\n  _Stake: 200\n  _Pays: 500", shown [0]);
+			Assert.Contains ("_BetName: RICKSBET\n  _Maker: Rival Rick\n  _Mode: PUBLIC\n  _Stake: 200\n  _Pays: 500", shown [0]);
 			Assert.Contains ("_BetName: LOUSCLUB", shown [0]);
 			Assert.Contains ("PopupTitleTxt: SIDEBET_ACCEPT_CONFIRM_POPUP_TITLE", shown [1]);
 			Assert.Contains ("SB_PICKAMT_VALTxt: 200", shown [1]);
@@ -75,17 +76,18 @@ public class SideBetsTests
 		}
 	}
 
-	// J58: the form checks name and passwords and submit waits for a fee; then the bet is confirmed and made.
+	// J58: the form checks name and, for a private bet, passwords; submit waits for a fee; a public bet (the form's first
+	// choice) needs no password, is confirmed and made at the pick's odds (5/2: the maker stakes what the form shows).
 	[Fact]
 	public void CreateChecksTheFormAndMakesTheBet ()
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Market (ToCreateForm,
 				"show", "click SubmitBtn", "show",
-				"type CreateSideBet.sbNameField My Bet!", "click FeePlus", "click FeePlus", "click Opponents2", "click SubmitBtn", "show",
+				"type CreateSideBet.sbNameField My Bet!", "click FeePlus", "click FeePlus", "click Opponents2", "click GameTypePrivate", "click SubmitBtn", "show",
 				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret2",
 				"click SubmitBtn", "show",
-				"type CreateSideBet.sbConfirmPwdField secret1", "click SubmitBtn", "show", "click PopupAcceptBtn", "show")));
+				"click GameTypePublic", "click SubmitBtn", "show", "click PopupAcceptBtn", "show")));
 			Assert.Contains ("sideBetTitle: SIDEBET_CREATE_TITLE", shown [0]);
 			Assert.Contains ("_createPROP_PICK_Val: 5/2", shown [0]);
 			Assert.Contains ("EntryFee: 0", shown [0]);
@@ -99,7 +101,7 @@ public class SideBetsTests
 			Assert.Contains ("SB_PICKAMT_VALTxt: 200", shown [4]);
 			Assert.Contains ("sbc_PopupTitleTxt: SIDEBET_CREATED_POPUP_TITLE", shown [5]);
 			Assert.Equal (1, Count (server.Output, "SIDEBET create"));
-			Assert.Contains ("SIDEBET create 6000 PRI by 1000: stake 400, chips left 4600", server.Output);
+			Assert.Contains ("SIDEBET create 6000 PUB by 1000: stake 1000, chips left 4000", server.Output);
 		}
 	}
 
@@ -126,8 +128,8 @@ public class SideBetsTests
 	{
 		using (var server = new Server ()) {
 			string maker = Run.Player (server, Run.NewDataDir (), Market (ToCreateForm,
-				"type CreateSideBet.sbNameField MYBET1", "type CreateSideBet.sbCreatePwdField secret1", "type CreateSideBet.sbConfirmPwdField secret1",
-				"click FeePlus", "click SubmitBtn", "click PopupAcceptBtn", "click InviteBtn", "tap Friends.OnClickEmail"));
+				"type CreateSideBet.sbNameField MYBET1", "click GameTypePrivate", "type CreateSideBet.sbCreatePwdField secret1",
+				"type CreateSideBet.sbConfirmPwdField secret1", "click FeePlus", "click SubmitBtn", "click PopupAcceptBtn", "click InviteBtn", "tap Friends.OnClickEmail"));
 			Assert.Contains ("/ringitgames-sports/game/inviteurl", server.Output);
 			string mail = Uri.UnescapeDataString (Regex.Match (maker, "OpenURL: (mailto:\\S+)").Groups [1].Value);
 			Assert.Contains ("COMMON_LABEL_PASSWORD:\nsecret1", mail);
@@ -138,7 +140,7 @@ public class SideBetsTests
 			Assert.Contains ("_BetName: MYBET1\n  _Maker: Guest1000", shown [0]);
 			Assert.Contains ("/ringitgames-sports/game/sidebets/invite", server.Output);
 			Assert.Equal (1, Count (shown [1], "_BetName:"));
-			Assert.Contains ("_BetName: MYBET1\n  _Maker: Guest1000\n  _Mode: COMMON_LABEL_PRIVATE\n  _Stake: 100", shown [1]);
+			Assert.Contains ("_BetName: MYBET1\n  _Maker: Guest1000\n  _Mode: PRIVATE\n  _Stake: 100", shown [1]);
 			Assert.Contains ("sba_PopupTitleTxt: SIDEBET_ACCEPT_POPUP_TITLE", shown [2]);
 			Assert.Contains ("SIDEBET accept 6000 by 1001: stake 100, chips left 4900", server.Output);
 		}
