@@ -67,6 +67,7 @@ namespace GameServer
 			lock (state.Sync)
 			{
 				w.OpenRef = state.NewRef(funds ? "F" : "P");
+				w.OpenProduct = null;
 				w.Promo = Promo(c.Str("promocode")) == null ? null : c.Str("promocode").Trim();
 				return new JsonObject {
 					["txn"] = new JsonObject { ["txnrefid"] = w.OpenRef },
@@ -100,27 +101,29 @@ namespace GameServer
 			{
 				if (refId == null || refId != w.OpenRef) return Error("1001", "This purchase has expired. Please start again.", "BACK");
 				if (Package(productId) == null) return Error("1001", "That package is not available.", "BACK");
+				w.OpenProduct = productId;
 				return new JsonObject { ["txn"] = new JsonObject { ["txnrefid"] = refId, ["txnproductid"] = productId } };
 			}
 		}
 
-		/// <summary>PURCHASE_COMPLETE: with the store's receipt the package (and a promo's bonus) is credited; the reply is the 1021
-		/// success notice whose OK acknowledges it.</summary>
+		/// <summary>PURCHASE_COMPLETE: with the store's receipt the package that INIT_PURCHASE started (and a promo's bonus) is
+		/// credited; the reply is the 1021 success notice whose OK acknowledges it.</summary>
 		JsonNode Complete(Call c)
 		{
 			Account a = state.Session(c.Token);
 			if (a == null) return SessionExpired("LOGIN");
 			Wallet w = state.WalletOf(a);
-			string refId = Txn(c, "txnrefid");
-			JsonObject package = Package(Txn(c, "txnproductid"));
+			string refId = Txn(c, "txnrefid"), productId = Txn(c, "txnproductid");
+			JsonObject package = Package(productId);
 			lock (state.Sync)
 			{
-				if (refId == null || refId != w.OpenRef || package == null) return Error("1001", "This purchase has expired. Please start again.", "BACK");
+				if (refId == null || refId != w.OpenRef || package == null || productId != w.OpenProduct) return Error("1001", "This purchase has expired. Please start again.", "BACK");
 				if (string.IsNullOrEmpty(Txn(c, "token"))) return Error("1001", "The store sent no receipt for this purchase.", "BACK");
 				double value = double.Parse((string)package["chipvalue"], CultureInfo.InvariantCulture);
 				JsonObject promo = Promo(w.Promo);
 				if (promo != null) value += (int)promo["bonusChips"];
 				w.OpenRef = null;
+				w.OpenProduct = null;
 				w.Promo = null;
 				a.Chips += value;
 				state.Record(a, "CHIP PURCHASE", value, a.Chips, false);
@@ -144,6 +147,7 @@ namespace GameServer
 			lock (state.Sync)
 			{
 				w.OpenRef = Txn(c, "retry") == "true" ? state.NewRef("P") : null;
+				w.OpenProduct = null;
 				return w.OpenRef == null ? new JsonObject() : new JsonObject { ["txn"] = new JsonObject { ["txnrefid"] = w.OpenRef } };
 			}
 		}

@@ -12,6 +12,7 @@ namespace GameServer
 		public double Bonus;
 		public JsonObject Address;   // kept from the last withdrawal
 		public string OpenRef;      // reference of the purchase or deposit under way
+		public string OpenProduct;  // the package its INIT_PURCHASE started
 		public string Promo;        // promo code applied to it
 		public readonly List<JsonObject> Txns = new List<JsonObject>();
 
