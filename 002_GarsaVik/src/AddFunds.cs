@@ -74,7 +74,23 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 		}
 		selectedState.text = "SELECT STATE";
 		selectedPackage = null;
+		// The countries come from the account-funds details, as on the withdraw screen; from the lobby
+		// they are fetched first.
+		AccountFundsDetailsResponse afdRes = SFSAbstract.SFSManager.GameData as AccountFundsDetailsResponse;
+		if (afdRes != null) {
+			LocalPagination (afdRes.Country);
+		} else {
+			AccountFundsDetailsRequest request = new AccountFundsDetailsRequest ();
+			request.GarsavikToken = PlayerPrefs.GetString ("SESID");
+			SendAccountFundsRequest.GetAccountFundsDetails (request, AccountFundsListener);
+		}
 		mIsLevelProcessed = true;
+	}
+
+	void AccountFundsListener (GarsaVik.HTTPService.HTTPResponse response)
+	{
+		if (response.responseStatus == ResponseStatus.Success)
+			LocalPagination (AccountFundsDetailsResponse.JSONToAccountFunds (response.responseData).Country);
 	}
 	#endregion
 
@@ -246,8 +262,12 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 		case ResponseStatus.Success:
 			{
 				JalvabexUtils.Log ("response::::" + response.responseData, 300);
-				PurchaseResponse pResponse = PurchaseResponse.JSONToPurchaseResponse (response.responseData);
-				
+				AccountFundsDetailsResponse afdsRes = AccountFundsDetailsResponse.JSONToAccountFunds (response.responseData);
+				// A state list replaces "NA" with the placeholder, which the form's check rejects.
+				if (afdsRes.StateLT != null) {
+					selectedState.text = "SELECT STATE";
+					FillStateList (afdsRes.StateLT);
+				}
 				if (response.alertinfo != null) {
 					AlertDialog.Instance.Create (response.alertinfo);
 					
@@ -344,11 +364,6 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 		}
 		
 	}
-
-	void Update ()
-	{
-	}
-
 
 #region Buttons
 

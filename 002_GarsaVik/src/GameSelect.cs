@@ -248,17 +248,6 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
         DeepLink.Instance.CleanData();
     }
 
-    public override void OnViewUpdated(GameState currentState, int currentView, int previousView)
-    {
-        if (currentState == GameState.GameSelect
-            && currentView == (int)GameSelectState.USERGAMESRESULTS
-            && previousView == (int)GameSelectState.SEARCHPAGE
-            && gameSearchPagination != null)
-        {
-            gameSearchPagination.ClearItemInfo();
-        }
-    }
-
     public void GameList(bool search, int page, int items)
     {
         // Same page rules as GameSearch. An item count of 0 or less falls back to 10.

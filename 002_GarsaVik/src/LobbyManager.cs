@@ -288,6 +288,11 @@ public class LobbyManager : GarsaVik.SceneManager.New.SceneManager
 				InAppPurchase.Instance.paymentInitFailed = new PaymentInitFailed(PaymentInitFailed);
 				InAppPurchase.Instance.paymentFailed = new PaymentFailed(PaymentFailed);
 				InAppPurchase.Instance.paymentCancled = new PaymentCancled(PaymentCancled);
+				// The packages are ready: the add-funds screen opens (a later chip purchase's init is not for it).
+				InAppPurchase.Instance.paymentInit = (statusCode, result) => {
+					if (TransactionType.ADD_FUND.Equals(InAppPurchase.Instance.Type))
+						RequestPackagesListener(statusCode, null);
+				};
 				InAppPurchase.Instance.Init(TransactionType.ADD_FUND,InAppPurchase.DefaultAddFundPaymentProvider,null);
 			}
 			

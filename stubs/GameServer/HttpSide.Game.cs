@@ -277,6 +277,7 @@ namespace GameServer
 				if (seat.Rebuys == 0) return Error("1001", "You have no rebuys left in this game.");
 				if (seat.Account.Chips < price) return Error("1001", "You do not have enough chips. Buy chips to add them to this game.", "BUYCHIPS", "Buy Chips");
 				seat.Account.Chips -= price;
+				state.Record(seat.Account, "RE-BUY", price, seat.Account.Chips, false);
 				seat.Chips += count;
 				if (seat.Rebuys > 0) seat.Rebuys--;
 				JsonObject reply = Notice("1021", count + " chips added to the game", "ACK");

@@ -57,6 +57,7 @@ namespace GameServer
 					if (g.Mode == "PRI" && (string)req["np"] != g.Password) return HttpSide.Error("1001", "The password for " + g.Name + " is incorrect.");
 					if (a.Chips < g.Fee) return HttpSide.Error("1001", "You do not have enough chips to join " + g.Name + ".", "BUYCHIPS", "Buy Chips");
 					a.Chips -= g.Fee;
+					state.Record(a, "ENTRY FEE", g.Fee, a.Chips, false);
 					g.Players.Add(a.Id);
 				}
 			}

@@ -58,6 +58,7 @@ namespace GameServer
 			{
 				SideBets();
 				owner.Chips -= stake;
+				Record(owner, "ENTRY FEE", stake, owner.Chips, false);
 				bet.Bid = nextBid++;
 				bet.Owner = owner.Id;
 				bet.OwnerName = owner.DisplayName;
@@ -72,6 +73,7 @@ namespace GameServer
 			lock (Sync)
 			{
 				taker.Chips -= bet.Fee;
+				Record(taker, "ENTRY FEE", bet.Fee, taker.Chips, false);
 				bet.Takers.Add(taker.Id);
 				return nextPid++;
 			}

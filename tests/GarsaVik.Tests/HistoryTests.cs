@@ -82,7 +82,8 @@ public class HistoryTests
 		}
 	}
 
-	// J54: a prop pick still open in a game is listed under its game's teams; the player filter has none.
+	// J54: a prop pick still open in a game is listed under its game's teams; the player filter has none (and the
+	// rows shown before go).
 	[Fact]
 	public void ActivePropPicksAreListedByTeamAndType ()
 	{
@@ -96,6 +97,7 @@ public class HistoryTests
 				+ "  activeGameItems.paysVal: 3X", shown [0]);
 			Assert.Contains ("_IpTextPicker: Dallas\n  activeGameItems.betAmount: 500", shown [1]);
 			Assert.Contains ("open alert: You have no active picks of this kind for this team.", shown [2]);
+			Assert.DoesNotContain ("activeGameItems", shown [2]);
 		}
 	}
 

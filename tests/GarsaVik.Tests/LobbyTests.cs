@@ -46,7 +46,8 @@ public class LobbyTests
 		}
 	}
 
-	// J17: the pick type popup's drive picks asks for drive-picks games only: NYG - DAL has none.
+	// J17, J19: the pick type popup's drive picks asks for drive-picks games only: NYG - DAL has none (and the game
+	// found before is no longer listed).
 	[Fact]
 	public void PickTypePopupPlaysDrivePicks ()
 	{
@@ -59,6 +60,7 @@ public class LobbyTests
 			Assert.Equal (1, Count (Shows (shown) [0], "_GameName.CustomLabelItem"));
 			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shows (shown) [0]);
 			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [1]);
+			Assert.DoesNotContain ("_GameName.CustomLabelItem", Shows (shown) [1]);
 		}
 	}
 

@@ -10,6 +10,10 @@ public class MoneyTests
 {
 	static readonly string[] AccountFunds = Lines (Lobby, "click _MenuButton.Button 7", "tap UserProfile.ShowAccountFunds");
 
+	// What the store plug-in sends back for a paid purchase of the first package.
+	const string Receipt = "{\"response_type\":\"3\",\"status_code\":\"200\",\"products\":{\"receipts\":[{\"order_id\":\"GPA.1\","
+		+ "\"product_id\":\"chips_1000\",\"purchase_time\":\"1\",\"purchase_state\":\"0\",\"token\":\"typed\"}]}}";
+
 	// The first withdrawal: the address typed and the country and state picked from their lists.
 	static readonly string[] Address = {
 		"type WithdrawFunds.FirstName Pat", "type WithdrawFunds.lastname Player", "type WithdrawFunds.Street1 1 Main Street",
@@ -17,13 +21,13 @@ public class MoneyTests
 		"tap WithdrawFunds.OpenCountryList", "click _StateCountryItem._OnClick 1", "tap WithdrawFunds.OpenStateList", "click StateItem(Clone)" };
 
 	// J47: the packages are listed; the store stand-in leaves the purchase unpaid, so it ends cancelled
-	// (Continue keeps shopping, Cancel leaves) and the balance stays.
+	// (Continue keeps shopping, Cancel leaves) and the balance stays; a typed store receipt reaches nothing.
 	[Fact]
 	public void BuyChipsListsPackagesAndAnUnpaidPurchaseEndsCancelled()
 	{
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "click _MenuButton.Button 5", "show",
-				"click package.Button 1", "show", "tap AlertDialogEventListener.OnClickOk", "show",
+				"click package.Button 1", "tap InAppPurchase.InAppPurchasePluginResponseListener " + Receipt, "show", "tap AlertDialogEventListener.OnClickOk", "show",
 				"click package.Button 2", "tap AlertDialogEventListener.OnClickCancel", "show",
 				"click _MenuButton.Button 5", "show"));
 			Assert.Contains ("level: Jalvabex_BuyChips", shown);
@@ -71,7 +75,9 @@ public class MoneyTests
 		}
 	}
 
-	// J48: the amount (none, under 5, enough), state and country checks; a guest's add funds goes to the login screen.
+	// J48: the amount (none, under 5, enough), state and country checks, the country and state picked from their lists;
+	// back goes to the account funds; a guest's add funds goes to the login screen. A signed-up player's add funds from
+	// the lobby opens the screen with the packages, and a package fills the amount.
 	[Fact]
 	public void AddFundsChecksTheAmountStateAndCountry()
 	{
@@ -79,7 +85,9 @@ public class MoneyTests
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (AccountFunds, "tap AccountFunds.OnClickAddFunds",
 				"tap AddFunds.OnClickAddFunds", "show", "type AddFunds.inputAmt 3", "tap AddFunds.OnClickAddFunds", "show",
 				"type AddFunds.inputAmt 20", "tap AddFunds.OnClickAddFunds", "show",
-				"tap AddFunds.OnClickClose", "tap LobbyManager.OnclickAddFunds", "show"));
+				"tap AddFunds.OpenCountryList", "click _StateCountryItem._OnClick 2", "tap AddFunds.OpenStateList", "show",
+				"click StateItem(Clone)", "tap AddFunds.OnClickAddFunds", "show", "key Escape", "show",
+				"key Escape", "key Escape", "tap LobbyManager.OnclickAddFunds", "show"));
 			string[] views = Shows (shown);
 			Assert.StartsWith ("Jalvabex_AddFunds", views [0]);
 			Assert.Contains ("lblAmtVal: COMMON_LABEL_VALIDATE_WITHDRAW_AMT", views [0]);
@@ -87,7 +95,19 @@ public class MoneyTests
 			Assert.DoesNotContain ("lblAmtVal", views [2]);
 			Assert.Contains ("validState: COMMON_LABEL_VALIDATE_STATE", views [2]);
 			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [2]);
-			Assert.StartsWith ("Jalvabex_garsaVikLoginByPass", views [3]);
+			Assert.Contains ("selectedCountry: Canada", views [3]);
+			Assert.Contains ("StateItem(Clone): ON-Ontario", views [3]);
+			Assert.Contains ("selectedState: Ontario", views [4]);
+			Assert.DoesNotContain ("valid", views [4]);
+			Assert.StartsWith ("Jalvabex_AccountFunds", views [5]);
+			Assert.StartsWith ("Jalvabex_garsaVikLoginByPass", views [6]);
+			Register (server, "payer1", "secret1");
+			views = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("payer1", "secret1", "key Escape",
+				"tap LobbyManager.OnclickAddFunds", "click FundBtn1", "show")));
+			Assert.StartsWith ("Jalvabex_AddFunds", views [0]);
+			Assert.Contains ("FundBtn0: $10", views [0]);
+			Assert.Contains ("input inputAmt: 25.00", views [0]);
+			Assert.Contains ("fundBalance: 250", views [0]);
 		}
 	}
 
@@ -129,7 +149,8 @@ public class MoneyTests
 	}
 
 	// J51: no transactions yet gives the server's alert (back goes to the profile); after eleven withdrawals the first
-	// page holds ten and a drag to the end of the list brings the eleventh.
+	// page holds ten and a drag to the end of the list brings the eleventh. A game's entry fee, a rebuy in it and a side
+	// bet's stake are listed in chips, newest first.
 	[Fact]
 	public void TransactionHistoryPagesThroughTheRecordedTransactions()
 	{
@@ -146,6 +167,14 @@ public class MoneyTests
 			Assert.Equal (11, Count (views [2], "_TransactionType: WITHDRAWAL PENDING"));
 			Assert.Contains ("_CurrencyBalance: $240.00", views [2]);
 			Assert.Equal (3, Count (server.Output, "/purchase/txn/history"));
+			string games = Shows (Run.Player (server, Run.NewDataDir (), Lines (ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501",
+				"click _JoinButton.Button 1", "tap NFLGamePlay.OnClickAddChips", "click addBtn 1", "tap NFLGamePlay.ShowGameLobby",
+				"click _MenuButton.Button 2", "click _RowBtn 1", "click _AcceptBtn 1", "click PopupAcceptBtn", "click sba_PopupCloseBtn",
+				"key Escape", "click _MenuButton.Button 7", "tap UserProfile.ShowAccountFunds", "tap AccountFunds.OnClickTransactionHistory", "show"))) [0];
+			int stake = games.IndexOf ("_TransactionType: ENTRY FEE\n  transactionHistoryItem._BonusAmount: 200\n  transactionHistoryItem._ChipBalance: 3,700");
+			int rebuy = games.IndexOf ("_TransactionType: RE-BUY\n  transactionHistoryItem._BonusAmount: 1,000\n  transactionHistoryItem._ChipBalance: 3,900");
+			int fee = games.IndexOf ("_TransactionType: ENTRY FEE\n  transactionHistoryItem._BonusAmount: 100\n  transactionHistoryItem._ChipBalance: 4,900");
+			Assert.True (stake >= 0 && stake < rebuy && rebuy < fee, games);
 		}
 	}
 

@@ -57,10 +57,13 @@ public class PaginationManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The next rows start afresh; the rows shown stay until they replace them.
+	/// Clears the rows it holds; the next rows start afresh.
 	/// </summary>
 	public void ClearItemInfo()
 	{
+		for (int i = table.transform.childCount - 1; i >= 0; i--)
+			NGUITools.Destroy(table.transform.GetChild(i).gameObject);
+		mBatch.Clear();
 		isStartPagination = false;
 	}
 

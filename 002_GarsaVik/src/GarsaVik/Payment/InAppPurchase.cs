@@ -425,9 +425,18 @@ namespace GarsaVik.Payment
 								return;
 							}
 						}
-						// For providers other than "GOOG", no package filtering happens before the
-						// plugin is started.
-						InAppPurchase.Instance.InitInAppPurchasePlugin();
+						if (flag)
+						{
+							InAppPurchase.Instance.InitInAppPurchasePlugin();
+							return;
+						}
+						// "NONE" (add funds) has no store plug-in to start or to check the packages: they
+						// are kept as the server sent them, and the init is ready.
+						if (purchaseResponse.ProductList != null)
+						{
+							purchaseResponse.ProductList.ForEach(p => ProductManager.Instance.AddPackage(p));
+						}
+						this.PaymentInitSuccess();
 					}
 				}
 				else
