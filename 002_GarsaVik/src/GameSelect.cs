@@ -248,6 +248,17 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
         DeepLink.Instance.CleanData();
     }
 
+    public override void OnViewUpdated(GameState currentState, int currentView, int previousView)
+    {
+        if (currentState == GameState.GameSelect
+            && currentView == (int)GameSelectState.USERGAMESRESULTS
+            && previousView == (int)GameSelectState.SEARCHPAGE
+            && gameSearchPagination != null)
+        {
+            gameSearchPagination.ClearItemInfo();
+        }
+    }
+
     public void GameList(bool search, int page, int items)
     {
         // Same page rules as GameSearch. An item count of 0 or less falls back to 10.
@@ -379,6 +390,12 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
             mSelectedGameMode = mSearchFilter.GameMode;
             FillFiletrData(mSearchFilter);
         }
+        // An invite keeps its own view, which shows the same result list. Every other search
+        // switches to the results view, before the results are filled.
+        if (pCurrState != GameSelectState.JOININVITE)
+        {
+            pCurrState = GameSelectState.USERGAMESRESULTS;
+        }
         if (gameevent.UserGames != null && gameevent.UserGames.Count > 0)
         {
             for (int i = 0; i < gameevent.UserGames.Count; i++)
@@ -394,13 +411,6 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
             // or BACK, which CreateGameErrorListner acts on.
             gameevent.AlerInfo.actionCB = CreateGameErrorListner;
             AlertDialog.Instance.Create(gameevent.AlerInfo);
-        }
-        
-        // An invite keeps its own view, which shows the same result list. Every other search
-        // switches to the results view.
-        if (pCurrState != GameSelectState.JOININVITE)
-        {
-            pCurrState = GameSelectState.USERGAMESRESULTS;
         }
 
         StatusDialog.Hide();
