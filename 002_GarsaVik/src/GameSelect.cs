@@ -390,6 +390,12 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
             mSelectedGameMode = mSearchFilter.GameMode;
             FillFiletrData(mSearchFilter);
         }
+        // An invite keeps its own view, which shows the same result list. Every other search
+        // switches to the results view, before the results are filled.
+        if (pCurrState != GameSelectState.JOININVITE)
+        {
+            pCurrState = GameSelectState.USERGAMESRESULTS;
+        }
         if (gameevent.UserGames != null && gameevent.UserGames.Count > 0)
         {
             for (int i = 0; i < gameevent.UserGames.Count; i++)
@@ -405,13 +411,6 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
             // or BACK, which CreateGameErrorListner acts on.
             gameevent.AlerInfo.actionCB = CreateGameErrorListner;
             AlertDialog.Instance.Create(gameevent.AlerInfo);
-        }
-        
-        // An invite keeps its own view, which shows the same result list. Every other search
-        // switches to the results view.
-        if (pCurrState != GameSelectState.JOININVITE)
-        {
-            pCurrState = GameSelectState.USERGAMESRESULTS;
         }
 
         StatusDialog.Hide();

@@ -46,8 +46,8 @@ public class LobbyTests
 		}
 	}
 
-	// J17: the pick type popup closes (its button, then the back key) without asking to quit and opens again; its
-	// drive picks asks for drive-picks games only: NYG - DAL has none.
+	// J17, J19: the pick type popup closes (its button, then the back key) without asking to quit and opens again; its
+	// drive picks asks for drive-picks games only: NYG - DAL has none (and the game found before is no longer listed).
 	[Fact]
 	public void PickTypePopupPlaysDrivePicks ()
 	{
@@ -64,6 +64,7 @@ public class LobbyTests
 			Assert.Equal (1, Count (Shows (shown) [2], "_GameName.CustomLabelItem"));
 			Assert.Contains ("_GameName.CustomLabelItem: DRIVE MASTERS", Shows (shown) [2]);
 			Assert.Contains ("open alert: No open game matches your search", Shows (shown) [3]);
+			Assert.DoesNotContain ("_GameName.CustomLabelItem", Shows (shown) [3]);
 		}
 	}
 
