@@ -12,6 +12,7 @@ public class TrophyItem : AssetParser
 		
 	public override void SetData (MonoBehaviour target, object obj1 = null, object obj2 = null, object obj3 = null)
 	{
+		mParent = target as UserProfile;
 		// A null obj1 keeps the trophy from the previous call; an object of another type clears it
 		// and shows the locked title.
 		if(obj1 != null)

@@ -21,14 +21,14 @@ namespace GameServer
 		}
 
 		/// <summary>UserProfileResponse: w/l/d and acc from the picks, displayName, cb (funds), pw, pcb (chips), av2 (file name),
-		/// tpl (the trophies whose wins the record reached), ft (favourite team).</summary>
+		/// tpl (the trophies whose wins the record reached, their url and turl under /assets/trophies/), ft (favourite team).</summary>
 		JsonNode GetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
 			if (a == null) return SessionExpired("LOGIN");
 			Profile p = state.ProfileOf(a);
 			int[] r = state.PickRecord(a);
-			JsonArray trophies = new JsonArray(state.ProfileWorld["trophies"].AsArray().Where(t => r[0] >= (int)t["wins"]).Select(t => t.DeepClone()).ToArray());
+			JsonArray trophies = new JsonArray(state.ProfileWorld["trophies"].AsArray().Where(t => r[0] >= (int)t["wins"]).Select(t => TrophyUrls(t)).ToArray());
 			JsonObject reply = new JsonObject {
 				["w"] = r[0], ["l"] = r[1], ["d"] = r[2],
 				["acc"] = (r[0] + r[1] == 0 ? 0 : r[0] * 100 / (r[0] + r[1])).ToString(),
@@ -38,6 +38,16 @@ namespace GameServer
 				["tpl"] = trophies };
 			if (p.TeamId != null) reply["ft"] = state.Team(p.TeamId).DeepClone();
 			return reply;
+		}
+
+		/// <summary>A trophy with its images as URLs of this server, as the client loads them without a path in front.</summary>
+		JsonNode TrophyUrls(JsonNode t)
+		{
+			JsonNode n = t.DeepClone();
+			string assets = "http://127.0.0.1:" + state.HttpPort + "/assets/trophies/";
+			n["url"] = assets + (string)t["url"];
+			n["turl"] = assets + "preview/" + (string)t["turl"];
+			return n;
 		}
 
 		/// <summary>SET_USER_PROFILE: ftid, avid, and the flags en/pn/sd/pln as "Y"/"N"; e-mail notices need an e-mail address.</summary>

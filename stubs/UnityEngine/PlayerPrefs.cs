@@ -42,6 +42,7 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key) is string s ? s : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }

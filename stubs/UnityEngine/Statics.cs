@@ -121,14 +121,28 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return Engine.keysNow.Contains(KeyCode.Mouse0 + button); }
     }
 
-    // A stand-in GPS: running once started.
+    // A stand-in GPS: running once started; it reads the position the host sets in Engine.Location.
     public partial class LocationService
     {
         bool started;
         public bool isEnabledByUser { get { return true; } }
         public LocationServiceStatus status { get { return started ? LocationServiceStatus.Running : LocationServiceStatus.Stopped; } }
+        public LocationInfo lastData { get { return Engine.Location; } }
         public void Start() { started = true; }
         public void Stop() { started = false; }
+    }
+
+    public struct LocationInfo
+    {
+        public LocationInfo(float latitude, float longitude) { this.latitude = latitude; this.longitude = longitude; }
+        public float latitude { get; }
+        public float longitude { get; }
+    }
+
+    public static partial class Engine
+    {
+        // The phone's position (the Player's --gps setting); a fixed one unless set.
+        public static LocationInfo Location { get; set; } = new LocationInfo(39.125f, -94.625f);
     }
 
     public static partial class Handheld

@@ -36,6 +36,8 @@ public class HistoryTests
 			Assert.DoesNotContain ("GRtotlScore", shown [3]);
 			Assert.StartsWith ("Jalvabex_UserProfile", shown [4]);
 			Assert.Contains ("/ringitgames-sports/game/gamehistoryresult", server.Output);
+			// The profile on the way shows the won pick's trophy, with its picture from the server.
+			Assert.Contains ("HTTP GET /assets/trophies/preview/first_win_s.png", server.Output);
 		}
 	}
 

@@ -17,28 +17,34 @@ public class LoginTests
 	public void GuestLoginGoesOnToPlayNow ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "show");
+			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, "click _guesLoginButton", "show");
 			Assert.Contains ("/ringitgames-auth/auth/guestlogin", server.Output);
 			Assert.StartsWith (PlayNow, Shows (shown) [0]);
 		}
 	}
 
-	// J06: empty fields are flagged, a wrong password is refused with the server's alert, the right one logs in.
+	// J06, J23: empty fields are flagged, a wrong password is refused with the server's alert, the right one logs in;
+	// the terms toggle turned off stops the login and guest buttons, turned on again lets them; How To Play plays its video.
 	[Fact]
 	public void SignInChecksFieldsRefusesAWrongPasswordAndLogsIn ()
 	{
 		using (var server = new Server ()) {
 			Register (server, "player1", "secret1");
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin,
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show",
+			string output = Run.Player (server, Run.NewDataDir (), ToLogin, "show", "click HowToPlayButton",
+				"click _TosToggle", "click _loginButton", "click _guesLoginButton", "show",
+				"click _TosToggle", "click _loginButton", "show",
 				"type JalvabexLogin.userEmailTxt player1@example.com", "type JalvabexLogin.userPasswordTxt wrong99",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show",
+				"click _loginButton", "show",
 				"tap AlertDialogEventListener.OnClickOk", "type JalvabexLogin.userPasswordTxt secret1",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show"));
-			Assert.Contains ("FieldErrUserEmail: COMMON_LABEL_VALIDATE_EMAIL_USERNAME", shown [0]);
-			Assert.Contains ("FieldErrUserPwd: COMMON_LABEL_VALIDATE_PWD", shown [0]);
-			Assert.Contains ("open alert: The user name or password is incorrect.", shown [1]);
-			Assert.StartsWith (PlayNow, shown [2]);
+				"click _loginButton", "show");
+			string[] shown = Shows (output);
+			Assert.Contains ("Handheld: PlayFullScreenMovie", shown [0]);
+			Assert.DoesNotContain ("FieldErrUserEmail", shown [1]);
+			Assert.DoesNotContain ("/auth/guestlogin", server.Output);
+			Assert.Contains ("FieldErrUserEmail: COMMON_LABEL_VALIDATE_EMAIL_USERNAME", shown [2]);
+			Assert.Contains ("FieldErrUserPwd: COMMON_LABEL_VALIDATE_PWD", shown [2]);
+			Assert.Contains ("open alert: The user name or password is incorrect.", shown [3]);
+			Assert.StartsWith (PlayNow, shown [4]);
 			Assert.Equal (2, Count (server.Output, "/auth/verify/iproaccount"));
 		}
 	}
@@ -49,13 +55,13 @@ public class LoginTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin,
-				"tap JalvabexLogin.OnClickCreateGarsaVikAccount", "tap JalvabexLogin.OnClickSignupOrSignIn", "show",
+				"tap JalvabexLogin.OnClickCreateGarsaVikAccount", "click _submitSignupButton", "show",
 				"type JalvabexLogin.userEmailTxt_signUp new@example", "type JalvabexLogin.userNameTxt_signUp 1abc",
-				"type JalvabexLogin.userPasswordTxt_signUp abc", "tap JalvabexLogin.OnClickSignupOrSignIn", "show",
+				"type JalvabexLogin.userPasswordTxt_signUp abc", "click _submitSignupButton", "show",
 				"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
 				"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret2",
-				"tap JalvabexLogin.OnClickSignupOrSignIn", "show",
-				"type JalvabexLogin.userConfirmPasswordTxt_signUp secret1", "tap JalvabexLogin.OnClickSignupOrSignIn", "show"));
+				"click _submitSignupButton", "show",
+				"type JalvabexLogin.userConfirmPasswordTxt_signUp secret1", "click _submitSignupButton", "show"));
 			Assert.Contains ("validateSignupEmail: COMMON_MESSAGE_ENTER_EMAIL", shown [0]);
 			Assert.Contains ("validateSignupUserName: COMMON_LABEL_VALIDATE_USERNAME_ISNULL", shown [0]);
 			Assert.Contains ("validateSignUpPwd: COMMON_LABEL_VALIDATE_PWD", shown [0]);
@@ -207,10 +213,10 @@ public class LoginTests
 		using (var server = new Server ()) {
 			Register (server, "player4", "secret1");
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player4", "secret1", "key Escape", Settings,
-				"click PasswordButton", "tap PasswordManagement.OnClickSubmit", "show",
+				"click PasswordButton", "click submitBtnGo", "show",
 				"type PasswordManagement.currPwd wrong11", "type PasswordManagement.newPwd newpass1", "type PasswordManagement.confirmPwd newpass2",
-				"tap PasswordManagement.OnClickSubmit", "show", "type PasswordManagement.confirmPwd newpass1", "tap PasswordManagement.OnClickSubmit", "show",
-				"tap AlertDialogEventListener.OnClickOk", "type PasswordManagement.currPwd secret1", "tap PasswordManagement.OnClickSubmit", "show")));
+				"click submitBtnGo", "show", "type PasswordManagement.confirmPwd newpass1", "click submitBtnGo", "show",
+				"tap AlertDialogEventListener.OnClickOk", "type PasswordManagement.currPwd secret1", "click submitBtnGo", "show")));
 			Assert.Contains ("input emailOrUserName: player4", shown [0]);
 			Assert.Contains ("currPwdLabel: COMMON_LABEL_VALIDATE_CURRENT_PWD", shown [0]);
 			Assert.Contains ("newPwdLabel: COMMON_LABEL_VALIDATE_PWD", shown [0]);

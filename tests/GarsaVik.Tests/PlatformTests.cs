@@ -30,13 +30,17 @@ public class PlatformTests
 	}
 
 	// J03/J04: the start only reads the GPS and sends nothing; the in-session recheck comes after 20 minutes of real time.
+	// The reading is kept, and the login carries it.
 	[Fact]
 	public void LocationAtStartIsReadWithoutACheck ()
 	{
-		using (var server = new Server ()) {
+		string logs = Run.NewDataDir ();
+		using (var server = new Server ("--logs-dir", logs)) {
 			string shown = Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "wait 60", "show");
 			Assert.DoesNotContain ("Your location has changed", shown);
 			Assert.Equal (0, Count (server.Output, "/ringitgames-auth/auth/validategps"));
+			Assert.Contains (Directory.GetFiles (logs, "logs_datacollection-*").Select (File.ReadAllText),
+				log => log.Contains ("auth/guestlogin") && log.Contains ("\"gps\":{\"latitude\":\"39.125000\",\"longitude\":\"-94.625000\"}"));
 		}
 	}
 
@@ -55,7 +59,7 @@ public class PlatformTests
 		}
 	}
 
-	// J69: a link for a mode the player is not in asks before switching (the switch needs a location); a guest asked
+	// J69: a link for a mode the player is not in asks before switching (the switch offers the other app); a guest asked
 	// to a fantasy game is asked to register instead.
 	[Fact]
 	public void DeepLinkForAnotherModeAsksBeforeSwitching ()
@@ -65,7 +69,7 @@ public class PlatformTests
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), SignIn ("player1", "secret1",
 				DeepLink ("GAMEJOIN", "FAN"), "show", "tap AlertDialogEventListener.OnClickOk", "show")));
 			Assert.Contains ("open alert: ERROR_CHANGE_MODE_TO_ACCEPT_INVITE | Continue | Cancel", shown [0]);
-			Assert.Contains ("open alert: PLEASE_TURN_ON_LOCATION", shown [1]);
+			Assert.Contains ("open alert: GETFANTASY_APPSTORE | Continue | Cancel", shown [1]);
 
 			string[] guest = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, DeepLink ("GAMEJOIN", "FAN"), "show"));
 			Assert.Contains ("open alert: SWITCHMODE_TITLE | SWITCHMODE_FANTASY_DESC | Continue | Cancel", guest [0]);
@@ -197,12 +201,12 @@ public class PlatformTests
 		}
 	}
 
-	// J75: the coin-toss handler sets the coin-flip clip and plays it (on the splash, held here by the update alert).
+	// J75: touching the splash's coin plays the coin-flip clip (the splash is held here by the update alert).
 	[Fact]
 	public void CoinTossPlaysTheCoinFlipClip ()
 	{
 		using (var server = new Server ("--version-update")) {
-			string output = Run.Player (server, Run.NewDataDir (), "show", "tap CoinTossPlayer.PlayCoinTossSound");
+			string output = Run.Player (server, Run.NewDataDir (), "show", "click _CoinAnimation");
 			Assert.Contains ("level: Jalvabex_SplashScreen", output);
 			Assert.Contains ("Audio: play coinflip", output);
 		}

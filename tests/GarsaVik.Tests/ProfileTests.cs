@@ -20,14 +20,15 @@ public class ProfileTests
 		return Run.Player (server, Run.NewDataDir (), Lines (Lobby, lines));
 	}
 
-	// J61: record and chips, the team list, a new favourite team and avatar, kept by the server.
+	// J61: record and chips, the team list, a new favourite team and avatar, kept by the server; the profile's own avatar
+	// and the team's jersey are fetched; a trophy opens large.
 	[Fact]
 	public void ProfileShowsRecordAndChipsAndChangesFavouriteTeamAndAvatar ()
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Play (server, Profile, "show", "tap UserProfile.ShowFavTeam", "show", "click SelectedTeam_txt 4", "show",
 				"tap UserProfile.OnClickAvathar", "click Avatar 5", "key Escape", Profile, "show",
-				"tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4"));
+				"tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4", "click TrophyBtn 1", "show"));
 			Assert.StartsWith ("Jalvabex_UserProfile", shown [0]);
 			Assert.Contains ("record: 0-0-0", shown [0]);
 			Assert.Contains ("social_pcb: 5,000", shown [0]);
@@ -42,6 +43,9 @@ public class ProfileTests
 			// Back in the profile the server's favourite shows, and choosing it again sends nothing.
 			Assert.Contains ("favTeamName: [b]KC[/b]-Kansas City", shown [3]);
 			Assert.Equal (1, Count (server.Output, "profile set ftid=3"));
+			Assert.Contains ("HTTP GET /assets/avatars/avatar01.png", server.Output.Substring (0, server.Output.IndexOf ("userprofile/avatars")));
+			Assert.Contains ("HTTP GET /assets/jerseys/kc.png", server.Output);
+			Assert.Equal (4, Count (shown [4], "_TrophyName.CustomLabelItem: LOCKED_TROPHY"));
 		}
 	}
 
@@ -126,17 +130,19 @@ public class ProfileTests
 	}
 
 	// J66: the mode in use is refused with an alert, fantasy is switched to, real play (not offered) is refused;
-	// the game-select switch asks for the location first.
+	// the game-select switch (with the phone's location) offers the other app's install link.
 	[Fact]
 	public void PlayModeSwitchesToFantasyWithTheAlertsTheCodeShows ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest,
+			string output = Run.Player (server, Run.NewDataDir (), ToLogin, Guest,
 				"tap GameSelect.SwitchMode", "show", "tap AlertDialogEventListener.OnClickOk", "key Escape", Settings, "click PlayModeButton",
 				"click socBtn", "show", "tap AlertDialogEventListener.OnClickOk", "click realBtn", "click fanBtn", "click fanBtn", "show",
 				"tap AlertDialogEventListener.OnClickOk", "tap PlayMode.ChangeRealPlayMode", "show", "tap AlertDialogEventListener.OnClickOk",
-				"key Escape", "key Escape", Profile, "show"));
-			Assert.Contains ("open alert: PLEASE_TURN_ON_LOCATION", shown [0]);
+				"key Escape", "key Escape", Profile, "show");
+			string[] shown = Shows (output);
+			Assert.Contains ("open alert: GETFANTASY_APPSTORE | Continue | Cancel", shown [0]);
+			Assert.Contains ("OpenURL: https://games.example/android/app.apk", output);
 			Assert.Contains ("open alert: You are already in Social mode !", shown [1]);
 			Assert.Contains ("open alert: You are already in Fantasy mode !", shown [2]);
 			Assert.Equal (2, Count (server.Output, "/ringitgames-auth/auth/change/playmode"));

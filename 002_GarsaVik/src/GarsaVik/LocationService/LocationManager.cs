@@ -110,9 +110,9 @@ namespace GarsaVik.LocationService
                 if (Input.location.status == LocationServiceStatus.Running)
                 {
                     JalvabexUtils.Log("Location service is running", 300);
-                    // The cached coordinates are cleared before any request is sent.
-                    PlayerPrefs.DeleteKey("LATITUDE");
-                    PlayerPrefs.DeleteKey("LONGITUDE");
+                    // The reading's coordinates are stored before any request is sent.
+                    PlayerPrefs.SetFloat("LATITUDE", Input.location.lastData.latitude);
+                    PlayerPrefs.SetFloat("LONGITUDE", Input.location.lastData.longitude);
                     PlayerPrefs.Save();
 
                     // Logged in with a session and past the splash scene uses the in-session GPS
@@ -323,8 +323,8 @@ namespace GarsaVik.LocationService
                     switch (Input.location.status)
                     {
                         case LocationServiceStatus.Running:
-                            PlayerPrefs.DeleteKey("LATITUDE");
-                            PlayerPrefs.DeleteKey("LONGITUDE");
+                            PlayerPrefs.SetFloat("LATITUDE", Input.location.lastData.latitude);
+                            PlayerPrefs.SetFloat("LONGITUDE", Input.location.lastData.longitude);
                             // The listener is always given null, whichever status ends the wait.
                             listner(null);
                             yield break;
