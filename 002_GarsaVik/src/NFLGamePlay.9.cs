@@ -526,7 +526,10 @@ public partial class NFLGamePlay : AbstractGamePlay
             case ResponseStatus.Fail:
             case ResponseStatus.ServerError:
                 if (response.alertinfo != null)
+                {
+                    response.alertinfo.actionCB = new AlertResponseDelegate(NetworkConnectionManager.AlertDialogActionListener);
                     AlertDialog.Instance.Create(response.alertinfo);
+                }
                 break;
         }
         StatusDialog.Hide();

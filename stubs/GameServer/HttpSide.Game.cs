@@ -110,7 +110,8 @@ namespace GameServer
 
 		/// <summary>
 		/// picks/add and picks/popup/add {pref, pc, picks[{pc, pi[{pp, pt, pa}]}]}: the picks are checked (open play,
-		/// amounts, picks left, balance, known outcomes), their chips taken, and the play closes on them (not on prop picks).
+		/// amounts, picks left, balance, known outcomes; popup picks pay the popup's odds), their chips taken, and the play
+		/// closes on them (not on prop picks).
 		/// </summary>
 		JsonNode AddPicks(Call c, GameSeat seat)
 		{
@@ -119,7 +120,7 @@ namespace GameServer
 			foreach (JsonNode g in picks ?? new JsonArray())
 				groups.Add(((string)g["pc"] ?? c.Str("pc"), (g["pi"] as JsonArray ?? new JsonArray()).Select(i => new JsonObject {
 					["pp"] = (string)i["pp"], ["pt"] = (string)i["pt"], ["pa"] = Amount(i["pa"]) }).ToList()));
-			return Place(seat, c.Str("pref"), groups);
+			return Place(seat, c.Str("pref"), groups, c.Path.EndsWith("popup/add"));
 		}
 
 		/// <summary>picks/repeat {pref, pc, pid[]}: the same picks (outcomes and amounts) as those ids, on the open play.</summary>
@@ -136,7 +137,7 @@ namespace GameServer
 			return Place(seat, c.Str("pref"), groups);
 		}
 
-		JsonNode Place(GameSeat seat, string pref, List<(string pc, List<JsonObject> items)> groups)
+		JsonNode Place(GameSeat seat, string pref, List<(string pc, List<JsonObject> items)> groups, bool popup = false)
 		{
 			List<PlacedPick> placed = new List<PlacedPick>();
 			bool regular = groups.Any(g => g.pc != "PP");
@@ -151,7 +152,8 @@ namespace GameServer
 				if (all.Sum(i => (double)i["pa"]) > seat.Chips) return Error("1001", "You do not have enough chips for these picks.");
 				foreach (JsonObject i in all)
 				{
-					JsonObject odd = state.Odd((string)i["pp"], (string)i["pt"]);
+					JsonObject odd = popup ? state.GamePlay["popupPicks"]["picks"].AsArray().FirstOrDefault(o => (string)o["pp"] == (string)i["pp"] && (string)o["pt"] == (string)i["pt"]) as JsonObject
+						: state.Odd((string)i["pp"], (string)i["pt"]);
 					if (odd == null) return Error("1001", "This pick is not available.");
 					i["pvn"] = (int)odd["pvn"];
 					i["pvd"] = (int)odd["pvd"];
@@ -226,14 +228,14 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>activepicks {pc PP, cp, ipp}: the player's prop picks still open, as ActivePickItem rows.</summary>
+		/// <summary>activepicks {pc PP, cp, ipp}: page cp of the player's prop picks still open, as ActivePickItem rows.</summary>
 		JsonNode ActivePicks(Call c, GameSeat seat)
 		{
 			lock (state.Sync)
 			{
 				JsonArray rows = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
 				if (rows.Count == 0) return Message("You have no active prop picks.");
-				return new JsonObject { ["picks"] = rows, ["cp"] = 1, ["tp"] = 1, ["np"] = 0 };
+				return Page(rows.Select(r => r.DeepClone().AsObject()).ToList(), c, "picks");
 			}
 		}
 
@@ -327,12 +329,12 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>playhistory/pp: the player's resolved prop picks, as ActivePickItem rows.</summary>
+		/// <summary>playhistory/pp {cp, ipp}: page cp of the player's resolved prop picks, as ActivePickItem rows.</summary>
 		JsonNode PropPickHistory(Call c, GameSeat seat)
 		{
 			lock (state.Sync)
 			{
-				return new JsonObject { ["picks"] = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "R")), ["cp"] = 1, ["tp"] = 1, ["np"] = 0 };
+				return Page(PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "R")).Select(r => r.DeepClone().AsObject()).ToList(), c, "picks");
 			}
 		}
 

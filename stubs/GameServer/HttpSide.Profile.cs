@@ -40,16 +40,20 @@ namespace GameServer
 			return reply;
 		}
 
-		/// <summary>SET_USER_PROFILE: ftid, avid, and the flags en/pn/sd/pln as "Y"/"N"; e-mail notices need an e-mail address.</summary>
+		/// <summary>
+		/// SET_USER_PROFILE: ftid, avid, and the flags en/pn/sd/pln as "Y"/"N"; e-mail notices need an e-mail address.
+		/// ul (buy pro) unlocks the screens of that league: the reply tells so and carries the leagues unlocked (ul[]).
+		/// </summary>
 		JsonNode SetUserProfile(Call c)
 		{
 			Account a = state.Session(c.Token);
 			if (a == null) return SessionExpired("LOGIN");
 			Console.WriteLine("profile set " + string.Join(" ", c.Body.Where(kv => kv.Key != "garsaVikToken").Select(kv => kv.Key + "=" + kv.Value)));
-			string team = c.Str("ftid"), avatar = c.Str("avid");
+			string team = c.Str("ftid"), avatar = c.Str("avid"), league = c.Str("ul");
 			if (team != null && state.Team(team) == null) return Error("1001", "That team is not in the list.");
 			if (avatar != null && state.Avatar(avatar) == null) return Error("1001", "That avatar is not in the list.");
 			if (c.Str("en") == "Y" && string.IsNullOrEmpty(a.Email)) return Error("1001", "Add an e-mail address to your account to get e-mail notices.");
+			if (league == "") return Error("1001", "Choose a league to unlock.");
 			Profile p = state.ProfileOf(a);
 			lock (state.Sync)
 			{
@@ -59,8 +63,12 @@ namespace GameServer
 				if (c.Str("pn") != null) p.PushNotice = c.Str("pn") == "Y";
 				if (c.Str("sd") != null) a.Sound = c.Str("sd") == "Y";
 				if (c.Str("pln") != null) a.PlayerName = c.Str("pln") == "Y";
+				if (league == null) return new JsonObject();
+				if (!p.Unlocked.Contains(league)) p.Unlocked.Add(league);
+				JsonObject reply = Notice("", "The " + league + " picks screens are unlocked.");
+				reply["ul"] = new JsonArray(p.Unlocked.Select(l => (JsonNode)l).ToArray());
+				return reply;
 			}
-			return new JsonObject();
 		}
 
 		/// <summary>GET_TEAM_LIST: teamslist {AFC, NFC}, each team as UserTeam reads it.</summary>

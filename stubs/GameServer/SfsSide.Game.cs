@@ -48,11 +48,14 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>Picks were placed on the open play: it closes now, or half a second later on an on-deck play (whose picks stay pending).</summary>
+		/// <summary>
+		/// Picks were placed on the open play: it closes now, or half a second later on an on-deck play (whose picks stay
+		/// pending) and on a play with its own picks popup (OPT, KRP, PRP: its results come after the picks' answer).
+		/// </summary>
 		public void Picked(GameSeat seat)
 		{
 			int play = seat.Play;
-			if (state.Drive[play]["onDeck"] != null) Later(seat, 500, () => { if (seat.Play == play) Close(seat); });
+			if (state.Drive[play]["onDeck"] != null || state.Drive[play]["notif"] != null) Later(seat, 500, () => { if (seat.Play == play) Close(seat); });
 			else Close(seat);
 		}
 

@@ -13,6 +13,7 @@ namespace GameServer
 		public bool EmailNotice;
 		public bool PushNotice = true;
 		public string PlayMode;
+		public readonly List<string> Unlocked = new List<string>();    // leagues whose screens buy pro unlocked
 	}
 
 	public partial class State

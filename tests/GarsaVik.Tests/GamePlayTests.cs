@@ -128,6 +128,7 @@ public class GamePlayTests
 			Assert.Contains ("descLabel: Field goal on this drive", shown [0]);
 			Assert.Contains ("PP1TD_palbl: 0", shown [1]);
 			Assert.Contains ("sbOddItems.paysVal: 3X", shown [1]);
+			Assert.Contains ("sbOddItems.propPicksDesc: Touchdown on this drive", shown [1]);
 			Assert.Contains ("chipBalanceLbl: 4,900", shown [2]);
 			Assert.Contains ("FooterGamePlayCurrentTime: 1st & 10", shown [2]);
 			Assert.Contains ("/game/picks/add", server.Output);
@@ -185,18 +186,19 @@ public class GamePlayTests
 	// (Its two sleeps each add a show before the test's own.)
 	static readonly string[] ToTouchdown = Lines (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
 
-	// J33: a second into the pass play the long-shot picks pop up; an amount on one of them is submitted.
+	// J33: a second into the pass play the long-shot picks pop up; amounts on both are submitted, and the catch pays at the
+	// popup's odds (6X, not the player screen's 4X).
 	[Fact]
 	public void PopupPicksAreOfferedAndPlaced ()
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (InGame (server, "E1501", 1, Lines (RunPick, new [] { "sleep 1.5", "wait 1", "show",
-				"click sbOddItems.pickAmountIncrement 2", "click popupSubmitBtn", "show" })));
+				"click sbOddItems.pickAmountIncrement 1", "click sbOddItems.pickAmountIncrement 2", "click popupSubmitBtn", "show" })));
 			Assert.Contains ("PopupPicksTitle: Long shot picks", shown [1]);
 			Assert.Contains ("sbOddItems.plyrDet.nameLabel: Cee Deep", shown [1]);
 			Assert.Contains ("OP3CAT_palbl: 0", shown [1]);
 			Assert.Contains ("sbOddItems.propPicksDesc: Touchdown on this drive", shown [1]);
-			Assert.Contains ("chipBalanceLbl: 5,000", shown [2]);
+			Assert.Contains ("chipBalanceLbl: 5,500", shown [2]);
 			Assert.DoesNotContain ("PopupPicksTitle", shown [2]);
 			Assert.Contains ("/game/picks/popup/add", server.Output);
 		}
@@ -241,33 +243,38 @@ public class GamePlayTests
 		}
 	}
 
-	// J36: after the touchdown the point-after-touchdown picks pop up; a pick on the extra point is placed and paid.
+	// J36: after the touchdown the point-after-touchdown picks pop up; a pick on the extra point is placed, then paid
+	// (the play's results come half a second after the picks' answer).
 	[Fact]
 	public void PointAfterTouchdownPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "show" }))).Skip (2).ToArray ();
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { "show", Plus, "show", "click patSubmitBtn", "sleep 1", "wait 0.2", "show" }))).Skip (2).ToArray ();
 			Assert.Contains ("titleLabel: GAMEPLAY_LABEL_PAT", shown [0]);
 			Assert.Contains ("TPAGD_palbl: 0", shown [0]);
 			Assert.Contains ("TPANGD_palbl: 0", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 4,700", shown [1]);
 			Assert.Contains ("PATTotalBetAmt: 100", shown [1]);
-			Assert.Contains ("chipBalanceLbl: 4,900", shown [2]);
+			Assert.Contains ("chipBalanceLbl: 4,900", shown [3]);
+			Assert.Contains ("sbOddItems.pickResultDet.winOrLoss: COMMON_LABEL_WIN", shown [3]);
 		}
 	}
 
-	// J37: after the extra point the kick-off return picks pop up; the pick placed is tracked in the popup.
+	// J37: after the extra point the kick-off return picks pop up; the pick placed is tracked in the popup, and the
+	// touchback marks it won.
 	[Fact]
 	public void KickOffReturnPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", "show", Plus,
-				"click kickOrPuntSubmitBtn", "show" }))).Skip (2).ToArray ();
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { Plus, "click patSubmitBtn", "sleep 1", "wait 3", "show", Plus,
+				"click kickOrPuntSubmitBtn", "sleep 1", "wait 1", "show" }))).Skip (3).ToArray ();
 			Assert.Contains ("KickOrPuntReturnPicksTitle: Kick-off return", shown [0]);
 			Assert.Contains ("TKRTB_palbl: 0", shown [0]);
 			Assert.Contains ("TKRRET_palbl: 0", shown [0]);
 			Assert.Contains ("SBPickTypeTxt: GAMEPLAY_LABEL_TOUCHBACK", shown [1]);
 			Assert.Contains ("BetCoinAnimationTxt: 100", shown [1]);
+			Assert.Matches ("TKRTB_ps_[0-9]+: 200", shown [2]);
+			Assert.Matches ("TKRTB_winTxt_[0-9]+: COMMON_LABEL_WIN", shown [2]);
 		}
 	}
 
@@ -360,16 +367,20 @@ public class GamePlayTests
 		}
 	}
 
-	// J42: chips added in game come off the player's chips; a game with no rebuys refuses them.
+	// J42: chips added in game come off the player's chips; more than the player has is refused with a way to buy chips;
+	// a game with no rebuys refuses them.
 	[Fact]
 	public void AddChipsInGameAndNoRebuysLeft ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickAddChips", "show", "click addBtn 1", "show"));
+			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickAddChips", "show", "click addBtn 1", "show",
+				"tap ThanksPopupHandler.OnClickOk", "tap NFLGamePlay.OnClickAddChips", "click addBtn 2", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
 			Assert.Contains ("ACPU_ChipBalanceMsg_txt: 4,900", shown [0]);
 			Assert.Contains ("chipsLbl: 5,000 CHIPS", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 6,000", shown [1]);
 			Assert.Contains ("1,000 CHIPS", shown [1]);
+			Assert.Contains ("open alert: You do not have enough chips. Buy chips to add them to this game. | Buy Chips", shown [2]);
+			Assert.StartsWith ("Jalvabex_BuyChips", shown [3]);
 			string[] refused = Shows (InGame (server, "E1501", 2, "tap NFLGamePlay.OnClickAddChips", "click addBtn 1", "show"));
 			Assert.Contains ("open alert: You have no rebuys left in this game.", refused [0]);
 			Assert.Contains ("chipBalanceLbl: 5,000", refused [0]);
@@ -406,32 +417,46 @@ public class GamePlayTests
 		}
 	}
 
-	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, then the prize.
+	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, the resolved
+	// prop picks (the touchdown won, the field goal lost), then the prize.
 	[Fact]
 	public void GameResultAfterTheLastLines ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, Lines (ToTouchdown, new [] { Plus, "click patSubmitBtn", "wait 3", Plus,
-				"click kickOrPuntSubmitBtn", "wait 3", "click TMRBtn", Plus, Submit, "wait 3", "show", "tap GameResultsHandler.DragFront", "show", "tap NFLGamePlay.OnClickGameResultPopupClose", "show" }))).Skip (2).ToArray ();
+			string[] shown = Shows (InGame (server, "E1501", 1, Lines (new [] { "tap NFLGamePlay.OnClickPropPicks", "click pickBtn 1", Plus, Submit,
+				"click pickBtn 2", Plus, Submit }, ToTouchdown, new [] { Plus, "click patSubmitBtn", "sleep 1", "wait 3", Plus, "click kickOrPuntSubmitBtn",
+				"sleep 1", "wait 3", "click TMRBtn", Plus, Submit, "wait 3", "show", "click resolvedProppicksBtn", "show", "click navigateRightBtn", "show",
+				"tap NFLGamePlay.OnClickGameResultPopupClose", "show" }))).Skip (4).ToArray ();
 			Assert.Contains ("GRtotlScore: ", shown [0]);
 			Assert.Contains ("nameLbl: BlitzKing", shown [0]);
 			Assert.Contains ("rankLbl: 3", shown [0]);
-			Assert.Contains ("PotSizeLbl: 0", shown [1]);
-			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+			Assert.Contains ("activeGameItems.oddDesc: Touchdown on this drive", shown [1]);
+			Assert.Contains ("activeGameItems.resultVal: 300", shown [1]);
+			Assert.Contains ("activeGameItems.oddDesc: Field goal on this drive", shown [1]);
+			Assert.Contains ("activeGameItems.resultTxt: COMMON_LABEL_LOSE", shown [1]);
+			Assert.Contains ("/game/playhistory/pp", server.Output);
+			Assert.Contains ("PotSizeLbl: 0", shown [2]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [3]);
 		}
 	}
 
-	// J46: the in-game menu leads to the active games (and back into the game) and to the lobby.
+	// J46: the in-game menu of a game joined in the NFL league unlocks its screens (buy pro), mails the game's join link,
+	// and leads to the active games (and back into the game) and to the lobby.
 	[Fact]
 	public void MenuLeadsToActiveGamesAndTheLobby ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickHomeButton", "tap NFLGamePlay.ShowActiveGames", "show",
-				"click _JoinButton.Button 1", "show", "tap NFLGamePlay.ShowGameLobby", "show"));
-			Assert.StartsWith ("Jalvabex_ActiveGames", shown [0]);
-			Assert.Contains ("_GameName.CustomLabelItem: SUNDAY NIGHT CREW", shown [0]);
-			Assert.StartsWith ("Jalvabex_NFLGame", shown [1]);
-			Assert.StartsWith ("Jalvabex_GameLobby", shown [2]);
+			string output = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "click nflClickBtnGo",
+				"click _MenuButton.Button 1", "tap GameSelect.OnClickGameEvent E1501", "click _JoinButton.Button 1", "tap NFLGamePlay.OnClickHomeButton",
+				"click menuBuyProBtn", "show", "tap AlertDialogEventListener.OnClickOk", "click menuEmailBtn", "click menuActiveGamesBtn", "show",
+				"click _JoinButton.Button 1", "show", "tap NFLGamePlay.OnClickHomeButton", "click menuLobbyBtn", "show"));
+			string[] shown = Shows (output);
+			Assert.Contains ("open alert: The NFL picks screens are unlocked. | OK", shown [0]);
+			Assert.Contains ("OpenURL: mailto:?subject=GAMEJOIN_MAIL_SUBJECT", output);
+			Assert.StartsWith ("Jalvabex_ActiveGames", shown [1]);
+			Assert.Contains ("_GameName.CustomLabelItem: SUNDAY NIGHT CREW", shown [1]);
+			Assert.StartsWith ("Jalvabex_NFLGame", shown [2]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [3]);
 		}
 	}
 }

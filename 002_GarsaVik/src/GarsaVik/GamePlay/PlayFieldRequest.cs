@@ -314,6 +314,11 @@ namespace GarsaVik.GamePlay
 					pfRObj.Add("pt",pt);
 				}
 
+				if(ppDesc != null)
+				{
+					pfRObj.Add("ppDesc",ppDesc);
+				}
+
 				if(cp > 0){
 				   pfRObj.Add("cp", cp.ToString());
 				}
