@@ -273,24 +273,26 @@ public partial class NFLGamePlay : AbstractGamePlay
 	}
 	//-------- Deny bet methods
 
+	static Dictionary<string,int> denyBetCommands;
+
 	private void DenySubmitBet(string command)
 	{
 		if(command != null)
 		{
 			string cmd = command;
 			int cIdx;
-			// The command-to-index map is built once, on first use, and kept in gw. Unknown
-			// commands do nothing.
-			if (gw == null)
+			// The command-to-index map is built once, on first use, and kept in denyBetCommands.
+			// Unknown commands do nothing.
+			if (denyBetCommands == null)
 			{
 				var commandMap = new Dictionary<string,int>(4);
 				commandMap.Add("DENYBET_REGULAR", 0);
 				commandMap.Add("DENYBET_POPUP_PICKS", 1);
 				commandMap.Add("DENYBET_KICK_OR_PUNT", 2);
 				commandMap.Add("DENYBET_PAT", 3);
-				gw = commandMap;
+				denyBetCommands = commandMap;
 			}
-			if (gw.TryGetValue(cmd, out cIdx))
+			if (denyBetCommands.TryGetValue(cmd, out cIdx))
 			{
 				switch (cIdx)
 				{

@@ -33,7 +33,8 @@ public partial class NFLGamePlay : AbstractGamePlay
                     key.Equals("PPUN") ||
                     key.Equals("NOCHP") ||
                     key.Equals("STP") ||
-                    key.Equals("GINFO"))
+                    key.Equals("GINFO") ||
+                    key.Equals("DP"))
                 {
                     // empty prop picks type is available then send prop picks bet request
                     if (!gamePlayInfo.IsPropPicksAllowed && !key.Equals("CANCEL") && !key.Equals("GSTR"))
@@ -226,6 +227,14 @@ public partial class NFLGamePlay : AbstractGamePlay
                             
                             break;
                         case "GINFO":
+                            break;
+
+                        case "DP": // drive picks open
+                            // Both screens' drive picks are fetched again on the next
+                            // OnClickDrivePicks.
+                            gamePlayInfo.IsGetTeamDrivePicks = true;
+                            gamePlayInfo.IsGetPlayerDrivePicks = true;
+                            DrivePicksHandler(gn);
                             break;
                     }
                 }
@@ -689,9 +698,10 @@ public partial class NFLGamePlay : AbstractGamePlay
                 gamePlayInfo.DrivePicks.Pc = "P";
             }
 
-            // Show drive count if the drive picks header already exists or the game is a drive picks game
-            if(null != gamePlayInfo.DrivePicks.DrivePicksGo || 
-                (null != gamePlayInfo.UserGamePlayType && gamePlayInfo.UserGamePlayType.Equals("DRIVEPICKS"))){
+            // Show drive count if the drive picks header already exists or a drive picks game has
+            // already shown it (there, closing the header keeps IsDrivePicksShowing)
+            if(null != gamePlayInfo.DrivePicks.DrivePicksGo || (gamePlayInfo.DrivePicks.IsDrivePicksShowing &&
+                null != gamePlayInfo.UserGamePlayType && gamePlayInfo.UserGamePlayType.Equals("DRIVEPICKS"))){
                 StartDrivePicks();
             }
             else

@@ -40,7 +40,10 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>picks/get {pc}: the pick fields of a screen for the current play (pickInfo groups for short quick picks).</summary>
+		/// <summary>
+		/// picks/get {pc, type}: the pick fields of a screen for the current play (pickInfo groups for short quick picks); with
+		/// type DP the player's drive picks of that kind still waiting (pp, pt, pa), or none.
+		/// </summary>
 		JsonNode GetPicks(Call c, GameSeat seat)
 		{
 			string pc = c.Str("pc");
@@ -52,6 +55,13 @@ namespace GameServer
 				r["pc"] = pc;
 				if (pc == "SQP") r["pickInfo"] = new JsonArray(fields.AsArray().Select(g => (JsonNode)new JsonObject { ["pi"] = new JsonArray(g.AsArray().Select(Field).ToArray()) }).ToArray());
 				else r["picks"] = new JsonObject { ["pi"] = new JsonArray(fields.AsArray().Select(Field).ToArray()) };
+				if (c.Str("type") == "DP")
+				{
+					r["type"] = "DP";
+					JsonNode[] waiting = seat.Picks.Where(p => p.Drive && p.Status == "P" && p.Pc == pc).SelectMany(p => p.Items).Select(i => i.DeepClone()).ToArray();
+					if (waiting.Length > 0) r["picks"] = new JsonObject { ["pi"] = new JsonArray(waiting) };
+					else r.Remove("picks");
+				}
 				return r;
 			}
 		}
@@ -111,6 +121,7 @@ namespace GameServer
 		/// <summary>
 		/// picks/add and picks/popup/add {pref, pc, picks[{pc, pi[{pp, pt, pa}]}]}: the picks are checked (open play,
 		/// amounts, picks left, balance, known outcomes), their chips taken, and the play closes on them (not on prop picks).
+		/// In a DRIVEPICKS game team and player picks are drive picks (the reply's type DP).
 		/// </summary>
 		JsonNode AddPicks(Call c, GameSeat seat)
 		{
@@ -157,13 +168,14 @@ namespace GameServer
 					i["pvd"] = (int)odd["pvd"];
 				}
 				foreach (var g in groups) if (g.items.Count > 0) placed.Add(state.Place(seat, g.pc, g.items));
+				foreach (PlacedPick p in placed) p.Drive = seat.Game.Gpt == "DRIVEPICKS" && (p.Pc == "T" || p.Pc == "P");
 			}
 			if (regular) state.Sfs.Picked(seat);
 			lock (state.Sync)
 			{
 				JsonObject r = state.SeatStatus(seat);
 				r["pref"] = pref;
-				r["type"] = "REG";
+				r["type"] = placed.Any(p => p.Drive) ? "DP" : "REG";
 				r["pr"] = new JsonArray(placed.Select(p => (JsonNode)State.PickJson(p)).ToArray());
 				return r;
 			}
@@ -207,7 +219,7 @@ namespace GameServer
 		{
 			lock (state.Sync)
 			{
-				List<PlacedPick> waiting = seat.Picks.Where(p => p.Status == "P" && p.Pc != "PP" && seat.Closed.Any(i => (string)state.Drive[i]["pref"] == p.Pref)).ToList();
+				List<PlacedPick> waiting = seat.Picks.Where(p => p.Status == "P" && p.Pc != "PP" && !p.Drive && seat.Closed.Any(i => (string)state.Drive[i]["pref"] == p.Pref)).ToList();
 				List<string> prefs = waiting.Select(p => p.Pref).Distinct().ToList();
 				JsonObject r = new JsonObject { ["count"] = prefs.Count, ["pref"] = new JsonArray(prefs.Select(x => (JsonNode)x).ToArray()) };
 				if (c.Str("isData") == "true")

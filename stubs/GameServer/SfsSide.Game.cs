@@ -67,12 +67,19 @@ namespace GameServer
 			Opened(seat);
 		}
 
-		/// <summary>A play just opened: its popup picks are offered a second later, and it closes by itself when its timer runs out.</summary>
+		/// <summary>
+		/// A play just opened: its popup picks (and, in a DRIVEPICKS game, the drive picks, for the play's time) are offered a
+		/// second later, and it closes by itself when its timer runs out.
+		/// </summary>
 		void Opened(GameSeat seat)
 		{
 			int play = seat.Play;
 			JsonNode p = state.Drive[play];
 			if (p["popup"] != null) Later(seat, 1000, () => { if (seat.Play == play && seat.Open) PushTo(seat.Account, BET_RESOLUTION, Notif(seat, "POPUP", null, null)); });
+			if (seat.Game.Gpt == "DRIVEPICKS") Later(seat, 1000, () => {
+				JsonObject dp = Notif(seat, "DP", null, null);
+				dp["timer"] = (int)state.GamePlay["timer"];
+				if (seat.Play == play && seat.Open) PushTo(seat.Account, BET_RESOLUTION, dp); });
 			Later(seat, (int)state.GamePlay["timer"] * 1000, () => { if (seat.Play == play && seat.Open) Close(seat); });
 		}
 

@@ -15,6 +15,7 @@ namespace GameServer
 		public string Pref, Pc, Status = "P";   // P pending, R resolved, C refunded
 		public double Tpa, Tps;
 		public List<JsonObject> Items = new List<JsonObject>();
+		public bool Drive;   // a drive pick (team or player pick of a DRIVEPICKS game): it waits, as a prop pick does
 	}
 
 	public class GameSeat
@@ -142,7 +143,7 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Resolves the picks waiting on the current play (a prop pick waits for a play that names its outcome, or the end):
+		/// Resolves the picks waiting on the current play (a prop or drive pick waits for a play that names its outcome, or the end):
 		/// each item won pays pa x pvn / pvd back in chips and adds it to the score. A refund play gives the chips back.
 		/// </summary>
 		public List<PlacedPick> Resolve(GameSeat seat, int index, bool end)
@@ -155,7 +156,7 @@ namespace GameServer
 				List<PlacedPick> done = new List<PlacedPick>();
 				foreach (PlacedPick p in seat.Picks.Where(x => x.Status == "P"))
 				{
-					bool prop = p.Pc == "PP";
+					bool prop = p.Pc == "PP" || p.Drive;
 					if (prop ? !(end || p.Items.Any(i => won.Contains(Key(i)))) : p.Pref != pref) continue;
 					if (play["refund"] != null && !prop)
 					{

@@ -17,13 +17,14 @@ public class GamePlayTests
 	static readonly string[] RunPick = { Team, "click TMRBtn", Plus, Submit, "wait 3" };
 
 	/// <summary>
-	/// Runs the Player from its start into a game (the row-th of the event's games, as a new guest), then the lines.
+	/// Runs the Player from its start into a game (the row-th of the event's games, as a new guest; with no event, from
+	/// the start), then the lines.
 	/// A line "sleep N" waits until the Player has done every line before it and then N seconds of real time, for
 	/// what the server pushes on its own clock; the next line should let frames run (wait) before tapping.
 	/// </summary>
 	static string InGame (Server server, string eventId, int row, params string[] lines)
 	{
-		var steps = new List<object> { ToLogin, Guest, "tap GameSelect.OnClickGameEvent " + eventId, "click _JoinButton.Button " + row };
+		var steps = new List<object> (eventId == null ? new string[0] : new [] { ToLogin, Guest, "tap GameSelect.OnClickGameEvent " + eventId, "click _JoinButton.Button " + row });
 		foreach (string line in lines) {
 			if (!line.StartsWith ("sleep ")) {
 				steps.Add (line);
@@ -176,6 +177,25 @@ public class GamePlayTests
 			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 200", shown [2]);
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [3]);
 			Assert.Contains ("picksLeftGo: 8", shown [3]);
+		}
+	}
+
+	// J32: a drive-picks game shows the drive picks header; a drive pick waits for a play of the drive that names its
+	// outcome: the pass picked on the run play is paid on the pass play (its long-shot popup closed first).
+	[Fact]
+	public void DrivePicksWaitForTheDrive ()
+	{
+		using (var server = new Server ()) {
+			string[] shown = Shows (InGame (server, null, 0, Lines (Lobby, new [] { "click PlayModeButton", "tap PickTypePopup.OnClickDrivePicks",
+				"tap GameSelect.OnClickGameEvent E1502", "click _JoinButton.Button 1", "sleep 1.5", "wait 1", "show", Team, "click TMPBtn", Plus, Submit, "show",
+				"sleep 1.5", "wait 1", "click popupCloseBtn", Team, "click TMRBtn", Plus, Submit, "show" })));
+			Assert.Contains ("headerBrief: GAMEPLAY_DRIVE_PICKS_HEADER_BRIEF", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 4,900", shown [2]);
+			Assert.Contains ("FooterGamePlayCurrentTime: 2nd & 6", shown [2]);
+			Assert.DoesNotContain ("WON", shown [2]);
+			Assert.Contains ("WinnerAnimation(Clone): WON", shown [4]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [4]);
+			Assert.Contains ("headerCurrentPlayerScoreLabel: 200", shown [4]);
 		}
 	}
 
