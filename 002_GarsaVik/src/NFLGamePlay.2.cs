@@ -305,11 +305,12 @@ public partial class NFLGamePlay : AbstractGamePlay
             if (pageQuickPicks != null)
                 pageQuickPicks.SetActive(false);
 
-            // The quick picks objects are hidden whenever any other screen is requested.
+            // The quick picks objects (regular and short) are hidden whenever any other screen is
+            // requested.
             quickPicks.SetActive(false);
             quickPicksRewardGO.SetActive(false);
-            quickPicks.SetActive(false);
-            quickPicksRewardGO.SetActive(false);
+            shortQuickPicks.SetActive(false);
+            shortQuickPicksRewardGO.SetActive(false);
 
             if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
                 QuickPickBtn.isEnabled = true;

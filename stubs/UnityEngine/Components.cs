@@ -50,21 +50,23 @@ namespace UnityEngine
         {
             if (ReferenceEquals(p, mParent)) return;
             bool was = gameObject.activeInHierarchy;
-            Vector3 world = position, worldEuler = eulerAngles;
+            Vector3 world = position, worldEuler = eulerAngles, worldScale = lossyScale;
             if (mParent != null) mParent.children.Remove(this);
             mParent = p;
             if (p != null) p.children.Add(this);
-            if (worldPositionStays) { position = world; eulerAngles = worldEuler; }
+            if (worldPositionStays) { position = world; eulerAngles = worldEuler; localScale = Over(worldScale, p == null ? Vector3.one : p.lossyScale); }
             bool now = gameObject.activeInHierarchy;
             if (was != now) Engine.Propagate(gameObject, now);
         }
 
-        // World values compose translation and angles only (no rotation or scale of the offsets).
+        // World values compose translation, scale and angles (offsets are scaled by the parents, not rotated).
         public Vector3 position
         {
-            get { return mParent == null ? localPosition : mParent.position + localPosition; }
-            set { localPosition = mParent == null ? value : value - mParent.position; }
+            get { return mParent == null ? localPosition : mParent.position + Vector3.Scale(mParent.lossyScale, localPosition); }
+            set { localPosition = mParent == null ? value : Over(value - mParent.position, mParent.lossyScale); }
         }
+        public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
+        static Vector3 Over(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
         public Vector3 eulerAngles
         {
             get { return mParent == null ? localEulerAngles : mParent.eulerAngles + localEulerAngles; }

@@ -181,6 +181,7 @@ namespace UnityEngine
             Application.loadedLevel = sceneOrder.IndexOf(name);
 
             var root = new GameObject("UI Root", false) { tag = "UIRoot" };
+            root.transform.localScale = Vector3.one * (2f / Screen.height);     // as NGUI's UIRoot scales to its height
             var main = new GameObject(types[0].Name, false);
             main.transform.SetParent(root.transform, false);
             foreach (Type t in types) AddRawRequired(main, t);

@@ -62,7 +62,7 @@ public class GamePlayTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.ChangeScreen PlayerPick", "show",
-				"tap NFLGamePlay.OnclickQuickPicks", "show", "tap NFLGamePlay.GameScreenLeftNavigatorClicked", "wait 210", "show"));
+				"tap NFLGamePlay.OnclickQuickPicks", "show", "tap NFLGamePlay.GameScreenLeftNavigatorClicked", "wait 1", "show"));
 			Assert.Contains ("OP2JNTxt: 20", shown [0]);
 			Assert.DoesNotContain ("OP2JNTxt", shown [1]);
 			Assert.Contains ("descLabel: Touchdown on this drive", shown [2]);
@@ -162,21 +162,28 @@ public class GamePlayTests
 		}
 	}
 
-	// J31: in a game whose quick-picks variant is SQP1 the short quick picks list comes up; a submit with no amount is
-	// refused, one with amounts places each as a pick (picks left go down).
+	// J31, J26: in a game whose quick-picks variant is SQP1 the short quick picks list comes up; the footer's total
+	// shows with an amount, clear gives the amounts back, a submit places each amount as a pick (picks left go down);
+	// the team screen hides the list.
 	[Fact]
-	public void ShortQuickPicksNeedAnAmountAndCountAsPicks ()
+	public void ShortQuickPicksClearAndCountAsPicks ()
 	{
 		using (var server = new Server ()) {
-			string[] shown = Shows (InGame (server, "E1501", 2, "show", "click _shortQuickPicksBetSubmitBtn", "show", "tap AlertDialogEventListener.OnClickOk",
-				"click sbOddItems.pickAmountIncrement 1", "click sbOddItems.pickAmountIncrement 3", "show", "click _shortQuickPicksBetSubmitBtn", "show"));
+			string[] amounts = { "click sbOddItems.pickAmountIncrement 1", "click sbOddItems.pickAmountIncrement 3" };
+			string[] shown = Shows (InGame (server, "E1501", 2, Lines ("show", amounts, "show", "click _shortQuickPicksBetClearBtn", "show", amounts,
+				"click _shortQuickPicksBetSubmitBtn", "show", Team, "show")));
 			Assert.Contains ("SQP1RUN_palbl: COMMON_LABEL_PICK_AMOUNT", shown [0]);
 			Assert.Contains ("SQP3FD_palbl: COMMON_LABEL_PICK_AMOUNT", shown [0]);
 			Assert.Contains ("picksLeftGo: 10", shown [0]);
-			Assert.Contains ("open alert: GAMEPLAY_ALERT_MSG_ADD_PICK_AMOUNT_TO_SUBMIT", shown [1]);
-			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 200", shown [2]);
+			Assert.DoesNotContain ("_shortQuickPicksBetAmount_UILabel", shown [0]);
+			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 200", shown [1]);
+			Assert.Contains ("chipBalanceLbl: 4,800", shown [1]);
+			Assert.Contains ("SQP3FD_palbl: 0", shown [2]);
+			Assert.Contains ("chipBalanceLbl: 5,000", shown [2]);
+			Assert.DoesNotContain ("_shortQuickPicksBetAmount_UILabel", shown [2]);
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [3]);
 			Assert.Contains ("picksLeftGo: 8", shown [3]);
+			Assert.DoesNotContain ("SQP1RUN_palbl", shown [4]);
 		}
 	}
 
@@ -222,17 +229,18 @@ public class GamePlayTests
 		}
 	}
 
-	// J34: the amount cannot go past the balance; clear gives the amounts back and a second clear closes the screen;
-	// picks sent for a play already closed are refused by the server.
+	// J34: the amount cannot go past the balance; clear gives the amounts back; holding + steps the amount on (three
+	// repeats from half a second, and the release's click); a clear with no amount closes the screen; picks sent for a
+	// play already closed are refused by the server.
 	[Fact]
 	public void AmountChecksClearAndRefusedPicks ()
 	{
 		using (var server = new Server ()) {
+			const string Clear = "tap NFLGamePlay.OnClickClearRegularOrDrivePicks";
 			string[] shown = Shows (InGame (server, "E1501", 1, Team, "click TMRBtn", "click sbOddItems.largePickAmountIncrement2",
 				"click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2", "click sbOddItems.largePickAmountIncrement2",
-				"click sbOddItems.largePickAmountIncrement2", Plus, "show", "tap AlertDialogEventListener.OnClickOk",
-				"tap NFLGamePlay.OnClickClearRegularOrDrivePicks", "show", "tap NFLGamePlay.OnClickClearRegularOrDrivePicks", "show",
-				"click TMRBtn", Plus, Submit, Repeat, "show"));
+				"click sbOddItems.largePickAmountIncrement2", Plus, "show", "tap AlertDialogEventListener.OnClickOk", Clear, "show",
+				"hold sbOddItems.pickAmountIncrement 0.75", "show", Clear, Clear, "show", "click TMRBtn", Plus, Submit, Repeat, "show"));
 			Assert.Contains ("TMRRUN_palbl: 5000", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 0", shown [0]);
 			Assert.Contains ("open alert: GAMEPLAY_ALERT_NO_GAME_BALANCE", shown [0]);
@@ -240,9 +248,11 @@ public class GamePlayTests
 			Assert.Contains ("TTotalBetAmt: 0", shown [1]);
 			Assert.Contains ("TClearOrCancel: COMMON_BUTTON_CANCEL_CAPS", shown [1]);
 			Assert.Contains ("chipBalanceLbl: 5,000", shown [1]);
-			Assert.DoesNotContain ("TTotalBetAmt", shown [2]);
-			Assert.Contains ("open alert: Picks are closed for this play.", shown [3]);
-			Assert.Equal (1, Count (shown [3], "chipBalanceLbl: 5,100"));
+			Assert.Contains ("TMRRUN_palbl: 400", shown [2]);
+			Assert.Contains ("chipBalanceLbl: 4,600", shown [2]);
+			Assert.DoesNotContain ("TTotalBetAmt", shown [3]);
+			Assert.Contains ("open alert: Picks are closed for this play.", shown [4]);
+			Assert.Equal (1, Count (shown [4], "chipBalanceLbl: 5,100"));
 		}
 	}
 

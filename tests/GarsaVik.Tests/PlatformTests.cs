@@ -165,7 +165,8 @@ public class PlatformTests
 	}
 
 	// J73: the login hands out the A/B variants by turns: the first account plays the regular quick picks, the next
-	// one the short quick picks (in a game that sets no variant of its own).
+	// one the short quick picks (in a game that sets no variant of its own); a game whose variant is QP1 locks the
+	// short quick picks with the variant's message.
 	[Fact]
 	public void VariantChoosesTheQuickPicksLayout ()
 	{
@@ -173,11 +174,14 @@ public class PlatformTests
 			string[] join = { ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501", "click _JoinButton.Button 1", "show" };
 			string first = Shows (Run.Player (server, Run.NewDataDir (), join)) [0];
 			string second = Shows (Run.Player (server, Run.NewDataDir (), join)) [0];
+			string locked = Shows (Run.Player (server, Run.NewDataDir (), ToLogin, Guest, "tap GameSelect.OnClickGameEvent E1501", "click _JoinButton.Button 3",
+				"type AlertDialogEventListener.mInput blitz2026", "tap AlertDialogEventListener.OnClickOk", "tap NFLGamePlay.ChangeScreen ShortQuickPicks", "show")) [0];
 			Assert.StartsWith ("Jalvabex_NFLGame", first);
-			Assert.DoesNotContain ("_shortQuickPicksBetAmount_UILabel", first);
+			Assert.DoesNotContain ("SQP1RUN_palbl", first);
 			Assert.StartsWith ("Jalvabex_NFLGame", second);
-			Assert.Contains ("_shortQuickPicksBetAmount_UILabel: 0", second);
 			Assert.Contains ("SQP1RUN_palbl: COMMON_LABEL_PICK_AMOUNT", second);
+			Assert.Contains ("variantMessage: Short quick picks are locked in this game", locked);
+			Assert.DoesNotContain ("SQP1RUN_palbl", locked);
 		}
 	}
 
