@@ -88,7 +88,7 @@ public class HistoryTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Run.Player (server, Run.NewDataDir (), Lines (Played.Take (4).ToArray (), "tap NFLGamePlay.OnClickPropPicks",
-				"click pickBtn 1", "click sbOddItems.largePickAmountIncrement1 4", "click subBetSubmitBtn", "wait 2", ToLobby,
+				"click pickBtn 1", "click sbOddItems.largePickAmountIncrement1", "click subBetSubmitBtn", "wait 2", ToLobby,
 				"click _MenuButton.Button 4", "show", "tap IPTextPicker.ScrollBy 1", "tap ActivePicks.OnChevronRelease", "wait 2", "show",
 				"click PlayerFilter", "show")));
 			Assert.StartsWith ("Jalvabex_ActivePicks", shown [0]);
