@@ -76,10 +76,13 @@ namespace GameServer
 			int play = seat.Play;
 			JsonNode p = state.Drive[play];
 			if (p["popup"] != null) Later(seat, 1000, () => { if (seat.Play == play && seat.Open) PushTo(seat.Account, BET_RESOLUTION, Notif(seat, "POPUP", null, null)); });
-			if (seat.Game.Gpt == "DRIVEPICKS") Later(seat, 1000, () => {
+			if (seat.Game.Gpt == "DRIVEPICKS") Later(seat, 1000, () =>
+			{
+				if (seat.Play != play || !seat.Open) return;
 				JsonObject dp = Notif(seat, "DP", null, null);
 				dp["timer"] = (int)state.GamePlay["timer"];
-				if (seat.Play == play && seat.Open) PushTo(seat.Account, BET_RESOLUTION, dp); });
+				PushTo(seat.Account, BET_RESOLUTION, dp);
+			});
 			Later(seat, (int)state.GamePlay["timer"] * 1000, () => { if (seat.Play == play && seat.Open) Close(seat); });
 		}
 
