@@ -245,15 +245,15 @@ namespace GameServer
 		{
 			lock (state.Sync)
 			{
-				JsonArray rows = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
+				List<JsonObject> rows = PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
 				if (rows.Count == 0) return Message("You have no active prop picks.");
-				return Page(rows.Select(r => r.DeepClone().AsObject()).ToList(), c, "picks");
+				return Page(rows, c, "picks");
 			}
 		}
 
-		JsonArray PropRows(IEnumerable<PlacedPick> picks)
+		List<JsonObject> PropRows(IEnumerable<PlacedPick> picks)
 		{
-			JsonArray rows = new JsonArray();
+			List<JsonObject> rows = new List<JsonObject>();
 			foreach (PlacedPick p in picks)
 				foreach (JsonObject i in p.Items)
 				{
@@ -347,7 +347,7 @@ namespace GameServer
 		{
 			lock (state.Sync)
 			{
-				return Page(PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "R")).Select(r => r.DeepClone().AsObject()).ToList(), c, "picks");
+				return Page(PropRows(seat.Picks.Where(p => p.Pc == "PP" && p.Status == "R")), c, "picks");
 			}
 		}
 

@@ -125,7 +125,7 @@ namespace GameServer
 				{
 					IEnumerable<PlacedPick> open = OpenPropSeats(a).Where(s => TeamsOf(s).Any(t => (string)t["ta"] == tid) && type != "P")
 						.SelectMany(s => s.Picks.Where(p => p.Pc == "PP" && p.Status == "P"));
-					rows = PropRows(open).Select(r => r.DeepClone().AsObject()).ToList();
+					rows = PropRows(open);
 				}
 			}
 			JsonObject reply = Page(rows, c, "picks");
