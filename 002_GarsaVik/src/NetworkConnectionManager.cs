@@ -6,6 +6,7 @@ using SimpleJSON;
 using SFSAbstract;
 using GarsaVik.HTTPService;
 using GarsaVik.Notifications;
+using GarsaVik.Payment;
 using GarsaVik.Auth.Request;
 using GarsaVik.GamePlay;
 
@@ -235,7 +236,8 @@ public static class NetworkConnectionManager
 			SFSManager.RequestHandler.ReConnect(true, true);
 			break;
 		case AlertButtonCommand.BUYCHIPS:
-			ViewController.pInstance.CurrState = GameState.BuyChips;
+			StatusDialog.Show();
+			InAppPurchase.Instance.Init(TransactionType.BUY_CHIP, InAppPurchase.DefaultChipPurchasePaymentProvider);
 			break;
 		case AlertButtonCommand.ADDFUNDS:
 			ViewController.pInstance.CurrState = GameState.ADD_FUNDS;

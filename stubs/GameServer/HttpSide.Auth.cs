@@ -12,7 +12,8 @@ namespace GameServer
 		JsonObject AuthReply(Account a, string token, string udid)
 		{
 			string type = a.Guest ? "GUST" : "GARSAVIK";
-			string mode = state.ProfileOf(a).PlayMode;
+			Profile p = state.ProfileOf(a);
+			string mode = p.PlayMode;
 			return new JsonObject {
 				["username"] = a.UserName,
 				["displayName"] = a.DisplayName,
@@ -28,6 +29,7 @@ namespace GameServer
 				["userAccessMode"] = new JsonObject { ["mode"] = mode },
 				["opm"] = state.PlayModes(),
 				["cltVariantlist"] = state.Variants(a),
+				["ul"] = p.UnlockedLeagues(),
 				["lobbyConnect"] = new JsonObject {
 					["lobbyserver"] = "127.0.0.1", ["lobbyport"] = state.SfsPort.ToString(), ["name"] = state.World.Zone } };
 		}

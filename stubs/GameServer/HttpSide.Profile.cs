@@ -76,7 +76,7 @@ namespace GameServer
 				if (league == null) return new JsonObject();
 				if (!p.Unlocked.Contains(league)) p.Unlocked.Add(league);
 				JsonObject reply = Notice("", "The " + league + " picks screens are unlocked.");
-				reply["ul"] = new JsonArray(p.Unlocked.Select(l => (JsonNode)l).ToArray());
+				reply["ul"] = p.UnlockedLeagues();
 				return reply;
 			}
 		}

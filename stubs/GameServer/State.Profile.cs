@@ -14,6 +14,12 @@ namespace GameServer
 		public bool PushNotice = true;
 		public string PlayMode;
 		public readonly List<string> Unlocked = new List<string>();    // leagues whose screens buy pro unlocked
+
+		/// <summary>ul[]: the unlocked leagues, as the buy pro and login replies carry them.</summary>
+		public JsonArray UnlockedLeagues()
+		{
+			return new JsonArray(Unlocked.Select(l => (JsonNode)l).ToArray());
+		}
 	}
 
 	public partial class State

@@ -404,13 +404,17 @@ public class GamePlayTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (InGame (server, "E1501", 1, "tap NFLGamePlay.OnClickAddChips", "show", "click addBtn 1", "show",
-				"tap ThanksPopupHandler.OnClickOk", "tap NFLGamePlay.OnClickAddChips", "click addBtn 2", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+				"tap ThanksPopupHandler.OnClickOk", "tap NFLGamePlay.OnClickAddChips", "click addBtn 2", "show", "tap AlertDialogEventListener.OnClickOk", "show",
+				"tap Buychips.OnClickBackListener", "show"));
 			Assert.Contains ("ACPU_ChipBalanceMsg_txt: 4,900", shown [0]);
 			Assert.Contains ("chipsLbl: 5,000 CHIPS", shown [0]);
 			Assert.Contains ("chipBalanceLbl: 6,000", shown [1]);
 			Assert.Contains ("1,000 CHIPS", shown [1]);
 			Assert.Contains ("open alert: You do not have enough chips. Buy chips to add them to this game. | Buy Chips", shown [2]);
 			Assert.StartsWith ("Jalvabex_BuyChips", shown [3]);
+			Assert.Contains ("chipBalanceLbl: 3,900", shown [3]);
+			Assert.Contains ("package.PackageName: 5,500 CHIPS", shown [3]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [4]);
 			string[] refused = Shows (InGame (server, "E1501", 2, "tap NFLGamePlay.OnClickAddChips", "click addBtn 1", "show"));
 			Assert.Contains ("open alert: You have no rebuys left in this game.", refused [0]);
 			Assert.Contains ("chipBalanceLbl: 5,000", refused [0]);
@@ -448,7 +452,8 @@ public class GamePlayTests
 	}
 
 	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, the resolved
-	// prop picks (the touchdown won, the field goal lost), then the prize.
+	// prop picks (the touchdown won, the field goal lost), then the prize. J52: the game history's result of that game
+	// has the same prop picks page.
 	[Fact]
 	public void GameResultAfterTheLastLines ()
 	{
@@ -456,7 +461,8 @@ public class GamePlayTests
 			string[] shown = Shows (InGame (server, "E1501", 1, Lines (new [] { "tap NFLGamePlay.OnClickPropPicks", "click pickBtn 1", Plus, Submit,
 				"click pickBtn 2", Plus, Submit }, ToTouchdown, new [] { Plus, "click patSubmitBtn", "sleep 1", "wait 3", Plus, "click kickOrPuntSubmitBtn",
 				"sleep 1", "wait 3", "click TMRBtn", Plus, Submit, "wait 3", "show", "click resolvedProppicksBtn", "show", "click navigateRightBtn", "show",
-				"tap NFLGamePlay.OnClickGameResultPopupClose", "show" }))).Skip (4).ToArray ();
+				"tap NFLGamePlay.OnClickGameResultPopupClose", "show", "click _MenuButton.Button 7", "tap UserProfile.OnClickPickHistory",
+				"click _JoinButton.Button 1", "click navigateRightBtn", "click navigateRightBtn", "click resolvedProppicksBtn", "show" }))).Skip (4).ToArray ();
 			Assert.Contains ("GRtotlScore: ", shown [0]);
 			Assert.Contains ("nameLbl: BlitzKing", shown [0]);
 			Assert.Contains ("rankLbl: 3", shown [0]);
@@ -467,16 +473,19 @@ public class GamePlayTests
 			Assert.Contains ("/game/playhistory/pp", server.Output);
 			Assert.Contains ("PotSizeLbl: 0", shown [2]);
 			Assert.StartsWith ("Jalvabex_GameLobby", shown [3]);
+			Assert.StartsWith ("Jalvabex_GameHistory", shown [4]);
+			Assert.Contains ("activeGameItems.oddDesc: Touchdown on this drive", shown [4]);
 		}
 	}
 
-	// J46: the in-game menu of a game joined in the NFL league unlocks its screens (buy pro), mails the game's join link,
-	// and leads to the active games (and back into the game) and to the lobby.
+	// J46: the in-game menu of a game joined in the NFL league unlocks its screens (buy pro; a sign-in on another phone
+	// gets them back), mails the game's join link, and leads to the active games (and back into the game) and to the lobby.
 	[Fact]
 	public void MenuLeadsToActiveGamesAndTheLobby ()
 	{
 		using (var server = new Server ()) {
-			string output = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "click nflClickBtnGo",
+			Register (server, "pro1", "secret1");
+			string output = Run.Player (server, Run.NewDataDir (), Lines (SignIn ("pro1", "secret1", "key Escape"), "tap LobbyManager.MultiProductLobbyOnClick", "click nflClickBtnGo",
 				"click _MenuButton.Button 1", "tap GameSelect.OnClickGameEvent E1501", "click _JoinButton.Button 1", "tap NFLGamePlay.OnClickHomeButton",
 				"click menuBuyProBtn", "show", "tap AlertDialogEventListener.OnClickOk", "click menuEmailBtn", "click menuActiveGamesBtn", "show",
 				"click _JoinButton.Button 1", "show", "tap NFLGamePlay.OnClickHomeButton", "click menuLobbyBtn", "show"));
@@ -487,6 +496,9 @@ public class GamePlayTests
 			Assert.Contains ("_GameName.CustomLabelItem: SUNDAY NIGHT CREW", shown [1]);
 			Assert.StartsWith ("Jalvabex_NFLGame", shown [2]);
 			Assert.StartsWith ("Jalvabex_GameLobby", shown [3]);
+			string phone = Run.NewDataDir ();
+			Run.Player (server, phone, SignIn ("pro1", "secret1", "show"));
+			Assert.Equal ("[\"NFL\"]", (string)Prefs (phone) ["UnlocakedScreenLeagues"] ["s"]);
 		}
 	}
 }

@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Threading;
 
@@ -68,6 +69,12 @@ public static class Run
 		string dir = Path.Combine (Path.GetTempPath (), "garsavik-test-" + Guid.NewGuid ().ToString ("N"));
 		Directory.CreateDirectory (dir);
 		return dir;
+	}
+
+	// What the Player left in its PlayerPrefs on that phone.
+	public static JsonObject Prefs (string dataDir)
+	{
+		return JsonNode.Parse (File.ReadAllText (Path.Combine (dataDir, "PlayerPrefs.json"))).AsObject ();
 	}
 
 	// Beside the tests' own output: the default layout, or a build's --artifacts-path layout.

@@ -1,6 +1,5 @@
 // Over SmartFox (J02 auto-login from a stored session, J77 chat user variables): each from the Player's start.
 using System;
-using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
@@ -9,11 +8,6 @@ using static Run;
 
 public class SmartFoxTests
 {
-	static JsonObject Prefs (string dataDir)
-	{
-		return JsonNode.Parse (File.ReadAllText (Path.Combine (dataDir, "PlayerPrefs.json"))).AsObject ();
-	}
-
 	// A phone that logged in as a guest on another server (so its stored session is unknown to the next one), and
 	// whose player then picked NFL in the multi-product lobby (opened from the game lobby).
 	static string ReturningGuest ()
