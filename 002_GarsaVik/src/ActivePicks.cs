@@ -423,6 +423,7 @@ public class ActivePicks : GarsaVik.SceneManager.New.SceneManager
                 break;
             case ResponseStatus.Fail: 
             case ResponseStatus.ServerError:
+                StatusDialog.Hide();
                 if (response.alertinfo != null)
                 {
                     AlertDialog.Instance.Create(response.alertinfo);
