@@ -176,9 +176,8 @@ public class AddFunds : GarsaVik.SceneManager.New.SceneManager
 				// highlight in OnClickState lands on that sprite.
 				UISprite tmpSpr = new UISprite ();
 				foreach (State st in stList) {
-					// The newly created item becomes the template for the next one, so each state
-					// is cloned from the previous clone.
-					stateItem = NGUITools.AddChild (stateGrid.gameObject, stateItem);
+					// Each state is cloned from the state_item template.
+					stateItem = NGUITools.AddChild (stateGrid.gameObject, state_item);
 					Component[] nameLabel = stateItem.GetComponentsInChildren <UILabel>(true);
 					Component[] amt = stateItem.GetComponentsInChildren <UIButton>(true);
 					Component[] spr = stateItem.GetComponentsInChildren <UISprite>(true);

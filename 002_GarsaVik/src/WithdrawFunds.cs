@@ -266,8 +266,7 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
         if (stateGrid != null)
         {
-            // _obj is reassigned to each new row and then used as the template for the next one.
-            // Every row after the first is therefore cloned from the previous clone.
+            // _obj is reassigned to each new row; each row is cloned from the state_item template.
             GameObject _obj = state_item;
 
             // The dropdown is briefly activated so GetChildList sees the grid's children, then
@@ -292,7 +291,7 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
                 foreach (State s_rec in _stateList)
                 {
-                    _obj = NGUITools.AddChild(stateGrid.gameObject, _obj);
+                    _obj = NGUITools.AddChild(stateGrid.gameObject, state_item);
 
 					Component[] lbl_comp = _obj.GetComponentsInChildren<UILabel>(true);
 					Component[] btn_comp = _obj.GetComponentsInChildren<UIButton>(true);
