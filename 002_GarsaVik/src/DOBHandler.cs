@@ -7,8 +7,8 @@ public class DOBHandler : AssetParser
 	public UIButton click;
 	public override void SetData (MonoBehaviour target, object obj1 = null, object obj2 = null, object obj3 = null)
 	{
-		string signValue = obj1.ToString ();
-		string dayname = obj2.ToString ();
+		string signValue = obj1 != null ? obj1.ToString () : null;
+		string dayname = obj2 != null ? obj2.ToString () : null;
 		if (signValue != null && dayname != null) {
 			dob.text = signValue;
 			EventDelegate onClick = new EventDelegate (target, "OnclickDOB");
