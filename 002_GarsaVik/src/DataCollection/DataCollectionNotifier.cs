@@ -69,7 +69,7 @@ namespace DataCollection
 				return;
 			
 			// Only an empty, non-null receiver map stops logging. A null map passes here and then
-			// throws in NotifyDataColector.
+			// delivers nothing in NotifyDataColector.
 			if(reciverList != null
 			   && reciverList.Count == 0)
 				return;
@@ -186,7 +186,7 @@ namespace DataCollection
 			
 			// Delivers only to components registered for LogJSONData. SendMessage with
 			// DontRequireReceiver does not fail when no method matches.
-			if(reciverList.ContainsKey (DataCollectionManager.Method.LOGJSONDATA)) {
+			if(reciverList != null && reciverList.ContainsKey (DataCollectionManager.Method.LOGJSONDATA)) {
 				foreach (Component reciver in reciverList[DataCollectionManager.Method.LOGJSONDATA] ) {
 					reciver.SendMessage(DataCollectionManager.Method.LOGJSONDATA, 
 					                    new KeyValuePair<DataCollectionType, string>(type, jsonData),
@@ -199,7 +199,7 @@ namespace DataCollection
 			
 			// Receivers are looked up under the LogJSONData list but are called with the SendData
 			// method.
-			if(reciverList.ContainsKey (DataCollectionManager.Method.LOGJSONDATA)) {
+			if(reciverList != null && reciverList.ContainsKey (DataCollectionManager.Method.LOGJSONDATA)) {
 				foreach (Component reciver in reciverList[DataCollectionManager.Method.LOGJSONDATA] ) {
 					reciver.SendMessage(DataCollectionManager.Method.SENDDATA, 
 					                    new KeyValuePair<DataCollectionType, string>(type, jsonData),
