@@ -370,7 +370,7 @@ namespace DataCollection.Internal {
 			if(array != null) {
 				JSONNode finalArray = JSONNode.Parse("[]");
 				foreach (JSONNode item in array) {
-					finalArray.Add(RemoveKeys(item));
+					finalArray.Add(item.Count > 0 ? RemoveKeys(item) : item);
 				}
 				return finalArray;
 			}
@@ -545,7 +545,7 @@ namespace DataCollection.Internal {
 			data +=  jsondata.ToString();
 			
 			//Headers
-			headers.Add("Content-Length", data.Length.ToString("0"));
+			headers.Add("Content-Length", System.Text.Encoding.UTF8.GetByteCount(data).ToString("0"));
 			
 			//Convert data to bytes array
 			content = System.Text.Encoding.UTF8.GetBytes(data);
@@ -583,7 +583,7 @@ namespace DataCollection.Internal {
 		
 		#region Kill switch
 		private IEnumerator WaitForProcesses() { 
-			while(this.mParserQueue.Count > 0 || this.mFileProcessingQueue.Count > 0 || this.mIsHttpBusy) {
+			while(this.mParserQueue.Count > 0 || this.mFileProcessingQueue.Count > 0 || this.mIsHttpBusy || this.mIsParserQueueRunning || this.mIsFielQueueProcessing) {
 				yield return null;
 			}
 			Kill();
