@@ -28,7 +28,7 @@ public class FilterPage : AssetParser {
 		FillCustomLabel(_EntryFee, gameInfo.EntryFee.ToString());
 		// The third argument is only the display text and is unused for this type; the PickCount
 		// key goes in spriteName, which picks the branch.
-		FillSpriteTextLabel(_PickCount, gameInfo.PicksCount, PickCount, string.Empty, null);
+		FillSpriteTextLabel(_PickCount, gameInfo.PicksCount, string.Empty, PickCount, null);
 		// Passes the Constants.GameModeType value, not this game's value, so the label follows the
 		// global setting.
 		FillHeadetPlayType(_PlayType,Constants.GameModeType, true);

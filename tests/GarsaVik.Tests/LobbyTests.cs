@@ -84,6 +84,7 @@ public class LobbyTests
 			Assert.Contains ("_GameName.CustomLabelItem: OFFICE LEAGUE", results);
 			Assert.Contains ("_GameMode.text: PRIVATE", results);
 			Assert.Contains ("_NoOfPlayers.CustomLabelItem: 1", results);
+			Assert.Contains ("_PickCount.TxtLabel.TxtLabel: COMMON_LABEL_UNLIMITED", results);
 			Assert.Contains ("_NoOfPlayers.ToggleGroupItems[3].TxtLabel.TxtLabel: 9+", filter);
 			Assert.Contains ("_PayoutStructure.ToggleGroupItems[1].TxtLabel.TxtLabel: Top three", filter);
 			Assert.Contains ("_EntryFeeAmtLabel.CustomLabelItem: 50", filter);
