@@ -165,6 +165,8 @@ public class FlashScreen : GarsaVik.SceneManager.New.SceneManager
 				if (versionDetails.AuthResponse != null && versionDetails.AuthResponse.GarsaVikToken != null && versionDetails.AuthResponse.GarsaVikToken.Length > 0) {
 					NetworkConnectionManager.SetPlayerPref (versionDetails.AuthResponse);
 					SFSManager.RequestHandler.ConnectSfs (versionDetails.AuthResponse.IP, versionDetails.AuthResponse.Port, true, false);
+				} else {
+					pIsResReceived = true;
 				}
 			} else {
 				if (PlayerPrefs.HasKey ("SESID") && !JalvabexUtils.IsLoginExpired ()) {
