@@ -202,6 +202,13 @@ public class Friends : MonoBehaviour {
 	    
 	}
 
+	void OnDestroy()
+	{
+		// Unsubscribing stops the scene manager from calling back into a destroyed object.
+		if (ViewController.pInstance.mSceneManager != null)
+			ViewController.pInstance.mSceneManager.BackActionReciverCB -= BackActionListner;
+	}
+
 	/// <summary>
 	/// On click invite friends.
 	/// </summary>
