@@ -102,9 +102,9 @@ public class CreateSideBet : AssetParser
                     _NoOfPlayers.ToggleGroupItems[i].UIToggle.Set(false);
                 }
             }
-            // GameMode is "PUB" only when the label text equals "PUBLIC"; any other text gives
-            // "PRI".
-            sbcreate.GameMode = (data2.StringValue == "PUBLIC") ? "PUB" : "PRI";
+            // GameMode is "PUB" only when the label text equals the localized public label; any
+            // other text gives "PRI".
+            sbcreate.GameMode = (data2.StringValue == Localization.Get("COMMON_LABEL_PUBLIC")) ? "PUB" : "PRI";
             EventDelegate eventDel = new EventDelegate(this, "OnClickAccept");
             eventDel.parameters[0].value = pickToCreate;
             // Fills the payout labels and sets the submit button state for the starting fee.
@@ -145,7 +145,7 @@ public class CreateSideBet : AssetParser
         switch (toggledData._ThisData.Type)
         {
             case UIToggleItemType.GameType:
-                sbcreate.GameMode = (toggledData._ThisData.StringValue == "PUBLIC") ? "PUB" : "PRI";
+                sbcreate.GameMode = (toggledData._ThisData.StringValue == Localization.Get("COMMON_LABEL_PUBLIC")) ? "PUB" : "PRI";
                 break;
             case UIToggleItemType.NoOfPlayers:
                 sbcreate.NoofPlayerCount = toggledData._ThisData.IntValue;

@@ -201,9 +201,9 @@ public class GameSearchPage : AssetParser {
 	public void OnSearchOptionUpdated(UIToggleItem toggledData) {
 		switch(toggledData._ThisData.Type) {
 		case UIToggleItemType.GameType:
-			// The toggle's StringValue is a localized label, so it must equal the literal "PUBLIC"
-			// for the game to become public.
-			mCurrSearchSelection.GameMode = (toggledData._ThisData.StringValue == "PUBLIC")? GameMode.PUBLIC : GameMode.PRIVATE;
+			// The toggle's StringValue is a localized label, so it is compared with the localized
+			// public label for the game to become public.
+			mCurrSearchSelection.GameMode = (toggledData._ThisData.StringValue == Localization.Get("COMMON_LABEL_PUBLIC"))? GameMode.PUBLIC : GameMode.PRIVATE;
 			break;
 		case UIToggleItemType.NoOfPlayers:
 			mCurrSearchSelection.NoOfSeat = toggledData._ThisData.IntValue;
