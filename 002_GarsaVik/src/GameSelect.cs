@@ -210,12 +210,12 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
 
     public void OnScrillViewReachEnd_Select()
     {
-        if (pageInfo != null && !StatusDialog.pIsActive && pageInfo.Np != 0)
+        if (gameSelectPagination.pageInfo != null && !StatusDialog.pIsActive && gameSelectPagination.pageInfo.Np != 0)
         {
             var usergame_child = _GameSelectParentGrid.GetChildList();
             if (usergame_child != null && usergame_child.Count > 0)
             {
-                GameList(true, pageInfo.Np, 10);
+                GameList(true, gameSelectPagination.pageInfo.Np, 10);
             }
         }
     }
@@ -225,7 +225,7 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
         // Loads the next page only when paging info exists, no busy dialog is open, a next page
         // exists and the list already has rows. This keeps repeated scroll-end events from firing
         // overlapping requests.
-        if (pageInfo != null && !StatusDialog.pIsActive && pageInfo.Np != 0)
+        if (gameSearchPagination.pageInfo != null && !StatusDialog.pIsActive && gameSearchPagination.pageInfo.Np != 0)
         {
             var usergame_child = _AvailableGamesParentGrid.GetChildList();
             if (usergame_child != null && usergame_child.Count > 0)
@@ -233,7 +233,7 @@ public class GameSelect : GarsaVik.SceneManager.New.SceneManager
                 // The busy dialog is shown before the request. Its active flag blocks further
                 // scroll-end loads until GameSearchListener hides it.
                 StatusDialog.Show();
-                GameSearch(gSearch_JsonData, pageInfo.Np, 10);
+                GameSearch(gSearch_JsonData, gameSearchPagination.pageInfo.Np, 10);
             }
         }
     }

@@ -23,13 +23,13 @@ public class LobbyTests
 		return Path.GetDirectoryName (file);
 	}
 
-	// J17, J18: play now asks for the active games, finds none and opens the game list; dragging to its end brings
-	// the second page, and no third is asked for since the server said there is none.
+	// J17, J18: play now asks for the active games, finds none and opens the game list; back from an event's games,
+	// dragging to its end brings the second page, and no third is asked for since the server said there is none.
 	[Fact]
 	public void PlayNowOpensTheGameListAndPagesItsEvents ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (ToLogin, Guest, "show",
+			string shown = Run.Player (server, Run.NewDataDir (), Lines (Search, "key Escape", "show",
 				"tap PaginationManager.OnDragFinished", "tap PaginationManager.OnDragFinished", "show"));
 			string first = Shows (shown) [0], paged = Shows (shown) [1];
 			Assert.StartsWith ("Jalvabex_GameSelect", first);
