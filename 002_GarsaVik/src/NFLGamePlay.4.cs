@@ -127,6 +127,10 @@ public partial class NFLGamePlay : AbstractGamePlay
 							// Sorting is turned off so rows keep the order the server sent.
 							oddsGrid.sorting = UIGrid.Sorting.None;
 							foreach (GarsaVik.GamePlay.OddPopupPicks odQuickPick in oddsList) {
+								// An entry without its odd has no pick item to show.
+								if (odQuickPick.Pi == null) {
+									continue;
+								}
 								GameObject oddItem = null;
 								// Only the "PP" (prop item) and "P" (player item) categories get a
 								// row. Any other Pc value is skipped.

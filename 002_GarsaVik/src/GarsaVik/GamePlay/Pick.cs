@@ -854,12 +854,13 @@ namespace GarsaVik.GamePlay
                     oddPopupPicks.pi = PickItem.JSONToPickItem(odds.ToString());
                 }
                 // The players are written into pi, which is null if "odd" was missing or parsed to
-                // nothing; those players attach to the pick item, not to this object.
+                // nothing; then the players are skipped. Otherwise they attach to the pick item,
+                // not to this object.
                 if (node["plyrs"] != null)
                 {
                     JSONArray array = node["plyrs"].AsArray;
 
-                    if (array != null && array.Count > 0)
+                    if (array != null && array.Count > 0 && oddPopupPicks.pi != null)
                     {
                         // This replaces any list PickItem.JSONToPickItem built from the odd's own
                         // "plyrs".
