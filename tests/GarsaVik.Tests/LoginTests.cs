@@ -49,7 +49,7 @@ public class LoginTests
 		}
 	}
 
-	// J07: the sign-up checks each field, then makes the account and logs in with it.
+	// J07: the sign-up checks each field, then makes the account (its e-mail address not plain ASCII) and logs in with it.
 	[Fact]
 	public void SignUpChecksFieldsAndMakesTheAccount ()
 	{
@@ -58,7 +58,7 @@ public class LoginTests
 				"tap JalvabexLogin.OnClickCreateGarsaVikAccount", "click _submitSignupButton", "show",
 				"type JalvabexLogin.userEmailTxt_signUp new@example", "type JalvabexLogin.userNameTxt_signUp 1abc",
 				"type JalvabexLogin.userPasswordTxt_signUp abc", "click _submitSignupButton", "show",
-				"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
+				"type JalvabexLogin.userEmailTxt_signUp josé@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
 				"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret2",
 				"click _submitSignupButton", "show",
 				"type JalvabexLogin.userConfirmPasswordTxt_signUp secret1", "click _submitSignupButton", "show"));

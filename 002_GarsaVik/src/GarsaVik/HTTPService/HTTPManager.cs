@@ -249,9 +249,11 @@ namespace GarsaVik.HTTPService
                 request.requestType = HTTPRequestType.POST;
                 request = GenerateHttpData (request);
 
-				// The log shows the request body, but the Cookie and hazelcast.sessionId header
-				// values are masked.
-				string log = "[REQ | " + request.requestMethod.ToString() + "]: " + request.data.url + "\n" + Encoding.UTF8.GetString(request.data.data);
+				// The log shows the request body, except for sign-in, sign-up, guest conversion and
+				// password change requests, and the Cookie and hazelcast.sessionId header values are
+				// masked.
+				string logBody = IsCredentialRequest(request.requestMethod) ? "***" : Encoding.UTF8.GetString(request.data.data);
+				string log = "[REQ | " + request.requestMethod.ToString() + "]: " + request.data.url + "\n" + logBody;
 				if (request.data.headers!=null) {
 					string reqHeaders = ("[HEADERS] : ");
 					foreach(KeyValuePair<string,string> headers in request.data.headers){
@@ -839,10 +841,9 @@ namespace GarsaVik.HTTPService
             }
             if (request.requestType.Equals(HTTPRequestType.POST))
 			{
-				// data.Length counts UTF-16 chars, not encoded bytes. The two match only for ASCII
-				// bodies.
-				headers.Add("Content-Length", data.Length.ToString());
+				// The length is the count of UTF-8 encoded bytes sent as the body.
 				info = Encoding.UTF8.GetBytes(data);
+				headers.Add("Content-Length", info.Length.ToString());
 			}
 			
 			request.data.data = info;
@@ -889,10 +890,9 @@ namespace GarsaVik.HTTPService
 					JalvabexUtils.Log("IPROTOCKEN RESET", 300);
 					request.data.data = Encoding.UTF8.GetBytes(json.ToString());
 
-	                // This looks up cookies by the hash of the full request url. GenerateHttpData
-	                // stores them under the hash of the base server location, so the two keys
-	                // differ.
-	                int hc = request.data.url.GetHashCode();
+	                // This looks up cookies by the hash of the base server location, the same key
+	                // GenerateHttpData stores them under.
+	                int hc = request.data.hc;
 	                if (cookieList.Count > 0)
 	                {
 	                    Dictionary<string, string> headerV = new Dictionary<string, string>();
@@ -923,6 +923,7 @@ namespace GarsaVik.HTTPService
 			http.threadPriority = ThreadPriority.High;
 			// A resent Pending request moves to ProcessSent rather than Process. This keeps it
 			// apart from a first send in the state checks further down.
+			bool isResend = (request.data.state == HTTPRequestState.Pending);
 			request.data.state = (request.data.state == HTTPRequestState.Pending)?(HTTPRequestState.ProcessSent):(HTTPRequestState.Process);
 			mRequestQueue.UpdatePriority((int)HTTPRequestState.Process, request.data.url.GetHashCode());
 			// Stats and message log requests are sent without waiting for or parsing a reply. They
@@ -1025,7 +1026,7 @@ namespace GarsaVik.HTTPService
 							    request.requestMethod != HTTPRequestMethod.GUEST_LOGIN && request.requestMethod != HTTPRequestMethod.GARSAVIK_SIGNIN && 
 							    request.requestMethod != HTTPRequestMethod.GARSAVIK_SIGNUP && request.requestMethod != HTTPRequestMethod.LOGOUT &&
 							    request.requestMethod != HTTPRequestMethod.MSG_LOG && request.requestMethod != HTTPRequestMethod.STATS_LOG && 
-							    request.data.state != HTTPRequestState.Pending && httpResponse.responseData != null && httpResponse.responseData.Length > 0)
+							    !isResend && httpResponse.responseData != null && httpResponse.responseData.Length > 0)
 							{
 								AlertDialogInfo info =  AlertDialog.GetAlertDialogInfoFromJson(httpResponse.responseData);
 								
@@ -1208,12 +1209,13 @@ namespace GarsaVik.HTTPService
 		#endregion HTTP Request logics
 
 		/// <summary>
-		/// Stops every coroutine, including a request in flight, without calling its callback or
-		/// clearing isQueueProcessing.
+		/// Stops every coroutine, including a request in flight, without calling its callback, and
+		/// clears isQueueProcessing.
 		/// </summary>
 		public void ClearHttp()
 		{
 			StopAllCoroutines();
+			isQueueProcessing = false;
 			// Removes entries by index keys 0 to Count-1, which are not the url hashes used as
 			// real keys. The queue is then replaced with a new one anyway.
 			for (int i = 0; i < mRequestQueue.Count; i++)
@@ -1364,6 +1366,12 @@ namespace GarsaVik.HTTPService
 				return true;
 			}
 			return false;
+		}
+
+		private bool IsCredentialRequest(HTTPRequestMethod method)
+		{
+			return method == HTTPRequestMethod.GARSAVIK_SIGNIN || method == HTTPRequestMethod.GARSAVIK_SIGNUP
+			    || method == HTTPRequestMethod.CHANGE_PASSWORD || method == HTTPRequestMethod.CONVERT_GUEST_USER_TO_REGISTERED_USER;
 		}
 		#endregion
 	}
