@@ -462,6 +462,7 @@ namespace GarsaVik.Notifications
 					notification.Key = (notificationNode["key"] == null)?null:notificationNode["key"].Value;
 					notification.Sound = (notificationNode["snd"] == null)?null:notificationNode["snd"].Value;
 					notification.ViewType = (notificationNode["vtyp"] == null)?null:notificationNode["vtyp"].Value;
+					notification.MediaURL = (notificationNode["url"] == null)?null:notificationNode["url"].Value;
 					
 					if(notificationNode["cont"] != null)
 					{
