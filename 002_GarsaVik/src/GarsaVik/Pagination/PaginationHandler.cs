@@ -148,11 +148,11 @@ namespace GarsaVik.Pagination
 			if(curCount < data.TotalItems)
 			{
 				//Insert
-				for(int i = mItemCollection.Count;i<data.TotalItems;i++)
+				for(int i = curCount;i<data.TotalItems;i++)
 				{
 					//Create data 
 					mItemCollection.Add(new KeyValuePair<int, PaginationData>( -1, 
-					                                                          new PaginationData(mItemCollection.Count, i, -1, -1, null,this, mTarget)));
+					                                                          new PaginationData(mItemCollection.Count, i, -1, _DefaultTypeId, null,this, mTarget)));
 				}
 			}
 			else 
@@ -179,6 +179,10 @@ namespace GarsaVik.Pagination
 					i--;
 
 				}
+				RefreshIndexes();
+				if(mActiveItems.BottomIndex >= mItemCollection.Count)
+					mActiveItems.BottomIndex = mItemCollection.Count - 1;
+				mActiveItems.TopIndex = Math.Min(mActiveItems.TopIndex, Math.Max(0, mActiveItems.BottomIndex));
 				StartCoroutine("RefreshItems");		
 			}
 			
@@ -257,8 +261,7 @@ namespace GarsaVik.Pagination
 		}
 		
 		/// <summary>
-		/// Matches the first row with this key; ItemIndex values of later rows are left as they
-		/// were.
+		/// Matches the first row with this key; ItemIndex values of later rows are renumbered.
 		/// </summary>
 		public void RemoveItem(int key)
 		{
@@ -267,6 +270,11 @@ namespace GarsaVik.Pagination
 				return;
 			mItemCollection [index].Value.DestroyGO (); //remove visual item
 			mItemCollection.RemoveAt (index);//remove data item
+			RefreshIndexes();
+			if(index < mActiveItems.TopIndex)
+				mActiveItems.TopIndex--;
+			if(index <= mActiveItems.BottomIndex)
+				mActiveItems.BottomIndex--;
 			_Table.Reposition ();//reposition
 		}
 
@@ -315,7 +323,7 @@ namespace GarsaVik.Pagination
 			if(mActiveItems.Count >= mActiveItems.TotalItems)return;
 			
 			//Add 
-			if(mItemCollection.Count > 0)
+			if(mItemCollection.Count > mActiveItems.BottomIndex + 1)
 			{
 				mActiveItems ++;		
 				var item = mItemCollection[mActiveItems.BottomIndex];
