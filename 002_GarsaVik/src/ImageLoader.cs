@@ -206,15 +206,18 @@ public sealed class ImageLoader : MonoBehaviour
 		{
 			WWW www = new WWW(url);
 			
+			ImageInfo requestedInfo = null;
+			imageCacheList.TryGetValue(url.GetHashCode(), out requestedInfo);
+			
 			yield return www;
 			
 			ImageInfo iInfo = null;
 			
 			int hc = url.GetHashCode();
 			
-			// The entry may have been removed by a scene load while the download was in flight;
+			// The entry may have been removed or replaced by a scene load while the download was in flight;
 			// then the result is dropped.
-			if(imageCacheList.TryGetValue(hc, out iInfo))
+			if(imageCacheList.TryGetValue(hc, out iInfo) && iInfo == requestedInfo)
 			{
 				if (www.error == null)
 				{
