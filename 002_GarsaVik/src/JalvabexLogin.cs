@@ -530,7 +530,7 @@ public class JalvabexLogin : GarsaVik.SceneManager.New.SceneManager
             }
             else
             {
-                isValidToConnect = true;
+                isValidToConnect = !string.IsNullOrEmpty(userEmailTxt.value);
             }
 
             if (go != null)

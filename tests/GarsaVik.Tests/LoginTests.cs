@@ -23,7 +23,7 @@ public class LoginTests
 		}
 	}
 
-	// J06, J23: empty fields are flagged, a wrong password is refused with the server's alert, the right one logs in;
+	// J06, J23: empty fields are flagged (an empty user name also with a password), a wrong password is refused with the server's alert, the right one logs in;
 	// the terms toggle turned off stops the login and guest buttons, turned on again lets them; How To Play plays its video.
 	[Fact]
 	public void SignInChecksFieldsRefusesAWrongPasswordAndLogsIn ()
@@ -33,8 +33,8 @@ public class LoginTests
 			string output = Run.Player (server, Run.NewDataDir (), ToLogin, "show", "click HowToPlayButton",
 				"click _TosToggle", "click _loginButton", "click _guesLoginButton", "show",
 				"click _TosToggle", "click _loginButton", "show",
-				"type JalvabexLogin.userEmailTxt player1@example.com", "type JalvabexLogin.userPasswordTxt wrong99",
-				"click _loginButton", "show",
+				"type JalvabexLogin.userPasswordTxt wrong99", "click _loginButton",
+				"type JalvabexLogin.userEmailTxt player1@example.com", "click _loginButton", "show",
 				"tap AlertDialogEventListener.OnClickOk", "type JalvabexLogin.userPasswordTxt secret1",
 				"click _loginButton", "show");
 			string[] shown = Shows (output);
