@@ -190,9 +190,9 @@ public class ModeSwitchManager : MonoBehaviour
             {
                 // If TOS is still required after accepting the previous TOS this process should be terminated
                 this.OnClickSwitchMode();
-                // The user gets the switch prompt again if terms are still required, but the
-                // routine keeps running afterwards because yield return does not end it.
-                yield return true;
+                // The user gets the switch prompt again if terms are still required, and the
+                // routine ends here.
+                yield break;
             }
         }
 
@@ -260,9 +260,9 @@ public class ModeSwitchManager : MonoBehaviour
         {
             GarsaVik.Notifications.AlertDialogInfo alertInf = GarsaVik.Notifications.AlertDialog.GetSimpleAlertDialog(Localization.Get("PLEASE_TURN_ON_LOCATION"));
             GarsaVik.Notifications.AlertDialog.Instance.Create(alertInf);
-            // Yielding here does not stop the routine, so the install prompt and request still
-            // follow without a location.
+            // Without a location the routine reports the current mode and ends here.
             yield return Constants.AppUserPlayMode;
+            yield break;
         }
 
         List<GarsaVik.Notifications.AlertDialogAction> actions = new List<GarsaVik.Notifications.AlertDialogAction>();
