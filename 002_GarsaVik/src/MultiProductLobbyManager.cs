@@ -301,11 +301,11 @@ public class MultiProductLobbyManager : GarsaVik.SceneManager.New.SceneManager {
                 {
                             FillSportsList(sportsListItems);
                             // With fewer than two leagues there is nothing to choose, so the only
-                            // league is selected at once. spotID is set only when a league is
-                            // named "NFL"; otherwise the request carries whatever it held before.
+                            // league is selected at once, using that league's own id and name.
                             if (sportsListItems.Count < 2)
                             {
-                                SendSportsId(spotID, new HTTPResponseDelegate(SportsIdListener));
+                                sportsLeagueName = sportsListItems[0].LeagueName;
+                                SendSportsId(sportsListItems[0].SportsId, new HTTPResponseDelegate(SportsIdListener));
                                 StatusDialog.Show();
                             }
                 }

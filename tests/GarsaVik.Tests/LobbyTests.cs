@@ -226,7 +226,7 @@ public class LobbyTests
 	}
 
 	// J15, J78: with two leagues the multi-product lobby waits for the choice (back asks to quit), and NFL leads back
-	// to the game lobby; with one league it chooses it with the server and goes on by itself.
+	// to the game lobby; with one league it chooses it with the server, keeps its name and goes on by itself.
 	[Fact]
 	public void MultiProductLobbyChoosesTheSport ()
 	{
@@ -243,9 +243,11 @@ public class LobbyTests
 		w ["sports"].AsArray ().RemoveAt (1);
 		File.WriteAllText (world, w.ToJsonString ());
 		using (var server = new Server ("--data", world)) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show"));
+			string data = Run.NewDataDir ();
+			string shown = Run.Player (server, data, Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show"));
 			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [0]);
 			Assert.True (server.Output.IndexOf ("/game/available/get") < server.Output.IndexOf ("/auth/sports/select"));
+			Assert.Equal ("NFL", (string)Prefs (data) ["MP_SPORTSNAME"] ["s"]);
 		}
 	}
 }
