@@ -140,6 +140,7 @@ public class ActivePicks : GarsaVik.SceneManager.New.SceneManager
         List<Transform> childlist = _ActivePicksGrid.GetChildList();
         if (childlist != null && childlist.Count > 0)
         {
+            StatusDialog.Show();
             GetActivePicks(mSelectedTeam,mCurrSelectionData.mPickType, mCurrSelectionData.mPickCategory, pageInfo.Np, 10);
         }
     }

@@ -288,6 +288,7 @@ public class NFLGameHistory : GarsaVik.SceneManager.New.SceneManager {
 		if (tmp != null && tmp.Count > 0) {
 			// Here we expect upto 'N' no. of items and then we are checking if array count is greater than 0 i.e. these many number of items are present then there is possibility that there
 			// may be further items present in the list.
+			StatusDialog.Show();
 			GetUserGames(_NFLGameHistoryPagination_UserGames.pageInfo.Np, 10, gameHistoryInfo.PuserGamePlaytype);
 		}
 	}
@@ -442,6 +443,7 @@ public class NFLGameHistory : GarsaVik.SceneManager.New.SceneManager {
 		}
 		List<Transform> tmp = sidebetFeatureGameUIGrid.GetChildList();
 		if (tmp != null && tmp.Count > 0) {
+			StatusDialog.Show();
 			GetSidebetFeatureGames(_NFLGameHistoryPagination_SideBets.pageInfo.Np, 10, gameHistoryInfo.PuserGamePlaytype);
 		}
 	}
