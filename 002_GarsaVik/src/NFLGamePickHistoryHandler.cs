@@ -419,8 +419,8 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 			GameObject go;
 
 			// Fumble picks in a player grid take only the first quarterback in the list. One item
-			// goes into the matched grid and a second into GridPos5 (for OP1) or GridPos8. Every
-			// other player is skipped.
+			// goes into the matched grid and a second into GridPos5 (for OP1) or GridPos8 when that
+			// is a different grid. Every other player is skipped.
 			if (gridDet.gridType == 3 && pi.Pt == "FUM" && 
 					(pi.PlList != null && pi.PlList.Count > 0)) {
 
@@ -443,8 +443,8 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 						break;
 					}
 
-					// The second item lands in GridPos5 or GridPos8 whatever grid GetGridType
-					// matched, so one fumble pick can show in two grids.
+					// The second item lands in GridPos5 or GridPos8 only when that differs from
+					// the grid GetGridType matched.
 					if (isFound) {
 						GameObject gridItem = null;
 						if (pi.Pp == "OP1") {
@@ -452,10 +452,12 @@ public class NFLGamePickHistoryHandler : MonoBehaviour
 						} else {
 							gridItem = GridPos8?GridPos8.gameObject:null;
 						}
-						go = NGUITools.AddChild(gridItem, recapItemPrefab);
-						PlayRecapOrHistoryItemHandler handlerItem = go.GetComponent<PlayRecapOrHistoryItemHandler>();
-						go.SetActive(false);
-						handlerItem.SetData(this, pi, pi.PlList[k], status);
+						if (gridItem != gridDet.gridItem) {
+							go = NGUITools.AddChild(gridItem, recapItemPrefab);
+							PlayRecapOrHistoryItemHandler handlerItem = go.GetComponent<PlayRecapOrHistoryItemHandler>();
+							go.SetActive(false);
+							handlerItem.SetData(this, pi, pi.PlList[k], status);
+						}
 						break;
 					}
 				}
