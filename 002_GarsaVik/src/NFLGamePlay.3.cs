@@ -284,7 +284,8 @@ public partial class NFLGamePlay : AbstractGamePlay
 							pickButton.onClick.Clear();
 						}
 					}
-				} else if (deboardConvertPP.Equals ("DC1") || deboardConvertPP.Equals ("DC2") || deboardConvertPP.Equals ("DC3") || deboardConvertPP.Equals ("DC5") || deboardConvertPP.Equals ("DC6") || deboardConvertPP.Equals ("DC7")) {
+				}
+				if (deboardConvertPP.Equals ("DC1") || deboardConvertPP.Equals ("DC2") || deboardConvertPP.Equals ("DC3") || deboardConvertPP.Equals ("DC5") || deboardConvertPP.Equals ("DC6") || deboardConvertPP.Equals ("DC7")) {
 					pickButtonGo = JalvabexUtils.GoWithTag(deboardConvertPP + "Btn");
 					if (pickButtonGo != null) {
 						UIButton pickButton = pickButtonGo.GetComponent<UIButton>();
@@ -347,7 +348,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 						NGUITools.DestroyChildren (propPickGridGO.transform);
 					}
 					GameObject propPickGridGo = propPickGridGO;
-					if (propPickGridGo != null) {
+					if (propPickGridGo != null && pfr.Picks != null) {
 						foreach (PickItem pi in pfr.Picks.PickItems) {
 							if (pPropPicksItemPrefab != null) {
 								GameObject item = NGUITools.AddChild (propPickGridGo, pPropPicksItemPrefab);
@@ -589,7 +590,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 			oddItemPrefab = (GameObject)Resources.Load("SBOddItem_PropPicks", typeof(GameObject));
 			oddItemsGrid = JalvabexUtils.GoWithTag ("SBOddItemsPropPicksGrid");
 		} else if (pfRes.Pc.Equals ("P") || pfRes.Pc.Equals ("T") || pfRes.Pc.Equals ("QP")) {
-			if(pfRes.Pc.Equals ("QP") && pfRes.Odds.OddItems.Count == 1) {
+			if(pfRes.Pc.Equals ("QP") && pfRes.Odds != null && pfRes.Odds.OddItems != null && pfRes.Odds.OddItems.Count == 1) {
 				ChangeScreen (GameScreen.SubmitBetQP);
 				oddItemPrefab = (GameObject)Resources.Load("SBOddItem_QuickPicks", typeof(GameObject));
 			} else {

@@ -330,7 +330,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 			return;
 		}
 		GarsaVik.GamePlay.GameNotifications gn = gamePlayInfo.Gn;
-		if (pfRes.Odds != null && pfRes.Odds.OddItems.Count > 0) {
+		if (pfRes.Odds != null && pfRes.Odds.OddItems != null && pfRes.Odds.OddItems.Count > 0) {
 			// Only the "KRP" and "PRP" notification keys open this popup.
 			if (gn.Key.Equals ("KRP") || gn.Key.Equals ("PRP")) {
 				List<GarsaVik.GamePlay.PickItem> oddsList = pfRes.Odds.OddItems;

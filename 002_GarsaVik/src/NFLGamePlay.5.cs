@@ -24,7 +24,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 			return;
 		}
 		GameNotifications gameNtfy = this.gamePlayInfo.Gn;
-		if(pfRes.Odds != null && pfRes.Odds.OddItems.Count > 0 && gameNtfy.Key.Equals("OPT"))
+		if(pfRes.Odds != null && pfRes.Odds.OddItems != null && pfRes.Odds.OddItems.Count > 0 && gameNtfy.Key.Equals("OPT"))
 		{
 			List<PickItem> oddItems = pfRes.Odds.OddItems;
 			GameObject oddsPopupPrefab = (GameObject)Resources.Load("PAT_PopUp", typeof(GameObject));
