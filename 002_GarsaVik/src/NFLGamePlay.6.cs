@@ -39,18 +39,33 @@ public partial class NFLGamePlay : AbstractGamePlay
 		if(gameScreen.Equals(GameScreen.QuickPicks))
 		{
 			pc = "QP";
+			if(gamePlayInfo.RepeatQuickPicks == null)
+			{
+				AlertDialog.Instance.Show(AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS")));
+				return;
+			}
 			tpa = gamePlayInfo.RepeatQuickPicks.Tpa;
 			pickIds = gamePlayInfo.RepeatQuickPicks.PickIds;
 		}
 		else if(gameScreen.Equals(GameScreen.ShortQuickPicks))
 		{
 			pc = "SQP";
+			if(gamePlayInfo.RepeatQuickPicks == null)
+			{
+				AlertDialog.Instance.Show(AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS")));
+				return;
+			}
 			tpa = gamePlayInfo.RepeatQuickPicks.Tpa;
 			pickIds = gamePlayInfo.RepeatQuickPicks.PickIds;
 		}
 		else if(gameScreen.Equals(GameScreen.TeamPick))
 		{
 			pc = "T";
+			if(gamePlayInfo.RepeatTeamPicks == null)
+			{
+				AlertDialog.Instance.Show(AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS")));
+				return;
+			}
 			tpa = gamePlayInfo.RepeatTeamPicks.Tpa;
 			pickIds = gamePlayInfo.RepeatTeamPicks.PickIds;
 		}
@@ -62,6 +77,11 @@ public partial class NFLGamePlay : AbstractGamePlay
 			switch(gameScreen)
 			{
 			case GameScreen.PlayerPick:
+				if(gamePlayInfo.RepeatPlayerPicks == null)
+				{
+					AlertDialog.Instance.Show(AlertDialog.GetSimpleAlertDialog(Localization.Get("GAMEPLAY_ALERT_MSG_NO_PREVIOUS_PICKS")));
+					return;
+				}
 				tpa = gamePlayInfo.RepeatPlayerPicks.Tpa;
 				pickIds = gamePlayInfo.RepeatPlayerPicks.PickIds;
 				break;
