@@ -847,9 +847,11 @@ public partial class NFLGamePlay : AbstractGamePlay
                     }
                 }
                     
-                // Reached only while betting is allowed. The button is used here without the null
-                // check used above.
-                repeatPicksBtn.isEnabled = false;
+                // Reached only while betting is allowed.
+                if (null != repeatPicksBtn)
+                {
+                    repeatPicksBtn.isEnabled = false;
+                }
             }
         }
         else
@@ -877,7 +879,10 @@ public partial class NFLGamePlay : AbstractGamePlay
                     rotation.PlayReverse();
                 }
             }
-            repeatPicksBtn.isEnabled = false;
+            if (null != repeatPicksBtn)
+            {
+                repeatPicksBtn.isEnabled = false;
+            }
         }
     }
 
