@@ -757,15 +757,15 @@ public partial class NFLGamePlay : AbstractGamePlay
         if (parenGo != null && gRpopGo != null)
         {
             isSwipeEnabled = false;
-            // gRpopGo is replaced by the new instance, so a later call clones that instance
-            // instead of the original prefab.
-            gRpopGo = NGUITools.AddChild(parenGo, gRpopGo);
+            // gRpopGo keeps the original prefab; the new instance is held locally, so a later
+            // call clones the prefab again.
+            GameObject _gRpopInstance = NGUITools.AddChild(parenGo, gRpopGo);
 
-            if (gRpopGo != null)
+            if (_gRpopInstance != null)
             {
-                gRpopGo.GetComponent<AssetParser>().SetData(this, pFresponse.Grd, pFresponse.NotificationContent, gRpopGo);
+                _gRpopInstance.GetComponent<AssetParser>().SetData(this, pFresponse.Grd, pFresponse.NotificationContent, _gRpopInstance);
                 EventDelegate _del = new EventDelegate(this, "OnclickGameInfo");
-                _del.AttachTo(gRpopGo.GetComponent<GameResultsHandler>()._gameInfo.onClick);
+                _del.AttachTo(_gRpopInstance.GetComponent<GameResultsHandler>()._gameInfo.onClick);
             }
 
             StopCoroutine("PlayCoinSound");
