@@ -376,10 +376,12 @@ namespace SFSAbstract {
         }
 
         public void SendPublicMessage(string message) {
-            // A busy rejection goes through SfsCallBack as ExtensionRequest failure, so it reaches
-            // the listener through the shared error path rather than as SFSBusy.
+            // A busy rejection is reported straight to the listener as SFSBusy, leaving the busy
+            // gate to the request that holds it.
             if (SFSManager.IsBusy) {
-                SfsCallBack(false, SFSResponseType.ExtensionRequest, null, "SFS Server Is Busy");
+                if (mListner != null) {
+                    mListner.SFSResponse(ResponseStatus.SFSBusy, SFSResponseType.ExtensionRequest, "Null", null, "SFS Server Is Busy");
+                }
                 return;
             } else {
                 mSfsManger.SendPublicMessage(message, null, new SfsServerCallBack(SfsCallBack));
@@ -389,7 +391,9 @@ namespace SFSAbstract {
 
         public void SendPrivateMessage(string message, int buddyid) {
             if (SFSManager.IsBusy) {
-                SfsCallBack(false, SFSResponseType.ExtensionRequest, null, "SFS Server Is Busy");
+                if (mListner != null) {
+                    mListner.SFSResponse(ResponseStatus.SFSBusy, SFSResponseType.ExtensionRequest, "Null", null, "SFS Server Is Busy");
+                }
                 return;
             } else {
                 mSfsManger.SendPrivateMessage(message, buddyid, null, new SfsServerCallBack(SfsCallBack));
