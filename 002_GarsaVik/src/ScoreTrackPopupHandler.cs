@@ -39,10 +39,11 @@ public class ScoreTrackPopupHandler : AssetParser {
                 gameId = obj2.ToString();
             }
 
-            // The short quick pick background is not part of this null check, yet every branch
+            // The short quick pick background is part of this null check, since every branch
             // calls SetActive on it.
             if (null != scoreBoard.BackGroundTeamPick && null != scoreBoard.BackGroundPlayerPick &&
                 null != scoreBoard.BackGroundPropPick && null != scoreBoard.BackGroundQuickPick && 
+                null != scoreBoard.BackGroundShortQuickPick &&
                 null != gameScreen && gameScreen.Length > 0 ) {
                 // Exactly one background is shown, chosen by matching the screen name to the
                 // GameScreen enum name; an unmatched name leaves all of them as they are.
