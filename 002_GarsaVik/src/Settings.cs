@@ -435,8 +435,8 @@ public class Settings : GarsaVik.SceneManager.New.SceneManager
                 break;
             }
             default:
-                // Throws if responseData is null for an unexpected status.
-                JalvabexUtils.Log("default : " + response.responseData.ToString(), 300);
+                // Logs the response data for an unexpected status; a null value logs as empty.
+                JalvabexUtils.Log("default : " + response.responseData, 300);
                 break;
 
         }
