@@ -802,7 +802,7 @@ public class SideBetSubAndDet : SceneManager
 				payoutValueNeedsToBeDefault = true;
 			} 
 
-			int payOutTypeVal = pickToCreate.odd.Pvn;
+			double payOutTypeVal = pickToCreate.odd.Pvn;
 			// Type "E" or the first payout toggle (Item0) forces a 2x multiplier whatever the
 			// pick's odds say.
 			if (pickToCreate.ot.Equals("E") || payoutValueNeedsToBeDefault)
@@ -812,8 +812,8 @@ public class SideBetSubAndDet : SceneManager
 			} 
 			else if (pickToCreate.ot.Equals("O"))
 			{
-				// Integer division: odds 5/2 give a multiplier of 2, and odds whose Pvn is below
-				// Pvd give 0, so "lose" shows 0 for them.
+				// Fractional odds give a fractional multiplier: odds 5/2 give 2.5, and odds whose
+				// Pvn is below Pvd give a multiplier below 1.
 				payOutTypeVal = payOutTypeVal/pickToCreate.odd.Pvd;
 			}
 			
