@@ -267,6 +267,8 @@ public class TermsOfService : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
+		if (ViewController.pInstance.mSceneManager != null)
+			ViewController.pInstance.mSceneManager.BackActionReciverCB -= OnClickBackListener;
 		WebView.DeInit ();
 	}
 }
