@@ -1027,6 +1027,7 @@ public class TestSimulatorScript : MonoBehaviour
                     }
                     else
                     {
+                        isSendGameEvent = false;
                         break;
                     }
                     // After CONTINUAL_MAX_TEAM_PICKS (2) team-pick submissions in a row, a popup
