@@ -496,6 +496,7 @@ public class UserProfile : GarsaVik.SceneManager.New.SceneManager
                         {
                             favTeamChevron.transform.localEulerAngles = new Vector3(0, 0, 90);
                             favTeamName.text = "[b]" + setUserFavTeam.Abbrivation + "[/b]-"+setUserFavTeam.Location;
+                            upRes.FavTeam = setUserFavTeam;
                             LazyLoader[]loadersInChild = favTeamJersy.GetComponentsInChildren<LazyLoader>(true);
                             foreach (LazyLoader laz in loadersInChild)
                             {
@@ -643,10 +644,9 @@ public class UserProfile : GarsaVik.SceneManager.New.SceneManager
                         {
                             avGameObject = NGUITools.AddChild(avatharTable.gameObject, avGameObject);
 
-                            // Compares the raw avatar name with upRes.CurrentAvatharUrl. After a
-                            // change in this session that field holds the full S3 path, so the
-                            // match is only made against the value loaded from the profile.
-                            if(ava.Url == upRes.CurrentAvatharUrl)
+                            // upRes.CurrentAvatharUrl holds the full S3 path, so the raw avatar
+                            // name is compared with that path prefix.
+                            if(Constants.GetS3Path(Constants.S3PATH.Avatar) + ava.Url == upRes.CurrentAvatharUrl)
                             {
                                 avGameObject.GetComponentInChildren<UIToggle>().startsActive = true;
                             }
@@ -690,9 +690,9 @@ public class UserProfile : GarsaVik.SceneManager.New.SceneManager
 
     public void SetAvatharReq(AvatarUrlList ava)
     {
-        // Skips the request when the chosen avatar is already the current one. The same prefixed
-        // and unprefixed comparison applies as in GetAvatarListListener.
-        if (ava != null && upRes.CurrentAvatharUrl != ava.Url) 
+        // Skips the request when the chosen avatar is already the current one, compared with the
+        // S3 path prefix as in GetAvatarListListener.
+        if (ava != null && upRes.CurrentAvatharUrl != Constants.GetS3Path(Constants.S3PATH.Avatar) + ava.Url) 
         {
             setAvatharurl = ava;
             StatusDialog.Show();
@@ -715,24 +715,23 @@ public class UserProfile : GarsaVik.SceneManager.New.SceneManager
                     if(setAvatharurl != null)
                     {
                         PlayerPrefs.SetString("AV", setAvatharurl.Url); 
-						// The stored preference keeps the bare avatar name, while the in-memory
-						// entry is widened to the full S3 path for the loaders and for upRes
-						// below. Swapping these two lines would store the prefixed path in "AV",
-						// and line 681 would then prefix it twice.
-						setAvatharurl.Url = Constants.GetS3Path(Constants.S3PATH.Avatar) + setAvatharurl.Url;                                               
+						// The stored preference and the list entry keep the bare avatar name,
+						// while the full S3 path is built separately for the loaders and for
+						// upRes below.
+						string avatharFullUrl = Constants.GetS3Path(Constants.S3PATH.Avatar) + setAvatharurl.Url;
                         pCurrState = ProfileState.USER_PROFILE;
 
                         LazyLoader[]loadersInChild = userAvatar.GetComponentsInChildren<LazyLoader>(true);
                         foreach (LazyLoader laz in loadersInChild)
                         {
-                            laz.SetData(this, setAvatharurl.Url, null, null);
+                            laz.SetData(this, avatharFullUrl, null, null);
                         }
                         
                     }
 
                     // Dereferences setAvatharurl outside the null check above, so a success that
                     // arrives when no avatar was chosen throws here.
-                    upRes.CurrentAvatharUrl = setAvatharurl.Url;
+                    upRes.CurrentAvatharUrl = Constants.GetS3Path(Constants.S3PATH.Avatar) + setAvatharurl.Url;
                     // Pushes the new avatar to the SmartFox user variables, built from the
                     // unprefixed "AV" preference plus the S3 avatar path.
                     SFSManager.RequestHandler.UpdateUserVariables(PlayerPrefs.GetString("UN"), Constants.GetS3Path(Constants.S3PATH.Avatar) + PlayerPrefs.GetString("AV"),

@@ -27,8 +27,11 @@ public class ProfileTests
 	{
 		using (var server = new Server ()) {
 			string[] shown = Shows (Play (server, Profile, "show", "tap UserProfile.ShowFavTeam", "show", "click SelectedTeam_txt 4", "show",
-				"tap UserProfile.OnClickAvathar", "swipe UserProfile.avatharScrollView 1", "click Avatar 13", "key Escape", Profile, "show",
-				"tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4", "click TrophyBtn 1", "show"));
+				"tap UserProfile.OnClickAvathar", "swipe UserProfile.avatharScrollView 1", "click Avatar 13",
+				"tap UserProfile.OnClickAvathar", "click Avatar 2", "tap UserProfile.OnClickAvathar", "swipe UserProfile.avatharScrollView 1",
+				"click Avatar 13", "key Escape", Profile, "show", "tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4",
+				"click SelectedTeam_txt 5", "tap UserProfile.ShowFavTeam", "click SelectedTeam_txt 4",
+				"click TrophyBtn 1", "show"));
 			Assert.StartsWith ("Jalvabex_UserProfile", shown [0]);
 			Assert.Contains ("record: 0-0-0", shown [0]);
 			Assert.Contains ("social_pcb: 5,000", shown [0]);
@@ -38,11 +41,15 @@ public class ProfileTests
 			Assert.Contains ("SelectedTeam_txt: [b]GB[/b]-Green Bay", shown [1]);
 			Assert.Contains ("favTeamName: [b]KC[/b]-Kansas City", shown [2]);
 			Assert.DoesNotContain ("SelectedTeam_txt", shown [2]);
-			Assert.Contains ("profile set avid=13", server.Output);
+			// An avatar chosen again after another one is sent and shown by its own path.
+			Assert.Equal (2, Count (server.Output, "profile set avid=13"));
 			Assert.Contains ("assets/avatars/avatar13.png", server.Output);
-			// Back in the profile the server's favourite shows, and choosing it again sends nothing.
+			Assert.DoesNotContain ("avatars/http", server.Output);
+			// Back in the profile the server's favourite shows, and choosing it again sends nothing; after another
+			// team it is sent again.
 			Assert.Contains ("favTeamName: [b]KC[/b]-Kansas City", shown [3]);
-			Assert.Equal (1, Count (server.Output, "profile set ftid=3"));
+			Assert.Equal (2, Count (server.Output, "profile set ftid=3"));
+			Assert.Equal (1, Count (server.Output, "profile set ftid=4"));
 			Assert.Contains ("HTTP GET /assets/avatars/avatar01.png", server.Output.Substring (0, server.Output.IndexOf ("userprofile/avatars")));
 			Assert.Contains ("HTTP GET /assets/jerseys/kc.png", server.Output);
 			Assert.Equal (4, Count (shown [4], "_TrophyName.CustomLabelItem: LOCKED_TROPHY"));
