@@ -148,8 +148,8 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 				zip.text = afdRes.WtdDetails.Zip;
 				phoneno.text = afdRes.WtdDetails.Phone;
 				selectedState.text = afdRes.WtdDetails.State;
-				// The country label receives the saved State value here, not a country.
-				selectedCountry.text = afdRes.WtdDetails.State;
+				// The country label receives the saved Country value.
+				selectedCountry.text = afdRes.WtdDetails.Country;
 
 				// When withdrawal details are already saved, every input collider is switched off
 				// so the address can't be edited here. Changes go through EditDetails instead.
@@ -583,14 +583,13 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
 		if (lastname.text.ToString() == Localization.Get("COMMON_BUTTON_LAST_NAME") || selectedState.text == string.Empty)
 		{
-			// The last-name check writes to firstname, so its result replaces the first-name
-			// result.
-			firstname = false;
+			// The last-name check writes to lastName, kept apart from the first-name result.
+			lastName = false;
 			validlastname.text = Localization.Get("COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME");	
 		}
 		else
 		{
-			firstname = true;
+			lastName = true;
 			validlastname.text = string.Empty;	
 		}
 
@@ -654,11 +653,10 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
         Debug.Log("Submit1 : "+amtuwd+firstname+street1+city_+zip_+validPhone+statevalid+countryvalid);
 
-		// All checks must pass before CheckCmlteReq sends the request. The last-name check only
-		// counts through firstname.
+		// All checks must pass before CheckCmlteReq sends the request.
 		if (amtuwd)
 		{
-            if (firstname)
+            if (firstname && lastName)
             {
                 if (street1)
                 {

@@ -111,26 +111,32 @@ public class MoneyTests
 		}
 	}
 
-	// J49: the form's checks, more than can be withdrawn (refused on the screen), under the minimum (refused by the
-	// server), then a withdrawal that goes through and lowers the balance.
+	// J49: the form's checks (a first name is needed also when the last name is there), more than can be withdrawn
+	// (refused on the screen), under the minimum (refused by the server), then a withdrawal that goes through and
+	// lowers the balance; the next withdrawal starts with the saved address's country.
 	[Fact]
 	public void WithdrawFundsChecksTheAmountAndWithdraws()
 	{
 		using (var server = new Server ()) {
 			string shown = Run.Player (server, Run.NewDataDir (), Lines (AccountFunds, "tap AccountFunds.OnClickWithdraw",
-				"type WithdrawFunds.amountTowd 25", "tap WithdrawFunds.OnClickSubmit", "show", Address,
+				"type WithdrawFunds.amountTowd 25", "tap WithdrawFunds.OnClickSubmit", "show", Address [1..],
+				"tap WithdrawFunds.OnClickSubmit", "show", Address [0],
 				"type WithdrawFunds.amountTowd 300", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk",
 				"type WithdrawFunds.amountTowd 5", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk",
-				"type WithdrawFunds.amountTowd 25", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk", "show"));
+				"type WithdrawFunds.amountTowd 25", "tap WithdrawFunds.OnClickSubmit", "show", "tap AlertDialogEventListener.OnClickOk", "show",
+				"tap AccountFunds.OnClickWithdraw", "show"));
 			string[] views = Shows (shown);
 			Assert.Contains ("validFirstName: COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME", views [0]);
 			Assert.Contains ("validCountry: COMMON_LABEL_VALIDATE_COUNTRY", views [0]);
-			Assert.Contains ("open alert: You don't have sufficient amount to withdraw", views [1]);
-			Assert.Contains ("open alert: The smallest withdrawal is $10.00.", views [2]);
-			Assert.Contains ("open alert: Your withdrawal of $25.00 is on its way", views [3]);
-			Assert.StartsWith ("Jalvabex_AccountFunds", views [4]);
-			Assert.Contains ("fundsBal: $225.00", views [4]);
-			Assert.Contains ("availableForWD: $175.00", views [4]);
+			Assert.Contains ("validFirstName: COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME", views [1]);
+			Assert.DoesNotContain ("open alert", views [1]);
+			Assert.Contains ("open alert: You don't have sufficient amount to withdraw", views [2]);
+			Assert.Contains ("open alert: The smallest withdrawal is $10.00.", views [3]);
+			Assert.Contains ("open alert: Your withdrawal of $25.00 is on its way", views [4]);
+			Assert.StartsWith ("Jalvabex_AccountFunds", views [5]);
+			Assert.Contains ("fundsBal: $225.00", views [5]);
+			Assert.Contains ("availableForWD: $175.00", views [5]);
+			Assert.Contains ("selectedCountry: United States", views [6]);
 			Assert.Equal (2, Count (server.Output, "/funds/withdraw/complete"));
 		}
 	}
