@@ -140,6 +140,7 @@ public class ActivePicks : GarsaVik.SceneManager.New.SceneManager
         List<Transform> childlist = _ActivePicksGrid.GetChildList();
         if (childlist != null && childlist.Count > 0)
         {
+            StatusDialog.Show();
             GetActivePicks(mSelectedTeam,mCurrSelectionData.mPickType, mCurrSelectionData.mPickCategory, pageInfo.Np, 10);
         }
     }
@@ -423,6 +424,7 @@ public class ActivePicks : GarsaVik.SceneManager.New.SceneManager
                 break;
             case ResponseStatus.Fail: 
             case ResponseStatus.ServerError:
+                StatusDialog.Hide();
                 if (response.alertinfo != null)
                 {
                     AlertDialog.Instance.Create(response.alertinfo);

@@ -148,8 +148,8 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 				zip.text = afdRes.WtdDetails.Zip;
 				phoneno.text = afdRes.WtdDetails.Phone;
 				selectedState.text = afdRes.WtdDetails.State;
-				// The country label receives the saved State value here, not a country.
-				selectedCountry.text = afdRes.WtdDetails.State;
+				// The country label receives the saved Country value.
+				selectedCountry.text = afdRes.WtdDetails.Country;
 
 				// When withdrawal details are already saved, every input collider is switched off
 				// so the address can't be edited here. Changes go through EditDetails instead.
@@ -266,8 +266,7 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
         if (stateGrid != null)
         {
-            // _obj is reassigned to each new row and then used as the template for the next one.
-            // Every row after the first is therefore cloned from the previous clone.
+            // _obj is reassigned to each new row; each row is cloned from the state_item template.
             GameObject _obj = state_item;
 
             // The dropdown is briefly activated so GetChildList sees the grid's children, then
@@ -292,7 +291,7 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
                 foreach (State s_rec in _stateList)
                 {
-                    _obj = NGUITools.AddChild(stateGrid.gameObject, _obj);
+                    _obj = NGUITools.AddChild(stateGrid.gameObject, state_item);
 
 					Component[] lbl_comp = _obj.GetComponentsInChildren<UILabel>(true);
 					Component[] btn_comp = _obj.GetComponentsInChildren<UIButton>(true);
@@ -584,14 +583,13 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
 		if (lastname.text.ToString() == Localization.Get("COMMON_BUTTON_LAST_NAME") || selectedState.text == string.Empty)
 		{
-			// The last-name check writes to firstname, so its result replaces the first-name
-			// result.
-			firstname = false;
+			// The last-name check writes to lastName, kept apart from the first-name result.
+			lastName = false;
 			validlastname.text = Localization.Get("COMMON_LABEL_VALIDATE_WITHDRAW_FULLNAME");	
 		}
 		else
 		{
-			firstname = true;
+			lastName = true;
 			validlastname.text = string.Empty;	
 		}
 
@@ -655,11 +653,10 @@ public class WithdrawFunds : GarsaVik.SceneManager.New.SceneManager {
 
         Debug.Log("Submit1 : "+amtuwd+firstname+street1+city_+zip_+validPhone+statevalid+countryvalid);
 
-		// All checks must pass before CheckCmlteReq sends the request. The last-name check only
-		// counts through firstname.
+		// All checks must pass before CheckCmlteReq sends the request.
 		if (amtuwd)
 		{
-            if (firstname)
+            if (firstname && lastName)
             {
                 if (street1)
                 {

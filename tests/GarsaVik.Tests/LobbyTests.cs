@@ -23,13 +23,13 @@ public class LobbyTests
 		return Path.GetDirectoryName (file);
 	}
 
-	// J17, J18: play now asks for the active games, finds none and opens the game list; dragging to its end brings
-	// the second page, and no third is asked for since the server said there is none.
+	// J17, J18: play now asks for the active games, finds none and opens the game list; back from an event's games,
+	// dragging to its end brings the second page, and no third is asked for since the server said there is none.
 	[Fact]
 	public void PlayNowOpensTheGameListAndPagesItsEvents ()
 	{
 		using (var server = new Server ()) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (ToLogin, Guest, "show",
+			string shown = Run.Player (server, Run.NewDataDir (), Lines (Search, "key Escape", "show",
 				"tap PaginationManager.OnDragFinished", "tap PaginationManager.OnDragFinished", "show"));
 			string first = Shows (shown) [0], paged = Shows (shown) [1];
 			Assert.StartsWith ("Jalvabex_GameSelect", first);
@@ -84,6 +84,7 @@ public class LobbyTests
 			Assert.Contains ("_GameName.CustomLabelItem: OFFICE LEAGUE", results);
 			Assert.Contains ("_GameMode.text: PRIVATE", results);
 			Assert.Contains ("_NoOfPlayers.CustomLabelItem: 1", results);
+			Assert.Contains ("_PickCount.TxtLabel.TxtLabel: COMMON_LABEL_UNLIMITED", results);
 			Assert.Contains ("_NoOfPlayers.ToggleGroupItems[3].TxtLabel.TxtLabel: 9+", filter);
 			Assert.Contains ("_PayoutStructure.ToggleGroupItems[1].TxtLabel.TxtLabel: Top three", filter);
 			Assert.Contains ("_EntryFeeAmtLabel.CustomLabelItem: 50", filter);
@@ -225,7 +226,7 @@ public class LobbyTests
 	}
 
 	// J15, J78: with two leagues the multi-product lobby waits for the choice (back asks to quit), and NFL leads back
-	// to the game lobby; with one league it chooses it with the server and goes on by itself.
+	// to the game lobby; with one league it chooses it with the server, keeps its name and goes on by itself.
 	[Fact]
 	public void MultiProductLobbyChoosesTheSport ()
 	{
@@ -242,9 +243,11 @@ public class LobbyTests
 		w ["sports"].AsArray ().RemoveAt (1);
 		File.WriteAllText (world, w.ToJsonString ());
 		using (var server = new Server ("--data", world)) {
-			string shown = Run.Player (server, Run.NewDataDir (), Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show"));
+			string data = Run.NewDataDir ();
+			string shown = Run.Player (server, data, Lines (Lobby, "tap LobbyManager.MultiProductLobbyOnClick", "show"));
 			Assert.StartsWith ("Jalvabex_GameLobby", Shows (shown) [0]);
 			Assert.True (server.Output.IndexOf ("/game/available/get") < server.Output.IndexOf ("/auth/sports/select"));
+			Assert.Equal ("NFL", (string)Prefs (data) ["MP_SPORTSNAME"] ["s"]);
 		}
 	}
 }

@@ -23,7 +23,7 @@ public class LoginTests
 		}
 	}
 
-	// J06, J23: empty fields are flagged, a wrong password is refused with the server's alert, the right one logs in;
+	// J06, J23: empty fields are flagged (an empty user name also with a password), a wrong password is refused with the server's alert, the right one logs in;
 	// the terms toggle turned off stops the login and guest buttons, turned on again lets them; How To Play plays its video.
 	[Fact]
 	public void SignInChecksFieldsRefusesAWrongPasswordAndLogsIn ()
@@ -33,8 +33,8 @@ public class LoginTests
 			string output = Run.Player (server, Run.NewDataDir (), ToLogin, "show", "click HowToPlayButton",
 				"click _TosToggle", "click _loginButton", "click _guesLoginButton", "show",
 				"click _TosToggle", "click _loginButton", "show",
-				"type JalvabexLogin.userEmailTxt player1@example.com", "type JalvabexLogin.userPasswordTxt wrong99",
-				"click _loginButton", "show",
+				"type JalvabexLogin.userPasswordTxt wrong99", "click _loginButton",
+				"type JalvabexLogin.userEmailTxt player1@example.com", "click _loginButton", "show",
 				"tap AlertDialogEventListener.OnClickOk", "type JalvabexLogin.userPasswordTxt secret1",
 				"click _loginButton", "show");
 			string[] shown = Shows (output);
@@ -49,7 +49,7 @@ public class LoginTests
 		}
 	}
 
-	// J07: the sign-up checks each field, then makes the account and logs in with it.
+	// J07: the sign-up checks each field, then makes the account (its e-mail address not plain ASCII) and logs in with it.
 	[Fact]
 	public void SignUpChecksFieldsAndMakesTheAccount ()
 	{
@@ -58,7 +58,7 @@ public class LoginTests
 				"tap JalvabexLogin.OnClickCreateGarsaVikAccount", "click _submitSignupButton", "show",
 				"type JalvabexLogin.userEmailTxt_signUp new@example", "type JalvabexLogin.userNameTxt_signUp 1abc",
 				"type JalvabexLogin.userPasswordTxt_signUp abc", "click _submitSignupButton", "show",
-				"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
+				"type JalvabexLogin.userEmailTxt_signUp josé@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
 				"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret2",
 				"click _submitSignupButton", "show",
 				"type JalvabexLogin.userConfirmPasswordTxt_signUp secret1", "click _submitSignupButton", "show"));
