@@ -1,4 +1,4 @@
-// NFL game play (J25-J46, Jalvabex_NFLGame): each from the Player's start, a guest joining a game of the lobby and
+// NFL game play (Jalvabex_NFLGame): each from the Player's start, a guest joining a game of the lobby and
 // playing the scripted drive of the server stand-in's world (world.json "gamePlay").
 using System;
 using System.Collections.Generic;
@@ -37,7 +37,7 @@ public class GamePlayTests
 		return Run.Player (server, Run.NewDataDir (), steps.ToArray ());
 	}
 
-	// J25: the join opens the game screen with the seat's chips, the players, the situation and the play open for picks.
+	// The join opens the game screen with the seat's chips, the players, the situation and the play open for picks.
 	[Fact]
 	public void JoinOpensTheGameScreenWithTheSituationAndPicksOpen ()
 	{
@@ -56,7 +56,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J26: the header's screen tabs and the swipe arrows move between quick, team, player and prop picks.
+	// The header's screen tabs and the swipe arrows move between quick, team, player and prop picks.
 	[Fact]
 	public void ScreensChangeByTabAndBySwipe ()
 	{
@@ -69,7 +69,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J27, J34: a team pick: the field's odds, the amount in steps of iv taken off the shown balance, then the submit;
+	// A team pick: the field's odds, the amount in steps of iv taken off the shown balance, then the submit;
 	// the run play pays it twice.
 	[Fact]
 	public void TeamPickIsPlacedAndPaid ()
@@ -90,7 +90,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J39: a losing pick keeps its chips off the balance and scores nothing; the play's freeze locks the picks meanwhile.
+	// A losing pick keeps its chips off the balance and scores nothing; the play's freeze locks the picks meanwhile.
 	[Fact]
 	public void LostPickLeavesTheBalanceLower ()
 	{
@@ -105,7 +105,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J28: a player pick shows the player on the odds screen and pays by the player's outcome.
+	// A player pick shows the player on the odds screen and pays by the player's outcome.
 	[Fact]
 	public void PlayerPickShowsThePlayerAndIsPaid ()
 	{
@@ -119,7 +119,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J29: a prop pick is placed on the drive: its chips are taken and the play stays open.
+	// A prop pick is placed on the drive: its chips are taken and the play stays open.
 	[Fact]
 	public void PropPickIsPlacedOnTheDrive ()
 	{
@@ -136,7 +136,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J29: the active tab of the prop picks lists the prop picks still open; with none it says so.
+	// The active tab of the prop picks lists the prop picks still open; with none it says so.
 	[Fact]
 	public void ActivePropPicksTabListsTheOpenPropPicks ()
 	{
@@ -151,7 +151,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J30: a quick pick with one outcome opens the quick-pick submit screen.
+	// A quick pick with one outcome opens the quick-pick submit screen.
 	[Fact]
 	public void QuickPickIsPlacedOnItsOwnSubmitScreen ()
 	{
@@ -163,7 +163,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J31, J26: in a game whose quick-picks variant is SQP1 the short quick picks list comes up; the footer's total
+	// In a game whose quick-picks variant is SQP1 the short quick picks list comes up; the footer's total
 	// shows with an amount, clear gives the amounts back, a submit places each amount as a pick (picks left go down);
 	// the team screen hides the list.
 	[Fact]
@@ -188,7 +188,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J32: a drive-picks game shows the drive picks header; a drive pick waits for a play of the drive that names its
+	// A drive-picks game shows the drive picks header; a drive pick waits for a play of the drive that names its
 	// outcome: the pass picked on the run play is paid on the pass play (its long-shot popup closed first).
 	[Fact]
 	public void DrivePicksWaitForTheDrive ()
@@ -213,7 +213,7 @@ public class GamePlayTests
 	// (Its two sleeps each add a show before the test's own.)
 	static readonly string[] ToTouchdown = Lines (RunPick, new [] { Repeat, "wait 3", Repeat, "sleep 2.5", "wait 1", Repeat, "sleep 1", "wait 1", Repeat, "wait 3" });
 
-	// J33: a second into the pass play the long-shot picks pop up; amounts on both are submitted, and the catch pays at the
+	// A second into the pass play the long-shot picks pop up; amounts on both are submitted, and the catch pays at the
 	// popup's odds (6X, not the player screen's 4X).
 	[Fact]
 	public void PopupPicksAreOfferedAndPlaced ()
@@ -231,7 +231,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J34: the amount cannot go past the balance; clear gives the amounts back; holding + steps the amount on (three
+	// The amount cannot go past the balance; clear gives the amounts back; holding + steps the amount on (three
 	// repeats from half a second, and the release's click); a clear with no amount closes the screen; picks sent for a
 	// play already closed are refused by the server.
 	[Fact]
@@ -258,7 +258,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J35: repeat with nothing picked yet is refused; after a pick it places the same pick on the next play.
+	// Repeat with nothing picked yet is refused; after a pick it places the same pick on the next play.
 	[Fact]
 	public void RepeatPlacesThePreviousPicksAgain ()
 	{
@@ -273,7 +273,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J36: after the touchdown the point-after-touchdown picks pop up; a pick on the extra point is placed, then paid
+	// After the touchdown the point-after-touchdown picks pop up; a pick on the extra point is placed, then paid
 	// (the play's results come half a second after the picks' answer).
 	[Fact]
 	public void PointAfterTouchdownPicks ()
@@ -290,7 +290,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J37: after the extra point the kick-off return picks pop up; the pick placed is tracked in the popup, and the
+	// After the extra point the kick-off return picks pop up; the pick placed is tracked in the popup, and the
 	// touchback marks it won.
 	[Fact]
 	public void KickOffReturnPicks ()
@@ -308,7 +308,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J38: picks on an on-deck play stay pending (the coin's count, the panel lists them) until the next play's close.
+	// Picks on an on-deck play stay pending (the coin's count, the panel lists them) until the next play's close.
 	[Fact]
 	public void OnDeckPicksStayPendingUntilResolved ()
 	{
@@ -325,7 +325,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J40: a play that does not count refunds its picks with a notification; the next play opens two seconds later.
+	// A play that does not count refunds its picks with a notification; the next play opens two seconds later.
 	[Fact]
 	public void RefundNotificationGivesTheChipsBack ()
 	{
@@ -339,7 +339,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J40, J42: losing every chip brings the no-chips alert; continue opens the add-chips popup.
+	// Losing every chip brings the no-chips alert; continue opens the add-chips popup.
 	[Fact]
 	public void NoChipsAlertLeadsToAddChips ()
 	{
@@ -353,7 +353,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J40: a game joined before kick-off shows the kick-off time, then the start notice's countdown, then opens the picks.
+	// A game joined before kick-off shows the kick-off time, then the start notice's countdown, then opens the picks.
 	[Fact]
 	public void GameStartCountdownThenPicksOpen ()
 	{
@@ -368,7 +368,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J40: when the pick time runs out the picks lock: no more picks, and the fields take no taps.
+	// When the pick time runs out the picks lock: no more picks, and the fields take no taps.
 	[Fact]
 	public void PicksLockWhenTheTimeRunsOut ()
 	{
@@ -381,7 +381,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J41: game info shows the game's name, pot, fee, players and limits.
+	// Game info shows the game's name, pot, fee, players and limits.
 	[Fact]
 	public void GameInfoShowsTheGame ()
 	{
@@ -397,7 +397,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J42: chips added in game come off the player's chips; more than the player has is refused with a way to buy chips;
+	// Chips added in game come off the player's chips; more than the player has is refused with a way to buy chips;
 	// a game with no rebuys refuses them.
 	[Fact]
 	public void AddChipsInGameAndNoRebuysLeft ()
@@ -421,7 +421,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J43: the recap shows the last play and what happened on it; before any play it is not available.
+	// The recap shows the last play and what happened on it; before any play it is not available.
 	[Fact]
 	public void PlayRecapShowsTheLastPlay ()
 	{
@@ -437,7 +437,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J44: the score track lists the game's players by score.
+	// The score track lists the game's players by score.
 	[Fact]
 	public void ScoreTrackListsThePlayers ()
 	{
@@ -451,8 +451,8 @@ public class GamePlayTests
 		}
 	}
 
-	// J45: the last play's close ends the regular picks and shows the game result: the score and ranks, the resolved
-	// prop picks (the touchdown won, the field goal lost), then the prize. J52: the game history's result of that game
+	// The last play's close ends the regular picks and shows the game result: the score and ranks, the resolved
+	// prop picks (the touchdown won, the field goal lost), then the prize. The game history's result of that game
 	// has the same prop picks page.
 	[Fact]
 	public void GameResultAfterTheLastLines ()
@@ -478,7 +478,7 @@ public class GamePlayTests
 		}
 	}
 
-	// J46: the in-game menu of a game joined in the NFL league unlocks its screens (buy pro; a sign-in on another phone
+	// The in-game menu of a game joined in the NFL league unlocks its screens (buy pro; a sign-in on another phone
 	// gets them back), mails the game's join link, and leads to the active games (and back into the game) and to the lobby.
 	[Fact]
 	public void MenuLeadsToActiveGamesAndTheLobby ()

@@ -1,4 +1,4 @@
-// History and picks (J52-J55): game history with its result pages and resolved side bets, the pick history's pages,
+// History and picks: game history with its result pages and resolved side bets, the pick history's pages,
 // active picks by category, team and type, and the leaderboards, each walked through the Player from its start as a guest.
 using System.Linq;
 using Xunit;
@@ -16,7 +16,7 @@ public class HistoryTests
 	static readonly string[] TookRicksBet = { "click _MenuButton.Button 2", "click _RowBtn 1", "click _AcceptBtn 1", "click PopupAcceptBtn",
 		"click sba_PopupCloseBtn", "key Escape" };
 
-	// J52: the profile's pick history lists the games played; a game's view opens its result pages (total score, prize
+	// The profile's pick history lists the games played; a game's view opens its result pages (total score, prize
 	// pool); back returns to the list, then to the profile.
 	[Fact]
 	public void GameHistoryListsThePlayedGameAndOpensItsResult ()
@@ -41,7 +41,7 @@ public class HistoryTests
 		}
 	}
 
-	// J52: with no game played the list says so; the featured side-bet games list the game of a decided side bet taken,
+	// With no game played the list says so; the featured side-bet games list the game of a decided side bet taken,
 	// and it opens that game's resolved side bets (the taker's 200 at 5/2 won 500).
 	[Fact]
 	public void FeaturedGamesOpenTheirResolvedSideBets ()
@@ -60,7 +60,7 @@ public class HistoryTests
 		}
 	}
 
-	// J53: the result's pick history page shows the newest play first (a run pick lost on the pass play, placed after
+	// The result's pick history page shows the newest play first (a run pick lost on the pass play, placed after
 	// rejoining the game from the next start), the next page the first play with its won pick; next is off on the last
 	// page, previous goes back.
 	[Fact]
@@ -84,7 +84,7 @@ public class HistoryTests
 		}
 	}
 
-	// J54: a prop pick still open in a game is listed under its game's teams; the player filter has none (and the
+	// A prop pick still open in a game is listed under its game's teams; the player filter has none (and the
 	// rows shown before go).
 	[Fact]
 	public void ActivePropPicksAreListedByTeamAndType ()
@@ -103,7 +103,7 @@ public class HistoryTests
 		}
 	}
 
-	// J54: side bets: a bet whose pick is decided is no longer active (Green Bay has none); a bet made on Kansas City
+	// Side bets: a bet whose pick is decided is no longer active (Green Bay has none); a bet made on Kansas City
 	// still open is listed there as the maker's stake.
 	[Fact]
 	public void ActiveSideBetsAreTheOpenOnes ()
@@ -124,7 +124,7 @@ public class HistoryTests
 		}
 	}
 
-	// J55: the lobby's Leaders item opens the friends board; global and region switch it; the player stands by score
+	// The lobby's Leaders item opens the friends board; global and region switch it; the player stands by score
 	// (1,000 from the game played, one pick won of one); back returns to the lobby.
 	[Fact]
 	public void LeaderboardsRankThePlayerByScore ()

@@ -1,4 +1,4 @@
-// Lobbies and game entry (J15-J24, J78): play now, game select and its paging, search and filter, create, join,
+// Lobbies and game entry: play now, game select and its paging, search and filter, create, join,
 // active games, the lobby menu, how to play, game rules, the multi-product lobby and the back key, each walked
 // through the Player from its start as a guest.
 using System;
@@ -23,7 +23,7 @@ public class LobbyTests
 		return Path.GetDirectoryName (file);
 	}
 
-	// J17, J18: play now asks for the active games, finds none and opens the game list; back from an event's games,
+	// Play now asks for the active games, finds none and opens the game list; back from an event's games,
 	// dragging to its end brings the second page, and no third is asked for since the server said there is none.
 	[Fact]
 	public void PlayNowOpensTheGameListAndPagesItsEvents ()
@@ -46,7 +46,7 @@ public class LobbyTests
 		}
 	}
 
-	// J17, J19: the pick type popup closes (its button, then the back key) without asking to quit and opens again; its
+	// The pick type popup closes (its button, then the back key) without asking to quit and opens again; its
 	// drive picks asks for drive-picks games only: NYG - DAL has none (and the game found before is no longer listed).
 	[Fact]
 	public void PickTypePopupPlaysDrivePicks ()
@@ -68,7 +68,7 @@ public class LobbyTests
 		}
 	}
 
-	// J19: an event's games with the filter they were found by; the filter page's choices narrow the search, private
+	// An event's games with the filter they were found by; the filter page's choices narrow the search, private
 	// games first (none of them matches), then public ones.
 	[Fact]
 	public void SearchListsTheGamesOfAnEventAndTheFilterNarrowsThem ()
@@ -102,7 +102,7 @@ public class LobbyTests
 		}
 	}
 
-	// J20: the create page checks the name and the password before the server creates the game, which the
+	// The create page checks the name and the password before the server creates the game, which the
 	// creator then joins with that password.
 	[Fact]
 	public void CreatePrivateGameChecksNameAndPasswordsThenJoinsIt ()
@@ -125,7 +125,7 @@ public class LobbyTests
 		}
 	}
 
-	// J20: the server refuses a second game of the same name for the event.
+	// The server refuses a second game of the same name for the event.
 	[Fact]
 	public void CreateRefusesANameTakenForTheEvent ()
 	{
@@ -140,7 +140,7 @@ public class LobbyTests
 		}
 	}
 
-	// J21: a private game asks for its password; a wrong one is refused, the right one enters the game.
+	// A private game asks for its password; a wrong one is refused, the right one enters the game.
 	[Fact]
 	public void JoinPrivateGameNeedsItsPassword ()
 	{
@@ -156,7 +156,7 @@ public class LobbyTests
 		}
 	}
 
-	// J21, J22: a joined game is an active game on the next start: its row, its payout schedule and a rejoin that
+	// A joined game is an active game on the next start: its row, its payout schedule and a rejoin that
 	// does not charge the entry fee (50) again; back leads to the lobby.
 	[Fact]
 	public void JoinedGameIsRejoinedFromActiveGamesAndChargedOnce ()
@@ -185,7 +185,7 @@ public class LobbyTests
 		}
 	}
 
-	// J16, J23, J24, J78: the lobby menu from the SmartFox lobby data and its entries; how to play plays its video,
+	// The lobby menu from the SmartFox lobby data and its entries; how to play plays its video,
 	// game rules opens its page; back closes the page, then asks to quit.
 	[Fact]
 	public void LobbyMenuEntriesHowToPlayGameRulesAndQuit ()
@@ -211,7 +211,7 @@ public class LobbyTests
 		}
 	}
 
-	// J78: back walks the game select views in reverse: create page, results, event list, lobby.
+	// Back walks the game select views in reverse: create page, results, event list, lobby.
 	[Fact]
 	public void BackKeyWalksGameSelectBackToTheLobby ()
 	{
@@ -225,7 +225,7 @@ public class LobbyTests
 		}
 	}
 
-	// J15, J78: with two leagues the multi-product lobby waits for the choice (back asks to quit), and NFL leads back
+	// With two leagues the multi-product lobby waits for the choice (back asks to quit), and NFL leads back
 	// to the game lobby; with one league it chooses it with the server, keeps its name and goes on by itself.
 	[Fact]
 	public void MultiProductLobbyChoosesTheSport ()

@@ -1,4 +1,4 @@
-// The login screens (J05-J14): each job from the Player's start, with what a person types, and the checks the screens make.
+// The login screens: each job from the Player's start, with what a person types, and the checks the screens make.
 using Xunit;
 using static Run;
 
@@ -12,7 +12,7 @@ public class LoginTests
 		"type JalvabexLogin.userEmailTxt_signUp new@example.com", "type JalvabexLogin.userNameTxt_signUp newbie1",
 		"type JalvabexLogin.userPasswordTxt_signUp secret1", "type JalvabexLogin.userConfirmPasswordTxt_signUp secret1" };
 
-	// J05: the guest button logs in and the game goes on to its Play-Now list.
+	// The guest button logs in and the game goes on to its Play-Now list.
 	[Fact]
 	public void GuestLoginGoesOnToPlayNow ()
 	{
@@ -23,7 +23,7 @@ public class LoginTests
 		}
 	}
 
-	// J06, J23: empty fields are flagged (an empty user name also with a password), a wrong password is refused with the server's alert, the right one logs in;
+	// Empty fields are flagged (an empty user name also with a password), a wrong password is refused with the server's alert, the right one logs in;
 	// the terms toggle turned off stops the login and guest buttons, turned on again lets them; How To Play plays its video.
 	[Fact]
 	public void SignInChecksFieldsRefusesAWrongPasswordAndLogsIn ()
@@ -49,7 +49,7 @@ public class LoginTests
 		}
 	}
 
-	// J07: the sign-up checks each field, then makes the account (its e-mail address not plain ASCII) and logs in with it.
+	// The sign-up checks each field, then makes the account (its e-mail address not plain ASCII) and logs in with it.
 	[Fact]
 	public void SignUpChecksFieldsAndMakesTheAccount ()
 	{
@@ -87,7 +87,7 @@ public class LoginTests
 		}
 	}
 
-	// J07 with a free-chips code: its length is checked, an unknown code is refused under the field, a good one is
+	// A sign-up with a free-chips code: its length is checked, an unknown code is refused under the field, a good one is
 	// taken once (the button then stays off) and the sign-up goes straight on when the code needs no age check.
 	[Fact]
 	public void SignUpWithAPromoCode ()
@@ -108,7 +108,7 @@ public class LoginTests
 		}
 	}
 
-	// J08: a code that needs an age check opens the date-of-birth form; too young, an impossible date and a missing
+	// A code that needs an age check opens the date-of-birth form; too young, an impossible date and a missing
 	// certification are flagged and keep Submit off; a valid date with the certification makes the account.
 	[Fact]
 	public void AgeVerificationChecksTheDateOfBirth ()
@@ -134,7 +134,7 @@ public class LoginTests
 		}
 	}
 
-	// J09: a guest's Register in the lobby opens the login screen; the sign-up there turns the guest into an account.
+	// A guest's Register in the lobby opens the login screen; the sign-up there turns the guest into an account.
 	[Fact]
 	public void RegisterTurnsTheGuestIntoAnAccount ()
 	{
@@ -149,7 +149,7 @@ public class LoginTests
 		}
 	}
 
-	// J10: an empty field is flagged, an unknown account refused, a known one gets the confirmation popup; Close goes back to sign in.
+	// An empty field is flagged, an unknown account refused, a known one gets the confirmation popup; Close goes back to sign in.
 	[Fact]
 	public void ForgotPasswordShowsTheConfirmationPopup ()
 	{
@@ -170,7 +170,7 @@ public class LoginTests
 		}
 	}
 
-	// J12: the terms open in the web view; accepting them is sent with the device id and closes them.
+	// The terms open in the web view; accepting them is sent with the device id and closes them.
 	[Fact]
 	public void TermsOfServiceAreShownAndAccepted ()
 	{
@@ -186,7 +186,7 @@ public class LoginTests
 		}
 	}
 
-	// J13: Logout asks first (Cancel stays), then ends the session: the login screen, also on the next start.
+	// Logout asks first (Cancel stays), then ends the session: the login screen, also on the next start.
 	[Fact]
 	public void LogoutAsksAndEndsTheSession ()
 	{
@@ -205,7 +205,7 @@ public class LoginTests
 		}
 	}
 
-	// J14: the form's checks, a wrong current password refused by the server, then the change and its popup; the
+	// The form's checks, a wrong current password refused by the server, then the change and its popup; the
 	// new password is the one that signs in afterwards.
 	[Fact]
 	public void ChangePasswordChecksTheFormAndChangesIt ()

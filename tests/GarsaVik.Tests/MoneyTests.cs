@@ -1,4 +1,4 @@
-// Money (J47-J51): buy chips, promo codes, add funds, withdraw funds, account funds and the transaction history,
+// Money: buy chips, promo codes, add funds, withdraw funds, account funds and the transaction history,
 // each walked through the Player from its start as a guest.
 using System;
 using System.IO;
@@ -20,7 +20,7 @@ public class MoneyTests
 		"type WithdrawFunds.Street2 Apt 2", "type WithdrawFunds.city Trenton", "type WithdrawFunds.zip 08608",
 		"tap WithdrawFunds.OpenCountryList", "click _StateCountryItem._OnClick 1", "tap WithdrawFunds.OpenStateList", "click StateItem(Clone)" };
 
-	// J47: the packages are listed; the store stand-in leaves the purchase unpaid, so it ends cancelled
+	// The packages are listed; the store stand-in leaves the purchase unpaid, so it ends cancelled
 	// (Continue keeps shopping, Cancel leaves) and the balance stays; a typed store receipt reaches nothing.
 	[Fact]
 	public void BuyChipsListsPackagesAndAnUnpaidPurchaseEndsCancelled()
@@ -41,7 +41,7 @@ public class MoneyTests
 		}
 	}
 
-	// J47: an empty promo code is refused on the screen; an unknown and a known code are checked by the server.
+	// An empty promo code is refused on the screen; an unknown and a known code are checked by the server.
 	[Fact]
 	public void PromoCodesAreCheckedOnTheScreenAndByTheServer()
 	{
@@ -57,7 +57,7 @@ public class MoneyTests
 		}
 	}
 
-	// J47 paid: this test's own call sets the store stand-in to paid; the purchase (with the promo's bonus) completes,
+	// A paid purchase: this test's own call sets the store stand-in to paid; the purchase (with the promo's bonus) completes,
 	// the thanks popup's OK acknowledges it and the balance rises.
 	[Fact]
 	public void APaidPurchaseCompletesAndRaisesTheBalance()
@@ -75,7 +75,7 @@ public class MoneyTests
 		}
 	}
 
-	// J48: the amount (none, under 5, enough), state and country checks, the country and state picked from their lists;
+	// The amount (none, under 5, enough), state and country checks, the country and state picked from their lists;
 	// back goes to the account funds; a guest's add funds goes to the login screen. A signed-up player's add funds from
 	// the lobby opens the screen with the packages, and a package fills the amount.
 	[Fact]
@@ -111,7 +111,7 @@ public class MoneyTests
 		}
 	}
 
-	// J49: the form's checks (a first name is needed also when the last name is there), more than can be withdrawn
+	// The form's checks (a first name is needed also when the last name is there), more than can be withdrawn
 	// (refused on the screen), under the minimum (refused by the server), then a withdrawal that goes through and
 	// lowers the balance; the next withdrawal starts with the saved address's country.
 	[Fact]
@@ -141,7 +141,7 @@ public class MoneyTests
 		}
 	}
 
-	// J50: the wallet is fetched and its balance and what can be withdrawn are shown.
+	// The wallet is fetched and its balance and what can be withdrawn are shown.
 	[Fact]
 	public void AccountFundsShowsTheWallet()
 	{
@@ -154,7 +154,7 @@ public class MoneyTests
 		}
 	}
 
-	// J51: no transactions yet gives the server's alert (back goes to the profile); after eleven withdrawals the first
+	// No transactions yet gives the server's alert (back goes to the profile); after eleven withdrawals the first
 	// page holds ten and a drag to the end of the list brings the eleventh. A game's entry fee, a rebuy in it and a side
 	// bet's stake are listed in chips, newest first.
 	[Fact]

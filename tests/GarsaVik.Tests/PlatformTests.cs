@@ -1,5 +1,5 @@
-// Platform services (J03/J04 location and region change, J69 deep links, J70 push, J71 in-app notifications, J72 data
-// collection, J73 A/B variants, J74 images, J75 coin-toss sound, J76 onboarding popups, J79 the instance switch): each
+// Platform services (location and region change, deep links, push, in-app notifications, data
+// collection, A/B variants, images, coin-toss sound, onboarding popups, the instance switch): each
 // from the Player's start.
 using System;
 using System.IO;
@@ -29,7 +29,7 @@ public class PlatformTests
 		return "deeplink {\"content\":{\"url\":\"data=" + Convert.ToBase64String (Encoding.UTF8.GetBytes (json)) + "\"},\"status_code\":200,\"response_type\":1}";
 	}
 
-	// J03/J04: the start only reads the GPS and sends nothing; the in-session recheck comes after 20 minutes of real time.
+	// The start only reads the GPS and sends nothing; the in-session recheck comes after 20 minutes of real time.
 	// The reading is kept, and the login carries it.
 	[Fact]
 	public void LocationAtStartIsReadWithoutACheck ()
@@ -44,7 +44,7 @@ public class PlatformTests
 		}
 	}
 
-	// J69: before a login an invite is kept and asks to log in (an install link asks nothing); once logged in it opens.
+	// Before a login an invite is kept and asks to log in (an install link asks nothing); once logged in it opens.
 	[Theory]
 	[InlineData ("GAMEJOIN", true, "Jalvabex_GameSelect")]
 	[InlineData ("SBINVITE", true, "Jalvabex_SideBetMarket")]
@@ -59,7 +59,7 @@ public class PlatformTests
 		}
 	}
 
-	// J69: a link for a mode the player is not in asks before switching (the switch offers the other app); a guest asked
+	// A link for a mode the player is not in asks before switching (the switch offers the other app); a guest asked
 	// to a fantasy game is asked to register instead.
 	[Fact]
 	public void DeepLinkForAnotherModeAsksBeforeSwitching ()
@@ -76,7 +76,7 @@ public class PlatformTests
 		}
 	}
 
-	// J70: the push token the plug-in hands over goes with the login; a push opens the notification its short URL holds.
+	// The push token the plug-in hands over goes with the login; a push opens the notification its short URL holds.
 	[Fact]
 	public void PushTokenGoesWithTheLoginAndAPushOpensItsNotification ()
 	{
@@ -94,7 +94,7 @@ public class PlatformTests
 		}
 	}
 
-	// J70/J71: a promotion pushed before a login is kept, with a toast asking to log in, and shown in the lobby.
+	// A promotion pushed before a login is kept, with a toast asking to log in, and shown in the lobby.
 	[Fact]
 	public void PromotionPushedBeforeLoginIsShownInTheLobby ()
 	{
@@ -109,7 +109,7 @@ public class PlatformTests
 		}
 	}
 
-	// J71: notifications pushed over SmartFox show one popup at a time; the image button runs the notification's action.
+	// Notifications pushed over SmartFox show one popup at a time; the image button runs the notification's action.
 	[Fact]
 	public void SmartFoxNotificationsShowOneAtATime ()
 	{
@@ -127,7 +127,7 @@ public class PlatformTests
 		}
 	}
 
-	// J71: an alert notification is an alert dialog whose buttons run the actions; a promotion's Buy Chips opens the
+	// An alert notification is an alert dialog whose buttons run the actions; a promotion's Buy Chips opens the
 	// chip store with its promo code (as a promo deep link).
 	[Fact]
 	public void AlertAndPromotionNotificationsRunTheirActions ()
@@ -144,7 +144,7 @@ public class PlatformTests
 		}
 	}
 
-	// J72: the device info goes up at start; each view's requests and clicks on tracked buttons (the marketing image)
+	// The device info goes up at start; each view's requests and clicks on tracked buttons (the marketing image)
 	// are written to a file and uploaded when the view changes, without the password or the session token.
 	[Fact]
 	public void DataCollectionUploadsDeviceInfoAndEachViewsRequestsAndClicksWithoutSecrets ()
@@ -168,7 +168,7 @@ public class PlatformTests
 		}
 	}
 
-	// J73: the login hands out the A/B variants by turns: the first account plays the regular quick picks, the next
+	// The login hands out the A/B variants by turns: the first account plays the regular quick picks, the next
 	// one the short quick picks (in a game that sets no variant of its own); a game whose variant is QP1 locks the
 	// short quick picks with the variant's message.
 	[Fact]
@@ -189,7 +189,7 @@ public class PlatformTests
 		}
 	}
 
-	// J74: an image is downloaded once and then served from the cache, until a level load clears the cache.
+	// An image is downloaded once and then served from the cache, until a level load clears the cache.
 	[Fact]
 	public void ImagesAreCachedUntilTheNextLevel ()
 	{
@@ -205,7 +205,7 @@ public class PlatformTests
 		}
 	}
 
-	// J75: touching the splash's coin plays the coin-flip clip (the splash is held here by the update alert).
+	// Touching the splash's coin plays the coin-flip clip (the splash is held here by the update alert).
 	[Fact]
 	public void CoinTossPlaysTheCoinFlipClip ()
 	{
@@ -216,7 +216,7 @@ public class PlatformTests
 		}
 	}
 
-	// J76: the first visit of a screen with an onboarding popup shows it (in the game: the swipe and quick picks popups,
+	// The first visit of a screen with an onboarding popup shows it (in the game: the swipe and quick picks popups,
 	// then the team picks one), a touch removes it, and the next visit does not show it again.
 	[Fact]
 	public void OnboardingPopupsShowOnTheFirstVisitOnly ()
@@ -238,7 +238,7 @@ public class PlatformTests
 		}
 	}
 
-	// J79: the server-instance screen opens only in a build with Constants.ENABLE_CHANGE_INSTANCE; this one keeps the login.
+	// The server-instance screen opens only in a build with Constants.ENABLE_CHANGE_INSTANCE; this one keeps the login.
 	[Fact]
 	public void InstanceSwitchStaysClosedInThisBuild ()
 	{

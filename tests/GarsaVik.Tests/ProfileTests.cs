@@ -1,4 +1,4 @@
-// Profile, settings and social (J61-J68): each job from the Player's start, through the lobby's menu.
+// Profile, settings and social: each job from the Player's start, through the lobby's menu.
 using System;
 using System.Linq;
 using System.Text;
@@ -20,7 +20,7 @@ public class ProfileTests
 		return Run.Player (server, Run.NewDataDir (), Lines (Lobby, lines));
 	}
 
-	// J61: record and chips, the team list, a new favourite team and avatar (on the list's second page), kept by the
+	// Record and chips, the team list, a new favourite team and avatar (on the list's second page), kept by the
 	// server; the profile's own avatar and the team's jersey are fetched; a trophy opens large.
 	[Fact]
 	public void ProfileShowsRecordAndChipsAndChangesFavouriteTeamAndAvatar ()
@@ -56,7 +56,7 @@ public class ProfileTests
 		}
 	}
 
-	// J62: each toggle is sent; the server keeps it, and a refused one (e-mail notices for a guest) goes back.
+	// Each toggle is sent; the server keeps it, and a refused one (e-mail notices for a guest) goes back.
 	[Fact]
 	public void SettingsTogglesAreSavedAndARefusedOneGoesBack ()
 	{
@@ -77,7 +77,7 @@ public class ProfileTests
 		}
 	}
 
-	// J62: an account with an e-mail address has e-mail notices on, and may turn them off and on.
+	// An account with an e-mail address has e-mail notices on, and may turn them off and on.
 	[Fact]
 	public void EmailNoticesAreKeptForAnAccountWithAnEmailAddress ()
 	{
@@ -89,7 +89,7 @@ public class ProfileTests
 		}
 	}
 
-	// J63: About opens the credits, privacy policy and terms of service pages; back returns to About.
+	// About opens the credits, privacy policy and terms of service pages; back returns to About.
 	[Fact]
 	public void AboutOpensCreditsPrivacyPolicyAndTermsOfService ()
 	{
@@ -108,7 +108,7 @@ public class ProfileTests
 		}
 	}
 
-	// J64: the lobby's help and support opens the help panel of settings; its e-mail entry opens the mail composer.
+	// The lobby's help and support opens the help panel of settings; its e-mail entry opens the mail composer.
 	[Fact]
 	public void HelpAndSupportShowsTheHelpPanelAndEmailSupportComposesAMail ()
 	{
@@ -122,7 +122,7 @@ public class ProfileTests
 		}
 	}
 
-	// J65: the feedback page's links and the rate-the-app popup open the links the settings reply gave.
+	// The feedback page's links and the rate-the-app popup open the links the settings reply gave.
 	[Fact]
 	public void FeedbackOpensTheReviewLikeAndRecommendLinks ()
 	{
@@ -136,7 +136,7 @@ public class ProfileTests
 		}
 	}
 
-	// J66: the mode in use is refused with an alert, fantasy is switched to, real play (not offered) is refused;
+	// The mode in use is refused with an alert, fantasy is switched to, real play (not offered) is refused;
 	// the game-select switch (with the phone's location) offers the other app's install link.
 	[Fact]
 	public void PlayModeSwitchesToFantasyWithTheAlertsTheCodeShows ()
@@ -160,7 +160,7 @@ public class ProfileTests
 		}
 	}
 
-	// J67: the language page opens and back returns to the settings list.
+	// The language page opens and back returns to the settings list.
 	[Fact]
 	public void LanguagePageOpensAndGoesBack ()
 	{
@@ -171,7 +171,7 @@ public class ProfileTests
 		}
 	}
 
-	// J68: the friends popup and the invite-friends screen compose a mail and an SMS with the server's invite link.
+	// The friends popup and the invite-friends screen compose a mail and an SMS with the server's invite link.
 	[Fact]
 	public void FriendsInviteByMailAndSmsCarryTheInviteLink ()
 	{

@@ -1,4 +1,4 @@
-// The side-bet market (J56-J59): each job from the Player's start (guest login, lobby menu "Side Bets Market"),
+// The side-bet market: each job from the Player's start (guest login, lobby menu "Side Bets Market"),
 // with what a person taps and types, and the checks the screens and the server stand-in make.
 using System;
 using System.Linq;
@@ -17,7 +17,7 @@ public class SideBetsTests
 	// The first pick of Green Bay's list (two open bets of the world: RICKSBET public, LOUSCLUB private), then its create form.
 	static readonly string[] ToCreateForm = { "click _RowBtn 1", "click CreateBtn" };
 
-	// J56: the wheel's first team lists its picks ten a page; dragging to the end adds the next page; a filter and a swipe of the
+	// The wheel's first team lists its picks ten a page; dragging to the end adds the next page; a filter and a swipe of the
 	// wheel reload the list.
 	[Fact]
 	public void BrowsesTheMarketByTeamPageAndFilter ()
@@ -39,7 +39,7 @@ public class SideBetsTests
 		}
 	}
 
-	// J57: a pick's details list its open bets; accepting a public one confirms its stake, takes it and goes back to the market.
+	// A pick's details list its open bets; accepting a public one confirms its stake, takes it and goes back to the market.
 	[Fact]
 	public void OpensAPickAndAcceptsAPublicBet ()
 	{
@@ -57,7 +57,7 @@ public class SideBetsTests
 		}
 	}
 
-	// J57: a private bet asks for its password; an empty or wrong one is refused, the right one takes the bet.
+	// A private bet asks for its password; an empty or wrong one is refused, the right one takes the bet.
 	[Fact]
 	public void APrivateBetNeedsItsPassword ()
 	{
@@ -76,7 +76,7 @@ public class SideBetsTests
 		}
 	}
 
-	// J58: the form checks name and, for a private bet, passwords; submit waits for a fee; a public bet (the form's first
+	// The form checks name and, for a private bet, passwords; submit waits for a fee; a public bet (the form's first
 	// choice) needs no password, is confirmed and made at the pick's odds (5/2: the maker stakes what the form shows).
 	[Fact]
 	public void CreateChecksTheFormAndMakesTheBet ()
@@ -105,7 +105,7 @@ public class SideBetsTests
 		}
 	}
 
-	// J58: a stake beyond the maker's chips is refused, and the alert's button opens the chip shop.
+	// A stake beyond the maker's chips is refused, and the alert's button opens the chip shop.
 	[Fact]
 	public void AStakeBeyondTheChipsIsRefusedAndOffersChips ()
 	{
@@ -121,7 +121,7 @@ public class SideBetsTests
 		}
 	}
 
-	// J59: the maker invites friends to the new bet; the mail carries the link and password; the friend sees the bet in the
+	// The maker invites friends to the new bet; the mail carries the link and password; the friend sees the bet in the
 	// market, opens the link and takes the bet.
 	[Fact]
 	public void TheInviteCarriesTheBetAndTheFriendTakesIt ()

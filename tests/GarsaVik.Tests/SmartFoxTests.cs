@@ -1,4 +1,4 @@
-// Over SmartFox (J02 auto-login from a stored session, J77 chat user variables): each from the Player's start.
+// Over SmartFox (auto-login from a stored session, chat user variables): each from the Player's start.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -26,7 +26,7 @@ public class SmartFoxTests
 		}
 	}
 
-	// J02: a stored session the server no longer knows is renewed with the stored sign-in, and the game goes from the
+	// A stored session the server no longer knows is renewed with the stored sign-in, and the game goes from the
 	// splash to the lobby, whose menu is built from the lobby data of the SmartFox login. When the session ends later,
 	// the keep-alive meets it, and OK signs in again and leaves the lobby free (the back key asks to quit).
 	[Fact]
@@ -57,7 +57,7 @@ public class SmartFoxTests
 		}
 	}
 
-	// J02: a stored sign-in the server refuses is shown, and OK forgets it and opens the login screen.
+	// A stored sign-in the server refuses is shown, and OK forgets it and opens the login screen.
 	[Fact]
 	public void RefusedStoredSignInEndsOnTheLoginScreen ()
 	{
@@ -80,7 +80,7 @@ public class SmartFoxTests
 		}
 	}
 
-	// J02: a request met by AUTOLOGIN (the session expired meanwhile) waits while the user signs in again, and is then
+	// A request met by AUTOLOGIN (the session expired meanwhile) waits while the user signs in again, and is then
 	// sent once with the new session; the sign-in is not held behind it.
 	[Fact]
 	public void RequestOfAnExpiredSessionIsResentAfterTheSignIn ()
@@ -101,7 +101,7 @@ public class SmartFoxTests
 		}
 	}
 
-	// J77: the SmartFox login sets the chat user variables (name, avatar URL, scroll view) on the server.
+	// The SmartFox login sets the chat user variables (name, avatar URL, scroll view) on the server.
 	[Fact]
 	public void LoginSetsTheChatUserVariables ()
 	{

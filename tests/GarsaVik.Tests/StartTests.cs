@@ -2,7 +2,7 @@ using Xunit;
 
 public class StartTests
 {
-	// J01: the splash sends the version check and routes on its answer.
+	// The splash sends the version check and routes on its answer.
 	[Fact]
 	public void SplashGoesToHowToPlayOnFirstLaunchAndToLoginAfter ()
 	{
