@@ -1,4 +1,4 @@
-// Onboarding popup ids of the NFL game play scene; the gold-ring and sub-bet ids match the literal ids NFLGamePlay.3 passes to ShowOnBoard.
+// Onboarding popup ids of the NFL game play scene; the gold-ring and sub-bet ids match the literal ids NFLGamePlay.PicksAndOdds passes to ShowOnBoard.
 public enum NFLGPUIMessageButtons
 {
     On_BoardaingTeamPicksGoldRingPopUp = 60,
