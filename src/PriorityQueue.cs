@@ -87,7 +87,7 @@ public class PriorityQueue
         {
             return null;
         }
-        int hKey = 0;
+        int? hKey = null;
      
         // The first key of the first non-empty bucket in sorted order, as GetHighPriorityItems.
         foreach (KeyValuePair<int, List<int>> item in mPriorityKeyCollection)
@@ -103,11 +103,9 @@ public class PriorityQueue
             }
         }
        
-        // Key 0 is treated as "nothing found", so an item stored under key 0 is never returned
-        // here.
-        if (hKey != 0)
+        if (hKey != null)
         {
-            return mKeyDataCollection[hKey];
+            return mKeyDataCollection[hKey.Value];
         }
         return null;
     }
@@ -118,8 +116,8 @@ public class PriorityQueue
         {
             return null;
         }
-        // Falls back to priority 0 when every bucket is empty, and GetAllItemsOf then throws if
-        // there is no bucket 0.
+        // Falls back to priority 0 when every bucket is empty; GetAllItemsOf then gives no items
+        // if there is no bucket 0.
         int topPriority = 0;
         foreach (KeyValuePair<int, List<int>> item in mPriorityKeyCollection)
         {
@@ -138,7 +136,7 @@ public class PriorityQueue
         {
             return null;
         }
-        int key = 0;
+        int? key = null;
 
       
         foreach (KeyValuePair<int, List<int>> item in mPriorityKeyCollection)
@@ -155,10 +153,9 @@ public class PriorityQueue
             }
         }
     
-        // Only positive keys count as found; zero or negative keys give null.
-        if (key > 0)
+        if (key != null)
         {
-            return mKeyDataCollection[key];
+            return mKeyDataCollection[key.Value];
         }
         return null;
     }
@@ -187,7 +184,11 @@ public class PriorityQueue
         {
             return null;
         }
-        // Throws KeyNotFoundException when no bucket exists for this priority.
+        // A priority with no bucket has no items.
+        if (!mPriorityKeyCollection.ContainsKey(Priority))
+        {
+            return new object[0];
+        }
         object[] allItems = new object[mPriorityKeyCollection[Priority].Count];
         for (int i = 0; i < mPriorityKeyCollection[Priority].Count; i++)
         {
@@ -214,17 +215,17 @@ public class PriorityQueue
     private bool RemovePriority(int key)
     {
         int lKeyOfPriority = 0;
+        bool found = false;
         foreach (KeyValuePair<int, List<int>> item in mPriorityKeyCollection)
         {
             if (item.Value.Contains(key))
             {
                 lKeyOfPriority = item.Key;
+                found = true;
                 break;
             }
         }
-        // Priority 0 is used as the not-found marker, so keys held in bucket 0 are never unlinked
-        // by this method.
-        if (lKeyOfPriority != 0)
+        if (found)
         {
             List<int> lst = mPriorityKeyCollection[lKeyOfPriority];
             lst.Remove(key);
@@ -281,7 +282,7 @@ public class PriorityQueue
 
     /// <summary>
     /// Changes only the bucket; the stored item is untouched, and it fails when the key cannot be
-    /// found in a nonzero bucket.
+    /// found in any bucket.
     /// </summary>
     public bool UpdatePriority(int newPriority, int key)
     {
