@@ -182,7 +182,7 @@ namespace GarsaVik.Notifications
 		{
 			public const string None = "";
 			public const string Type1 = "Type1";
-			public const string Type2 = "Type1";
+			public const string Type2 = "Type2";
 		}
 
 		public class Container
