@@ -693,8 +693,8 @@ public class LobbyManager : GarsaVik.SceneManager.New.SceneManager
 		OnClickPlayNow("PLAYBYPLAY",filterTypeCB);
 	}
 	/// <summary>
-	/// Only SOC mode sends a request; in other modes the transition dialog is shown and nothing
-	/// else runs. The token and game type are sent along with the fixed ipp and cp values.
+	/// Only SOC mode sends a request; in other modes the transition dialog is hidden again and
+	/// nothing else runs. The token and game type are sent along with the fixed ipp and cp values.
 	/// </summary>
 	public static void OnClickPlayNow(string type,PickTypePopup.GameTypePopup gtPP)
 	{
@@ -724,6 +724,10 @@ public class LobbyManager : GarsaVik.SceneManager.New.SceneManager
 					gameEventHandler.GameList(true);
 				break;
 			}
+		}
+		else
+		{
+			StatusDialog.Hide();
 		}
 	}
 	public void OnClickHowToPlay()

@@ -85,8 +85,8 @@ public class PickTypePopup : MonoBehaviour
     {
         StatusDialog.ShowTransitionDialouge();
         Constants.GameModeType = type;
-        // Only social mode sends a request; in other modes the transition dialog is shown and
-        // GameModeType set with no request made here.
+        // Only social mode sends a request; in other modes GameModeType is set, the transition
+        // dialog is hidden again and no request is made here.
         if (Constants.AppUserPlayMode == GarsaVik.LocationService.UserPlayMode.SOC)
         {
 			SocialGameEventHandler mSocialGameEventHandler = new SocialGameEventHandler();
@@ -112,6 +112,10 @@ public class PickTypePopup : MonoBehaviour
 					mSocialGameEventHandler.GameList(true);
 					break;
 			}
+        }
+        else
+        {
+            StatusDialog.Hide();
         }
     }
 }

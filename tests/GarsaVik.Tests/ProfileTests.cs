@@ -137,7 +137,8 @@ public class ProfileTests
 	}
 
 	// The mode in use is refused with an alert, fantasy is switched to, real play (not offered) is refused;
-	// the game-select switch (with the phone's location) offers the other app's install link.
+	// the game-select switch (with the phone's location) offers the other app's install link. Out of social
+	// mode play now (from the lobby or the pick type popup) asks for nothing and leaves no loading dialog open.
 	[Fact]
 	public void PlayModeSwitchesToFantasyWithTheAlertsTheCodeShows ()
 	{
@@ -146,7 +147,8 @@ public class ProfileTests
 				"tap GameSelect.SwitchMode", "show", "tap AlertDialogEventListener.OnClickOk", "key Escape", Settings, "click PlayModeButton",
 				"click socBtn", "show", "tap AlertDialogEventListener.OnClickOk", "click realBtn", "click fanBtn", "click fanBtn", "show",
 				"tap AlertDialogEventListener.OnClickOk", "tap PlayMode.ChangeRealPlayMode", "show", "tap AlertDialogEventListener.OnClickOk",
-				"key Escape", "key Escape", Profile, "show");
+				"key Escape", "key Escape", "tap LobbyManager.OnclickPlaynowGame", "show", "click PlayModeButton",
+				"tap PickTypePopup.OnClickPlayByPlay", "show", Profile, "show");
 			string[] shown = Shows (output);
 			Assert.Contains ("open alert: GETFANTASY_APPSTORE | Continue | Cancel", shown [0]);
 			Assert.Contains ("OpenURL: https://games.example/android/app.apk", output);
@@ -154,9 +156,12 @@ public class ProfileTests
 			Assert.Contains ("open alert: You are already in Fantasy mode !", shown [2]);
 			Assert.Equal (2, Count (server.Output, "/ringitgames-auth/auth/change/playmode"));
 			Assert.Contains ("open alert: That play mode is not offered where you are.", shown [3]);
+			Assert.StartsWith ("Jalvabex_GameLobby", shown [4]);
+			Assert.DoesNotContain ("open status", shown [4]);
+			Assert.DoesNotContain ("open status", shown [5]);
 			// Out of social mode the profile shows the account's funds instead of its social chips.
-			Assert.Contains ("cb: ", shown [4]);
-			Assert.DoesNotContain ("social_pcb", shown [4]);
+			Assert.Contains ("cb: ", shown [6]);
+			Assert.DoesNotContain ("social_pcb", shown [6]);
 		}
 	}
 
