@@ -168,6 +168,19 @@ public class PlatformTests
 		}
 	}
 
+	// A view logged while the server is away keeps its file when its upload fails, and goes up from the next start.
+	[Fact]
+	public void DataCollectionKeepsAViewWhoseUploadFailed ()
+	{
+		string phone = Run.NewDataDir (), logs = Run.NewDataDir ();
+		using (var away = new Server ())
+			Run.Player (away, phone, Lobby.Concat (new object[] { "show", (Action)away.Dispose, "click _MenuButton.Button 9" }).ToArray ());
+		using (var server = new Server ("--logs-dir", logs)) {
+			Run.Player (server, phone, "wait 25");
+			Assert.Contains (Directory.GetFiles (logs, "logs_datacollection-*").Select (File.ReadAllText), log => log.Contains ("\"vn\":\"GAMELOBBY\""));
+		}
+	}
+
 	// The login hands out the A/B variants by turns: the first account plays the regular quick picks, the next
 	// one the short quick picks (in a game that sets no variant of its own); a game whose variant is QP1 locks the
 	// short quick picks with the variant's message.

@@ -103,6 +103,9 @@ namespace DataCollection.Internal {
 		//Http busy indicator
 		private bool mIsHttpBusy;
 
+		//Seconds a failed upload waits before its file is sent again
+		private const float RETRY_UPLOAD_INTERVAL = 20f;
+
 		//Data processing queue to prepare data for processing
 		private Queue<KeyValuePair<int, IEnumerator>> mParserQueue = new Queue<KeyValuePair<int, IEnumerator>>();
 
@@ -496,11 +499,8 @@ namespace DataCollection.Internal {
 					//JSON 
 					JSONNode jsonObject = JSONNode.Parse(logText);
 
-					//Send data
-					StartCoroutine(ProcessSeqRequest(GenerateHttpData(jsonObject, this.mConfig)));
-
-					//Delete file
-					File.Delete(logFiles[0].FullName);
+					//Send data; the file is deleted once it is delivered
+					StartCoroutine(ProcessSeqRequest(GenerateHttpData(jsonObject, this.mConfig), logFiles[0].FullName));
 				}
 			} catch(Exception e) {
 				JalvabexUtils.Log("Data Collection Terminating || Reason :" + e.Message, JalvabexUtils.LOG_LEVEL.KILL_SWITCH);
@@ -559,7 +559,7 @@ namespace DataCollection.Internal {
 			return httpRequest;
 		}
 
-		private IEnumerator ProcessSeqRequest(HTTPRequest request) {
+		private IEnumerator ProcessSeqRequest(HTTPRequest request, string fileName = null) {
 
 			mIsHttpBusy = true;
 
@@ -575,7 +575,16 @@ namespace DataCollection.Internal {
 			//Wait for end of request
 			yield return web;
 
-			// Cleared whether the request succeeded or failed; failures are not retried.
+			//Delete a sent file; a failed one is kept and sent again after a while
+			if(fileName != null) {
+				if(string.IsNullOrEmpty(web.error)) {
+					File.Delete(fileName);
+				} else {
+					yield return new WaitForSeconds(RETRY_UPLOAD_INTERVAL);
+				}
+			}
+
+			// Cleared whether the request succeeded or failed.
 			mIsHttpBusy = false;
 		}
 
