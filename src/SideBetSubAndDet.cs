@@ -790,8 +790,12 @@ public class SideBetSubAndDet : SceneManager
 			UIToggle gameModeToggle = UIToggle.GetActiveToggle(3);
 			int currNumOfOpponents = 0;
     		// The opponent count is read from the active toggle's name, which OnClickCreate set
-    		// from opc; an unlimited slot is named "-1" and so gives negative totals here.
+    		// from opc; an unlimited slot is named "-1", and its totals are shown for one opponent.
     		result = Int32.TryParse(gameModeToggle.name, out currNumOfOpponents);
+			if (currNumOfOpponents < 0)
+			{
+				currNumOfOpponents = 1;
+			}
 			
 			//Find out PayOuts tag
 			bool payoutValueNeedsToBeDefault = false;
