@@ -414,7 +414,7 @@ public partial class NFLGamePlay : AbstractGamePlay
 
             // On leaving player picks, the recap handler's reference to the down/distance object
             // is dropped, so it no longer drives an object that has just been hidden.
-            if (commonScreenElementGo.GetComponentsInChildren<TeamPicksPlayRecapScoreboardHandler>().Length > 0)
+            if (commonScreenElementGo != null && commonScreenElementGo.GetComponentsInChildren<TeamPicksPlayRecapScoreboardHandler>().Length > 0)
                 commonScreenElementGo.GetComponentsInChildren<TeamPicksPlayRecapScoreboardHandler>()[0].ppDownToGoSideAndYlGo = null;
 
             playerPick.SetActive(false);
